@@ -1,0 +1,145 @@
+using System;
+
+namespace C1.Pdf
+{
+    internal class GraphicsState
+    {
+        internal int ObjectNumber;
+        internal bool Enabled;
+        private Slot blend;
+        private float strokeOpacity;
+        private float fillOpacity;
+
+        internal GraphicsState()
+        {
+            this.blend = Slot.Slot0;
+            this.strokeOpacity = 0f;
+            this.fillOpacity = 0f;
+            this.Enabled = true;
+        }
+
+        internal Slot Blend
+        {
+            set
+            {
+                this.blend = value;
+            }
+            get
+            {
+                return this.blend;
+            }
+        }
+
+        internal float StrokeOpacity
+        {
+            get
+            {
+                return this.strokeOpacity;
+            }
+            set
+            {
+                this.strokeOpacity = Math.Max(0f, Math.Min(100f, value));
+            }
+        }
+
+        internal float FillOpacity
+        {
+            get
+            {
+                return this.fillOpacity;
+            }
+            set
+            {
+                this.fillOpacity = Math.Max(0f, Math.Min(100f, value));
+            }
+        }
+
+        internal bool IsDefault
+        {
+            get
+            {
+                if (this.blend != Slot.Slot0)
+                {
+                    return false;
+                }
+                if (this.strokeOpacity != 0f)
+                {
+                    return false;
+                }
+                if (this.fillOpacity != 0f)
+                {
+                    return false;
+                }
+                return true;
+            }
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode() + (int)this.Blend + (int)(100f * this.StrokeOpacity) + (int)(100f * this.FillOpacity);
+        }
+
+        public override bool Equals(object obj)
+        {
+            if (obj is GraphicsState)
+            {
+                GraphicsState other = (GraphicsState)obj;
+                if (other.Blend == this.Blend && other.StrokeOpacity == this.StrokeOpacity && other.FillOpacity == this.FillOpacity)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        internal string GetBlendModeName(Slot blendMode)
+        {
+            switch (blendMode)
+            {
+                case Slot.Slot7:
+                    return "ColorBurn";
+                case Slot.Slot6:
+                    return "ColorDodge";
+                case Slot.Slot4:
+                    return "Darken";
+                case Slot.Slot10:
+                    return "Difference";
+                case Slot.Slot11:
+                    return "Exclusion";
+                case Slot.Slot8:
+                    return "HardLight";
+                case Slot.Slot5:
+                    return "Lighten";
+                case Slot.Slot1:
+                    return "Multiply";
+                case Slot.Slot3:
+                    return "Overlay";
+                case Slot.Slot2:
+                    return "Screen";
+                case Slot.Slot9:
+                    return "SoftLight";
+                case Slot.Slot0:
+                default:
+                    return "Normal";
+            }
+        }
+
+        internal void WriteObject(C1PdfDocumentBase document)
+        {
+            this.ObjectNumber = document.BeginObj("Graphics state");
+            document.BeginDict();
+            document.AddDictEntry("Type", "/ExtGState");
+            document.AddDictEntry("BM", string.Format("/{0}", this.GetBlendModeName(this.Blend)));
+            if (this.IsDefault || this.FillOpacity != 0f || document.ConformanceLevel != 0)
+            {
+                document.AddDictEntry("ca", ((100f - this.FillOpacity) / 100f).ToString("F", System.Globalization.CultureInfo.InvariantCulture));
+            }
+            if (this.IsDefault || this.StrokeOpacity != 0f || document.ConformanceLevel != 0)
+            {
+                document.AddDictEntry("CA", ((100f - this.StrokeOpacity) / 100f).ToString("F", System.Globalization.CultureInfo.InvariantCulture));
+            }
+            document.EndDict();
+            document.EndObj();
+        }
+    }
+}

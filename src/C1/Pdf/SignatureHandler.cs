@@ -1,0 +1,8 @@
+namespace C1.Pdf
+{
+    public enum SignatureHandler
+    {
+        PPKMS,
+        PPKLite
+    }
+}

@@ -1,0 +1,57 @@
+using GrapeCity.Documents.Drawing;
+
+/// <summary>
+/// Provides formatting interface for images.
+/// </summary>
+internal class ImageContent : ContentLayoutItem
+{
+    private Image picture;
+    private System.Drawing.SizeF pictureSize;
+
+    public ImageContent(TextStyle2 style, Image picture = null) : base(style)
+    {
+        this.Picture = picture;
+    }
+
+    /// <summary>
+    /// Gets or sets the image to display.
+    /// </summary>
+    public Image Picture
+    {
+        get
+        {
+            return picture;
+        }
+        set
+        {
+            if (!ReferenceEquals(picture, value))
+            {
+                var change = value == null ? System.Drawing.SizeF.Empty : new System.Drawing.SizeF(value.Width, value.Height);
+                picture = value;
+
+                if (!af || pictureSize == change)
+                    l();
+                else
+                    g();
+
+                pictureSize = change;
+            }
+        }
+    }
+
+    public override object Content()
+    {
+        return Picture;
+    }
+
+    /// <summary>
+    /// Gets the maximum width of the inner content of the item.
+    /// </summary>
+    public override float ReservedWidth
+    {
+        get
+        {
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,287 @@
+/*
+ * Models an input control. ApplyAttributes reads type, size, maxlength, src, checked, value and
+ * name from the tag, and maps the type to a Rank kind. Draw then sizes the element for that kind:
+ * it builds check box and radio glyphs or button images, or measures text box widths in
+ * characters. DrawIn and DrawChildren paint the glyph or image and place any label text beside it.
+ * Draw must run before DrawIn, because the glyph and button images are created there.
+ */
+#pragma warning disable 109
+
+using System;
+using System.Drawing;
+
+internal class InputElement : BlockContainer {
+    private string inputValue;
+    private Rank kind;
+    private int size;
+    private int maxLength;
+    private bool isChecked;
+    private string name;
+    private string source;
+    private GrapeCity.Documents.Drawing.Image image;
+
+    internal InputElement(TextStyle2 style)
+      : base(style) {
+        this.TagName = "input";
+    }
+
+    /// <summary>
+    /// Rank2 and Rank3 (radio, check box) draw their glyph at the top left and then their children.
+    /// Rank7 and Rank5/Rank6 draw only their image, since button text is already inside the image
+    /// built in Draw. Rank0 and Rank1 draw as an ordinary container, and Rank4 draws nothing.
+    /// </summary>
+    public override void DrawIn(RectangleF bounds) {
+        switch (this.Kind) {
+            case Rank.Rank2:
+            case Rank.Rank3:
+            this.DrawImage(this.Image, bounds, C1.Util.ImageScaling.Clip, C1.Util.ContentAlignment.TopLeft, false, false, false);
+            base.DrawIn(bounds);
+            break;
+            case Rank.Rank7:
+            this.DrawImage(this.Image, bounds, C1.Util.ImageScaling.Clip, C1.Util.ContentAlignment.TopLeft, false, false, false);
+            break;
+            case Rank.Rank5:
+            case Rank.Rank6:
+            this.DrawImage(this.Image, bounds, C1.Util.ImageScaling.Clip, C1.Util.ContentAlignment.TopLeft, false, false, false);
+            break;
+            case Rank.Rank0:
+            case Rank.Rank1:
+            base.DrawIn(bounds);
+            break;
+        }
+        if (!((Entry)this).IsLaidOut)
+            return;
+        this.UpdateBounds(false);
+    }
+
+    /// <summary>
+    /// For check boxes and radio buttons, text runs shift right by the glyph width plus 2 so they
+    /// sit beside it; a 13-wide glyph shifts the label by 15. Children that miss the current clip
+    /// rectangle are skipped. A clip is pushed, and popped at the end, only when the computed style
+    /// asks for clipping.
+    /// </summary>
+    public override void DrawChildren(RectangleF bounds) {
+        if (!this.HasChildren)
+            return;
+        if (((Entry)this).ComputedStyle.Clip)
+            this.Renderer.PushClipRect(((Entry)this).ComputedStyle.ApplyInnerRect(bounds));
+        for (int index = 0; index < ((BoxContainer)this).Items.Count; ++index) {
+            Entry child = ((BoxContainer)this).Items[index];
+            if (child.Visible) {
+                RectangleF childBounds = child.Bounds;
+                if (child is TextLayoutBase.WidgetBox && (this.Kind == Rank.Rank3 || this.Kind == Rank.Rank2))
+                    childBounds.X += (float)this.Image.Width + 2f;
+                childBounds.Offset(bounds.Location);
+                if (this.Renderer.ClipRect.IntersectsWith(childBounds))
+                    child.DrawIn(childBounds);
+            }
+        }
+        if (!((Entry)this).ComputedStyle.Clip)
+            return;
+        this.Renderer.PopClip();
+    }
+
+    /// <summary>
+    /// Check box and radio width is the laid-out width plus the glyph width plus 2, and height is
+    /// the larger of glyph and layout height. Hidden inputs become zero-sized, and image inputs
+    /// take the image size. Buttons build an image either from the loaded image or from the value
+    /// text, and take that image's size.
+    /// </summary>
+    public override void Draw() {
+        base.Draw();
+        switch (this.Kind) {
+            case Rank.Rank3:
+            this.Image = FormGlyphs.CheckBox(this.IsChecked);
+            this.SetSize(this.LayoutWidth + (float)this.Image.Width + 2f, Math.Max((float)this.Image.Height, this.LayoutHeight));
+            break;
+            case Rank.Rank2:
+            this.Image = RadioGlyphs.RadioButton(this.IsChecked);
+            this.SetSize(this.LayoutWidth + (float)this.Image.Width + 2f, Math.Max((float)this.Image.Height, this.LayoutHeight));
+            break;
+            case Rank.Rank4:
+            this.SetSize(0.0f, 0.0f);
+            break;
+            case Rank.Rank7:
+            if (this.Image != (GrapeCity.Documents.Drawing.Image)null) {
+                this.SetSize(this.Image.Width, this.Image.Height);
+                break;
+            }
+            break;
+            case Rank.Rank5:
+            case Rank.Rank6:
+            this.Image = this.Image != (GrapeCity.Documents.Drawing.Image)null ? ButtonImages.FromImage(this.Image, false, AlignKind.Left) : ButtonImages.Create(this.MeasureText(this.RootBox, this.IsParagraph), this.IsParagraph, this.RootBox.Font, false, AlignKind.Left);
+            this.SetSize(this.Image.Width, this.Image.Height);
+            break;
+            case Rank.Rank0:
+            // Text and password boxes with Size 20 get the width of twenty 'X' characters. Height
+            // is the line height rounded to whole units.
+            case Rank.Rank1:
+            if (this.Size > 0)
+                this.SetWidth(this.MeasureText(this.RootBox, new string('X', this.Size)).Width);
+            if (this.RootBox != null && this.RootBox.Font != null)
+                this.SetHeight((int)Math.Round((double)this.RootBox.MeasureHeight((C1.Util.IDocumentRenderer)null)));
+            break;
+        }
+        this.UpdateBounds(false);
+    }
+
+    /// <summary>
+    /// A missing type, or one not listed, gives Rank0; the comparison is done in lower case. A size
+    /// or maxlength that does not parse leaves the previous value.
+    /// </summary>
+    protected override void ApplyAttributes(RenderContext context) {
+        base.ApplyAttributes(context);
+        Rank kind = Rank.Rank0;
+        string type = context.GetAttribute("type");
+        if (!string.IsNullOrEmpty(type)) {
+            switch (type.ToLower()) {
+                case "checkbox":
+                kind = Rank.Rank3;
+                break;
+                case "hidden":
+                kind = Rank.Rank4;
+                break;
+                case "image":
+                kind = Rank.Rank7;
+                break;
+                case "password":
+                kind = Rank.Rank1;
+                break;
+                case "radio":
+                kind = Rank.Rank2;
+                break;
+                case "reset":
+                kind = Rank.Rank6;
+                break;
+                case "submit":
+                kind = Rank.Rank5;
+                break;
+                default:
+                kind = Rank.Rank0;
+                break;
+            }
+        }
+        string sizeText = context.GetAttribute("size");
+        int parsedSize;
+        if (sizeText != null && int.TryParse(sizeText, out parsedSize))
+            this.Size = parsedSize;
+        string maxLengthText = context.GetAttribute("maxlength");
+        int parsedMaxLength;
+        if (maxLengthText != null && int.TryParse(maxLengthText, out parsedMaxLength))
+            this.MaxLength = parsedMaxLength;
+        this.Source = context.GetAttribute("src");
+        if (!string.IsNullOrWhiteSpace(this.Source)) {
+            // A failed image load is ignored, and Image keeps its previous value.
+            try {
+                this.Image = ResourceCache.LoadImage(this.Source, true);
+            }
+            catch (Exception) {
+            }
+        }
+        this.IsChecked = context.Attributes.ContainsKey("checked");
+        this.IsParagraph = context.GetAttribute("value");
+        this.Name = context.GetAttribute("name");
+        this.Kind = kind;
+        // Used only when no style was resolved from the markup. Text and password boxes also get
+        // 0.5 padding.
+        if (this.RootBox == null) {
+            this.RootBox = new TextStyle2(this, null) {
+                Font = FormElement.FitToParent()
+            };
+
+            if (this.Kind == Rank.Rank1 || this.Kind == Rank.Rank0)
+                this.RootBox.Padding = new BoxSpacing(0.5f);
+        }
+        // An image input without a loaded image gets a placeholder glyph instead.
+        if (kind != Rank.Rank7 || this.Image != (GrapeCity.Documents.Drawing.Image)null)
+            return;
+        this.Image = FormGlyphs.ImagePlaceholder(this.IsChecked, AlignKind.Left);
+    }
+
+    /// <summary>
+    /// This string property holds the value text. An empty value reads as "Submit Query" for Rank5,
+    /// "Reset" for Rank6, and empty for every other kind.
+    /// </summary>
+    public string IsParagraph {
+        get {
+            if (string.IsNullOrEmpty(this.inputValue)) {
+                Rank current = this.Kind;
+                if (current != Rank.Rank5) {
+                    if (current == Rank.Rank6)
+                        return "Reset";
+                }
+                else
+                    return "Submit Query";
+                return string.Empty;
+            }
+            else
+                return this.inputValue;
+        }
+        set {
+            this.inputValue = value;
+        }
+    }
+
+    public Rank Kind {
+        get {
+            return this.kind;
+        }
+        set {
+            this.kind = value;
+        }
+    }
+
+    public int Size {
+        get {
+            return this.size;
+        }
+        set {
+            this.size = value;
+        }
+    }
+
+    public int MaxLength {
+        get {
+            return this.maxLength;
+        }
+        set {
+            this.maxLength = value;
+        }
+    }
+
+    public bool IsChecked {
+        get {
+            return this.isChecked;
+        }
+        set {
+            this.isChecked = value;
+        }
+    }
+
+    public string Name {
+        get {
+            return this.name;
+        }
+        set {
+            this.name = value;
+        }
+    }
+
+    public string Source {
+        get {
+            return this.source;
+        }
+        set {
+            this.source = value;
+        }
+    }
+
+    public GrapeCity.Documents.Drawing.Image Image {
+        get {
+            return this.image;
+        }
+        internal set {
+            this.image = value;
+        }
+    }
+}

@@ -1,0 +1,592 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+
+internal interface IProductInfo<out TProduct> where TProduct : ProductBase, new()
+{
+    TProduct Product { get; }
+    string ProductName { get; }
+    string ProductCode { get; }
+    bool IsTrial { get; }
+    bool IsRegistered { get; set; }
+    bool IsValid { get; }
+    DateTime BaseDate { get; }
+}
+
+internal enum DisplayMode
+{
+    Off = 0,
+    On = 1,
+    Auto = 2,
+    Manual = 3,
+    Hover = 4,
+    Press = 5,
+}
+
+internal enum AlignKind
+{
+    Left = 1,
+    Center = 2,
+    Right = 3,
+    Justify = 4,
+}
+
+internal struct Dimensions
+{
+    internal int Width;
+    internal int Height;
+}
+
+internal interface IDrawable
+{
+    void Draw();
+    void DrawIn(RectangleF rect);
+}
+
+internal enum Direction
+{
+    Up = 0,
+    Down = 1,
+    Left = 2,
+    Right = 3,
+}
+
+internal interface IItemHolder : IDrawable
+{
+    List<Entry> Items { get; }
+}
+
+internal interface IStyled : IDrawable
+{
+    Style Style { get; }
+}
+
+internal interface IHasBorder : IDrawable
+{
+    Border Border { get; }
+}
+
+internal interface IHasShading : IDrawable
+{
+    IBlockContent Shading { get; }
+}
+
+[Flags]
+internal enum TextStyle
+{
+    None = 0,
+    Bold = 1,
+    Italic = 2,
+}
+
+internal enum TextSize : byte
+{
+    Normal = 0,
+    Small = 1,
+    Large = 2,
+}
+
+internal enum Quality
+{
+    Draft = 6,
+    Good = 8,
+    Best = 9,
+    Fast = 4,
+    Slow = 5,
+    Balanced = 7,
+    Minimal = 3,
+    Low = 1,
+    Medium = 2,
+}
+
+internal enum Priority : byte
+{
+    Lowest = 0,
+    Low = 1,
+    Normal = 2,
+    High = 3,
+    Higher = 4,
+    Highest = 5,
+}
+
+internal enum Stage : byte
+{
+    Stage0 = 0,
+    Stage1 = 1,
+    Stage2 = 2,
+    Stage3 = 3,
+    Stage4 = 4,
+    Stage5 = 5,
+    Stage6 = 6,
+    Stage7 = 7,
+    Stage8 = 8,
+    Stage9 = 9,
+    Stage10 = 10,
+    Stage11 = 11,
+    Stage12 = 12,
+    Stage13 = 13,
+    Stage14 = 14,
+    Stage15 = 15,
+    Stage16 = 16,
+    Stage17 = 17,
+}
+
+internal enum Phase : byte
+{
+    Phase0 = 0,
+    Phase1 = 1,
+    Phase2 = 2,
+    Phase3 = 3,
+    Phase4 = 4,
+    Phase5 = 5,
+    Phase6 = 6,
+    Phase7 = 7,
+    Phase8 = 8,
+    Phase9 = 9,
+    Phase10 = 10,
+    Phase11 = 11,
+    Phase12 = 12,
+    Phase13 = 13,
+    Phase14 = 14,
+    Phase15 = 15,
+    Phase16 = 16,
+    Phase17 = 17,
+    Phase18 = 18,
+    Phase19 = 19,
+    Phase20 = 20,
+    Phase21 = 21,
+}
+
+internal enum Step
+{
+    Step0 = 0,
+    Step1 = 1,
+    Step2 = 2,
+    Step3 = 3,
+    Step4 = 4,
+    Step5 = 5,
+    Step6 = 6,
+    Step7 = 7,
+    Step8 = 8,
+    Step9 = 9,
+    Step10 = 10,
+}
+
+internal enum Tier
+{
+    Tier0 = 0,
+    Tier1 = 1,
+    Tier2 = 2,
+}
+
+internal enum Grade
+{
+    Grade0 = 0,
+    Grade1 = 1,
+    Grade2 = 2,
+}
+
+internal interface IEntryStore : IEntryHost, IDrawable
+{
+    List<Entry> Entries { get; }
+    bool IsDirty { get; set; }
+    void Add(Entry entry);
+    void Set(string name, TextStyle2 style);
+}
+
+internal enum Rank
+{
+    Rank0 = 0,
+    Rank1 = 1,
+    Rank2 = 2,
+    Rank3 = 3,
+    Rank4 = 4,
+    Rank5 = 5,
+    Rank6 = 6,
+    Rank7 = 7,
+}
+
+internal enum Level
+{
+    Level0 = 0,
+    Level1 = 1,
+    Level2 = 2,
+    Level3 = 3,
+    Level4 = 4,
+    Level5 = 5,
+    Level6 = 6,
+    Level7 = 7,
+    Level8 = 8,
+    Level9 = 9,
+}
+
+internal interface IEntryOwner : IEntryHost, IDrawable
+{
+    IEntryStore Store { get; }
+}
+
+internal enum Category : byte
+{
+    Category0 = 0,
+    Category1 = 1,
+    Category2 = 2,
+    Category3 = 3,
+    Category4 = 4,
+    Category5 = 5,
+    Category6 = 6,
+    Category7 = 7,
+    Category8 = 8,
+}
+
+internal enum Mode
+{
+    Mode0 = 0,
+    Mode1 = 1,
+    Mode2 = 2,
+    Mode3 = 3,
+}
+
+internal enum Locale
+{
+    Locale1024 = 1024,
+    Locale1052 = 1052,
+    Locale1025 = 1025,
+    Locale1057 = 1057,
+    Locale2067 = 2067,
+    Locale2060 = 2060,
+    Locale1046 = 1046,
+    Locale1026 = 1026,
+    Locale1027 = 1027,
+    Locale1050 = 1050,
+    Locale1029 = 1029,
+    Locale1030 = 1030,
+    Locale1043 = 1043,
+    Locale3081 = 3081,
+    Locale2057 = 2057,
+    Locale1033 = 1033,
+    Locale1035 = 1035,
+    Locale1036 = 1036,
+    Locale3084 = 3084,
+    Locale1031 = 1031,
+    Locale1032 = 1032,
+    Locale1037 = 1037,
+    Locale1038 = 1038,
+    Locale1039 = 1039,
+    Locale1040 = 1040,
+    Locale1041 = 1041,
+    Locale1042 = 1042,
+    Locale1044 = 1044,
+    Locale2068 = 2068,
+    Locale1045 = 1045,
+    Locale2070 = 2070,
+    Locale1047 = 1047,
+    Locale1048 = 1048,
+    Locale1049 = 1049,
+    Locale2074 = 2074,
+    Locale2052 = 2052,
+    Locale1051 = 1051,
+    Locale1034 = 1034,
+    Locale2058 = 2058,
+    Locale1053 = 1053,
+    Locale4108 = 4108,
+    Locale2055 = 2055,
+    Locale2064 = 2064,
+    Locale1054 = 1054,
+    Locale1028 = 1028,
+    Locale1055 = 1055,
+    Locale1056 = 1056,
+}
+
+internal enum Kind
+{
+    Kind0 = 0,
+    Kind1 = 1,
+    Kind2 = 2,
+    Kind3 = 3,
+    Kind4 = 4,
+    Kind5 = 5,
+}
+
+internal interface IDataSink
+{
+    void Submit(string[] values);
+    void Fetch(out string value);
+}
+
+internal interface IRtfItemList : C1.Word.Objects.IRtfContent, IEnumerable
+{
+    bool TryAdd(RtfReader reader);
+}
+
+[Flags]
+internal enum Flags2 : ushort
+{
+    Flag1 = 1,
+    Flag2 = 2,
+    Flag4 = 4,
+    Flag8 = 8,
+    Flag16 = 16,
+    Flag32 = 32,
+    Flag64 = 64,
+}
+
+internal enum Tag : ushort
+{
+    Tag0 = 0,
+    Tag2 = 2,
+    Tag3 = 3,
+}
+
+internal enum Code
+{
+    Item0 = 0,
+    Item1 = 1,
+    Item2 = 2,
+    Item3 = 3,
+    Item4 = 4,
+    Item5 = 5,
+    Item6 = 6,
+    Item7 = 7,
+    Item8 = 8,
+    Item9 = 9,
+    Item10 = 10,
+    Item11 = 11,
+    Item12 = 12,
+    Item13 = 13,
+    Item14 = 14,
+    Item15 = 15,
+    Item16 = 16,
+    Item17 = 17,
+    Item18 = 18,
+    Item19 = 19,
+    Item20 = 20,
+    Item21 = 21,
+    Item22 = 22,
+    Item23 = 23,
+    Item24 = 24,
+    Item25 = 25,
+    Item26 = 26,
+    Item27 = 27,
+    Item28 = 28,
+    Item29 = 29,
+    Item30 = 30,
+    Item31 = 31,
+    Item32 = 32,
+    Item33 = 33,
+    Item34 = 34,
+    Item35 = 35,
+    Item36 = 36,
+    Item37 = 37,
+    Item38 = 38,
+    Item39 = 39,
+    Item40 = 40,
+    Item41 = 41,
+    Item42 = 42,
+    Item43 = 43,
+    Item44 = 44,
+    Item45 = 45,
+    Item46 = 46,
+    Item47 = 47,
+    Item48 = 48,
+    Item49 = 49,
+    Item50 = 50,
+    Item51 = 51,
+    Item52 = 52,
+    Item53 = 53,
+    Item54 = 54,
+    Item55 = 55,
+    Item56 = 56,
+    Item57 = 57,
+    Item58 = 58,
+    Item59 = 59,
+    Item60 = 60,
+    Item61 = 61,
+    Item62 = 62,
+    Item63 = 63,
+    Item64 = 64,
+    Item65 = 65,
+    Item66 = 66,
+    Item67 = 67,
+    Item68 = 68,
+    Item69 = 69,
+    Item70 = 70,
+    Item71 = 71,
+    Item72 = 72,
+    Item73 = 73,
+    Item74 = 74,
+    Item75 = 75,
+    Item76 = 76,
+    Item77 = 77,
+    Item78 = 78,
+    Item79 = 79,
+    Item80 = 80,
+    Item81 = 81,
+    Item82 = 82,
+    Item83 = 83,
+    Item84 = 84,
+    Item85 = 85,
+    Item86 = 86,
+    Item87 = 87,
+    Item88 = 88,
+    Item89 = 89,
+    Item90 = 90,
+    Item91 = 91,
+    Item92 = 92,
+    Item93 = 93,
+    Item94 = 94,
+    Item95 = 95,
+    Item96 = 96,
+    Item97 = 97,
+    Item98 = 98,
+    Item99 = 99,
+    Item100 = 100,
+    Item101 = 101,
+    Item102 = 102,
+    Item103 = 103,
+    Item104 = 104,
+    Item105 = 105,
+    Item106 = 106,
+    Item107 = 107,
+    Item108 = 108,
+    Item109 = 109,
+    Item110 = 110,
+    Item111 = 111,
+    Item112 = 112,
+    Item113 = 113,
+    Item114 = 114,
+    Item115 = 115,
+    Item116 = 116,
+    Item117 = 117,
+    Item118 = 118,
+    Item119 = 119,
+    Item120 = 120,
+    Item121 = 121,
+    Item122 = 122,
+    Item123 = 123,
+    Item124 = 124,
+    Item125 = 125,
+    Item126 = 126,
+    Item127 = 127,
+    Item128 = 128,
+    Item129 = 129,
+    Item130 = 130,
+    Item131 = 131,
+    Item132 = 132,
+    Item133 = 133,
+    Item134 = 134,
+    Item135 = 135,
+    Item136 = 136,
+    Item137 = 137,
+    Item138 = 138,
+    Item139 = 139,
+    Item140 = 140,
+    Item141 = 141,
+    Item142 = 142,
+    Item143 = 143,
+    Item144 = 144,
+    Item145 = 145,
+    Item146 = 146,
+    Item147 = 147,
+    Item148 = 148,
+    Item149 = 149,
+    Item150 = 150,
+    Item151 = 151,
+    Item152 = 152,
+    Item153 = 153,
+    Item154 = 154,
+    Item155 = 155,
+    Item156 = 156,
+    Item157 = 157,
+    Item158 = 158,
+    Item159 = 159,
+    Item160 = 160,
+    Item161 = 161,
+    Item162 = 162,
+    Item163 = 163,
+    Item164 = 164,
+    Item165 = 165,
+    Item166 = 166,
+    Item167 = 167,
+    Item168 = 168,
+    Item169 = 169,
+    Item170 = 170,
+    Item171 = 171,
+    Item172 = 172,
+    Item173 = 173,
+    Item174 = 174,
+    Item175 = 175,
+    Item176 = 176,
+    Item177 = 177,
+    Item178 = 178,
+    Item179 = 179,
+    Item180 = 180,
+    Item181 = 181,
+    Item182 = 182,
+    Item183 = 183,
+    Item184 = 184,
+    Item185 = 185,
+    Item186 = 186,
+    Item187 = 187,
+    Item188 = 188,
+    Item189 = 189,
+    Item190 = 190,
+    Item191 = 191,
+    Item192 = 192,
+    Item193 = 193,
+    Item194 = 194,
+    Item195 = 195,
+    Item196 = 196,
+    Item197 = 197,
+    Item198 = 198,
+    Item199 = 199,
+    Item200 = 200,
+    Item201 = 201,
+    Item202 = 202,
+    Item65535 = 65535,
+}
+
+internal enum Choice
+{
+    Choice0 = 0,
+    Choice1 = 1,
+    Choice2 = 2,
+    Choice1Alias = 1,
+    Choice1Alt = 1,
+}
+
+internal enum Band
+{
+    Band0 = 0,
+    Band1 = 1,
+    Band2 = 2,
+    Band3 = 3,
+    Band4 = 4,
+    Band5 = 5,
+}
+
+internal enum Group
+{
+    Group0 = 0,
+    Group1 = 1,
+    Group2 = 2,
+    Group3 = 3,
+    Group4 = 4,
+    Group5 = 5,
+}
+
+internal enum Slot
+{
+    Slot0 = 0,
+    Slot1 = 1,
+    Slot2 = 2,
+    Slot3 = 3,
+    Slot4 = 4,
+    Slot5 = 5,
+    Slot6 = 6,
+    Slot7 = 7,
+    Slot8 = 8,
+    Slot9 = 9,
+    Slot10 = 10,
+    Slot11 = 11,
+}

@@ -1,0 +1,137 @@
+#pragma warning disable 1591, 169
+using System;
+using System.Text;
+using C1.Util;
+
+// A Box class that is represent the bullet or number of a list item
+internal class ListMarker : StyleBox
+{
+    private const string DiscSymbol = "l";
+    private const string SquareSymbol = "n";
+    private const string CircleSymbol = "¡";
+
+    public ListMarker(OrderedList list, int number)
+      : base(list.aj, (string)null)
+    {
+        TextStyle2 style = BoxFactory.c((Entry)list);
+        style.HorizontalPosition = HorizontalAlignment.Right;
+        bool flag = false;
+        switch (list.IsParagraph)
+        {
+            case Level.Level0:
+                base.Text = (string)null;
+                break;
+            case Level.Level8:
+                flag = true;
+                base.Text = "n";
+                break;
+            case Level.Level7:
+                flag = true;
+                base.Text = "¡";
+                break;
+            case Level.Level6:
+                flag = true;
+                base.Text = "l";
+                break;
+            case Level.Level1:
+                base.Text = string.Format("{0}.", (object)number);
+                break;
+            case Level.Level2:
+                base.Text = string.Format("{0}.", (object)(char)((uint)number + 97U - 1U));
+                break;
+            case Level.Level3:
+                base.Text = string.Format("{0}.", (object)(char)((uint)number + 65U - 1U));
+                break;
+            case Level.Level4:
+                base.Text = string.Format("{0}.", (object)ListMarker.ToRoman(number).ToLower());
+                break;
+            case Level.Level5:
+                base.Text = string.Format("{0}.", (object)ListMarker.ToRoman(number));
+                break;
+        }
+        if (flag)
+        {
+            C1.Util.Font font = Entry.q((Entry)list);
+            this.aj = style.CloneFor(list, false);
+            this.aj.Font = new C1.Util.Font("Wingdings", 2f * font.Size / 3f);
+            this.aj.VerticalPosition = VerticalAlignment.Bottom;
+            this.y = font.Height - this.aj.Font.Height / 5f;
+        }
+        else
+            this.aj = style;
+    }
+
+    private static string ToRoman(int value)
+    {
+        if (value < 1 || value >= 6000)
+            return value.ToString();
+        StringBuilder stringBuilder = new StringBuilder(15);
+        for (int index = 0; index < 4; ++index)
+        {
+            int num1 = (int)Math.Pow(10.0, (double)(3 - index));
+            int num2 = value / num1;
+            value -= num2 * num1;
+            if (num2 > 0)
+                stringBuilder.Append(ListMarker.RomanDigits[num2 - 1, index]);
+        }
+        return stringBuilder.ToString();
+    }
+
+    private static string[,] RomanDigits = new string[9, 4]
+    {
+  {
+    "M",
+    "C",
+    "X",
+    "I"
+  },
+  {
+    "MM",
+    "CC",
+    "XX",
+    "II"
+  },
+  {
+    "MMM",
+    "CCC",
+    "XXX",
+    "III"
+  },
+  {
+    "MMMM",
+    "CD",
+    "XL",
+    "IV"
+  },
+  {
+    "MMMMM",
+    "D",
+    "L",
+    "V"
+  },
+  {
+    (string) null,
+    "DC",
+    "LX",
+    "VI"
+  },
+  {
+    (string) null,
+    "DCC",
+    "LXX",
+    "VII"
+  },
+  {
+    (string) null,
+    "DCCC",
+    "LXXX",
+    "VIII"
+  },
+  {
+    (string) null,
+    "CM",
+    "XC",
+    "IX"
+  }
+    };
+}

@@ -1,0 +1,67 @@
+/*
+ * Models one option of a select element. ParseOption records the selected attribute in Text and
+ * gives selected options a light-blue style. DrawOption draws the text when the parent is a list
+ * box or the option is selected.
+ */
+#pragma warning disable 109
+
+using System;
+using System.Drawing;
+
+internal class OptionElement : StyleBox {
+    private bool selected;
+
+    internal OptionElement(TextStyle2 style)
+      : base(style, (string)null) {
+    }
+
+    /// <summary>
+    /// In list box mode, only the first Size options are drawn. The first one records its x in
+    /// OptionOffset, and each option is placed at that x and index times the line height lower, so
+    /// index 2 with a line of 15 is 30 lower. In drop-down mode, only a selected option is drawn,
+    /// with a transparent background.
+    /// </summary>
+    public override void DrawOption(RectangleF bounds) {
+        TextStyle2 style = this.ComputedStyle.CloneFor(this, false);
+        SelectElement select = ((Entry)this).Parent as SelectElement;
+        if (select == null)
+            return;
+        if (select.IsParagraph || this.Text) {
+            if (select.IsParagraph) {
+                int index = select.Items.IndexOf((Entry)this);
+                if (index >= select.Size)
+                    return;
+                if (index == 0)
+                    select.OptionOffset = bounds.X;
+                float lineHeight = select.RootBox.MeasureHeight((C1.Util.IDocumentRenderer)null);
+                bounds.X = select.OptionOffset;
+                bounds.Y += (float)(int)Math.Round((double)((float)index * lineHeight));
+            }
+            else
+                style.BackColor = Color.Transparent;
+            this.DrawText(style, base.Text, bounds);
+        }
+    }
+
+    /// <summary>
+    /// A style is created only when none exists and the option is selected.
+    /// </summary>
+    public void ParseOption(RenderContext context) {
+        this.Text = context.Attributes.ContainsKey("selected");
+        if (this.RootBox != null || !this.Text)
+            return;
+        this.RootBox = new TextStyle2(this, null) {
+            Font = FormElement.FitToParent(),
+            BackColor = Color.LightBlue
+        };
+    }
+
+    public bool Text {
+        get {
+            return this.selected;
+        }
+        set {
+            this.selected = value;
+        }
+    }
+}

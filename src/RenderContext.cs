@@ -1,0 +1,335 @@
+#pragma warning disable 1591, 169
+using GrapeCity.Documents.Text;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+
+// processes tags and attributes
+// controls their look and feel
+/* 
+ Lexer splits the input HTML into tags, attributes, and untagged text
+ Then they are passed to this class.
+*/
+internal class RenderContext
+{
+    private HtmlTokenizer tokenizer;
+    private BoxFactory factory;
+    private float availableWidth;
+
+    public RenderContext(HtmlRoot root)
+    {
+        this.factory = new BoxFactory(root, true);
+        this.tokenizer = new HtmlTokenizer(root.Content);
+    }
+
+    public C1.Util.IFlowDocument Document => this.Owner.ai;
+
+    public HtmlRoot Owner => this.factory.s;
+
+    public TextStyle2 CurrentBox => this.Owner.aj;
+
+    public TextStyle2 ApplyAttributes(TextStyle2 style, Entry entry, string[] names)
+    {
+        Dictionary<BoxFactory.StyleKey, object> styles = new Dictionary<BoxFactory.StyleKey, object>();
+        bool flag = false;
+        float hspace = 0.0f;
+        float vspace = 0.0f;
+        foreach (string name in names)
+        {
+            string value = this.GetAttribute(name);
+            if (value == null && name == "border" && this.Attributes.ContainsKey(name))
+                value = "1";
+            if (value != null)
+            {
+                switch (name)
+                {
+                    case "align":
+                        styles[BoxFactory.StyleKey.q] = BoxFactory.o(value);
+                        break;
+                    case "bgcolor":
+                        styles[BoxFactory.StyleKey.i] = (object)BoxFactory.ag(value);
+                        break;
+                    case "border":
+                        styles[BoxFactory.StyleKey.l] = (object)new BoxSpacing(BoxFactory.aj(value));
+                        break;
+                    case "bordercolor":
+                        styles[BoxFactory.StyleKey.k] = (object)BoxFactory.ag(value);
+                        break;
+                    case "dir":
+                        if (value.ToLower() == "rtl")
+                        {
+                            styles[BoxFactory.StyleKey.y] = (object)true;
+                            break;
+                        }
+                        if (value.ToLower() == "ltr")
+                        {
+                            styles[BoxFactory.StyleKey.y] = (object)false;
+                            break;
+                        }
+                        break;
+                    case "height":
+                        styles[BoxFactory.StyleKey.v] = (object)BoxFactory.aj(value);
+                        break;
+                    case "hspace":
+                        hspace = BoxFactory.aj(value);
+                        styles[BoxFactory.StyleKey.m] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
+                        break;
+                    case "rightmargin":
+                    case "leftmargin":
+                    case "topmargin":
+                    case "bottommargin":
+                        if (!flag)
+                        {
+                            BoxSpacing defaultPadding = style != null ? style.Margin : new BoxSpacing(0.0f);
+                            styles[BoxFactory.StyleKey.n] = (object)BoxFactory.ab(this.Attributes, defaultPadding);
+                            flag = true;
+                            break;
+                        }
+                        break;
+                    case "vspace":
+                        vspace = BoxFactory.aj(value);
+                        styles[BoxFactory.StyleKey.m] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
+                        break;
+                    case "width":
+                        if (value != "auto")
+                        {
+                            if (value.EndsWith("%"))
+                            {
+                                int result;
+
+                                if (int.TryParse(value.Split('%')[0], out result))
+                                {
+                                    float containerWidth = this.AvailableWidth;
+                                    float insets = 0.0f;
+                                    for (Entry parent = entry; parent.a != null; parent = parent.a)
+                                    {
+                                        if ((double)parent.a.x > 0.0)
+                                        {
+                                            containerWidth = parent.a.x;
+                                            break;
+                                        }
+                                        if (parent.a.aj != null)
+                                        {
+                                            insets += parent.a.aj.Border.Left + parent.a.aj.Border.Right + 2f * parent.a.aj.Padding.Horizontal;
+                                        }
+                                    }
+                                    float available = containerWidth - insets;
+                                    if ((double)available > 0.0)
+                                    {
+                                        styles[BoxFactory.StyleKey.u] = (object)(available * result / 100f);
+                                        break;
+                                    }
+                                    break;
+                                }
+                            }
+                            styles[BoxFactory.StyleKey.u] = (object)BoxFactory.aj(value);
+                            break;
+                        }
+                        break;
+                }
+            }
+        }
+        return styles.Count != 0 ? BoxFactory.d(style, entry, styles) : style;
+    }
+
+    public TextStyle2 ResolveBox(TextStyle2 style, Entry entry) => this.ResolveBoxWithTag(style, entry, this.TagName);
+
+    public TextStyle2 ResolveBoxWithTag(TextStyle2 style, Entry entry, string tag) => this.ResolveStyles(style, entry, tag, out Dictionary<BoxFactory.StyleKey, object> _);
+
+    internal TextStyle2 ResolveStyles(
+      TextStyle2 style,
+      Entry entry,
+      string tag,
+      out Dictionary<BoxFactory.StyleKey, object> styles)
+    {
+        if (entry != null && entry.aj != null && entry.aj.Interactive)
+        {
+            TextStyle2 clone = entry.aj.CloneFor(entry, false);
+            clone.Padding = BoxSpacing.Empty;
+            clone.BackColor = Color.Transparent;
+            clone.Picture = null;
+            styles = (Dictionary<BoxFactory.StyleKey, object>)null;
+            return clone;
+        }
+        styles = factory.a(tag);
+        if (entry != null && entry.a != null && entry.a.aj != null && !string.IsNullOrEmpty(entry.a.aj.Name))
+        {
+            string str = entry.a.aj.Name;
+            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("." + str + " " + tag);
+            if (dictionary != null && dictionary.Count > 0)
+                styles = RenderContext.MergeStyles(styles, dictionary);
+        }
+        if (style != null && !string.IsNullOrEmpty(style.Name))
+        {
+            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("." + style.Name + " " + tag);
+            if (dictionary != null && dictionary.Count > 0)
+                styles = RenderContext.MergeStyles(styles, dictionary);
+        }
+        string s1 = this.GetAttribute("class");
+        if (!string.IsNullOrEmpty(s1))
+        {
+            foreach (string c1 in s1.Split(' '))
+            {
+                if (!string.IsNullOrEmpty(c1))
+                {
+                    Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("." + c1);
+                    if (dictionary != null && dictionary.Count > 0)
+                        styles = RenderContext.MergeStyles(styles, dictionary);
+                }
+            }
+        }
+        string s2 = this.GetAttribute("id");
+        if (s2 != null && s2.Length > 0)
+        {
+            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("#" + s2);
+            if (dictionary != null && dictionary.Count > 0)
+                styles = RenderContext.MergeStyles(styles, dictionary);
+        }
+        string s5 = this.GetAttribute("style");
+        if (s5 != null && s5.Length > 0)
+        {
+            Dictionary<BoxFactory.StyleKey, object> dictionary = BoxFactory.j(s5, this.AvailableWidth);
+            if (dictionary != null && dictionary.Count > 0)
+                styles = RenderContext.MergeStyles(styles, dictionary);
+        }
+        if (styles == null && !string.IsNullOrEmpty(s1))
+        {
+            foreach (string className in s1.Split(' '))
+                styles = this.factory.b(entry, tag + "." + className);
+        }
+        if (styles != null && styles.Count > 0)
+            style = BoxFactory.d(style, entry, styles);
+        if (style != null && string.IsNullOrEmpty(style.Name) && !string.IsNullOrEmpty(s1))
+            style.Name = s1;
+        return style;
+    }
+
+    private static Dictionary<BoxFactory.StyleKey, object> MergeStyles(
+      Dictionary<BoxFactory.StyleKey, object> first,
+      Dictionary<BoxFactory.StyleKey, object> second)
+    {
+        Dictionary<BoxFactory.StyleKey, object> dictionary = new Dictionary<BoxFactory.StyleKey, object>();
+        if (first != null)
+        {
+            foreach (BoxFactory.StyleKey key in first.Keys)
+                dictionary[key] = first[key];
+        }
+        foreach (BoxFactory.StyleKey key in second.Keys)
+            dictionary[key] = second[key];
+        return dictionary;
+    }
+
+    public TextStyle2 ApplyFont(TextStyle2 style, Entry entry)
+    {
+        string s1 = this.GetAttribute("face");
+        string s2 = this.GetAttribute("size");
+        string s3 = this.GetAttribute("color");
+        if (s1 == null && s2 == null && s3 == null)
+            return style;
+
+        Dictionary<BoxFactory.StyleKey, object> styles = new Dictionary<BoxFactory.StyleKey, object>();
+        if (s1 != null && s1.Length > 0)
+        {
+            styles[BoxFactory.StyleKey.a] = (object)BoxFactory.q(s1);
+        }
+        if (s2 != null && s2.Length > 0)
+        {
+            float num = BoxFactory.s(s2, style, entry);
+            if ((double)num > 0.0)
+                styles[BoxFactory.StyleKey.b] = (object)num;
+        }
+        if (s3 != null && s3.Length > 0)
+            styles[BoxFactory.StyleKey.h] = (object)BoxFactory.ag(s3);
+        return BoxFactory.d(style, entry, styles);
+    }
+
+    internal object GetStyleValue(string selector, BoxFactory.StyleKey key)
+    {
+        Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a(selector);
+        return dictionary == null || !dictionary.ContainsKey(key) ? (object)null : dictionary[key];
+    }
+
+    public bool IsBreakTag => this.TagName == string.Empty || this.TagName == "br";
+
+    public bool IsVoidTag => this.TagName == string.Empty || this.TagName == "hr" || this.TagName == "br";
+
+    public bool IsBlockElement => ((IList)InlineElement.InlineTagNames).IndexOf(this.TagName) > -1;
+
+    public bool IsInlineElement => ((IList)BlockContainer.BlockTags).IndexOf(this.TagName) > -1;
+
+    public bool IsBlockEndTag => this.TagName.StartsWith("/") && ((IList)InlineElement.InlineTagNames).IndexOf(this.TagName.Substring(1)) > -1;
+
+    public bool IsInlineEndTag => this.TagName.StartsWith("/") && ((IList)BlockContainer.BlockTags).IndexOf(this.TagName.Substring(1)) > -1;
+
+    public bool ConsumeHeadElements()
+    {
+        if (!this.tokenizer.Advance())
+            return false;
+        if (this.tokenizer.TagName == "style")
+        {
+            this.tokenizer.Advance();
+            this.factory.h(this.tokenizer.Text, this.AvailableWidth);
+            this.tokenizer.ReadUntil("/style>", true);
+            this.SkipWhitespace();
+            return this.ConsumeHeadElements();
+        }
+        if (this.tokenizer.TagName == "link")
+        {
+            string s1 = this.GetAttribute("rel");
+            if (s1 != null && string.Compare(s1, "stylesheet", true) == 0)
+            {
+                string s2 = this.GetAttribute("type");
+                if (s2 == null || s2.ToLower().IndexOf("css") > -1)
+                {
+                    string href = this.GetAttribute("href");
+                    this.factory.i(href);
+                }
+            }
+            return this.ConsumeHeadElements();
+        }
+        if (this.tokenizer.TagName == "script" || this.tokenizer.TagName == "title")
+        {
+            this.tokenizer.ReadInnerHtml(true);
+            return this.ConsumeHeadElements();
+        }
+        if (!(this.tokenizer.TagName == "!--") && !(this.tokenizer.TagName == "meta"))
+            return true;
+        this.tokenizer.SkipWhitespace();
+        return this.ConsumeHeadElements();
+    }
+
+    public string TagName => this.tokenizer.TagName;
+
+    public Dictionary<string, object> Attributes => this.tokenizer.Attributes;
+
+    public string GetAttribute(string name) => !this.tokenizer.Attributes.ContainsKey(name) ? (string)null : this.tokenizer.Attributes[name] as string;
+
+    public string RawText => this.tokenizer.Text;
+
+    public string ReadContent(bool trim) => this.tokenizer.GetText(trim);
+
+    public int LineNumber => this.tokenizer.Position;
+
+    public float AvailableWidth
+    {
+        get => this.availableWidth;
+        set => this.availableWidth = value;
+    }
+
+    public bool Advance() => this.tokenizer.IsAtEnd();
+
+    public string ReadUntilTag(bool inclusive = true) => this.tokenizer.ReadUntil((string)null, inclusive);
+
+    public string ReadUntil(string text, bool inclusive = true) => this.tokenizer.ReadUntil(text, inclusive);
+
+    public bool SkipWhitespace() => this.tokenizer.SkipWhitespace();
+
+    public void OnStartTag(string tag)
+    {
+    }
+
+    public void OnEndTag(string tag)
+    {
+    }
+}
