@@ -3,17 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 
-internal interface IProductInfo<out TProduct> where TProduct : ProductBase, new()
-{
-    TProduct Product { get; }
-    string ProductName { get; }
-    string ProductCode { get; }
-    bool IsTrial { get; }
-    bool IsRegistered { get; set; }
-    bool IsValid { get; }
-    DateTime BaseDate { get; }
-}
-
 internal enum DisplayMode
 {
     Off = 0,
@@ -50,26 +39,6 @@ internal enum Direction
     Down = 1,
     Left = 2,
     Right = 3,
-}
-
-internal interface IItemHolder : IDrawable
-{
-    List<Entry> Items { get; }
-}
-
-internal interface IStyled : IDrawable
-{
-    Style Style { get; }
-}
-
-internal interface IHasBorder : IDrawable
-{
-    Border Border { get; }
-}
-
-internal interface IHasShading : IDrawable
-{
-    IBlockContent Shading { get; }
 }
 
 [Flags]
@@ -187,14 +156,6 @@ internal enum Grade
     Grade2 = 2,
 }
 
-internal interface IEntryStore : IEntryHost, IDrawable
-{
-    List<Entry> Entries { get; }
-    bool IsDirty { get; set; }
-    void Add(Entry entry);
-    void Set(string name, TextStyle2 style);
-}
-
 internal enum Rank
 {
     Rank0 = 0,
@@ -219,11 +180,6 @@ internal enum Level
     Level7 = 7,
     Level8 = 8,
     Level9 = 9,
-}
-
-internal interface IEntryOwner : IEntryHost, IDrawable
-{
-    IEntryStore Store { get; }
 }
 
 internal enum Category : byte
@@ -312,11 +268,6 @@ internal interface IDataSink
 {
     void Submit(string[] values);
     void Fetch(out string value);
-}
-
-internal interface IRtfItemList : C1.Word.Objects.IRtfContent, IEnumerable
-{
-    bool TryAdd(RtfReader reader);
 }
 
 [Flags]

@@ -37,6 +37,22 @@ namespace C1.Util
     }
 
     /// <summary>
+    /// Defines the clipping contract of a drawing surface.
+    /// </summary>
+    public interface IRendering
+    {
+        /// <summary>
+        /// Pushes a new clipping rectangle.
+        /// </summary>
+        void PushClipRect(double x, double y, double width, double height);
+
+        /// <summary>
+        /// Restores the clipping region in force before the last push.
+        /// </summary>
+        void PopClip();
+    }
+
+    /// <summary>
     /// Defines contract for creating flowing documents.
     /// </summary>
     public interface IFlowDocument : IRendering
