@@ -76,7 +76,7 @@ namespace C1.Pdf
 
         public override int GetHashCode()
         {
-            return base.GetHashCode() + (int)this.Blend + (int)(100f * this.StrokeOpacity) + (int)(100f * this.FillOpacity);
+            return (int)this.Blend + (int)(100f * this.StrokeOpacity) + (int)(100f * this.FillOpacity);
         }
 
         public override bool Equals(object obj)
