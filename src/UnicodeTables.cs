@@ -812,14 +812,14 @@ internal static class UnicodeTables
     int fromCharacter = UnicodeTables.s_bidiClassProp.FindIndex(character);
     if (fromCharacter < 0)
       return false;
-    return (int) UnicodeTables.s_bidiClassProp.Entries[fromCharacter].property == 13;
+    return (int) UnicodeTables.s_bidiClassProp.Entries[fromCharacter].Primary == 13;
   }
 
   internal static BidiClass GetBidiClass(int character)
   {
     int fromCharacter = UnicodeTables.s_bidiClassProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (BidiClass) UnicodeTables.s_bidiClassProp.Entries[fromCharacter].property;
+      return (BidiClass) UnicodeTables.s_bidiClassProp.Entries[fromCharacter].Primary;
     if (character >= 1536 && character <= 2303 && (character <= 1983 || character >= 2208 || character >= 2144 && character <= 2159) || (character >= 64336 && character <= 65279 && (character <= 64975 || character >= 65136 || character >= 65008 && character <= 65023) || (character & 130816) == 126464))
       return BidiClass.AL;
     return character >= 1984 && character <= 2143 || character >= 124928 && character <= 126463 || (character >= 1424 && character <= 1535 || character >= 2160 && character <= 2207 || character >= 64285 && character <= 64335 || (character & 129024) == 67584) || (character & 130816) == 126720 ? BidiClass.R : (character >= 8352 && character <= 8399 ? BidiClass.ET : (UnicodeTables.IsNoncharacter(character) || UnicodeTables.IsDefaultIgnorable(character) ? BidiClass.BN : BidiClass.L));
@@ -836,7 +836,7 @@ internal static class UnicodeTables
   {
     int fromCharacter = UnicodeTables.s_joiningGroupProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (JoiningGroup) UnicodeTables.s_joiningGroupProp.Entries[fromCharacter].property;
+      return (JoiningGroup) UnicodeTables.s_joiningGroupProp.Entries[fromCharacter].Primary;
     return JoiningGroup.No_Joining_Group;
   }
 
@@ -844,7 +844,7 @@ internal static class UnicodeTables
   {
     int fromCharacter = UnicodeTables.s_joiningTypeProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (JoiningType) UnicodeTables.s_joiningTypeProp.Entries[fromCharacter].property;
+      return (JoiningType) UnicodeTables.s_joiningTypeProp.Entries[fromCharacter].Primary;
     return JoiningType.U;
   }
 
@@ -868,7 +868,7 @@ internal static class UnicodeTables
   {
     int fromCharacter = UnicodeTables.s_graphemeBreakProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (Stage) UnicodeTables.s_graphemeBreakProp.Entries[fromCharacter].property;
+      return (Stage) UnicodeTables.s_graphemeBreakProp.Entries[fromCharacter].Primary;
     return Stage.Stage16;
   }
 
@@ -876,7 +876,7 @@ internal static class UnicodeTables
   {
     int fromCharacter = UnicodeTables.s_wordBreakProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (Phase) UnicodeTables.s_wordBreakProp.Entries[fromCharacter].property;
+      return (Phase) UnicodeTables.s_wordBreakProp.Entries[fromCharacter].Primary;
     return Phase.Phase20;
   }
 
@@ -894,7 +894,7 @@ internal static class UnicodeTables
   {
     int fromCharacter = UnicodeTables.s_scriptExtensionProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (ScriptExtension) UnicodeTables.s_scriptExtensionProp.Entries[fromCharacter].property;
+      return (ScriptExtension) UnicodeTables.s_scriptExtensionProp.Entries[fromCharacter].Primary;
     return ScriptExtension.NoExtension;
   }
 
@@ -907,7 +907,7 @@ internal static class UnicodeTables
   {
     int fromCharacter = UnicodeTables.s_scriptProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return UnicodeTables.s_scriptCodeArray[(int) UnicodeTables.s_scriptProp.Entries[fromCharacter].property];
+      return UnicodeTables.s_scriptCodeArray[(int) UnicodeTables.s_scriptProp.Entries[fromCharacter].Primary];
     return ScriptCode.Unknown;
   }
 
@@ -915,7 +915,7 @@ internal static class UnicodeTables
   {
     int fromCharacter = UnicodeTables.s_verticalOrientationProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (VerticalOrientation) UnicodeTables.s_verticalOrientationProp.Entries[fromCharacter].property;
+      return (VerticalOrientation) UnicodeTables.s_verticalOrientationProp.Entries[fromCharacter].Primary;
     return UnicodeTables.s_nonCharArray.Contains(character) ? VerticalOrientation.U : VerticalOrientation.R;
   }
 

@@ -33,23 +33,23 @@ namespace C1.Util
 
             if (metrics.IsEmpty)
             {
-                if (!this.aew || this.aex == null)
+                if (!this.isSymbolCmap || this.symbolMap == null)
                 {
-                    if (this.aey != null && this.aey.TryGetValue(ch, out uv))
+                    if (this.fallbackMap != null && this.fallbackMap.TryGetValue(ch, out uv))
                     {
                         metrics = new GlyphMetrics() { Char = ch, Index = (char)uv, Width = this.GetGlyphWidth(uv) };
                     }
                 }
             }
 
-            if (metrics.IsEmpty && this.aex != null)
+            if (metrics.IsEmpty && this.symbolMap != null)
             {
                 // Use the second map as a last resort.
-                if (this.aex.TryGetValue(ch, out uv))
+                if (this.symbolMap.TryGetValue(ch, out uv))
                 {
                     metrics = new GlyphMetrics() { Char = ch, Index = (char)uv, Width = this.GetGlyphWidth(uv) };
                 }
-                else if (this.aew)
+                else if (this.isSymbolCmap)
                 {
                     ushort surrogatedChar;
                     if (ch <= 0xff)
@@ -61,7 +61,7 @@ namespace C1.Util
                         surrogatedChar = (ushort)(ch & 0x0fff);
                     }
 
-                    if (this.aex.TryGetValue(surrogatedChar, out uv))
+                    if (this.symbolMap.TryGetValue(surrogatedChar, out uv))
                     {
                         metrics = new GlyphMetrics() { Char = ch, Index = (char)uv, Width = this.GetGlyphWidth(uv) };
                     }
@@ -124,17 +124,17 @@ namespace C1.Util
             if (this.CanEmbed && this.CanSubset)
             {
                 Dictionary<ushort, ushort> characterMap = null;
-                if (!this.IsFontSpecific || aex == null)
+                if (!this.IsFontSpecific || symbolMap == null)
                 {
-                    if (this.aey != null)
+                    if (this.fallbackMap != null)
                     {
-                        characterMap = this.aey;
+                        characterMap = this.fallbackMap;
                     }
                 }
 
-                if (characterMap == null && this.aex != null)
+                if (characterMap == null && this.symbolMap != null)
                 {
-                    characterMap = this.aex;
+                    characterMap = this.symbolMap;
                 }
 
                 if (characterMap != null)
@@ -271,7 +271,7 @@ namespace C1.Util
         /// <value>The number of code points in the text after shaping.</value>
         public int CodePointCount
         {
-            get { return this.agd; }
+            get { return this.codePointTotal; }
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace C1.Util
         /// <value>The code points in the text after shaping.</value>
         public int[] CodePoints
         {
-            get { return this.afp; }
+            get { return this.codePointBuffer; }
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace C1.Util
         /// <value>Units per EM.</value>
         public int UnitsPerEm
         {
-            get { return this.adt; }
+            get { return this.unitsPerEm; }
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace C1.Util
         /// <value>An array of <see cref="GlyphInfo"/> that specify text display order.</value>
         public GlyphInfo[] ClusterMap
         {
-            get { return this.agc; }
+            get { return this.glyphList; }
         }
 
         internal static int CountCodePoints(string a)
@@ -392,25 +392,25 @@ namespace C1.Util
 
         private void EnsureCodePointAndTextFormatArraysCapacity()
         {
-            int[] arrayZ = this.afp;
-            int num = agd;
+            int[] arrayZ = this.codePointBuffer;
+            int num = codePointTotal;
             if (arrayZ == null || arrayZ.Length < num)
             {
                 num = RoundUpCapacity(num);
-                this.afp = new int[num];
-                this.afr = new TextFormat[num];
-                this.afs = new BidiClass[num];
-                this.aft = new byte[num];
+                this.codePointBuffer = new int[num];
+                this.textFormats = new TextFormat[num];
+                this.bidiClasses = new BidiClass[num];
+                this.embeddingLevels = new byte[num];
                 int num2 = BitWordCount(num);
-                this.afu = new uint[num2];
-                this.afv = new uint[num2];
+                this.lineBreakBits = new uint[num2];
+                this.reserveBits = new uint[num2];
                 this.afw = new GeneralCategory[num];
-                this.afx = new CodePointFlags[num];
+                this.codePointFlags = new CodePointFlags[num];
                 this.afy = new byte[num];
-                this.afz = new ScriptCode[num];
-                this.aga = new ScriptExtension[num];
-                this.agb = new ScriptTag[num];
-                this.agc = new GlyphInfo[num];
+                this.scriptCodes = new ScriptCode[num];
+                this.scriptExtensions = new ScriptExtension[num];
+                this.scriptTags = new ScriptTag[num];
+                this.glyphList = new GlyphInfo[num];
             }
         }
 
@@ -445,8 +445,8 @@ namespace C1.Util
 
         private void OnGetGeneralCategory()
         {
-            int cpCount = this.agd;
-            int[] codePoints = this.afp;
+            int cpCount = this.codePointTotal;
+            int[] codePoints = this.codePointBuffer;
             GeneralCategory[] chMajorCategories = this.afw;
 
             for (int i = 0; i < cpCount; ++i)
@@ -457,18 +457,18 @@ namespace C1.Util
 
         private void OnContextualize()
         {
-            CodePointFlags[] cpFlags = this.afx;
-            int[] codePoints = this.afp;
-            TextFormat[] formatRuns = this.afr;
+            CodePointFlags[] cpFlags = this.codePointFlags;
+            int[] codePoints = this.codePointBuffer;
+            TextFormat[] formatRuns = this.textFormats;
 
-            int cpCount = this.agd;
+            int cpCount = this.codePointTotal;
             int codePoint = codePoints[0];
 
             int consecutiveRIs = 0;
             Stage grapheme = UnicodeTables.GetGraphemeBreak(codePoint);
             Phase word = UnicodeTables.GetWordBreak(codePoint);
             Phase previousWord = Phase.Phase20;
-            bool isVertical = this.agg;
+            bool isVertical = this.isVertical;
             bool pictographicSeen = false;
             CodePointFlags cpFlag = GetCpFlag(codePoint);
             if (isVertical)
@@ -782,9 +782,9 @@ namespace C1.Util
         /// <param name="format">The text format.</param>
         public void Shaping(string text, bool vertical, bool rightToLeft, TextFormat format)
         {
-            this.agg = vertical;
+            this.isVertical = vertical;
             this.afq = format;
-            this.agh = rightToLeft;
+            this.isRightToLeft = rightToLeft;
             this.RecalculateGlyphs(text);
         }
 
@@ -794,35 +794,35 @@ namespace C1.Util
         /// <param name="text">The text.</param>
         public void RecalculateGlyphs(string text)
         {
-            this.age = 0;
+            this.glyphCount = 0;
             this.agp = new short[127];
-            this.agr = new ShapingRecord[63];
-            this.agq = new List<ShapingLigature>();
+            this.shapingRecords = new ShapingRecord[63];
+            this.pendingLigatures = new List<ShapingLigature>();
 
-            if (this.agc != null)
+            if (this.glyphList != null)
             {
-                int length = this.agc.Length;
+                int length = this.glyphList.Length;
 
-                Array.Clear(this.afr, 0, length);
-                Array.Clear(this.agc, 0, length);
+                Array.Clear(this.textFormats, 0, length);
+                Array.Clear(this.glyphList, 0, length);
             }
 
-            this.agd = CountCodePoints(text);
-            if (this.agd == 0)
+            this.codePointTotal = CountCodePoints(text);
+            if (this.codePointTotal == 0)
             {
                 return;
             }
 
             this.EnsureCodePointAndTextFormatArraysCapacity();
-            FillCodePoints(text, this.afp, 0);
-            for (int i = 0; i < this.agd; ++i)
+            FillCodePoints(text, this.codePointBuffer, 0);
+            for (int i = 0; i < this.codePointTotal; ++i)
             {
-                this.afr[i] = this.afq;
+                this.textFormats[i] = this.afq;
             }
 
             this.OnGetBidiClasses();
             this.OnResolveEmbeddingLevels();
-            if (this.agd == 0)
+            if (this.codePointTotal == 0)
             {
                 return;
             }
@@ -830,44 +830,48 @@ namespace C1.Util
             this.OnGetBidiBrackets();
             this.OnGetGeneralCategory();
             this.OnContextualize();
-            ResolveAmbiguousEastAsianWidths(this.afx, this.agd);
+            ResolveAmbiguousEastAsianWidths(this.codePointFlags, this.codePointTotal);
             this.OnAnalyzeLineBreaking();
-            this.OnGetScriptExtensions();
-            this.OnIsolateCommonAndInherited(this.afz, this.agd);
-            this.OnAssignScriptTags();
+            this.FillScriptCodes();
+            this.AssignScriptCodes();
+            this.ResolveScriptRuns(this.scriptCodes, this.codePointTotal);
+            this.FillScriptTags();
+            this.AssignScriptTags();
             this.OnIsolateScriptExtensions();
             this.OnIsolateFdlIgnorables();
             this.OnResolveGeneralEmojiPresentationCombinations();
-            this.OnGetGlyphCoverages();
+            this.BuildGlyphRuns();
+            this.LayoutRuns();
+            this.ApplyPositioning();
 
             List<int> newCodepoints = new List<int>();
             List<GlyphInfo> newClusterMap = new List<GlyphInfo>();
-            for (GlyphInfo a2 = this.agc[0]; a2 != null; a2 = a2.NextGlyph)
+            for (GlyphInfo a2 = this.glyphList[0]; a2 != null; a2 = a2.NextGlyph)
             {
                 a2.Structize();
                 newClusterMap.Add(a2);
                 int cpIndex = a2.CodePointIndex;
-                if (cpIndex >= 0 && cpIndex < afp.Length)
+                if (cpIndex >= 0 && cpIndex < codePointBuffer.Length)
                 {
-                    newCodepoints.Add(afp[cpIndex]);
+                    newCodepoints.Add(codePointBuffer[cpIndex]);
                 }
             }
 
-            this.agd = newClusterMap.Count;
+            this.codePointTotal = newClusterMap.Count;
 
-            Array.Clear(this.agc, 0, this.agc.Length);
-            Array.Copy(newClusterMap.ToArray(), this.agc, this.agd);
+            Array.Clear(this.glyphList, 0, this.glyphList.Length);
+            Array.Copy(newClusterMap.ToArray(), this.glyphList, this.codePointTotal);
 
-            Array.Clear(this.afp, 0, this.afp.Length);
-            Array.Copy(newCodepoints.ToArray(), this.afp, this.agd);
+            Array.Clear(this.codePointBuffer, 0, this.codePointBuffer.Length);
+            Array.Copy(newCodepoints.ToArray(), this.codePointBuffer, this.codePointTotal);
         }
 
         private void OnGetBidiClasses()
         {
-            BidiClass[] chBidiClasses = this.afs;
-            int[] codePoints = this.afp;
+            BidiClass[] chBidiClasses = this.bidiClasses;
+            int[] codePoints = this.codePointBuffer;
 
-            int cpCount = this.agd;
+            int cpCount = this.codePointTotal;
             for (int i = 0; i < cpCount; ++i)
             {
                 chBidiClasses[i] = UnicodeTables.GetBidiClass(codePoints[i]);
@@ -876,13 +880,13 @@ namespace C1.Util
 
         private void OnResolveEmbeddingLevels()
         {
-            BidiClass[] chBidiClasses = this.afs;
+            BidiClass[] chBidiClasses = this.bidiClasses;
 
             int paraStart = 0;
-            byte paragraphDefaultLevel = (byte)(this.agh ? 1 : 0);
+            byte paragraphDefaultLevel = (byte)(this.isRightToLeft ? 1 : 0);
 
             int i = 0;
-            for (; i < this.agd; ++i)
+            for (; i < this.codePointTotal; ++i)
             {
                 if (chBidiClasses[i] == BidiClass.B)
                 {
@@ -891,7 +895,7 @@ namespace C1.Util
                         this.OnHandleParagraph(paraStart, i);
                     }
 
-                    this.aft[i] = paragraphDefaultLevel;
+                    this.embeddingLevels[i] = paragraphDefaultLevel;
                     paraStart = i + 1;
                 }
             }
@@ -906,12 +910,12 @@ namespace C1.Util
 
         private bool OnDetermineParagraphLevel(int left, int right)
         {
-            BidiClass[] chBidiClasses = this.afs;
-            byte[] chEmbeddingLevels = this.aft;
+            BidiClass[] chBidiClasses = this.bidiClasses;
+            byte[] chEmbeddingLevels = this.embeddingLevels;
             int i;
             BidiClass p;
 
-            if (!this.agh)
+            if (!this.isRightToLeft)
             {
                 for (i = left; i < right; ++i)
                 {
@@ -990,15 +994,15 @@ namespace C1.Util
 
         private void OnHandleParagraph(int left, int right)
         {
-            BidiClass[] chBidiClasses = this.afs;
-            byte[] chEmbeddingLevels = this.aft;
+            BidiClass[] chBidiClasses = this.bidiClasses;
+            byte[] chEmbeddingLevels = this.embeddingLevels;
             short[] levels = this.agp;
 
             int overflowIsolateCount = 0;
             int overflowEmbeddingCount = 0;
             int validIsolateCount = 0;
             int stackTop = 1;
-            levels[0] = (short)(this.agh ? 1 : 0);
+            levels[0] = (short)(this.isRightToLeft ? 1 : 0);
             for (int i = left; i < right; ++i)
             {
                 BidiClass c = chBidiClasses[i];
@@ -1234,7 +1238,7 @@ namespace C1.Util
 
         private bool OnFsiIsolatedIsRightToLeft(int left, int right)
         {
-            BidiClass[] chBidiClasses = this.afs;
+            BidiClass[] chBidiClasses = this.bidiClasses;
             int isolateCount = 0;
 
             for (; left < right; ++left)
@@ -1286,14 +1290,14 @@ namespace C1.Util
 
         private void OnResetTextLevel()
         {
-            BidiClass[] chBidiClasses = this.afs;
-            byte[] chEmbeddingLevels = this.aft;
-            int[] codePoints = this.afp;
-            TextFormat[] formatRuns = this.afr;
+            BidiClass[] chBidiClasses = this.bidiClasses;
+            byte[] chEmbeddingLevels = this.embeddingLevels;
+            int[] codePoints = this.codePointBuffer;
+            TextFormat[] formatRuns = this.textFormats;
 
             int overwriteOffset = 0;
             int i = 0;
-            while (i < this.agd)
+            while (i < this.codePointTotal)
             {
                 switch (chBidiClasses[i])
                 {
@@ -1320,28 +1324,28 @@ namespace C1.Util
                 }
             }
 
-            this.agd = overwriteOffset;
+            this.codePointTotal = overwriteOffset;
         }
 
         private void OnGetBidiBrackets()
         {
-            BidiClass[] chBidiClasses = this.afs;
-            uint[] bidiBrackets = this.afu;
-            BitSetHelper.ClearWords(bidiBrackets, this.agd);
+            BidiClass[] chBidiClasses = this.bidiClasses;
+            uint[] bidiBrackets = this.lineBreakBits;
+            BitSetHelper.ClearWords(bidiBrackets, this.codePointTotal);
             int i = 0;
             int left = 0;
-            for (; i < this.agd; ++i)
+            for (; i < this.codePointTotal; ++i)
             {
                 if (chBidiClasses[i] == BidiClass.B)
                 {
                     if (left < i)
                     {
-                        this.OnGetPairedBracket(left, i);
+                        this.ResolveBidiRun(left, i);
                         for (int right = left + 1; right < i; ++right)
                         {
                             if (BitSetHelper.TestBit(bidiBrackets, right) == false)
                             {
-                                this.OnGetPairedBracket(right, i);
+                                this.ResolveBidiRun(right, i);
                             }
                         }
                     }
@@ -1352,12 +1356,12 @@ namespace C1.Util
 
             if (left < i)
             {
-                this.OnGetPairedBracket(left, i);
+                this.ResolveBidiRun(left, i);
                 for (int right = left + 1; right < i; ++right)
                 {
                     if (BitSetHelper.TestBit(bidiBrackets, right) == false)
                     {
-                        this.OnGetPairedBracket(right, i);
+                        this.ResolveBidiRun(right, i);
                     }
                 }
             }

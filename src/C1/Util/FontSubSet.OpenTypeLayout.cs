@@ -33,7 +33,7 @@ namespace C1.Util
 		/// Lookup list addressed by lookup-list index; ApplyPositioning walks it in ascending index
 		/// order, and contextual records index into it directly after a bounds check.
 		/// </summary>
-		private List<Lookup> lookupEntries;
+		private List<Lookup> lookupEntries = new List<Lookup>();
 		/// <summary>
 		/// Contextual lookups whose nested records are being applied right now; membership is added
 		/// before nested calls and removed in a finally block, so a lookup that reaches itself
@@ -349,11 +349,11 @@ namespace C1.Util
 
 			switch (lookup.LookupType)
 			{
-				case LookupType.Single:
+				case LookupType.SingleAdjustment:
 					glyph = ApplySingleSubstitution(glyph, lookup);
 					break;
 
-				case LookupType.Pair:
+				case LookupType.PairAdjustment:
 					glyph = ApplyPairAdjustment(glyph, lookup);
 					break;
 
@@ -361,23 +361,23 @@ namespace C1.Util
 					glyph = ApplyCursiveAttachment(glyph, lookup);
 					break;
 
-				case LookupType.MarkToBase:
+				case LookupType.MarkToBaseAttachment:
 					glyph = ApplyMarkToBaseAttachment(glyph, lookup);
 					break;
 
-				case LookupType.MarkToLigature:
+				case LookupType.MarkToLigatureAttachment:
 					glyph = ApplyMarkToLigatureAttachment(glyph, lookup);
 					break;
 
-				case LookupType.MarkToMark:
+				case LookupType.MarkToMarkAttachment:
 					glyph = ApplyMarkToMarkAttachment(glyph, lookup);
 					break;
 
-				case LookupType.ContextualPositioning:
+				case LookupType.ContextPositioning:
 					glyph = ApplyContextLookup(glyph, lookup);
 					break;
 
-				case LookupType.ChainedContextualPositioning:
+				case LookupType.ChainedContextPositioning:
 					glyph = ApplyChainContextLookup(glyph, lookup);
 					break;
 

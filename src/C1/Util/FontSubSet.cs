@@ -60,7 +60,7 @@ namespace C1.Util
       }
     }
 
-    private static AnchorTable ReadAnchor(long offset, BinaryReader reader)
+    internal static AnchorTable ReadAnchor(long offset, BinaryReader reader)
     {
       long savedPosition = reader.BaseStream.Position;
       reader.BaseStream.Position = offset;
@@ -413,6 +413,7 @@ namespace C1.Util
         if (reader.ReadInt16() != 1)
           return;
         LookupType extensionType = (LookupType)reader.ReadUInt16();
+        lookupEntries[lookupEntries.Count - 1].LookupType = extensionType;
         int extensionOffset = reader.ReadInt32();
         ReadLookupSubtable(extensionType, offset + extensionOffset, reader);
       }
@@ -528,6 +529,7 @@ namespace C1.Util
           for (int tableIndex = 0; tableIndex < tableCount; tableIndex++)
           {
             kernSubtables[tableIndex] = KernSubtable.a(subtableOffset, reader);
+            reader.BaseStream.Position = subtableOffset;
             reader.ReadUInt16();
             subtableOffset += reader.ReadUInt16();
             if (subtableOffset >= stream.Length)
@@ -571,15 +573,13 @@ namespace C1.Util
           int valueCount = reader.ReadUInt16();
           if (valueCount > 0)
           {
-            reader.ReadByte();
-            glyphClasses = new GlyphClass[glyphCount];
+            glyphClasses = new GlyphClass[numGlyphs];
             for (int valueIndex = 0; valueIndex < valueCount; valueIndex++)
             {
               int glyph = startGlyph + valueIndex;
-              GlyphClass glyphClass = (GlyphClass)reader.ReadByte();
+              GlyphClass glyphClass = (GlyphClass)reader.ReadUInt16();
               if (glyph < glyphClasses.Length)
                 glyphClasses[glyph] = glyphClass;
-              reader.ReadByte();
             }
             return;
           }
@@ -589,7 +589,7 @@ namespace C1.Util
           int rangeCount = reader.ReadUInt16();
           if (rangeCount > 0)
           {
-            glyphClasses = new GlyphClass[glyphCount];
+            glyphClasses = new GlyphClass[numGlyphs];
             for (int rangeIndex = 0; rangeIndex < rangeCount; rangeIndex++)
             {
               ushort startGlyph = reader.ReadUInt16();
@@ -662,7 +662,7 @@ namespace C1.Util
             int version = reader.ReadInt32();
             if (version == 65536 || version == 20480)
             {
-              glyphCount = reader.ReadUInt16();
+              numGlyphs = reader.ReadUInt16();
             }
           }
         }
@@ -701,16 +701,10 @@ namespace C1.Util
             reader.BaseStream.Position += 20L;
             familyClass = reader.ReadUInt16();
             panose = reader.ReadBytes(10);
-            if (os2Version == 0)
-            {
-              reader.BaseStream.Position += 10L;
-            }
-            else
-            {
-              reader.BaseStream.Position += 22L;
-            }
+            reader.BaseStream.Position += 20L;
             fsSelection = reader.ReadUInt16();
             firstCharIndex = reader.ReadUInt16();
+            reader.BaseStream.Position += 2L;
             typoAscender = reader.ReadInt16();
             typoDescender = reader.ReadInt16();
             short typoLineGap = reader.ReadInt16();

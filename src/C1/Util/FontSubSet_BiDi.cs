@@ -1107,7 +1107,7 @@ namespace C1.Util
 			ushort gid;
 			// Bidi controls map to the space glyph with no advance.
 			if (!UnicodeTables.IsBidiControl(cp))
-				gid = fontSubSet.GetMetrics((char)cp, false).Index;
+				gid = (cp > 0xFFFF ? fontSubSet.GetMetrics((char)(0xD7C0 + (cp >> 10)), (char)(0xDC00 | (cp & 0x3FF))) : fontSubSet.GetMetrics((char)cp, false)).Index;
 			else
 			{
 				glyph.Flags |= GlyphFlags.NoAdvance;
