@@ -1,0 +1,170 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using C1.Pdf;
+using C1.Util;
+using GrapeCity.Documents.Drawing;
+using GrapeCity.Documents.Imaging;
+using UglyToad.PdfPig;
+using Xunit;
+using Font = C1.Util.Font;
+using Image = GrapeCity.Documents.Drawing.Image;
+
+namespace C1.Word.Tests
+{
+    public class PdfTests
+    {
+        internal static byte[] Save(C1PdfDocument pdf)
+        {
+            var ms = new MemoryStream();
+            pdf.Save(ms, ".pdf");
+            return ms.ToArray();
+        }
+
+        internal static string[] PageTexts(byte[] data)
+        {
+            using (var doc = PdfDocument.Open(data))
+                return doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))).ToArray();
+        }
+
+        // qpdf --check, where qpdf is installed (.ci/run installs it).
+        internal static void AssertValid(byte[] data)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, data);
+            var p = Process.Start(new ProcessStartInfo("qpdf", "--check " + file) { RedirectStandardOutput = true });
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            File.Delete(file);
+            Assert.True(p.ExitCode == 0, output);
+        }
+
+        private static Image MakeImage(bool jpeg)
+        {
+            var bitmap = new GcBitmap(40, 20);
+            using (var g = new GcGraphics(bitmap))
+                g.FillRectangle(new RectangleF(0, 0, 20, 20), Color.Red);
+            if (!jpeg)
+                return bitmap.ToImage();
+            var ms = new MemoryStream();
+            bitmap.SaveAsJpeg(ms, null, 90);
+            return Image.FromBytes(ms.ToArray(), 0);
+        }
+
+        [Fact]
+        public void TwoPagesOfTextAndShapesAreValidAndTextExtracts()
+        {
+            var pdf = new C1PdfDocument();
+            pdf.DrawString("Wrapped text that runs over several lines of the box", new Font("Arial", 12), Color.Navy, new RectangleF(72, 72, 120, 200));
+            pdf.DrawString("Centred", new Font("Times New Roman", 20, FontStyle.Bold), Color.DarkRed,
+                new RectangleF(72, 300, 400, 40), new StringFormat { Alignment = HorizontalAlignment.Center });
+            pdf.NewPage();
+            var pen = new Pen(Color.Black, 2);
+            pdf.DrawLine(pen, 72, 72, 300, 72);
+            pdf.FillEllipse(Color.FromArgb(128, Color.Red), new RectangleF(200, 100, 100, 60));
+            pdf.FillPolygon(Color.Green, new[] { new PointF(72, 200), new PointF(150, 260), new PointF(72, 260) });
+            pdf.DrawBeziers(pen, new[] { new PointF(200, 200), new PointF(240, 150), new PointF(280, 300), new PointF(320, 200) });
+            pdf.FillPie(Color.Orange, new RectangleF(350, 100, 100, 100), 0, 90);
+            byte[] data = Save(pdf);
+
+            AssertValid(data);
+            string[] pages = PageTexts(data);
+            Assert.Equal(2, pages.Length);
+            Assert.Equal("Wrapped text that runs over several lines of the box Centred", pages[0]);
+            using (var doc = PdfDocument.Open(data))
+            {
+                var words = doc.GetPage(1).GetWords().ToArray();
+                Assert.True(words.Select(w => Math.Round(w.BoundingBox.Bottom)).Distinct().Count() > 3, "wrapped onto lines");
+                var centred = words.Last().BoundingBox;
+                Assert.InRange((centred.Left + centred.Right) / 2, 267, 277);
+                Assert.Contains("CIDFontType2", Encoding.ASCII.GetString(data));
+            }
+        }
+
+        [Fact]
+        public void MeasureStringGrowsWithTextAndSizeAndWraps()
+        {
+            var pdf = new C1PdfDocument();
+            var font = new Font("Arial", 12);
+            SizeF one = pdf.MeasureString("Hello world", font);
+            Assert.True(pdf.MeasureString("Hello world, hello", font).Width > one.Width);
+            Assert.True(pdf.MeasureString("Hello world", new Font("Arial", 24)).Width > one.Width * 1.9);
+            SizeF wrapped = pdf.MeasureString("Hello world hello world hello world", font, 80);
+            Assert.True(wrapped.Height >= 3 * one.Height);
+            Assert.True(wrapped.Width <= 80);
+        }
+
+        [Fact]
+        public void ImagesAreAlignedAndScaled()
+        {
+            var pdf = new C1PdfDocument();
+            pdf.DrawImage(MakeImage(false), new RectangleF(100, 100, 200, 200), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
+            pdf.DrawImage(MakeImage(true), new RectangleF(100, 400, 200, 100), ContentAlignment.BottomRight, ImageSizeMode.Clip);
+            byte[] data = Save(pdf);
+            AssertValid(data);
+            using (var doc = PdfDocument.Open(data))
+            {
+                var page = doc.GetPage(1);
+                var images = page.GetImages().OrderBy(i => -i.Bounds.Top).ToArray();
+                Assert.Equal(2, images.Length);
+                // Scaled 40x20 into 200x200: 200x100, centred vertically (user y 150..250).
+                Assert.Equal(200, images[0].Bounds.Width, 1);
+                Assert.Equal(100, images[0].Bounds.Height, 1);
+                Assert.Equal(page.Height - 150, images[0].Bounds.Top, 1);
+                // Natural size (40x20 pixels at 96 dpi is 30x15 points) at the bottom right.
+                Assert.Equal(300, images[1].Bounds.Right, 1);
+                Assert.Equal(page.Height - 500, images[1].Bounds.Bottom, 1);
+                Assert.Contains("/SMask", Encoding.ASCII.GetString(data));
+                Assert.Contains("/DCTDecode", Encoding.ASCII.GetString(data));
+            }
+        }
+
+        [Fact]
+        public void CompressionKeepsTextAndOpacityStatesAreShared()
+        {
+            byte[] Make(bool compress)
+            {
+                var pdf = new C1PdfDocument();
+                pdf.Compression = compress ? CompressionLevel.BestCompression : CompressionLevel.NoCompression;
+                pdf.DrawString("Same text", new Font("Arial", 12), Color.Black, new PointF(72, 72));
+                pdf.FillRectangle(Color.FromArgb(100, Color.Red), new RectangleF(72, 100, 50, 50));
+                pdf.FillRectangle(Color.FromArgb(100, Color.Blue), new RectangleF(72, 200, 50, 50));
+                pdf.FillRectangle(Color.FromArgb(200, Color.Blue), new RectangleF(72, 300, 50, 50));
+                return Save(pdf);
+            }
+            byte[] plain = Make(false), packed = Make(true);
+            Assert.Equal(PageTexts(plain), PageTexts(packed));
+            Assert.True(packed.Length < plain.Length);
+            string s = Encoding.ASCII.GetString(plain);
+            Assert.Equal(2, s.Split("/Type /ExtGState").Length - 1);
+        }
+
+        [Fact]
+        public void SvgShapesAreDrawnInTheirColours()
+        {
+            var pdf = new C1PdfDocument();
+            pdf.Compression = CompressionLevel.NoCompression;
+            pdf.DrawSvg("<svg viewBox='0 0 100 100'><rect x='0' y='0' width='50' height='50' fill='blue'/>" +
+                "<circle cx='75' cy='75' r='20' fill='#ff0000' stroke='black'/><path d='M0 100 L50 60 Q70 90 100 100 Z' fill='lime'/></svg>",
+                new RectangleF(100, 100, 200, 200));
+            string s = Encoding.ASCII.GetString(Save(pdf));
+            Assert.Contains("0 0 1 rg", s);
+            Assert.Contains("1 0 0 rg", s);
+            Assert.Contains("0 1 0 rg", s);
+            // The 50x50 rect of the 100x100 view box fills the top-left quarter of the 200pt square.
+            Assert.Contains("100 692 m\n200 692 l\n200 592 l", s.Replace("\r\n", "\n"));
+        }
+
+        [Fact]
+        public void BadBeziersAndUnknownExtensionGiveTheLibraryError()
+        {
+            var pdf = new C1PdfDocument();
+            var ex = Assert.Throws<ArgumentException>(() => pdf.DrawBeziers(new Pen(Color.Black), new PointF[5]));
+            Assert.Equal(Strings.Errors.BeziersRequires, ex.Message);
+            Assert.Throws<NotSupportedException>(() => pdf.Save(new MemoryStream(), ".docx"));
+        }
+    }
+}
