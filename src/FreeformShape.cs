@@ -9,7 +9,7 @@ internal class FreeformShape : RtfShape
     private List<PathPoint> shapeLines;
 
     internal FreeformShape(RtfObject owner)
-        : base(owner, Code.Line)
+        : base(owner, Code.Freeform)
     {
         shapeLines = new List<PathPoint>();
     }
@@ -68,5 +68,19 @@ internal class FreeformShape : RtfShape
             return true;
         else
             return false;
+    }
+}
+
+internal struct PathPoint
+{
+    public float X;
+    public float Y;
+    public bool IsCubic;
+
+    public PathPoint(float x, float y, bool isCubic = false)
+    {
+        X = x;
+        Y = y;
+        IsCubic = isCubic;
     }
 }

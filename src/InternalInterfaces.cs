@@ -1,5 +1,5 @@
 // Interfaces moved out of InternalTypes.cs while the parts they name (the markup layout engine, the
-// RTF reader, the product information) are not yet in the build; they return there when those parts land.
+// product information) are not yet in the build; they return there when those parts land.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,9 +47,4 @@ internal interface IEntryStore : IEntryHost, IDrawable
 internal interface IEntryOwner : IEntryHost, IDrawable
 {
     IEntryStore Store { get; }
-}
-
-internal interface IRtfItemList : C1.Word.Objects.IRtfContent, IEnumerable
-{
-    bool TryAdd(RtfReader reader);
 }

@@ -66,11 +66,11 @@ internal class RtfDateTime : RtfObject
 				}
 					break;
 				case Category.Category3:
-					C1WordDocument.ThrowException(((GroupToken)parser.CurrentElement).Closed && year > 0 && month > 0 && day > 0);
+					C1WordDocument.Assert(((GroupToken)parser.CurrentElement).Closed && year > 0 && month > 0 && day > 0);
 					_dt = new DateTime(year, month, day, hour, minute, second);
 					return;
 				default:
-					C1WordDocument.ThrowException(false);
+					C1WordDocument.Assert(false);
 					break;
 			}
 		} 

@@ -175,9 +175,9 @@ internal class RtfDocumentSection : RtfSection
                     if (_rtfFontCollection.Count > 0)
                     {
                         // Used default font is initialize document font in section.
-                        Document.DocumentFont = (C1.Util.Font)_rtfFontCollection[0];
-                        Document.SetFont(Document.DocumentFont, false);
-                        rtf.SetFontUpTo(Document.DocumentFont, 2);
+                        Document.DefaultFont = (C1.Util.Font)_rtfFontCollection[0];
+                        Document.SetFont(Document.DefaultFont, false);
+                        rtf.SetFontUpTo(Document.DefaultFont, 2);
                     }
                     break;
                 }

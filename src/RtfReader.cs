@@ -267,7 +267,7 @@ internal class RtfReader : RtfConverterBase
 	private char ReadNextChar()
 	{
 		long position = _reader.BaseStream.Position;
-		C1WordDocument.ab(_reader.BaseStream.Position < _reader.BaseStream.Length);
+		C1WordDocument.Assert(_reader.BaseStream.Position < _reader.BaseStream.Length);
 		char _char = _reader.ReadChar();
 		_reader.BaseStream.Position = position;
 		return _char;
@@ -275,13 +275,13 @@ internal class RtfReader : RtfConverterBase
 
 	internal char ReadChar()
 	{
-		C1WordDocument.ab(_reader.BaseStream.Position < _reader.BaseStream.Length);
+		C1WordDocument.Assert(_reader.BaseStream.Position < _reader.BaseStream.Length);
 		return _reader.ReadChar();
 	}
 
 	internal byte[] ReadBytes(int size)
 	{
-		C1WordDocument.ab(_reader.BaseStream.Position < _reader.BaseStream.Length);
+		C1WordDocument.Assert(_reader.BaseStream.Position < _reader.BaseStream.Length);
 		return _reader.ReadBytes(size);
 	}
 
@@ -527,7 +527,7 @@ internal class RtfReader : RtfConverterBase
 				break;
 			}
 
-			C1WordDocument.ab(keyChar >= ' ');
+			C1WordDocument.Assert(keyChar >= ' ');
 			if (keyChar == '\\')
 			{
 				if (specialValue != Category.Category7 || !ReadBackslash(valueText))
@@ -578,7 +578,7 @@ internal class RtfReader : RtfConverterBase
 					if (specialValue != Category.Category0)
 						break;
 
-					C1WordDocument.ab(CurrentElement != null);
+					C1WordDocument.Assert(CurrentElement != null);
 					RtfToken element = elementStack.Peek();
 					if (!(element is GroupToken))
 					{
@@ -602,7 +602,7 @@ internal class RtfReader : RtfConverterBase
 						}
 						return element;
 					}
-					C1WordDocument.ab(Depth == 0);
+					C1WordDocument.Assert(Depth == 0);
 				}
 
 				if (keyChar == ' ')

@@ -106,6 +106,14 @@ namespace C1.Word
 			{
 				get { return "The drawing shape is already a member of this collection."; }
 			}
+
+			/// <summary>
+			/// Gets the error string for a file extension or format the document cannot save.
+			/// </summary>
+			public static string UnknownFileFormat
+			{
+				get { return "Unknown file format of the Word document (use *.rtf or *.txt)."; }
+			}
 			#endregion
 		}
 		#endregion

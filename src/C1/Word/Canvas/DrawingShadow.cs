@@ -47,7 +47,7 @@ namespace C1.Word.Canvas
             set
             {
                 if (value < 0 || value > 1)
-                    new System.ArgumentOutOfRangeException();
+                    throw new System.ArgumentOutOfRangeException();
                 m_opacity = value;
             }
         }
@@ -132,14 +132,6 @@ namespace C1.Word.Canvas
             DrawingShadow clone = (DrawingShadow)this.MemberwiseClone();
             clone.m_shape = shape;
             return clone;
-        }
-
-        internal void ApplyFill(FillFormat fill)
-        {
-        }
-
-        internal void ApplyLine(LineFormat line)
-        {
         }
     }
 }

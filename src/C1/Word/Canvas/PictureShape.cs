@@ -108,12 +108,12 @@ namespace C1.Word.Canvas
 				case ContentAlignment.BottomLeft:
 				case ContentAlignment.BottomCenter:
 				case ContentAlignment.BottomRight:
-					imageRect.Height += cellSize.Height - committedSize.Height;
+					imageRect.Y += cellSize.Height - committedSize.Height;
 					break;
 				case ContentAlignment.MiddleLeft:
 				case ContentAlignment.MiddleCenter:
 				case ContentAlignment.MiddleRight:
-					imageRect.Height += (cellSize.Height - committedSize.Height) / 2;
+					imageRect.Y += (cellSize.Height - committedSize.Height) / 2;
 					break;
 			}
 			switch (align)
@@ -121,12 +121,12 @@ namespace C1.Word.Canvas
 				case ContentAlignment.TopRight:
 				case ContentAlignment.MiddleRight:
 				case ContentAlignment.BottomRight:
-					imageRect.Width += cellSize.Width - committedSize.Width;
+					imageRect.X += cellSize.Width - committedSize.Width;
 					break;
 				case ContentAlignment.TopCenter:
 				case ContentAlignment.MiddleCenter:
 				case ContentAlignment.BottomCenter:
-					imageRect.Width += (cellSize.Width - committedSize.Width) / 2;
+					imageRect.X += (cellSize.Width - committedSize.Width) / 2;
 					break;
 			}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using C1.Word.Text;
 
 namespace C1.Word.Canvas
 {

@@ -96,6 +96,9 @@ namespace C1.Word.Canvas
 			_textMarginRight = 180 * 25;
 			_textMarginBottom = 90 * 26;
 			_textFlow = RtfTextFlow.LeftToRight;
+			RtfParagraph paragraph = new RtfParagraph(Content);
+			paragraph.Add(new RtfString(s));
+			Content.Add(paragraph);
 		}
 
 		internal TextBoxShape(IShapeContainer container)

@@ -47,7 +47,7 @@ namespace C1.Word.Objects
                     case Category.Category3:
                         if (((GroupToken)parser.CurrentElement).Closed)
                             return;
-                        C1WordDocument.ThrowException(false);
+                        C1WordDocument.Assert(false);
                         break;
                     case Category.Category2:
 						first = false;
@@ -57,7 +57,7 @@ namespace C1.Word.Objects
                     case Category.Category7:
                         continue;
                     default:
-                        C1WordDocument.ThrowException(false);
+                        C1WordDocument.Assert(false);
                         break;
                 }
             }

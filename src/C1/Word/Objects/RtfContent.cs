@@ -136,7 +136,7 @@ namespace C1.Word.Objects
                         GroupToken carg = (GroupToken)parser.CurrentElement;
                         if (count > parser.Depth && carg.Closed)
                             return content.Count > cc;
-                        C1WordDocument.ThrowException(count <= parser.Depth);
+                        C1WordDocument.Assert(count <= parser.Depth);
                         break;
                     case Category.Category1:
                     case Category.Category7:
@@ -324,7 +324,7 @@ namespace C1.Word.Objects
                     {
                         RtfBookmarkStart start = new RtfBookmarkStart(owner);
                         start.ReadRtf(parser);
-                        owner.Document._MainSection.Bookmarks.Add(start);
+                        owner.Document.DocumentSection.Bookmarks.Add(start);
                         return start;
                     }
                     case "bkmkend":

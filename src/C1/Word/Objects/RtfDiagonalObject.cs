@@ -186,8 +186,8 @@ namespace C1.Word.Objects
 
     internal override void RegisterColors(C1WordDocument document)
     {
-      document.al(_foreFrd);
-      document.al(_backFrd);
+      document.AddColorRef(_foreFrd);
+      document.AddColorRef(_backFrd);
       base.RegisterColors(document);
     }
 

@@ -6,7 +6,6 @@ using System.Xml;
 using System.Drawing;
 using System.IO;
 using System.Text;
-using C1.Document;
 using C1.Word;
 using C1.Word.Canvas;
 
@@ -24,6 +23,13 @@ namespace C1.Word.Objects
     #region ** fields
 
     static int _lastId = 1024;
+
+    // shapes take their \shplid from the same counter as the canvases
+    internal static int s_rtfShapeGlobalId
+    {
+      get { return _lastId; }
+      set { _lastId = value; }
+    }
 
     int _id;
     string _name;
@@ -456,6 +462,8 @@ namespace C1.Word.Objects
       }
     }
 
+    internal bool LockShape { get; set; }
+
     internal C1.Word.Canvas.ZIndexType ZIndex
     {
       get
@@ -582,7 +590,7 @@ namespace C1.Word.Objects
             fill = true;
             opt.Add(0xad00);
             opt.Add(0x2001);
-            pn += options[pn] - 1;
+            pn += (options[pn] & 7) - 1;
             break;
         }
       }

@@ -334,7 +334,7 @@ namespace C1.Word.Objects
 							case "langfenp":
 								continue;
 							case "lang":
-								parser.Document.CurrentCulture = _cf = C1WordDocument.GetCultureInfo(rca.Value);
+								parser.Document.CurrentCulture = _cf = C1WordDocument.GetCultureByLocaleId(rca.Value);
 								parser.GetCharSet();
 								continue;
 							case "insrsid":

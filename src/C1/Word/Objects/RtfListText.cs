@@ -60,7 +60,7 @@ namespace C1.Word.Objects
 
         private void ParseText()
         {
-            RtfListTable list = Document._listTable.Table;
+            RtfListTable list = Document.DocumentSection.ListTable;
             if (list != null && list.Count > 0)
             {
                 RtfListTemplate template = list.FindTemplateById(ListId);
@@ -210,7 +210,7 @@ namespace C1.Word.Objects
                 document = Document;
             }
 
-            RtfListTable list = document._listTable.Table;
+            RtfListTable list = document.DocumentSection.ListTable;
             if (list != null)
             {
                 foreach (RtfListTemplate template in list)
@@ -241,7 +241,7 @@ namespace C1.Word.Objects
                 doc = Document;
             }
 
-            RtfListTable list = doc._listTable.Table;
+            RtfListTable list = doc.DocumentSection.ListTable;
             int[] numbers = ComputeNumbers(list);
 
             if (list != null)
@@ -577,7 +577,7 @@ namespace C1.Word.Objects
         /// </summary>
         public RtfString GetPrefix()
         {
-            RtfListTable list = Document._listTable.Table;
+            RtfListTable list = Document.DocumentSection.ListTable;
             RtfListTemplate template = list.FindTemplateById(ListId);
             if (template != null && (ListLevel >= 0 && ListLevel < template.Count))
             {

@@ -812,14 +812,14 @@ namespace C1.Word.Objects
 				else if (reader.CurrentControlWord == "brdrcf")
 				{
 					C1WordDocument.Assert(reader.CurrentElementType == Category.Category6);
-					clr = Document.ReadColorRef(((ValuedControlWordToken)reader.CurrentElement).Value - 1);
+					clr = Document.GetColor(((ValuedControlWordToken)reader.CurrentElement).Value - 1);
 				}
 				else
 				{
 					if (reader.CurrentElementType == Category.Category5)
 					{
 						C1WordDocument.Assert(reader.CurrentElementType == Category.Category5);
-						RtfBorderStyle borderStyle = C1WordDocument.ParseRtfBorderStyle(reader.CurrentControlWord);
+						RtfBorderStyle borderStyle = C1WordDocument.DecodeBorderStyle(reader.CurrentControlWord);
 						if (borderStyle != RtfBorderStyle.Undefined)
 						{
 							style = borderStyle;
@@ -881,7 +881,7 @@ namespace C1.Word.Objects
 		{
 			if (style == RtfBorderStyle.None)
 				return;
-			writer.WriteControlWord(C1WordDocument.GetRtfBorderSty(style));
+			writer.WriteControlWord(C1WordDocument.EncodeBorderStyle(style));
 			writer.WriteControlWordValue("brdrw", width);
 			if (!RtfColor.IsBlack(clr))
 				writer.WriteControlWordValue("brdrcf", Document.AddColorRef(clr) + 1);
@@ -1073,12 +1073,12 @@ namespace C1.Word.Objects
 			{
 				if (reader.CurrentControlWord == keyword + "cfpat" || reader.CurrentControlWord == keyword + "cfpatraw")
 				{
-					_foreFilling = Document.ReadColorRef(ival.Value - 1);
+					_foreFilling = Document.GetColor(ival.Value - 1);
 					return true;
 				}
 				else if (reader.CurrentControlWord == keyword + "cbpat" || reader.CurrentControlWord == keyword + "cbpatraw")
 				{
-					_backFilling = Document.ReadColorRef(ival.Value - 1);
+					_backFilling = Document.GetColor(ival.Value - 1);
 					return true;
 				}
 			}

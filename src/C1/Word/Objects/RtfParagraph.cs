@@ -219,7 +219,7 @@ namespace C1.Word.Objects
         {
           if (_style == null)
           {
-            return Document.bk;
+            return Document.DefaultFont;
           }
           else
           {
@@ -649,8 +649,8 @@ namespace C1.Word.Objects
                   continue;
                 case "plain":
                   Init();
-                  reader.CurrentFont = Document.bk; //reset to doc paragraphs font (not current table cell font)
-                  reader.CurrentColor = Document.bi; //reset to doc paragraphs background color (not current table cell color)
+                  reader.CurrentFont = Document.DefaultFont; //reset to doc paragraphs font (not current table cell font)
+                  reader.CurrentColor = Document.DefaultForeColor; //reset to doc paragraphs background color (not current table cell color)
                   continue;
                 case "pard":
                   if (_objs.Count <= 0)
@@ -738,7 +738,7 @@ namespace C1.Word.Objects
         if (TryGetListInfo(out ls, out lvl))
         {
           //listtext must be only one for paragraph, filter is not required here
-          RtfListTable lst = Document.bf.d;
+          RtfListTable lst = Document.DocumentSection.ListTable;
           RtfListTemplate lt = lst != null && lst.Count > 0 ? lst[0] as RtfListTemplate : null;
           if (lvl >= 0 && lvl < lt.Count)
           {
@@ -771,7 +771,7 @@ namespace C1.Word.Objects
       {
         if (Style == null || fgc != Style?.Paragraph.ForeColor)
         {
-          writer.WriteControlWordValue("cf", 1 + Document.al(fgc));
+          writer.WriteControlWordValue("cf", 1 + Document.AddColorRef(fgc));
         }
       }
       switch (Alignment)
@@ -871,7 +871,7 @@ namespace C1.Word.Objects
       Color fgc = ForeColor;
       if (!RtfColor.IsBlack(fgc))
       {
-        writer.WriteControlWordValue("cf", 1 + Document.al(fgc));
+        writer.WriteControlWordValue("cf", 1 + Document.AddColorRef(fgc));
       }
 
       CultureInfo cul = ContentCulture;
@@ -879,7 +879,7 @@ namespace C1.Word.Objects
       writer.WriteControlWordValue("langfe", cul.TextInfo.LCID);
       if (_font != null)
       {
-        int ff = Document.bf.e.IndexOf(_font);
+        int ff = Document.DocumentSection.FontTable.IndexOf(_font);
         writer.WriteControlWord("loch");
         writer.WriteControlWordValue("af", ff);
         writer.WriteControlWord("hich");
@@ -945,10 +945,10 @@ namespace C1.Word.Objects
     {
       _objs.RegisterColors(document);
       base.RegisterColors(document);
-      if (_style != null && !string.IsNullOrEmpty(_style.Name) && !(document.bf.g.Contains(_style)))
+      if (_style != null && !string.IsNullOrEmpty(_style.Name) && !(document.DocumentSection.Styles.Contains(_style)))
       {
         _style.RegisterColors(document);
-        document.bf.g.Add(_style);
+        document.DocumentSection.Styles.Add(_style);
       }
       if (_font != null) document.SetFont(_font, true);
     }

@@ -198,6 +198,7 @@ namespace C1.Word.Objects
           case Code.dm: shape = new FlowChartTerminatorShape(); break;
           case Code.dn: shape = new FlowChartPreparationShape(); break;
           case Code.dp: shape = new FlowChartManualInputShape(); break;
+          case Code.dq: shape = new FlowChartManualOperationShape(); break;
           case Code.dr: shape = new FlowChartConnectorShape(); break;
           case Code.ds: shape = new FlowChartPunchedCardShape(); break;
           case Code.dt: shape = new FlowChartPunchedTapeShape(); break;
@@ -297,13 +298,13 @@ namespace C1.Word.Objects
           shape.Tag = _shape.Tag;
           shape.IsHidden = _shape.IsHidden;
           if (_shape.IsExtrusion)
-            shape.Extrusion = _shape.Extrusion.Clone(shape);
+            shape.Extrusion = _shape.Extrusion.CloneFor(shape);
           if (_shape.IsShadow)
-            shape.Shadow = _shape.Shadow.Clone(shape);
+            shape.Shadow = _shape.Shadow.CloneFor(shape);
           if (shape is FilledShape && _shape is FilledShape)
           {
             if (((FilledShape) _shape).IsFilled)
-              ((FilledShape) shape).Fill = ((FilledShape) _shape).Fill.Clone(shape);
+              ((FilledShape) shape).Fill = ((FilledShape) _shape).Fill.WithShape(shape);
 
             ((FilledShape) shape).IsFitShapeToText = ((FilledShape) _shape).IsFitShapeToText;
             ((FilledShape) shape).IsFitTextToShape = ((FilledShape) _shape).IsFitTextToShape;
@@ -446,8 +447,8 @@ namespace C1.Word.Objects
 
     internal float Rotation
     {
-      get { return _shape.Rotation; }
-      set { _shape.Rotation = value; }
+      get { return _shape.Rotation*3276.8f; }
+      set { _shape.Rotation = value/3276.8f; }
     }
 
     internal bool FillOk
@@ -848,6 +849,7 @@ namespace C1.Word.Objects
       writer.WriteGroupStart();
       writer.WriteControlWord("shp");
       writer.GetCharSet();
+      writer.WriteControlWord("shpinst");
       writer.WriteControlWordValue("shplid", _rtfShapeId);
       ShapeParams.WriteRtf(writer);
       var shape = _shape as FilledShape;
@@ -939,7 +941,7 @@ namespace C1.Word.Objects
           parameters["geoBottom"] = GeoBottom;
         if (ShapePath > 0)
           parameters["shapePath"] = ShapePath;
-        if (Rotation > 0)
+        if (Rotation != 0)
           parameters["rotation"] = Rotation;
 
         if (TextId > ushort.MaxValue || ShapeType == Code.gv)
@@ -1134,7 +1136,7 @@ namespace C1.Word.Objects
             IsFitShapeToText = (bool) value["fFitShapeToText"];
         }
         if (value.Contains("adjustValue"))
-          AdjustValue = (float) value["adjustValue"]/20f;
+          AdjustValue = Convert.ToInt32(value["adjustValue"])/20f;
         if (value.Contains("pib"))
         {
           var picture = value["pib"] as RtfPicture;

@@ -401,7 +401,7 @@ namespace C1.Word.Objects
 			string fn = RtfFont.GetDisplayName(font);
 			if (_fontNumber != -1)
 			{
-				RtfFont def = reader.Document.Header.FontTable.GetFontByNumber(_fontNumber);
+				RtfFont def = reader.Document.DocumentSection.FontTable.GetFontByNumber(_fontNumber);
 				fn = def.StoredFontName;
 				font = def.UnderlyingFont;
 			}
@@ -769,7 +769,7 @@ namespace C1.Word.Objects
 				writer.WriteControlWord(C1WordDocument.EncodeBorderStyle(_borderStyle));
 				writer.WriteControlWordValue("brdrw", _borderWidth);
 				if (!RtfColor.IsBlack(_borderColor))
-					writer.WriteControlWordValue("brdrcf", 1 + Document.GetIndexOfColor(_borderColor));
+					writer.WriteControlWordValue("brdrcf", 1 + Document.AddColorRef(_borderColor));
 			}
 			if (seg.Length > 0)
 			{
@@ -858,7 +858,7 @@ namespace C1.Word.Objects
 					break;
 			}
 
-			writer.WriteControlWordValue("f", document.Header.FontTable.GetNumberByFont(font));
+			writer.WriteControlWordValue("f", document.DocumentSection.FontTable.GetNumberByFont(font));
 			writer.WriteControlWordValue("fs", (int)(font.Size * 2));
 		}
 
@@ -878,13 +878,13 @@ namespace C1.Word.Objects
 				writer.WriteControlWord("sub");
 			Color pForeColor = ForeColor;
 			if ((!saveOnlyBLACKForeColor || !RtfColor.IsBlack(pForeColor)) && !RtfColor.IsTransparent(pForeColor))
-				writer.WriteControlWordValue("cf", 1 + Document.GetIndexOfColor(pForeColor));
+				writer.WriteControlWordValue("cf", 1 + Document.AddColorRef(pForeColor));
 			else if (!RtfColor.IsEmpty(pForeColor) && RtfColor.IsTransparent(pForeColor))
 				writer.WriteControlWord("v");
 			if (p == null || !RtfColor.EqualsArgb(p.BackFilling, _backColor))
 			{
 				if (!RtfColor.IsTransparent(_backColor))
-					writer.WriteControlWordValue("highlight", 1 + Document.GetIndexOfColor(_backColor));
+					writer.WriteControlWordValue("highlight", 1 + Document.AddColorRef(_backColor));
 			}
 
 			if (_expand != 0 && !IsCJK(_text))
@@ -1029,7 +1029,7 @@ namespace C1.Word.Objects
 			}
 			if (!RtfColor.IsEmpty(fColor))
 			{
-				string wvalue = C1WordDocument.EncodeColor(fColor, false);
+				string wvalue = C1WordDocument.ColorToHtmlHEX(fColor, false);
 				xmlwr.WriteStartElement("w", "color", wNamespaceURI);
 				xmlwr.WriteAttributeString("w", "val", wNamespaceURI, wvalue);
 				xmlwr.WriteEndElement();
@@ -1119,10 +1119,10 @@ namespace C1.Word.Objects
 			}
 			Color fColor = ForeColor;
 			if (!RtfColor.IsTransparent(fColor))
-				document.GetIndexOfColor(fColor);
+				document.AddColorRef(fColor);
 			if (!RtfColor.IsTransparent(_backColor))
-				document.GetIndexOfColor(_backColor);
-			document.GetIndexOfColor(_borderColor);
+				document.AddColorRef(_backColor);
+			document.AddColorRef(_borderColor);
 		}
 		/// <summary>
 		/// Detects whether the <b>string</b> contians Unicode character.

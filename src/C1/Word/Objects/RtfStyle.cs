@@ -236,7 +236,7 @@ namespace C1.Word.Objects
                                 StyleId = l.Value;
                                 break;
                             case "langnp":
-                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureInfoByLCID(l.Value);
+                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureByLocaleId(l.Value);
                                 if (culture == Document.CurrentCulture)
                                     break;
                                 Culture = culture;
@@ -608,7 +608,7 @@ namespace C1.Word.Objects
                                 StyleId = l.Value;
                                 break;
                             case "langnp":
-                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureInfoByLCID(l.Value);
+                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureByLocaleId(l.Value);
                                 if (culture == Document.CurrentCulture)
                                     break;
                                 Culture = culture;
@@ -762,7 +762,7 @@ namespace C1.Word.Objects
                                 StyleId = l.Value;
                                 break;
                             case "langnp":
-                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureInfoByLCID(l.Value);
+                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureByLocaleId(l.Value);
                                 if (culture == Document.CurrentCulture)
                                     break;
                                 Culture = culture;

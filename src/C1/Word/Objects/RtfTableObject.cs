@@ -289,10 +289,10 @@ namespace C1.Word.Objects
 		internal override void RegisterColors(C1WordDocument word)
 		{
 			if (_tableStyle != null && !string.IsNullOrEmpty(_tableStyle.Name)
-				&& !word.Document.HasNoBoxBorder.Contains(_tableStyle))
+				&& !word.DocumentSection.Styles.Contains(_tableStyle))
 			{
 				_tableStyle.RegisterColors(word);
-				word.Document.HasNoBoxBorder.Add(_tableStyle);
+				word.DocumentSection.Styles.Add(_tableStyle);
 			}
 			_rows.RegisterColors(word);
 			base.RegisterColors(word);

@@ -289,7 +289,7 @@ namespace C1.Word.Objects
 		internal override void WriteXml(System.Xml.XmlWriter x)
 		{
 			string wordMlUri = "http://schemas.microsoft.com/office/word/2003/wordml";
-			int realNumer = 1 + Document.bf.Bookmarks.IndexOf(Name);
+			int realNumer = 1 + Document.DocumentSection.Bookmarks.IndexOf(Name);
 
 			x.WriteStartElement("aml", "annotation", wordMlUri);
 			x.WriteAttributeString("aml", "id", wordMlUri, realNumer.ToString());
@@ -352,7 +352,7 @@ namespace C1.Word.Objects
 		internal override void WriteXml(System.Xml.XmlWriter x)
 		{
 			string wordMlUri = "http://schemas.microsoft.com/office/word/2003/wordml";
-			int realNumer = 1 + Document.bf.Bookmarks.IndexOf(Name);
+			int realNumer = 1 + Document.DocumentSection.Bookmarks.IndexOf(Name);
 
 			x.WriteStartElement("aml", "annotation", wordMlUri);
 			x.WriteAttributeString("aml", "id", wordMlUri, realNumer.ToString());
