@@ -86,17 +86,17 @@ internal class RtfDocumentSection : RtfSection
         set { _docCodePageID = value; }
     }
 
-    internal RtfListTable HasBottomBorder
+    internal RtfListTable ListTable
     {
         get { return _rtfListTable; }
         set { _rtfListTable = value; }
     }
 
-    internal RtfFontCollection HasHorizontalGrid { get { return _rtfFontCollection; } }
+    internal RtfFontCollection FontTable { get { return _rtfFontCollection; } }
 
-    internal RtfColorCollection HasVerticalGrid { get { return _rtfColorCollection; } }
+    internal RtfColorCollection RtfColorsTable { get { return _rtfColorCollection; } }
 
-    internal RtfStyleCollection HasNoBoxBorder { get { return _rtfStyleCollection; } }
+    internal RtfStyleCollection Styles { get { return _rtfStyleCollection; } }
 
     internal RtfBookmarkCollection Bookmarks { get { return bookmarkCollection; } }
 

@@ -442,7 +442,7 @@ internal class RtfReader : RtfConverterBase
 
 			if (_forceUnicode)
 			{
-				Encoding.Unicode.GetChars(hex.ToArray());
+				sb.Append(Encoding.Unicode.GetChars(hex.ToArray()));
 			}
 			else
 			{

@@ -181,7 +181,7 @@ internal abstract class RtfConverterBase : IDisposable
 				case 238:
 					return System.Text.Encoding.GetEncoding(1250); // Eastern european.
 				default:
-					return System.Text.Encoding.UTF8;
+					return System.Text.Encoding.GetEncoding(culture.TextInfo.ANSICodePage);
 			}
 		}
 		catch // Code page not available.

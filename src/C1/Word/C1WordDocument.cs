@@ -21,6 +21,26 @@ namespace C1.Word
 	public delegate void RtfPageAddedHandler(object sender, RtfPageAddedArgs e);
 
 	/// <summary>
+	/// Provides data for the <see cref="C1WordDocument.PageAdded"/> event.
+	/// </summary>
+	public class RtfPageAddedArgs : EventArgs
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="RtfPageAddedArgs"/> class.
+		/// </summary>
+		/// <param name="content">The content the page break was added to.</param>
+		public RtfPageAddedArgs(RtfInnerContent content)
+		{
+			Content = content;
+		}
+
+		/// <summary>
+		/// Gets the content the page break was added to.
+		/// </summary>
+		public RtfInnerContent Content { get; }
+	}
+
+	/// <summary>
 	/// Represents a Word document built in code and saved as RTF or text.
 	/// </summary>
 	public class C1WordDocument

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Xml;
-using C1.Pdf;
 
 namespace C1.Word.Objects
 {

@@ -4,8 +4,6 @@ using System.Xml;
 
 namespace C1.Word.Objects
 {
-    using C1.Pdf;
-
     /// <summary>
     /// Represents a RTF cell collection.
     /// </summary>
@@ -41,7 +39,7 @@ namespace C1.Word.Objects
             for (int i = 0; i < this.Count; i++)
             {
                 this[i].ParseRtf(reader);
-                if (depth >= reader.Depth || !reader.ReadNextElement(false, false))
+                if (depth > reader.Depth || !reader.ReadNextElement(false, false))
                     break;
             }
         }
@@ -51,7 +49,7 @@ namespace C1.Word.Objects
             int index = 0;
             if (this.Table.NestingLevel < 2)
                 this.Clear();
-            while (reader.CurrentControlWord.Length > 2 && reader.CurrentControlWord.Substring(0, 2) == "cl")
+            while (reader.CurrentControlWord.Length > 2 && reader.CurrentControlWord.Substring(0, 2) == "cl" || reader.CurrentControlWord == "cellx")
             {
                 bool Exists = index < this.Count;
                 RtfCell cell = Exists ? this[index] : new RtfCell(this);

@@ -94,7 +94,7 @@ namespace C1.Word.Objects
       get
       {
         return ((ForwardDiagonalWidth > 0) ||
-         (ForwardDiagonalStyle != RtfBorderStyle.None));
+         (ForwardDiagonalStyle != RtfBorderStyle.Undefined));
       }
     }
 
@@ -103,7 +103,7 @@ namespace C1.Word.Objects
       get
       {
         return ((BackwardDiagonalWidth > 0) ||
-        (BackwardDiagonalStyle != RtfBorderStyle.None));
+        (BackwardDiagonalStyle != RtfBorderStyle.Undefined));
       }
     }
 
@@ -198,8 +198,8 @@ namespace C1.Word.Objects
         return (base.HasAnyBorder ||
                 (ForwardDiagonalWidth > 0) ||
                 (BackwardDiagonalWidth > 0) ||
-                (ForwardDiagonalStyle != RtfBorderStyle.None) ||
-                (BackwardDiagonalStyle != RtfBorderStyle.None));
+                (ForwardDiagonalStyle != RtfBorderStyle.Undefined) ||
+                (BackwardDiagonalStyle != RtfBorderStyle.Undefined));
       }
     }
   }

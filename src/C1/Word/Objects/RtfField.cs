@@ -200,9 +200,18 @@ namespace C1.Word.Objects
 							    {
 								    r = new RtfFileNameField(owner);
 							    }
+							    else if (txt.StartsWith("SEQ"))
+							    {
+								    r = new RtfSequenceField(owner);
+							    }
+							    else if (txt.StartsWith("AUTONUM"))
+							    {
+								    r = new RtfNumField(owner);
+							    }
 							    else
 							    {
 								    RtfDocumentSection.SkipUnknown(parser);
+								    break;
 							    }
                             }
                             
@@ -246,11 +255,12 @@ namespace C1.Word.Objects
     /// <summary>
     /// Represents abstract simple field tag.
     /// </summary>
-	public abstract class RtfSimpleField : RtfField, IDocumentContent, IContent, IParagraphContent
+	public abstract class RtfSimpleField : RtfField, IDocumentContent, IContent, IParagraphContent, IDataSink
     {
         System.Globalization.CultureInfo _cf;
         bool _proof;
         int _idf; //MSWord X.X revision save id
+        string _arguments = string.Empty; // the instruction after the field name
 
         /// <summary>
         /// Gets the field name.
@@ -424,6 +434,14 @@ namespace C1.Word.Objects
         #endregion
 
 		#region Parse Txt
+        internal override void ReadText(System.IO.TextReader reader)
+        {
+        }
+        internal override void WriteText(System.IO.TextWriter writer)
+        {
+            writer.Write(ValueText);
+        }
+
         /// <summary>
         /// Returns the field code of this field.
         /// </summary>
@@ -449,7 +467,18 @@ namespace C1.Word.Objects
 
 		virtual internal string ExtraSwitches
 		{
-			get { return string.Empty; }
+			get { return _arguments.Length > 0 ? " " + _arguments : string.Empty; }
+		}
+
+		// the words of the field instruction; the first one is the field name
+		void IDataSink.Submit(string[] values)
+		{
+			_arguments = values.Length > 1 ? string.Join(" ", values, 1, values.Length - 1).Trim() : string.Empty;
+		}
+
+		void IDataSink.Fetch(out string value)
+		{
+			value = _arguments;
 		}
 		
 		#endregion

@@ -186,7 +186,7 @@ namespace C1.Word.Objects
             if (!(owner is RtfDocumentSection))
                 throw new FormatException("The owner is RTF document main section only.");
 
-            RtfFontCollection copy = ((RtfDocumentSection)owner).HasHorizontalGrid;
+            RtfFontCollection copy = ((RtfDocumentSection)owner).FontTable;
             copy.Clear();
             for (int i = 0; i < Count; i++)
             {

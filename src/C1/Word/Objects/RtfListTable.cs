@@ -232,7 +232,7 @@ namespace C1.Word.Objects
         internal override bool ValidateItem(RtfObject obj)
         {
             if (!(obj is IRtfList))
-                throw new ArgumentException("Collection for only RtfFont objects.");
+                throw new ArgumentException("Collection for only RTF list objects.");
 
             return base.ValidateItem(obj);
         }

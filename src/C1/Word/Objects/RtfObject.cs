@@ -1057,7 +1057,7 @@ namespace C1.Word.Objects
 		{
 			get
 			{
-				if (RtfColor.IsTransparent(_backFilling) || RtfColor.IsTransparent(_foreFilling))
+				if (!RtfColor.IsTransparent(_backFilling) || !RtfColor.IsTransparent(_foreFilling))
 					return true;
 				if (_pattern != RtfPatternType.Automatic)
 					return true;

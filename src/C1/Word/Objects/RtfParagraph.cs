@@ -742,7 +742,7 @@ namespace C1.Word.Objects
           RtfListTemplate lt = lst != null && lst.Count > 0 ? lst[0] as RtfListTemplate : null;
           if (lvl >= 0 && lvl < lt.Count)
           {
-            lt[lvl].aj_.WriteParagraphFormat(writer);
+            lt[lvl].LevelParagraph.WriteParagraphFormat(writer);
           }
         }
         else

@@ -27,6 +27,7 @@ namespace C1.Word.Objects
         private bool m_AutoNewPage;
         private RtfInnerContent m_InnerContent;
         private RtfColumnCollection _m_Columns;
+        private RtfTocField x;
 
         public RtfSection()
             : this(PaperKind.A4)

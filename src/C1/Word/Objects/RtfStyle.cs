@@ -340,6 +340,7 @@ namespace C1.Word.Objects
         {
             this.Paragraph.RegisterColors(word);
         }
+        private RtfParagraph _paragraph;
     }
 
     /// <summary>

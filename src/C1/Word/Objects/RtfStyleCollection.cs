@@ -205,7 +205,7 @@ namespace C1.Word.Objects
 			if (!(owner is RtfDocumentSection))
 				throw new FormatException("The owner is RTF document main section only.");
 
-			RtfStyleCollection newItem = ((RtfDocumentSection)owner).HasNoBoxBorder;
+			RtfStyleCollection newItem = ((RtfDocumentSection)owner).Styles;
 			newItem.Clear();
 			for (int i = 0; i < this.Count; i++)
 			{

@@ -79,6 +79,17 @@ namespace C1.Word.Objects
 			}
 		}
 
+		/// <summary>
+		/// Gets the names of the bookmarks in the collection.
+		/// </summary>
+		public ICollection<string> Names
+		{
+			get
+			{
+				return _names.Keys;
+			}
+		}
+
 		#endregion Properties
 
 		#region Methods
