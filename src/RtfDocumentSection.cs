@@ -86,17 +86,17 @@ internal class RtfDocumentSection : RtfSection
         set { _docCodePageID = value; }
     }
 
-    internal RtfListTable HasBottomBorder
+    internal RtfListTable ListTable
     {
         get { return _rtfListTable; }
         set { _rtfListTable = value; }
     }
 
-    internal RtfFontCollection HasHorizontalGrid { get { return _rtfFontCollection; } }
+    internal RtfFontCollection FontTable { get { return _rtfFontCollection; } }
 
-    internal RtfColorCollection HasVerticalGrid { get { return _rtfColorCollection; } }
+    internal RtfColorCollection RtfColorsTable { get { return _rtfColorCollection; } }
 
-    internal RtfStyleCollection HasNoBoxBorder { get { return _rtfStyleCollection; } }
+    internal RtfStyleCollection Styles { get { return _rtfStyleCollection; } }
 
     internal RtfBookmarkCollection Bookmarks { get { return bookmarkCollection; } }
 
@@ -175,9 +175,9 @@ internal class RtfDocumentSection : RtfSection
                     if (_rtfFontCollection.Count > 0)
                     {
                         // Used default font is initialize document font in section.
-                        Document.DocumentFont = (C1.Util.Font)_rtfFontCollection[0];
-                        Document.SetFont(Document.DocumentFont, false);
-                        rtf.SetFontUpTo(Document.DocumentFont, 2);
+                        Document.DefaultFont = (C1.Util.Font)_rtfFontCollection[0];
+                        Document.SetFont(Document.DefaultFont, false);
+                        rtf.SetFontUpTo(Document.DefaultFont, 2);
                     }
                     break;
                 }

@@ -236,7 +236,7 @@ namespace C1.Word.Objects
                                 StyleId = l.Value;
                                 break;
                             case "langnp":
-                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureInfoByLCID(l.Value);
+                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureByLocaleId(l.Value);
                                 if (culture == Document.CurrentCulture)
                                     break;
                                 Culture = culture;
@@ -340,6 +340,7 @@ namespace C1.Word.Objects
         {
             this.Paragraph.RegisterColors(word);
         }
+        private RtfParagraph _paragraph;
     }
 
     /// <summary>
@@ -608,7 +609,7 @@ namespace C1.Word.Objects
                                 StyleId = l.Value;
                                 break;
                             case "langnp":
-                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureInfoByLCID(l.Value);
+                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureByLocaleId(l.Value);
                                 if (culture == Document.CurrentCulture)
                                     break;
                                 Culture = culture;
@@ -762,7 +763,7 @@ namespace C1.Word.Objects
                                 StyleId = l.Value;
                                 break;
                             case "langnp":
-                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureInfoByLCID(l.Value);
+                                System.Globalization.CultureInfo culture = C1WordDocument.GetCultureByLocaleId(l.Value);
                                 if (culture == Document.CurrentCulture)
                                     break;
                                 Culture = culture;

@@ -79,6 +79,17 @@ namespace C1.Word.Objects
 			}
 		}
 
+		/// <summary>
+		/// Gets the names of the bookmarks in the collection.
+		/// </summary>
+		public ICollection<string> Names
+		{
+			get
+			{
+				return _names.Keys;
+			}
+		}
+
 		#endregion Properties
 
 		#region Methods
@@ -289,7 +300,7 @@ namespace C1.Word.Objects
 		internal override void WriteXml(System.Xml.XmlWriter x)
 		{
 			string wordMlUri = "http://schemas.microsoft.com/office/word/2003/wordml";
-			int realNumer = 1 + Document.bf.Bookmarks.IndexOf(Name);
+			int realNumer = 1 + Document.DocumentSection.Bookmarks.IndexOf(Name);
 
 			x.WriteStartElement("aml", "annotation", wordMlUri);
 			x.WriteAttributeString("aml", "id", wordMlUri, realNumer.ToString());
@@ -352,7 +363,7 @@ namespace C1.Word.Objects
 		internal override void WriteXml(System.Xml.XmlWriter x)
 		{
 			string wordMlUri = "http://schemas.microsoft.com/office/word/2003/wordml";
-			int realNumer = 1 + Document.bf.Bookmarks.IndexOf(Name);
+			int realNumer = 1 + Document.DocumentSection.Bookmarks.IndexOf(Name);
 
 			x.WriteStartElement("aml", "annotation", wordMlUri);
 			x.WriteAttributeString("aml", "id", wordMlUri, realNumer.ToString());
