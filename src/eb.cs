@@ -270,6 +270,9 @@ internal class RtfWriter : RtfConverterBase
 
 	public void WriteControlWord(string text)
 	{
+		// An empty word would leave a lone backslash that escapes whatever follows it.
+		if (text.Length == 0)
+			return;
 		WriteElement(new ControlWordToken(text), true, false);
 	}
 
