@@ -270,9 +270,6 @@ internal class RtfWriter : RtfConverterBase
 
 	public void WriteControlWord(string text)
 	{
-		// An empty word would leave a lone backslash that escapes whatever follows it.
-		if (text.Length == 0)
-			return;
 		WriteElement(new ControlWordToken(text), true, false);
 	}
 
@@ -319,6 +316,9 @@ internal class RtfWriter : RtfConverterBase
 
 	public void WriteElement(RtfToken element, bool convertUnicode = true, bool trimEmpty = false)
 	{
+		// An empty word would leave a lone backslash that escapes whatever follows it.
+		if (element is ControlWordToken && ((ControlWordToken)element).Value.Length == 0)
+			return;
 		RtfToken previousElement = null;
 		if (elementStack.Count > 0)
 		{

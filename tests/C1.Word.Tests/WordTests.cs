@@ -1,0 +1,195 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using C1.Util;
+using C1.Word.Canvas;
+using C1.Word.Objects;
+using GrapeCity.Documents.Common;
+using GrapeCity.Documents.Imaging;
+using Xunit;
+using Font = C1.Util.Font;
+using Image = GrapeCity.Documents.Drawing.Image;
+
+namespace C1.Word.Tests
+{
+    public class WordTests
+    {
+        internal static string SaveAs(C1WordDocument doc, string ext)
+        {
+            var ms = new MemoryStream();
+            doc.Save(ms, ext);
+            return Encoding.UTF8.GetString(ms.ToArray());
+        }
+
+        internal static RtfParagraph Para(RtfObject owner, string text, Font font = null)
+        {
+            var p = new RtfParagraph(owner);
+            p.Add(font == null ? new RtfString(text) : new RtfString(text, font));
+            return p;
+        }
+
+        internal static Image Png(int width, int height)
+        {
+            var bitmap = new GcBitmap(width, height);
+            using (var g = new GrapeCity.Documents.Drawing.GcGraphics(bitmap))
+                g.FillRectangle(new RectangleF(0, 0, width / 2, height), Color.Red);
+            return bitmap.ToImage();
+        }
+
+        [Fact]
+        public void RunsKeepTheirFontSizeColourAndStyleInRtf()
+        {
+            var doc = new C1WordDocument();
+            var p = new RtfParagraph(doc.MainSection) { Alignment = RtfHorizontalAlignment.Center, LeftIndent = 36 };
+            p.Add(new RtfString("Red Arial", new Font("Arial", 14, FontStyle.Bold)) { ForeColor = Color.Red });
+            p.Add(new RtfString("Blue Courier", new Font("Courier New", 10, FontStyle.Italic)) { ForeColor = Color.Blue });
+            p.Add(new RtfString("Underlined", new Font("Arial", 12), RtfUnderlineStyle.Single));
+            doc.MainSection.Add(p);
+            doc.MainSection.Header.Content.Add(Para(doc.MainSection, "Head"));
+            doc.MainSection.Footer.Content.Add(Para(doc.MainSection, "Foot"));
+            doc.NewPage();
+            var second = new RtfSection(doc.MainSection);
+            doc.MainSection.Add(second);
+            second.Add(Para(second, "Second"));
+            string rtf = SaveAs(doc, ".rtf");
+
+            Assert.Matches(@"\{\\f1\\fswiss\\fcharset0(\{[^}]*\})?Arial;?\}", rtf);
+            Assert.Matches(@"\{\\f2\\fmodern\\fcharset0(\{[^}]*\})?Courier New;?\}", rtf);
+            Assert.Contains(@"\red255\green0\blue0;", rtf);
+            Assert.Matches(@"\{\\b\\f1\\fs28\\cf(\d)[^ ]* Red Arial\}", rtf);
+            Assert.Matches(@"\{\\i\\f2\\fs20\\cf\d[^ ]* Blue Courier\}", rtf);
+            Assert.Matches(@"\{\\ul\\f1\\fs24[^ ]* Underlined\}", rtf);
+            Assert.Contains(@"\qc", rtf);
+            Assert.Contains(@"\li720", rtf);
+            Assert.Matches(@"\{\\header .*Head\}\\par\}", rtf);
+            Assert.Matches(@"\{\\footer .*Foot\}\\par\}", rtf);
+            Assert.True(rtf.IndexOf(@"\page") < rtf.IndexOf(@"\sect "), "page break before the second section");
+            Assert.True(rtf.IndexOf(@"\sect ") < rtf.IndexOf("Second}"));
+        }
+
+        [Fact]
+        public void TableWritesRowsCellEdgesAndMergedCells()
+        {
+            var doc = new C1WordDocument();
+            var table = new RtfTable(2, 3);
+            for (int r = 0; r < 2; r++)
+                for (int c = 0; c < 3; c++)
+                    table[r, c].Content.Add(Para(doc.MainSection, $"c{r}{c}"));
+            table[0, 0].SetMerged(1, 2);
+            doc.MainSection.Add(table);
+            string rtf = SaveAs(doc, ".rtf");
+
+            var rows = Regex.Matches(rtf, @"\\trowd(.*?)\\row").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(2, rows.Length);
+            var edges = Regex.Matches(rows[1], @"\\cellx(\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+            Assert.Equal(3, edges.Length);
+            Assert.True(edges[0] > 0 && edges[1] == 2 * edges[0] && edges[2] == 3 * edges[0]);
+            Assert.Contains(@"\clmgf", rows[0]);
+            Assert.Contains(@"\clmrg", rows[0]);
+            Assert.Matches(@"c10\}\\cell.*c11\}\\cell.*c12\}\\cell$", rows[1]);
+        }
+
+        [Fact]
+        public void PictureIsWrittenWithItsSizeAndBytesInHex()
+        {
+            var doc = new C1WordDocument();
+            var p = new RtfParagraph(doc.MainSection);
+            p.Add(new RtfPicture(Png(32, 16)));
+            doc.MainSection.Add(p);
+            string rtf = SaveAs(doc, ".rtf");
+            Match pict = Regex.Match(rtf, @"\{\\pict\\picw(\d+)\\pich(\d+)[^ ]* ([0-9A-F]+)\}");
+            Assert.True(pict.Success);
+            Assert.Equal(2, int.Parse(pict.Groups[1].Value) / int.Parse(pict.Groups[2].Value));
+            Assert.StartsWith("89504E470D0A1A0A", pict.Groups[3].Value);
+        }
+
+        [Fact]
+        public void CanvasWritesOneShapeGroupPerObject()
+        {
+            var doc = new C1WordDocument();
+            var canvas = new RtfDrawingCanvas(doc.MainSection) { Rectangle = new RectangleF(0, 0, 300, 150) };
+            canvas.AddShape(new RectangleShape(200, 200, 2000, 1200));
+            canvas.AddShape(new EllipseShape(2400, 200, 4000, 1400));
+            canvas.AddShape(new LineShape(200, 1600, 4000, 2600));
+            canvas.AddShape(new TextBoxShape("Boxed", 4200, 200, 1600, 800));
+            doc.MainSection.Add(canvas);
+            string rtf = SaveAs(doc, ".rtf");
+
+            var shapes = Regex.Matches(rtf, @"\{\\shp\{\\\*\\shpinst\\shplid\d+\{\\sp\{\\sn relLeft\}\{\\sv (\d+)\}\}.*?shapeType\}\{\\sv (\d+)\}")
+                .Select(m => (left: int.Parse(m.Groups[1].Value), type: int.Parse(m.Groups[2].Value))).ToArray();
+            Assert.Equal(new[] { (0, 75), (200, 1), (2400, 3), (200, 20), (4200, 202) }, shapes);
+            Assert.Matches(@"\{\\shptxt [^}]*Boxed\}", rtf);
+        }
+
+        [Fact]
+        public void BookmarkAndDocumentInfoAreWritten()
+        {
+            var doc = new C1WordDocument();
+            doc.Info.Title = "The title";
+            doc.Info.Author = "An author";
+            doc.Info.Subject = "A subject";
+            doc.Info.Keywords = new[] { "one", "two" };
+            doc.Info.CreationTime = new DateTime(2024, 5, 6, 7, 8, 0);
+            doc.MainSection.Add(new RtfBookmarkStart("mark"));
+            doc.MainSection.Add(Para(doc.MainSection, "Marked"));
+            doc.MainSection.Add(new RtfBookmarkEnd("mark"));
+            string rtf = SaveAs(doc, ".rtf");
+
+            Assert.Matches(@"\{\\\*\\bkmkstart mark\}.*Marked.*\{\\\*\\bkmkend mark\}", rtf);
+            Match info = Regex.Match(rtf, @"\{\\info(.*?)\}\}");
+            Assert.Contains(@"{\title The title}", info.Value);
+            Assert.Contains(@"{\author An author}", info.Value);
+            Assert.Contains(@"{\subject A subject}", info.Value);
+            Assert.Contains(@"{\keywords one,two}", info.Value);
+            Assert.Contains(@"{\creatim\yr2024\mo5\dy6\hr7\min8}", info.Value);
+        }
+
+        [Fact]
+        public void TextSaveHasParagraphsAndTabSeparatedCells()
+        {
+            var doc = new C1WordDocument();
+            doc.MainSection.Add(Para(doc.MainSection, "First"));
+            var table = new RtfTable(1, 2);
+            table[0, 0].Content.Add(Para(doc.MainSection, "a"));
+            table[0, 1].Content.Add(Para(doc.MainSection, "b"));
+            doc.MainSection.Add(table);
+            doc.MainSection.Add(Para(doc.MainSection, "Last"));
+            string[] lines = SaveAs(doc, ".txt").Split(Environment.NewLine).Where(l => l.Length > 0).ToArray();
+            Assert.Equal(new[] { "First", "a\tb", "Last" }, lines);
+        }
+
+        [Fact]
+        public void PageSetupAndNewPage()
+        {
+            var doc = new C1WordDocument();
+            int added = 0;
+            doc.PageAdded += (s, e) => added++;
+            doc.PaperKind = PaperKind.Letter;
+            Assert.Equal(new SizeF(612, 792), doc.PageSize);
+            doc.Landscape = true;
+            Assert.Equal(new SizeF(792, 612), doc.PageSize);
+            doc.MainSection.Add(Para(doc.MainSection, "One"));
+            doc.NewPage();
+            doc.MainSection.Add(Para(doc.MainSection, "Two"));
+            string rtf = SaveAs(doc, ".rtf");
+            Assert.Equal(1, added);
+            Assert.Contains(@"\paperw15840\paperh12240", rtf);
+            Assert.Matches(@"One\}\\par.*\\page.*Two", rtf);
+        }
+
+        [Fact]
+        public void UnknownExtensionFailsAndEmptyDocumentSaves()
+        {
+            var doc = new C1WordDocument();
+            var ex = Assert.ThrowsAny<ArgumentException>(() => doc.Save(new MemoryStream(), ".xyz"));
+            Assert.StartsWith(Strings.Errors.UnknownFileFormat, ex.Message);
+            string rtf = SaveAs(doc, ".rtf");
+            Assert.StartsWith(@"{\rtf1", rtf);
+            Assert.EndsWith("}", rtf.TrimEnd());
+            Assert.Equal(rtf.Count(c => c == '{'), rtf.Count(c => c == '}'));
+        }
+    }
+}
