@@ -496,17 +496,7 @@ namespace C1.Pdf
         public void DrawImage(Image img, RectangleF rc, ContentAlignment align, ImageSizeMode mode)
         {
             float dx = img.HorizontalResolution > 0 ? img.HorizontalResolution : 96, dy = img.VerticalResolution > 0 ? img.VerticalResolution : 96;
-            DrawImage(img, Place(new SizeF(img.Width * 72 / dx, img.Height * 72 / dy), rc, align, mode), rc);
-        }
-
-        // The rectangle of an item of a natural size placed in rc: as is (Clip), stretched, or scaled keeping its aspect, then aligned.
-        private static RectangleF Place(SizeF size, RectangleF rc, ContentAlignment align, ImageSizeMode mode)
-        {
-            float scale = Math.Min(rc.Width / size.Width, rc.Height / size.Height);
-            SizeF s = mode == ImageSizeMode.Stretch ? rc.Size : mode == ImageSizeMode.Scale ? new SizeF(size.Width * scale, size.Height * scale) : size;
-            int a = (int)align;
-            float fx = (a & 0x222) != 0 ? 0.5f : (a & 0x444) != 0 ? 1 : 0, fy = (a & 0x70) != 0 ? 0.5f : (a & 0x700) != 0 ? 1 : 0;
-            return new RectangleF(rc.X + (rc.Width - s.Width) * fx, rc.Y + (rc.Height - s.Height) * fy, s.Width, s.Height);
+            DrawImage(img, SvgReader.Place(new SizeF(img.Width * 72 / dx, img.Height * 72 / dy), rc, align, mode), rc);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace C1.Word
 	/// <summary>
 	/// Represents a Word document built in code and saved as RTF or text.
 	/// </summary>
-	public class C1WordDocument
+	public partial class C1WordDocument
 	{
 		internal static readonly C1WordDocument _defaultDocument;
 
@@ -121,14 +121,14 @@ namespace C1.Word
 		#region page setup
 
 		/// <summary>
-		/// Gets or sets the page size of the document, in points.
+		/// Gets or sets the page size of the document, in device-independent units (1/96 inch).
 		/// </summary>
 		public SizeF PageSize
 		{
-			get { return _section.PageSize; }
+			get { return new SizeF(_section.PageSize.Width * 96 / 72, _section.PageSize.Height * 96 / 72); }
 			set
 			{
-				_section.PageSize = value;
+				_section.PageSize = new SizeF(value.Width * 72 / 96, value.Height * 72 / 96);
 				_paperKind = PaperKind.Custom;
 			}
 		}
@@ -159,7 +159,7 @@ namespace C1.Word
 			set
 			{
 				if (value != Landscape)
-					_section.PageSize = new SizeF(PageSize.Height, PageSize.Width);
+					_section.PageSize = new SizeF(_section.PageSize.Height, _section.PageSize.Width);
 			}
 		}
 
@@ -176,6 +176,7 @@ namespace C1.Word
 		/// </summary>
 		public void NewPage()
 		{
+			AddPage();
 			// RtfSection.Add inserts a pending page break only in a section that has an owner.
 			if (CurrentSection != _section)
 			{
@@ -315,6 +316,7 @@ namespace C1.Word
 			CurrentAlignment = RtfHorizontalAlignment.Left;
 			_rtfListId = _rtfListLevel = -1;
 			m_AutoPageBreak = m_ColumnBreak = m_LineBreak = false;
+			ClearPages();
 		}
 
 		/// <summary>

@@ -127,7 +127,7 @@ namespace C1.Word.Objects
 
 			writer.WriteControlWord("tqr");
 			writer.WriteControlWord("tldot");
-			System.Drawing.SizeF ss = Document.PageSize;
+			System.Drawing.SizeF ss = Document.MainSection.PageSize;
 			writer.WriteControlWordValue("tx", ss.Width);
 			writer.WriteControlWord(String.Empty);
 

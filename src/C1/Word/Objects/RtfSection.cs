@@ -42,7 +42,7 @@ namespace C1.Word.Objects
         public RtfSection(RtfObject owner)
             : base(owner)
         {
-            this.a(owner.Document.PageSize, true);
+            this.a(owner.Document.MainSection.PageSize, true);
         }
 
         private void a(SizeF size, bool initializeChilds)

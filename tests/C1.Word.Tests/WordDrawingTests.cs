@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using C1.Util;
+using C1.Word.Objects;
+using GrapeCity.Documents.Imaging;
+using Xunit;
+using Font = C1.Util.Font;
+
+namespace C1.Word.Tests
+{
+    public class WordDrawingTests
+    {
+        private static string Rtf(C1WordDocument doc)
+        {
+            var ms = new MemoryStream();
+            doc.Save(ms, ".rtf");
+            return Encoding.ASCII.GetString(ms.ToArray());
+        }
+
+        // The shapes of the saved RTF, each as its property names and values (lengths in twips).
+        private static List<Dictionary<string, string>> Shapes(C1WordDocument doc)
+        {
+            return Rtf(doc).Split(@"{\shp{").Skip(1).Select(s => Regex.Matches(s, @"\{\\sn (\w+)\}\{\\sv ?([^{}]*)")
+                .GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => g.First().Groups[2].Value)).ToList();
+        }
+
+        private static int[] Box(Dictionary<string, string> shape)
+        {
+            return new[] { "relLeft", "relTop", "relRight", "relBottom" }.Select(k => int.Parse(shape[k])).ToArray();
+        }
+
+        private static string Rgb(Color c)
+        {
+            return ((c.B << 16) + (c.G << 8) + c.R).ToString();
+        }
+
+        [Fact]
+        public void DrawStringAddsParagraphsAndMeasureStringGrowsAndWraps()
+        {
+            var doc = new C1WordDocument();
+            var sans = new Font("Arial", 12);
+            var serif = new Font("Times New Roman", 16, FontStyle.Bold);
+            RectangleF client = doc.ClientRectangle;
+            doc.DrawString("First paragraph", sans, Color.Navy, new RectangleF(client.X + 36, 100, 200, 50));
+            doc.DrawString("Second paragraph", serif, Color.DarkRed, new PointF(client.X, 200));
+
+            RtfParagraph[] pars = doc.MainSection.Content.Cast<RtfParagraph>().ToArray();
+            Assert.Equal(2, pars.Length);
+            var first = (RtfString)pars[0].Content[0];
+            var second = (RtfString)pars[1].Content[0];
+            Assert.Equal(("First paragraph", "Arial", Color.Navy.ToArgb()), (first.Text, first.Font.Name, first.ForeColor.ToArgb()));
+            Assert.Equal(("Second paragraph", 16f, true, Color.DarkRed.ToArgb()), (second.Text, second.Font.Size, second.Font.Bold, second.ForeColor.ToArgb()));
+            Assert.Equal(36, pars[0].LeftIndent, 2);
+            Assert.Equal(client.Width - 236, pars[0].RightIndent, 2);
+            Assert.Equal(0, pars[1].RightIndent);
+
+            SizeF one = doc.MeasureString("Hello world", sans);
+            Assert.True(doc.MeasureString("Hello world, hello", sans).Width > one.Width);
+            Assert.True(doc.MeasureString("Hello world", new Font("Arial", 24)).Width > one.Width * 1.9);
+            SizeF wrapped = doc.MeasureString("Hello world hello world hello world", sans, 80);
+            Assert.Equal(3 * one.Height, wrapped.Height, 2);
+            Assert.True(wrapped.Width <= 80 && wrapped.Width > 40);
+        }
+
+        [Fact]
+        public void ShapesAreSavedAsRtfOnePerCall()
+        {
+            var doc = new C1WordDocument();
+            var pen = new Pen(Color.Red, 2);
+            doc.DrawLine(pen, 100, 100, 200, 150);
+            doc.DrawRectangle(pen, new RectangleF(100, 200, 80, 40));
+            doc.FillEllipse(Color.Yellow, new RectangleF(200, 200, 80, 40));
+            doc.DrawEllipse(new Pen(Color.Blue, 1), new RectangleF(200, 200, 80, 40));
+            doc.DrawRectangle(pen, new RectangleF(300, 200, 80, 40), new SizeF(20, 20));
+            doc.DrawArc(pen, new RectangleF(100, 300, 80, 80), 0, 90);
+            doc.FillPie(Color.Green, new RectangleF(200, 300, 80, 80), 0, 90);
+            doc.DrawPolygon(pen, new[] { new PointF(300, 300), new PointF(380, 300), new PointF(340, 380) });
+            doc.DrawBeziers(pen, new[] { new PointF(100, 400), new PointF(120, 450), new PointF(160, 350), new PointF(180, 400) });
+            var e = Assert.Throws<ArgumentException>(() => doc.DrawBeziers(pen, new PointF[5]));
+            Assert.Equal(Strings.Errors.BeziersRequires, e.Message);
+
+            var shapes = Shapes(doc);
+            // The canvas background (a picture frame), then one shape per drawing call: the ellipse is filled and outlined.
+            Assert.Equal(new[] { 75, 20, 1, 3, 2, 0, 0, 0, 0 }, shapes.Select(s => int.Parse(s["shapeType"])));
+            Assert.Equal(new[] { 2000, 2000, 4000, 3000 }, Box(shapes[1]));
+            Assert.Equal(new[] { 2000, 4000, 3600, 4800 }, Box(shapes[2]));
+            Assert.Equal((Rgb(Color.Red), "25400", "1"), (shapes[2]["lineColor"], shapes[2]["lineWidth"], shapes[2]["fLine"]));
+            Assert.Equal((Rgb(Color.Yellow), "1", Rgb(Color.Blue)), (shapes[3]["fillColor"], shapes[3]["fFilled"], shapes[3]["lineColor"]));
+            Assert.Equal("0", shapes[2]["fFilled"]);
+            Assert.Equal("5400", shapes[4]["adjustValue"]); // corner radius 10 of the shorter side 40, as 10/40 of 21600
+            Assert.Equal((Rgb(Color.Green), "0"), (shapes[6]["fillColor"], shapes[6]["fLine"]));
+            Assert.Equal(new[] { 2000, 7000, 3600, 9000 }, Box(shapes[8]));
+            Assert.All(shapes.Skip(5), s => Assert.True(s.ContainsKey("pVerticies") && s.ContainsKey("pSegmentInfo")));
+        }
+
+        [Fact]
+        public void ImagesArePicturesOfTheComputedSize()
+        {
+            var doc = new C1WordDocument();
+            var image = new GcBitmap(40, 20).ToImage(); // 30x15 points at 96 dpi
+            doc.DrawImage(image, new RectangleF(100, 100, 300, 100), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
+            doc.DrawImage(image, new RectangleF(100, 300, 300, 100), ContentAlignment.BottomRight, ImageSizeMode.Clip);
+            doc.DrawImage(image, new RectangleF(100, 500, 300, 100));
+            doc.DrawImage(image, new RectangleF(100, 650, 300, 100), new RectangleF(100, 600, 150, 200));
+
+            var pictures = Shapes(doc).Skip(1).ToArray();
+            Assert.All(pictures, p => Assert.Equal(("75", true), (p["shapeType"], p.ContainsKey("pib"))));
+            Assert.Equal(new[] { 3000, 2000, 7000, 4000 }, Box(pictures[0]));
+            Assert.Equal(new[] { 7400, 7700, 8000, 8000 }, Box(pictures[1]));
+            Assert.Equal(new[] { 2000, 10000, 8000, 12000 }, Box(pictures[2]));
+            // Clipped to its left half: the shape holds that half, the picture is cropped by the other.
+            Assert.Equal(new[] { 2000, 13000, 5000, 15000 }, Box(pictures[3]));
+            Assert.Contains(@"\picwgoal6000\pichgoal2000\piccropl0\piccropr3000\piccropt0\piccropb0", Rtf(doc));
+        }
+
+        [Fact]
+        public void DrawStringRtfAddsTheRunsWithTheirFormatting()
+        {
+            var doc = new C1WordDocument();
+            var font = new Font("Arial", 11);
+            doc.DrawStringRtf(@"{\rtf1\ansi{\colortbl;\red255\green0\blue0;}Plain {\b bold} {\cf1 red}\par}", font, Color.Navy,
+                new RectangleF(doc.ClientRectangle.X + 10, 100, 300, 100));
+
+            var par = Assert.IsType<RtfParagraph>(doc.MainSection.Content[0]);
+            RtfString[] runs = par.Content.OfType<RtfString>().Where(r => r.Text.Trim().Length > 0).ToArray();
+            Assert.Equal(new[] { "Plain", "bold", "red" }, runs.Select(r => r.Text.Trim()));
+            Assert.Equal(new[] { false, true, false }, runs.Select(r => r.Font.Bold));
+            Assert.Equal(new[] { Color.Navy.ToArgb(), Color.Navy.ToArgb(), Color.Red.ToArgb() }, runs.Select(r => r.ForeColor.ToArgb()));
+            Assert.Equal(("Arial", 11f), (runs[0].Font.Name, runs[0].Font.Size));
+            Assert.Equal(10, par.LeftIndent, 2);
+            Assert.True(doc.MeasureStringRtf(@"{\rtf1 one\par two\par}", font).Height > doc.MeasureStringRtf(@"{\rtf1 one\par}", font).Height * 1.9);
+        }
+
+        [Fact]
+        public void SvgShapesAreScaledIntoTheRectangle()
+        {
+            var doc = new C1WordDocument();
+            doc.DrawSvg("<svg viewBox='0 0 100 50'><rect x='0' y='0' width='50' height='25' fill='blue'/>" +
+                "<circle cx='75' cy='25' r='20' fill='yellow' stroke='black'/><path d='M10 40 L40 40 L25 30 Z' fill='none' stroke='red'/></svg>",
+                new RectangleF(100, 100, 200, 100));
+
+            var shapes = Shapes(doc).Skip(1).ToArray();
+            Assert.Equal(new[] { 0, 3, 0 }, shapes.Select(s => int.Parse(s["shapeType"])));
+            Assert.Equal(new[] { 2000, 2000, 4000, 3000 }, Box(shapes[0]));
+            Assert.Equal((Rgb(Color.Blue), "0"), (shapes[0]["fillColor"], shapes[0]["fLine"]));
+            Assert.Equal(new[] { 4200, 2200, 5800, 3800 }, Box(shapes[1]));
+            Assert.Equal((Rgb(Color.Yellow), "1"), (shapes[1]["fillColor"], shapes[1]["fLine"]));
+            Assert.Equal(new[] { 2400, 3200, 3600, 3600 }, Box(shapes[2]));
+            Assert.Equal((Rgb(Color.Red), "0"), (shapes[2]["lineColor"], shapes[2]["fFilled"]));
+        }
+    }
+}
