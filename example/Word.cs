@@ -26,7 +26,7 @@ namespace Example
             Console.WriteLine($"word: wrote {text}: {File.ReadAllText(text).Replace(Environment.NewLine, " | ").Trim()}");
             doc.PaperKind = PaperKind.Letter;
             doc.Landscape = true;
-            Console.WriteLine($"word: Letter landscape page {doc.PageSize.Width}x{doc.PageSize.Height}pt");
+            Console.WriteLine($"word: Letter landscape page {doc.PageSize.Width}x{doc.PageSize.Height} (1/96 inch)");
         }
 
         // The document of the RTF-save job: runs in two fonts and colours, alignment and indents, a bookmark,

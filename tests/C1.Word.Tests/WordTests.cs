@@ -168,9 +168,9 @@ namespace C1.Word.Tests
             int added = 0;
             doc.PageAdded += (s, e) => added++;
             doc.PaperKind = PaperKind.Letter;
-            Assert.Equal(new SizeF(612, 792), doc.PageSize);
+            Assert.Equal(new SizeF(816, 1056), doc.PageSize); // 1/96 inch
             doc.Landscape = true;
-            Assert.Equal(new SizeF(792, 612), doc.PageSize);
+            Assert.Equal(new SizeF(1056, 816), doc.PageSize);
             doc.MainSection.Add(Para(doc.MainSection, "One"));
             doc.NewPage();
             doc.MainSection.Add(Para(doc.MainSection, "Two"));
