@@ -409,7 +409,7 @@ internal class RtfDocumentSection : RtfSection
         writer.WriteStartElement("w", "body", wNamespace);
         writer.WriteStartElement("wx", "sect", wxNamespace);
 
-        base.WriteXml(writer);
+        Content.WriteXml(writer);
 
         writer.WriteStartElement("w", "sectPr", wNamespace);
         writer.WriteEndElement();   // </w:sectPr>

@@ -14,6 +14,10 @@ namespace C1.Word
         /// </summary>
         OpenXml,
         /// <summary>
+        /// Word 2003 XML.
+        /// </summary>
+        Xml,
+        /// <summary>
         /// Text file.
         /// </summary>
         Text,

@@ -41,9 +41,15 @@ namespace C1.Word.Objects
         internal override void WriteXml(XmlWriter writer)
         {
             string openXmlWord = "http://schemas.microsoft.com/office/word/2003/wordml";
+            if (ParagraphOwner == null)
+                writer.WriteStartElement("w", "p", openXmlWord);   // a break between paragraphs gets a paragraph of its own
+            writer.WriteStartElement("w", "r", openXmlWord);
             writer.WriteStartElement("w", "br", openXmlWord);
             writer.WriteAttributeString("w", "type", openXmlWord, "page");
             writer.WriteEndElement();
+            writer.WriteEndElement();
+            if (ParagraphOwner == null)
+                writer.WriteEndElement();
         }
         #endregion
 
@@ -100,10 +106,16 @@ namespace C1.Word.Objects
         internal override void WriteXml(XmlWriter writer)
         {
             string openXmlWord = "http://schemas.microsoft.com/office/word/2003/wordml";
+            if (ParagraphOwner == null)
+                writer.WriteStartElement("w", "p", openXmlWord);
+            writer.WriteStartElement("w", "r", openXmlWord);
             writer.WriteStartElement("w", "br", openXmlWord);
             writer.WriteAttributeString("w", "type", openXmlWord, "text-wrapping");
             writer.WriteAttributeString("w", "clear", openXmlWord, "all");
             writer.WriteEndElement();
+            writer.WriteEndElement();
+            if (ParagraphOwner == null)
+                writer.WriteEndElement();
         }
         #endregion
 
@@ -156,9 +168,15 @@ namespace C1.Word.Objects
         internal override void WriteXml(XmlWriter writer)
         {
             string openXmlWord = "http://schemas.microsoft.com/office/word/2003/wordml";
+            if (ParagraphOwner == null)
+                writer.WriteStartElement("w", "p", openXmlWord);
+            writer.WriteStartElement("w", "r", openXmlWord);
             writer.WriteStartElement("w", "br", openXmlWord);
             writer.WriteAttributeString("w", "type", openXmlWord, "column");
             writer.WriteEndElement();
+            writer.WriteEndElement();
+            if (ParagraphOwner == null)
+                writer.WriteEndElement();
         }
         #endregion
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.XPath;
@@ -894,8 +895,10 @@ namespace C1.Word.Objects
       writer.WriteStartElement("w", "p", ns);
       if (_objs.Count > 0)
       {
+        RtfString[] strings = _objs.Entries.OfType<RtfString>().ToArray();
         writer.WriteStartElement("w", "pPr", ns);
-        RtfString.WriteRunProperties(writer, Document, (RtfString[])_objs.Entries.ToArray());
+        if (strings.Length > 0)
+          RtfString.WriteRunProperties(writer, Document, strings);
         writer.WriteEndElement();
         _objs.WriteXml(writer);
       }

@@ -598,10 +598,10 @@ namespace C1.Word.Objects
 
         internal override void WriteXml(System.Xml.XmlWriter a)
         {
-            string uri = "http://schemas.microsoft.com/office/word/2003/wordml";
+            string uri = "http://schemas.microsoft.com/office/word/2003/auxHint";
 
             a.WriteStartElement("wx", "sect", uri);
-
+            this.m_InnerContent.WriteXml(a);
             a.WriteEndElement();
         }
 

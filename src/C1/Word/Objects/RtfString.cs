@@ -987,33 +987,31 @@ namespace C1.Word.Objects
 			RtfUnderlineStyle us = strings[0].Underline;
 			foreach (RtfString s in strings)
 			{
-				if (!s.Font.Underline || s.Underline != us)
+				if (s.Underline != us)
 				{
 					us = RtfUnderlineStyle.None;
 					break;
 				}
 			}
+			// The underline value goes into w:u after the colour, size and highlight; hidden text is w:vanish (RTF \v).
+			string uval = null;
 			switch (us)
 			{
 				case RtfUnderlineStyle.Single:
-					xmlwr.WriteStartElement("w", "sibgle", wNamespaceURI);
-					xmlwr.WriteEndElement();
+					uval = "single";
 					break;
 				case RtfUnderlineStyle.ByWord:
-					xmlwr.WriteStartElement("w", "byword", wNamespaceURI);
-					xmlwr.WriteEndElement();
+					uval = "words";
 					break;
 				case RtfUnderlineStyle.Hidden:
-					xmlwr.WriteStartElement("w", "hidden", wNamespaceURI);
+					xmlwr.WriteStartElement("w", "vanish", wNamespaceURI);
 					xmlwr.WriteEndElement();
 					break;
 				case RtfUnderlineStyle.Dotted:
-					xmlwr.WriteStartElement("w", "dotted", wNamespaceURI);
-					xmlwr.WriteEndElement();
+					uval = "dotted";
 					break;
 				case RtfUnderlineStyle.Double:
-					xmlwr.WriteStartElement("w", "double", wNamespaceURI);
-					xmlwr.WriteEndElement();
+					uval = "double";
 					break;
 			}
 
@@ -1034,6 +1032,21 @@ namespace C1.Word.Objects
 				xmlwr.WriteAttributeString("w", "val", wNamespaceURI, wvalue);
 				xmlwr.WriteEndElement();
 			}
+			if (f != null)
+			{
+				// Output font size.
+				{
+					int size = (int)(f.Size * 2);
+					string svalue = size.ToString();
+					xmlwr.WriteStartElement("w", "sz", wNamespaceURI);
+					xmlwr.WriteAttributeString("w", "val", wNamespaceURI, svalue);
+					xmlwr.WriteEndElement();
+
+					xmlwr.WriteStartElement("w", "sz-cs", wNamespaceURI);
+					xmlwr.WriteAttributeString("w", "val", wNamespaceURI, svalue);
+					xmlwr.WriteEndElement();
+				}
+			}
 			// Output backcolor attribute.
 			Color bColor = strings[0].BackColor;
 			foreach (RtfString s in strings)
@@ -1044,7 +1057,7 @@ namespace C1.Word.Objects
 					break;
 				}
 			}
-			if (!RtfColor.IsEmpty(bColor))
+			if (!RtfColor.IsTransparent(bColor))
 			{
 				string hvalue;
 				if (bColor.IsNamedColor)
@@ -1060,20 +1073,11 @@ namespace C1.Word.Objects
 				xmlwr.WriteAttributeString("w", "val", wNamespaceURI, hvalue);
 				xmlwr.WriteEndElement();
 			}
-			if (f != null)
+			if (uval != null)
 			{
-				// Output font size.
-				{
-					int size = (int)(f.Size * 2);
-					string svalue = size.ToString();
-					xmlwr.WriteStartElement("w", "sz", wNamespaceURI);
-					xmlwr.WriteAttributeString("w", "val", wNamespaceURI, svalue);
-					xmlwr.WriteEndElement();
-
-					xmlwr.WriteStartElement("w", "sz-cs", wNamespaceURI);
-					xmlwr.WriteAttributeString("w", "val", wNamespaceURI, svalue);
-					xmlwr.WriteEndElement();
-				}
+				xmlwr.WriteStartElement("w", "u", wNamespaceURI);
+				xmlwr.WriteAttributeString("w", "val", wNamespaceURI, uval);
+				xmlwr.WriteEndElement();
 			}
 
 			// Output language attribute.

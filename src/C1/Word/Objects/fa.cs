@@ -302,8 +302,8 @@ namespace C1.Word.Objects
 			string wordMlUri = "http://schemas.microsoft.com/office/word/2003/wordml";
 			int realNumer = 1 + Document.DocumentSection.Bookmarks.IndexOf(Name);
 
-			x.WriteStartElement("aml", "annotation", wordMlUri);
-			x.WriteAttributeString("aml", "id", wordMlUri, realNumer.ToString());
+			x.WriteStartElement("aml", "annotation", "http://schemas.microsoft.com/aml/2001/core");
+			x.WriteAttributeString("aml", "id", "http://schemas.microsoft.com/aml/2001/core", realNumer.ToString());
 			x.WriteAttributeString("w", "type", wordMlUri, "Word.Bookmark.Start");
 			x.WriteAttributeString("w", "name", wordMlUri, Name);
 			x.WriteEndElement();
@@ -365,8 +365,8 @@ namespace C1.Word.Objects
 			string wordMlUri = "http://schemas.microsoft.com/office/word/2003/wordml";
 			int realNumer = 1 + Document.DocumentSection.Bookmarks.IndexOf(Name);
 
-			x.WriteStartElement("aml", "annotation", wordMlUri);
-			x.WriteAttributeString("aml", "id", wordMlUri, realNumer.ToString());
+			x.WriteStartElement("aml", "annotation", "http://schemas.microsoft.com/aml/2001/core");
+			x.WriteAttributeString("aml", "id", "http://schemas.microsoft.com/aml/2001/core", realNumer.ToString());
 			x.WriteAttributeString("w", "type", wordMlUri, "Word.Bookmark.End");
 			x.WriteEndElement();
 
