@@ -15,6 +15,7 @@ namespace Example
             Pdf(outDir);
             Word(outDir);
             WordDrawing(outDir);
+            XmlSave(outDir);
         }
     }
 }
