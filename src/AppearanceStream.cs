@@ -1,7 +1,8 @@
 /*
- * Plays two roles in a PDF document: a drawing surface (the content operators of a page, collected
- * until the document is saved), and, in the document's xObjects list, a font resource entry (the
- * font, its object number, its metrics in 1/1000 em and the glyphs used, glyph id to text).
+ * Plays two roles in a PDF document: a drawing surface (the content operators of a page, or of a
+ * form field's appearance, collected until the document is saved), and, in the document's xObjects
+ * list, a font resource entry (the font, its object number, its metrics in 1/1000 em and the glyphs
+ * used, glyph id to text).
  */
 using System.Collections.Generic;
 using System.Text;
@@ -12,6 +13,20 @@ internal class AppearanceStream
     // Surface: the content operators and the number of clipping levels still open.
     internal StringBuilder content = new StringBuilder();
     internal List<System.Drawing.RectangleF> clips = new List<System.Drawing.RectangleF>();
+
+    // Surface of a form field: the document drawing it with the font (null on other surfaces),
+    // whether the document is saving, whether the field text is stored and whether the field
+    // draws its background.
+    internal C1.Pdf.C1PdfDocumentBase _graphics;
+    internal bool IsSurfaceCompleted, HasValidBackground, _formBg;
+
+    // Records the glyphs of the text in the surface's font, one of the form fonts, so the font's
+    // widths and ToUnicode map cover them.
+    internal void AddFormText(string text, List<AppearanceStream> fontResources, bool flag)
+    {
+        _graphics.SetFont(font);
+        _graphics.GetCorrectedUTF(text, flag);
+    }
 
     // Font entry.
     internal Font font;

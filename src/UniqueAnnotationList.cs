@@ -167,12 +167,14 @@ internal class CommentAnnotation : FormFieldBase
     /// </summary>
     /// <param name="doc">C1PdfDocumentBase itself.</param>
     internal void WriteComment(C1PdfDocumentBase doc) {
-        // Writes a single /Text annotation dictionary that holds only its type, subtype and
+        // Writes a single /Text annotation dictionary: its type, subtype, text, colour and
         // rectangle.
         ObjectNumber = doc.BeginObj("Comment annotation");
         doc.BeginDict();
         doc.AddDictEntry("Type", "/Annot");
         doc.AddDictEntry("Subtype", "/Text");
+        doc.AddTextEntry("Contents", Text, true);
+        doc.AddDictEntry("C", string.Format("[{0}]", doc.FmtColor(FillColor)));
         doc.Write("/Rect [{0} {1} {2} {3}]\r\n",
             doc.FmtDouble(Bounds.Left),
             doc.FmtDouble(Bounds.Top),
@@ -237,7 +239,7 @@ internal class NoteAnnotation : FormFieldBase
 
         // The "zzz" offset such as "+02:00" becomes "+02'00" after the replace, and the appended
         // quote makes it "+02'00'".
-        doc.AddDictEntry("CreationDate", "D:" + Created.ToString("yyyyMMddHHmmsszzz").Replace(':', '\'') + "'", true);
+        doc.AddTextEntry("CreationDate", "D:" + Created.ToString("yyyyMMddHHmmsszzz").Replace(':', '\'') + "'", true);
         doc.Write("/Rect [{0} {1} {2} {3}]\r\n",
             doc.FmtDouble(Bounds.Left),
             doc.FmtDouble(Bounds.Top),
@@ -247,7 +249,7 @@ internal class NoteAnnotation : FormFieldBase
 
         Guid nm = Guid.NewGuid();
         // A new GUID is used on every write, so the /NM value differs between runs.
-        doc.AddDictEntry("NM", nm.ToString("D"), true);
+        doc.AddTextEntry("NM", nm.ToString("D"), true);
 
         doc.AddDictEntry("Subtype", string.Format("/{0}", this.Note.SubtypeName));
         if (this.Note.Thickness > 1) {
@@ -275,7 +277,7 @@ internal class NoteAnnotation : FormFieldBase
         // Annotation flag 4 makes the note print.
         doc.AddDictEntry("F", "4");
         if (!String.IsNullOrEmpty(this.Note.Contents)) {
-            doc.AddDictEntry("Contents", this.Note.Contents, true);
+            doc.AddTextEntry("Contents", this.Note.Contents, true);
         }
         // Line endpoints are converted through GetPoint, and only when the document is a
         // C1PdfDocument.
@@ -290,9 +292,9 @@ internal class NoteAnnotation : FormFieldBase
         }
 
 
-        doc.AddDictEntry("M", "D:" + Modified.ToString("yyyyMMddHHmmsszzz").Replace(':', '\'') + "'", true);
-        doc.AddDictEntry("T", "GcPdf", true);
-        doc.AddDictEntry("Subj", this.Note.DisplayName, true);
+        doc.AddTextEntry("M", "D:" + Modified.ToString("yyyyMMddHHmmsszzz").Replace(':', '\'') + "'", true);
+        doc.AddTextEntry("T", "GcPdf", true);
+        doc.AddTextEntry("Subj", this.Note.DisplayName, true);
 
         if (this.Note is PdfTextNote) {
             PdfTextNote note = this.Note as PdfTextNote;
@@ -300,8 +302,8 @@ internal class NoteAnnotation : FormFieldBase
             // Without a font the defaults are "Helv" at 12 points, and /DA and /DS share them.
             string fontName = (font != null ? font.Name : "Helv");
             float fontSize = (font != null ? font.Size : 12.0f);
-            doc.AddDictEntry("DA", string.Format("{0}/{1} {2} Tf", 
-                doc.FmtColor(note.BorderColor, false), fontName, doc.FmtDouble(fontSize)), true);
+            doc.AddTextEntry("DA", string.Format("{0}/{1} {2} Tf", 
+                doc.FmtColor(note.ForeColor, false), fontName, doc.FmtDouble(fontSize)), true);
             string alignment;
             switch (note.Alignment) {
                 case C1.Util.HorizontalAlignment.Center: alignment = "center"; break;
@@ -314,7 +316,7 @@ internal class NoteAnnotation : FormFieldBase
             // FFFF0000, which becomes #FF0000.
             ds.AppendFormat("text-align:{0}; color:#{1} ", alignment, note.ForeColor.ToArgb().ToString("X8").Substring(2));
 
-            doc.AddDictEntry("DS", ds.ToString(), true);
+            doc.AddTextEntry("DS", ds.ToString(), true);
         }
         if (this.Note is PdfRectNote) {
             // Rectangle notes get the same /RD value on all four sides.
@@ -440,8 +442,8 @@ internal class NoteAnnotation : FormFieldBase
         // Appends the document's graphics state keys and returns the number used for the /DevRGBCS
         // colour space reference, which is written only when that number is positive and a
         // conformance level is set.
-        resources.Append(doc.gsDict.GetKeys(out first)).Append(">>");
-        if (first > 0 && doc.ConformanceLevel != PdfConformance.Default) {
+        resources.Append(doc.gsDict.GetResourceReferences(out first)).Append(">>");
+        if (first > 0 && doc.ConformanceLevel != PdfAConformanceLevel.None) {
             resources.AppendFormat("/ColorSpace<</DevRGBCS {0}>>", doc.FmtReference(first + 1));
         }
         // Wraps all collected entries in a single resource dictionary.
@@ -509,7 +511,7 @@ internal class NoteAnnotation : FormFieldBase
         if (drawingRect.Width <= 0 || drawingRect.Height <= 0) {
             return 0;
         }
-        C1.Util.Font font = Font.font;
+        C1.Util.Font font = Font?.font;
         if (drawFont) {
             c1doc.SetFont(font);
             c1doc.Write(c1doc.currentFontName);
@@ -584,7 +586,7 @@ internal class NoteAnnotation : FormFieldBase
             float measure = c1doc.MeasureString("[]", font).Width;
             for (int k = 0; k < finalText.Length; k++) {
                 string view = finalText.Substring(k, 1);
-                positions.Add(last, finalText.Substring(k, 1));
+                positions[last] = finalText.Substring(k, 1);
                 last += c1doc.MeasureString(string.Format("[{0}]", view), font).Width - measure;
             }
 

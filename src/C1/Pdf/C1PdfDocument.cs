@@ -151,6 +151,7 @@ namespace C1.Pdf
             xObjects.Clear();
             _images.DisposeImages();
             gsDict.Clear();
+            ClearNotes();
             NewPage();
         }
 

@@ -71,7 +71,7 @@ namespace C1.Pdf
         }
 
         // A PDF name: the characters outside ! to ~ and the delimiters are written as #XX (UTF-8 bytes).
-        private static string PdfName(string s)
+        internal static string PdfName(string s)
         {
             StringBuilder sb = new StringBuilder("/");
             foreach (byte b in Encoding.UTF8.GetBytes(s))

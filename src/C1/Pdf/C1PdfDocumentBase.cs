@@ -34,6 +34,8 @@ namespace C1.Pdf
             _xref = new PdfObjectCollection(this);
             gsDict = new GraphicsStateCollection(this);
             _images = new PdfImageList(this);
+            _viewerPreferences = new PdfViewerPreferences(this);
+            ClearNotes();
         }
 
         /// <summary>
@@ -117,16 +119,20 @@ namespace C1.Pdf
             AddDictEntry(key, value.ToString(CultureInfo.InvariantCulture));
         }
 
-        // Writes a text string: a literal with \ ( ) CR LF escaped, or UTF-16BE hex when it is not ASCII.
         internal void AddTextEntry(string key, string text, bool flag)
+        {
+            AddDictEntry(key, FmtText(text));
+        }
+
+        // A text string: a literal with \ ( ) CR LF escaped, or UTF-16BE hex when it is not ASCII.
+        internal string FmtText(string text)
         {
             text = text ?? string.Empty;
             if (text.Any(c => c > 126))
             {
-                AddDictEntry(key, "<FEFF" + Convert.ToHexString(Encoding.BigEndianUnicode.GetBytes(text)) + ">");
-                return;
+                return "<FEFF" + Convert.ToHexString(Encoding.BigEndianUnicode.GetBytes(text)) + ">";
             }
-            AddDictEntry(key, "(" + text.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)").Replace("\r", "\\r").Replace("\n", "\\n") + ")");
+            return "(" + text.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)").Replace("\r", "\\r").Replace("\n", "\\n") + ")";
         }
 
         internal string FmtDouble(double v)
@@ -137,6 +143,11 @@ namespace C1.Pdf
         internal string FmtReference(int id)
         {
             return id + " 0 R";
+        }
+
+        internal string FmtRect(RectangleF r)
+        {
+            return "[" + FmtDouble(r.Left) + " " + FmtDouble(r.Top) + " " + FmtDouble(r.Right) + " " + FmtDouble(r.Bottom) + "]";
         }
 
         internal string FmtColor(Color c)
@@ -255,18 +266,31 @@ namespace C1.Pdf
             _stream = new StreamWriter(ms, Encoding.Latin1, 4096, true) { AutoFlush = true };
             docStream = _stream;
             _xref.Reset();
+            _fontResources.Clear();
+            int surfaces = _objects.Count, currObj = _currObj;
+            foreach (NoteAnnotation note in annotations)
+            {
+                note.IsPageReferenced = false;
+            }
             Write("%PDF-1.4\r\n%\u00e2\u00e3\u00cf\u00d3\r\n");
             int catalog = ++_xref.NextObjectId, pages = ++_xref.NextObjectId;
             foreach (PdfPage page in Pages)
             {
                 page.ObjID = ++_xref.NextObjectId;
+                page.Annots.Clear();
             }
+
+            // Fields and notes take their fonts, images and graphics states.
+            _fields.PrepareFields();
+            annotations.UpdatePageIndexes();
+            _targets.UpdatePageIndexes();
+            _links.UpdatePageIndexes();
             foreach (AppearanceStream font in xObjects)
             {
                 font.reference = ++_xref.NextObjectId;
             }
 
-            // Resources shared by all pages.
+            // Resources shared by all pages and field appearances.
             foreach (PdfImage img in _images)
             {
                 img.WriteObject(this);
@@ -275,7 +299,7 @@ namespace C1.Pdf
             {
                 gs.WriteObject(this);
             }
-            int resources = BeginObj("Resources");
+            _resources = BeginObj("Resources");
             BeginDict();
             AddDictEntry("ProcSet", "[/PDF /Text /ImageB /ImageC]");
             if (xObjects.Count > 0)
@@ -298,6 +322,19 @@ namespace C1.Pdf
                 string content = page.Surface.content.ToString() + string.Concat(Enumerable.Repeat("Q\r\n", page.Surface.clips.Count));
                 contents.Add(WriteStreamObject(null, Encoding.Latin1.GetBytes(content), IsCompressed));
             }
+
+            // Notes before signatures: a note's /NM differs on every write, and all after a
+            // signature must be the same in both passes.
+            WriteNotes();
+            _fields.WriteAcroForm();
+            foreach (AcroFormField field in _fields.Where(f => f.PageIdx >= 0))
+            {
+                Pages[field.PageIdx].Annots.Add(field.RealObjNum);
+            }
+            Bookmarks.Items?.WriteOutline();
+            WriteLinks();
+            _viewerPreferences.WriteObject();
+
             for (int i = 0; i < Pages.Count; i++)
             {
                 BeginObj(Pages[i].ObjID);
@@ -306,7 +343,11 @@ namespace C1.Pdf
                 AddDictEntry("Parent", FmtReference(pages));
                 AddDictEntry("MediaBox", "[0 0 " + FmtDouble(Pages[i].Size.Width) + " " + FmtDouble(Pages[i].Size.Height) + "]");
                 AddDictEntry("Contents", FmtReference(contents[i]));
-                AddDictEntry("Resources", FmtReference(resources));
+                AddDictEntry("Resources", FmtReference(_resources));
+                if (Pages[i].Annots.Count > 0)
+                {
+                    AddDictEntry("Annots", "[" + string.Join(" ", Pages[i].Annots.Select(FmtReference)) + "]");
+                }
                 EndDict();
                 EndObj();
             }
@@ -321,6 +362,19 @@ namespace C1.Pdf
             BeginDict();
             AddDictEntry("Type", "/Catalog");
             AddDictEntry("Pages", FmtReference(pages));
+            if (Bookmarks.Items?.sortedBookmarks?.Count > 0)
+            {
+                AddDictEntry("Outlines", FmtReference(Bookmarks.Items.outlineObjectNumber));
+            }
+            if (_fields.Count > 0)
+            {
+                AddDictEntry("AcroForm", FmtReference(_fields.AcroFormObjectId));
+            }
+            if (_targets.Count > 0)
+            {
+                AddDictEntry("Dests", Dests());
+            }
+            _viewerPreferences.WriteEntries();
             if (_version != "1.4")
             {
                 AddDictEntry("Version", "/" + _version);
@@ -331,6 +385,8 @@ namespace C1.Pdf
             {
                 WriteFont(font);
             }
+            _objects.RemoveRange(surfaces, _objects.Count - surfaces);
+            _currObj = currObj;
 
             _stream.Flush();
             long xref = _stream.BaseStream.Position;

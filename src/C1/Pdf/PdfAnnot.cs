@@ -39,8 +39,8 @@ namespace C1.Pdf
         internal Color Color;
 
         /// <summary>
-        /// Stays 0 unless a subclass constructor or the Opacity setter changes it; rect notes start
-        /// at 100, and line notes hold 100.5 in place of 100.
+        /// Stays 0 unless a subclass constructor or the Opacity setter changes it; rect and line
+        /// notes start at 100.
         /// </summary>
         internal float OpacityPercent;
 
@@ -108,8 +108,7 @@ namespace C1.Pdf
         {
             get
             {
-                // Clamps again on read because constructors write the field directly; a line
-                // note's stored 100.5 reads back as 100.
+                // Clamps again on read because constructors write the field directly.
                 return Math.Max(0f, Math.Min(OpacityPercent, 100f));
             }
             set
@@ -332,9 +331,7 @@ namespace C1.Pdf
         /// <param name="pt2">An ending point of the line note.</param>
         public PdfLineNote(PointF pt1, PointF pt2)
         {
-            // Stored as 100.5 rather than 100, so the != 100 test in WriteAppearance still writes
-            // /R0 gs for a fully opaque line; the getter reports 100.
-            OpacityPercent = 100.5f;
+            OpacityPercent = 100f;
             beginPoint = pt1;
             endPoint = pt2;
         }
@@ -387,12 +384,6 @@ namespace C1.Pdf
             set
             {
                 base.Opacity = value;
-                // After clamping, 100 is stored as 100.5 to match the constructor, while any other
-                // value, such as 40, is stored as clamped.
-                if (OpacityPercent == 100f)
-                {
-                    OpacityPercent = 100.5f;
-                }
             }
         }
 
@@ -411,20 +402,18 @@ namespace C1.Pdf
             {
                 document.Write("{0} w\r\n", ThicknessValue);
             }
-            // Through the constructor and the Opacity setter this field never equals 100, so a
-            // line note writes this step at every opacity.
             if (OpacityPercent != 100f)
             {
                 document.Write("/R0 gs\r\n");
             }
             PointF begin = Begin;
             PointF end = End;
-            // w converts the points only for a C1PdfDocument; any other document gets the raw
-            // coordinates.
+            // GetPoint converts the points only for a C1PdfDocument; any other document gets the
+            // raw coordinates.
             if (document is C1PdfDocument)
             {
-                begin = (document as C1PdfDocument).w(begin);
-                end = (document as C1PdfDocument).w(end);
+                begin = (document as C1PdfDocument).GetPoint(begin);
+                end = (document as C1PdfDocument).GetPoint(end);
             }
             // m moves to the start point, l adds a segment to the end point, and S strokes it
             // without closing the path.

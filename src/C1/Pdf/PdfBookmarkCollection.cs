@@ -113,10 +113,12 @@ namespace C1.Pdf
             this.document.BeginDict();
             this.document.AddDictEntry("Count", sortedBookmarks.Count);
             // /First and /Last assume each sorted bookmark takes one object, in order, directly
-            // after the outline object. Three bookmarks after object 10 give /First 11 and /Last
-            // 13.
+            // after the outline object: /First is the first bookmark and /Last the last one at the
+            // top level (the last without a parent).
+            int last = sortedBookmarks.Count - 1;
+            while (PdfBookmark.Parent(sortedBookmarks, last) >= 0) last--;
             this.document.Write("/First {0}", this.document.FmtReference(this.outlineObjectNumber + 1));
-            this.document.Write("/Last {0}", this.document.FmtReference(this.outlineObjectNumber + sortedBookmarks.Count));
+            this.document.Write("/Last {0}", this.document.FmtReference(this.outlineObjectNumber + 1 + last));
             this.document.EndDict();
             this.document.EndObj();
 

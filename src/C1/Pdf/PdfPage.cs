@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace C1.Pdf
@@ -10,6 +11,8 @@ namespace C1.Pdf
         internal SizeF Size;
         internal AppearanceStream Surface = new AppearanceStream();
         internal int ObjID;
+        // The annotations written for the page while the document saves.
+        internal List<int> Annots = new List<int>();
 
         internal PdfPage(SizeF size)
         {

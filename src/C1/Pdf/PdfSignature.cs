@@ -268,7 +268,7 @@ namespace C1.Pdf
             stream.Seek(offset1, SeekOrigin.Begin);
             int rng = (int)(Math.Max(offset2, currPos) - offset1);
             if (!noData)
-                shaM = SHA512.Create();
+                shaM = SHA1.Create();
             using (shaM)
             {
                 using (MemoryStream ms = new MemoryStream())

@@ -31,6 +31,7 @@ namespace C1.Pdf
         private PageMode _pageMode;
         private Dictionary<string, string> _dict = new Dictionary<string, string>();
         private int _viewerPrefRefID = -1;
+        private string _version = "1.4";
 
         /// <summary>
         /// Initializes a new instance of <see cref="PdfViewerPreferences"/> class.
@@ -103,7 +104,7 @@ namespace C1.Pdf
             switch (pageMode)
             {
                 case PageMode.Automatic:
-                    if (_doc.Bookmarks.Items?.Count > 0)
+                    if (_doc?.Bookmarks.Items?.Count > 0)
                     {
                         return "/UseOutlines";
                     }
@@ -127,7 +128,7 @@ namespace C1.Pdf
                         return "/FullScreen";
                     }
                 case PageMode.UseOC:
-                    _doc.AddPdfVersion("1.5");
+                    AddPdfVersion("1.5");
                     return "/UseOC";
                 case PageMode.UseAttachments:
                     if (honorNonFullscreen)
@@ -136,7 +137,7 @@ namespace C1.Pdf
                     }
                     else
                     {
-                        _doc.AddPdfVersion("1.6");
+                        AddPdfVersion("1.6");
                         return "/UseAttachments";
                     }
                 default:
@@ -170,7 +171,14 @@ namespace C1.Pdf
 
         internal C1PdfDocumentBase Document
         {
-            set { _doc = value; }
+            set { _doc = value; _doc.AddPdfVersion(_version); }
+        }
+
+        // Raises the version these preferences need, on the document too once it is set.
+        private void AddPdfVersion(string v)
+        {
+            _version = string.CompareOrdinal(v, _version) > 0 ? v : _version;
+            _doc?.AddPdfVersion(v);
         }
 
         internal void WriteObject()
@@ -322,7 +330,7 @@ namespace C1.Pdf
         public bool DisplayDocTitle
         {
             get { return GetNotNullBooleanValue("DisplayDocTitle"); }
-            set { SetBooleanValue("DisplayDocTitle", value); _doc.AddPdfVersion("1.4"); }
+            set { SetBooleanValue("DisplayDocTitle", value); AddPdfVersion("1.4"); }
         }
 
         /// <summary>
@@ -340,7 +348,7 @@ namespace C1.Pdf
         public PrintScaling PrintScaling
         {
             get { return GetValue("PrintScaling") == "/None" ? PrintScaling.None : PrintScaling.AppDefault; }
-            set { _doc.AddPdfVersion("1.6"); SetValue("PrintScaling", value == PrintScaling.None ? "/None" : "/AppDefault"); }
+            set { AddPdfVersion("1.6"); SetValue("PrintScaling", value == PrintScaling.None ? "/None" : "/AppDefault"); }
         }
 
         /// <summary>
@@ -364,7 +372,7 @@ namespace C1.Pdf
             }
             set
             {
-                _doc.AddPdfVersion("1.7");
+                AddPdfVersion("1.7");
                 string duplexStr;
                 switch (value)
                 {
@@ -391,7 +399,7 @@ namespace C1.Pdf
         public bool? PickTrayByPDFSize
         {
             get { return GetBooleanValue("PickTrayByPDFSize"); }
-            set { SetBooleanValue("PickTrayByPDFSize", value);_doc.AddPdfVersion("1.7"); }
+            set { SetBooleanValue("PickTrayByPDFSize", value);AddPdfVersion("1.7"); }
         }
 
         /// <summary>
@@ -406,7 +414,7 @@ namespace C1.Pdf
             }
             set
             {
-                _doc.AddPdfVersion("1.7");
+                AddPdfVersion("1.7");
                 SetValue("NumCopies", value.ToString());
             }
         }
@@ -461,7 +469,7 @@ namespace C1.Pdf
                     return;
                 }
 
-                _doc.AddPdfVersion("1.7");
+                AddPdfVersion("1.7");
                 StringBuilder convertStr = new StringBuilder("[");
                 for (var i = 0; i < str.Length; ++i)
                 {
