@@ -165,6 +165,9 @@ internal class AcroFieldList : List<AcroFormField>
 			sb.AppendFormat(Document.FmtReference(reference));
 		}
 		Document.AddDictEntry("Fields", "[" + sb.ToString() + "]");
+		// the fonts the fields' /DA name
+		if (Document._fontResources.Count > 0)
+			Document.AddDictEntry("DR", "<< /Font <<" + string.Concat(Document._fontResources.Select(r => " /F" + Document.xObjects.IndexOf(r) + " " + Document.FmtReference(r.reference))) + " >> >>");
 		if (hasSigField)
 			Document.AddDictEntry("SigFlags", "3");
 		Document.EndDict();

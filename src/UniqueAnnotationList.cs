@@ -511,7 +511,8 @@ internal class NoteAnnotation : FormFieldBase
         if (drawingRect.Width <= 0 || drawingRect.Height <= 0) {
             return 0;
         }
-        C1.Util.Font font = Font?.font;
+        // The note's own font: the font entry is shared by all sizes of the family.
+        C1.Util.Font font = (Note as PdfTextNote)?.Font ?? Font?.font;
         if (drawFont) {
             c1doc.SetFont(font);
             c1doc.Write(c1doc.currentFontName);

@@ -253,6 +253,9 @@ namespace C1.Pdf
             var cms = new SignedCms(new ContentInfo(data), isNoCert);
             CmsSigner signer = new CmsSigner(certificate);
             signer.IncludeOption = X509IncludeOption.EndCertOnly;
+            // adbe.pkcs7.sha1 signs the SHA-1 digest with SHA-1 (the signer's default is SHA-256 here)
+            if (!isNoCert)
+                signer.DigestAlgorithm = new Oid("1.3.14.3.2.26");
             cms.ComputeSignature(signer, false);
             return cms.Encode();
         }
