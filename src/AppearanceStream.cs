@@ -14,9 +14,9 @@ internal class AppearanceStream
     internal StringBuilder content = new StringBuilder();
     internal List<System.Drawing.RectangleF> clips = new List<System.Drawing.RectangleF>();
 
-    // Surface of a form field: the document drawing it with the font (null on other surfaces),
-    // whether the document is saving, whether the field text is stored and whether the field
-    // draws its background.
+    // Surface of a form field: the document drawing it with the font (null on other surfaces).
+    // Set while the document saves: drawing on the surface is done (on all surfaces), the field
+    // text is recorded, and the field draws its background and border.
     internal C1.Pdf.C1PdfDocumentBase _graphics;
     internal bool IsSurfaceCompleted, HasValidBackground, _formBg;
 
@@ -28,7 +28,7 @@ internal class AppearanceStream
         _graphics.GetCorrectedUTF(text, flag);
     }
 
-    // Font entry.
+    // Font entry (and the font a form field's surface draws with).
     internal Font font;
     internal FontSubSet fontSubSet;
     internal int reference, unitsPerEm, ascender, descender;
