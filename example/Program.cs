@@ -16,6 +16,7 @@ namespace Example
             Word(outDir);
             WordDrawing(outDir);
             XmlSave(outDir);
+            PdfNotes(outDir);
         }
     }
 }
