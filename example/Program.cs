@@ -14,6 +14,7 @@ namespace Example
             Fonts();
             Pdf(outDir);
             Word(outDir);
+            DocxLoad(outDir);
         }
     }
 }

@@ -225,7 +225,7 @@ internal class DocxImporter
 	private void ReadRelationships(XmlReader reader, string partName)
 	{
 		Dictionary<int, string> targets = new Dictionary<int, string>();
-		relationships.Add(partName, targets);
+		relationships[partName] = targets;
 		while (reader.Read())
 		{
 			if (reader.NodeType != XmlNodeType.Element)
@@ -465,8 +465,8 @@ internal class DocxImporter
 		RtfStyle style = null;
 		string styleType = string.Empty;
 		string styleId = string.Empty;
-		document.bf.e.Clear();
-		document.bf.g.Clear();
+		document.DocumentSection.FontTable.Clear();
+		document.DocumentSection.Styles.Clear();
 		while (reader.Read())
 		{
 			switch (reader.NodeType)
@@ -531,21 +531,21 @@ internal class DocxImporter
 							switch (styleType)
 							{
 								case "paragraph":
-									style = new RtfParagraphStyle(document.bf.g);
+									style = new RtfParagraphStyle(document.DocumentSection.Styles);
 									break;
 								case "character":
-									style = new RtfCharacterStyle(document.bf.g);
+									style = new RtfCharacterStyle(document.DocumentSection.Styles);
 									break;
 								case "table":
-									style = new RtfTableStyle(document.bf.g);
+									style = new RtfTableStyle(document.DocumentSection.Styles);
 									break;
 								case "numbering":
-									style = new RtfListStyle(document.bf.g);
+									style = new RtfListStyle(document.DocumentSection.Styles);
 									break;
 							}
 							if (style != null)
 							{
-								document.bf.g.Add(style);
+								document.DocumentSection.Styles.Add(style);
 								style.Name = styleId;
 							}
 							styleType = string.Empty;
@@ -573,7 +573,7 @@ internal class DocxImporter
 							{
 								if (GetLocalName(reader) == "val" && style != null)
 								{
-									RtfStyle basedOn = document.bf.g[reader.Value];
+									RtfStyle basedOn = document.DocumentSection.Styles[reader.Value];
 									style.BasedOnStyle = basedOn;
 								}
 							}
@@ -588,12 +588,12 @@ internal class DocxImporter
 							if (style is RtfParagraphStyle)
 							{
 								ReadRunProperties(reader, ((RtfParagraphStyle)style).String);
-								document.bk = ((RtfParagraphStyle)style).String.Font;
+								document.DefaultFont = ((RtfParagraphStyle)style).String.Font;
 							}
 							else if (style is RtfCharacterStyle)
 							{
 								ReadRunProperties(reader, ((RtfCharacterStyle)style).String);
-								document.bk = ((RtfCharacterStyle)style).String.Font;
+								document.DefaultFont = ((RtfCharacterStyle)style).String.Font;
 							}
 							break;
 						case "tblInd":
@@ -648,7 +648,7 @@ internal class DocxImporter
 	private void ReadFontTable(XmlReader reader)
 	{
 		RtfFont font = null;
-		document.bf.e.Clear();
+		document.DocumentSection.FontTable.Clear();
 		while (reader.Read())
 		{
 			switch (reader.NodeType)
@@ -728,7 +728,7 @@ internal class DocxImporter
 		RtfListTemplate template = null;
 		RtfListLevel level = null;
 		Dictionary<int, RtfListTemplate> templates = new Dictionary<int, RtfListTemplate>();
-		document.bf.d = null;
+		document.DocumentSection.ListTable = null;
 		while (reader.Read())
 		{
 			switch (reader.NodeType)
@@ -737,8 +737,8 @@ internal class DocxImporter
 					switch (GetLocalName(reader))
 					{
 						case "numbering":
-							listTable = new RtfListTable(document.bf);
-							document.bf.d = listTable;
+							listTable = new RtfListTable(document.DocumentSection);
+							document.DocumentSection.ListTable = listTable;
 							break;
 						case "abstractNum":
 							Check(listTable != null);
@@ -930,7 +930,7 @@ internal class DocxImporter
 			}
 		}
 		Dictionary<int, string> targets = relationships[part];
-		string entryName = "word\\" + targets[key];
+		string entryName = "word/" + targets[key];
 		string partName = System.IO.Path.GetFileNameWithoutExtension(entryName);
 		Stream relationsStream = OpenEntry(zipFile, string.Format("word/_rels/{0}.xml.rels", partName));
 		if (relationsStream != null)
@@ -1094,7 +1094,7 @@ internal class DocxImporter
 							{
 								if (GetLocalName(reader) == "val")
 								{
-									RtfStyle style = document.bf.g[reader.Value];
+									RtfStyle style = document.DocumentSection.Styles[reader.Value];
 									if (style is RtfParagraphStyle)
 									{
 										paragraph.Style = (RtfParagraphStyle)style;
@@ -1236,7 +1236,7 @@ internal class DocxImporter
 									case "color":
 										ParseHexColor(reader.Value, 255);
 										break;
-									case "after":
+									case "fill":
 										paragraph.BackFilling = ParseHexColor(reader.Value, 255);
 										break;
 								}
@@ -1265,7 +1265,7 @@ internal class DocxImporter
 							{
 								if (GetLocalName(reader) == "val")
 								{
-									listText.ListLevel = ParseInt(reader.Value) + 1;
+									listText.ListLevel = ParseInt(reader.Value);
 								}
 							}
 							break;
@@ -1531,6 +1531,7 @@ internal class DocxImporter
 		bool inInstruction = false;
 		string symbolFont = string.Empty;
 		int symbolChar = -1;
+		bool preserveSpace = false;
 		while (reader.Read())
 		{
 			switch (reader.NodeType)
@@ -1582,11 +1583,12 @@ internal class DocxImporter
 							}
 							break;
 						case "t":
+							preserveSpace = false;
 							while (reader.MoveToNextAttribute())
 							{
 								if (GetLocalNameStripping(reader, "xml") == "space" && reader.Value.ToLower().Equals("preserve"))
 								{
-									text.Append(' ');
+									preserveSpace = true;
 								}
 							}
 							break;
@@ -1621,11 +1623,12 @@ internal class DocxImporter
 							break;
 						case "instrText":
 							inInstruction = true;
+							preserveSpace = false;
 							while (reader.MoveToNextAttribute())
 							{
 								if (GetLocalNameStripping(reader, "xml") == "space" && reader.Value.ToLower().Equals("preserve"))
 								{
-									text.Append(' ');
+									preserveSpace = true;
 								}
 							}
 							break;
@@ -1654,10 +1657,6 @@ internal class DocxImporter
 					}
 					break;
 				case XmlNodeType.SignificantWhitespace:
-					if (text.Length > 0 && text[text.Length - 1] == ' ')
-					{
-						text.Remove(text.Length - 1, 1);
-					}
 					text.Append(RtfString.ToRtfText(reader.Value, true));
 					break;
 				case XmlNodeType.Text:
@@ -1682,7 +1681,7 @@ internal class DocxImporter
 								field = new RtfDateField(owner);
 								break;
 							case "TIME":
-								field = new RtfPageField(owner);
+								field = new RtfTimeField(owner);
 								break;
 							case "FILENAME":
 								field = new RtfFileNameField(owner);
@@ -1729,7 +1728,7 @@ internal class DocxImporter
 							break;
 						}
 					}
-					text.Append(RtfString.ToRtfText(reader.Value, false));
+					text.Append(RtfString.ToRtfText(reader.Value, preserveSpace));
 					break;
 				case XmlNodeType.EndElement:
 					if (reader.Depth <= depth)
@@ -1887,7 +1886,7 @@ internal class DocxImporter
 						for (int column = 0; column < table.ColumnEdges.Count; column++)
 						{
 							RtfCell cell = table[row, column];
-							if (cell != null && cell.IsVisible && cell.Merge == RtfMerge.None && cell.Width == 0f)
+							if (cell != null && cell.IsVisible && cell.Merge == RtfMergeCellType.None && cell.Width == 0f)
 							{
 								cell.Width = table.ColumnEdges[column];
 								assigned++;
@@ -1937,7 +1936,7 @@ internal class DocxImporter
 						switch (GetLocalName(reader))
 						{
 							case "w":
-								table.TableIndent = (float)ParseDouble(reader.Value);
+								table.TableIndent = ParseLength(reader.Value);
 								break;
 							case "type":
 								if (reader.Value.Equals("auto"))
@@ -1981,7 +1980,7 @@ internal class DocxImporter
 					{
 						if (GetLocalName(reader) == "val")
 						{
-							table.Style = document.bf.g[reader.Value] as RtfTableStyle;
+							table.Style = document.DocumentSection.Styles[reader.Value] as RtfTableStyle;
 						}
 					}
 					break;
@@ -2486,7 +2485,7 @@ internal class DocxImporter
 								switch (GetLocalName(reader))
 								{
 									case "w":
-										column.LayoutWidth = ParseLength(reader.Value);
+										column.Width = ParseLength(reader.Value);
 										break;
 									case "space":
 										column.RightSpacing = ParseLength(reader.Value);
@@ -4480,7 +4479,7 @@ internal class DocxImporter
 	{
 		if (!condition)
 		{
-			throw new FormatException("Incorrect format of Word Open XML file (*.docx).");
+			throw new FormatException(Strings.Errors.IncorrectDocx);
 		}
 	}
 
@@ -4736,7 +4735,7 @@ internal class DocxImporter
 				return RtfBorderStyle.ThinThickLarge;
 			case "thinThickThinLargeGap":
 				return RtfBorderStyle.ThinThickThinLarge;
-			case "wavy":
+			case "wave":
 				return RtfBorderStyle.Wavy;
 			case "doubleWave":
 				return RtfBorderStyle.DoubleWavy;
@@ -4860,7 +4859,7 @@ internal class DocxImporter
 				return Color.FromArgb(255, 0, 255, 0);
 			case "blue":
 				return Color.FromArgb(255, 0, 0, 255);
-			case "cian":
+			case "cyan":
 				return Color.FromArgb(255, 0, 255, 255);
 			case "yellow":
 				return Color.FromArgb(255, 255, 255, 0);
