@@ -17,6 +17,7 @@ namespace Example
             WordDrawing(outDir);
             XmlSave(outDir);
             PdfNotes(outDir);
+            DocxLoad(outDir);
         }
     }
 }

@@ -378,6 +378,8 @@ namespace C1.Word
 					return FileFormat.Xml;
 				case "txt":
 					return FileFormat.Text;
+				case "docx":
+					return FileFormat.OpenXml;
 				default:
 					throw new ArgumentException(Strings.Errors.UnknownFileFormat, "ext");
 			}
