@@ -36,10 +36,10 @@ internal partial class CanvasWriter
 			// inherit borders from row first, then from whole table
 			targetBorders = (cell.Row.TopBorderWidth > 0) ? cell.Row : ((cell.Row.Index == 0) ? cell.Table : targetBorders);
 		}
-		if (forceAll || targetBorders.TopBorderWidth > 0 || targetBorders.TopBorderStyle != RtfBorderStyle.None)
+		if (forceAll || targetBorders.TopBorderWidth > 0 || targetBorders.TopBorderStyle != RtfBorderStyle.Undefined)
 		{
 			xw.WriteStartElement("top", W_NAMESPACE);
-			if (targetBorders.TopBorderWidth > 0 || targetBorders.TopBorderStyle != RtfBorderStyle.None)
+			if (targetBorders.TopBorderWidth > 0 || targetBorders.TopBorderStyle != RtfBorderStyle.Undefined)
 			{
 				width = 8 * targetBorders.TopBorderWidth;
 				xw.WriteAttributeString(W_NAMESPACE_PREFIX, "val", W_NAMESPACE, ToBorderStyleName(targetBorders.TopBorderStyle));
@@ -59,10 +59,10 @@ internal partial class CanvasWriter
 		{
 			targetBorders = (cell.Row.BottomBorderWidth > 0) ? cell.Row : ((cell.Row.Index == cell.Table.Rows.Count - 1) ? cell.Table : targetBorders);
 		}
-		if (forceAll || targetBorders.BottomBorderWidth > 0 || targetBorders.BottomBorderStyle != RtfBorderStyle.None)
+		if (forceAll || targetBorders.BottomBorderWidth > 0 || targetBorders.BottomBorderStyle != RtfBorderStyle.Undefined)
 		{
 			xw.WriteStartElement("bottom", W_NAMESPACE);
-			if (targetBorders.BottomBorderWidth > 0 || targetBorders.BottomBorderStyle != RtfBorderStyle.None)
+			if (targetBorders.BottomBorderWidth > 0 || targetBorders.BottomBorderStyle != RtfBorderStyle.Undefined)
 			{
 				width = 8 * targetBorders.BottomBorderWidth;
 				xw.WriteAttributeString(W_NAMESPACE_PREFIX, "val", W_NAMESPACE, ToBorderStyleName(targetBorders.BottomBorderStyle));
@@ -82,10 +82,10 @@ internal partial class CanvasWriter
 		{
 			targetBorders = (cell.Row.LeftBorderWidth > 0) ? (RtfBorderObject)cell.Row : cell.Table;
 		}
-		if (forceAll || targetBorders.LeftBorderWidth > 0 || targetBorders.LeftBorderStyle != RtfBorderStyle.None)
+		if (forceAll || targetBorders.LeftBorderWidth > 0 || targetBorders.LeftBorderStyle != RtfBorderStyle.Undefined)
 		{
 			xw.WriteStartElement("left", W_NAMESPACE);
-			if (targetBorders.LeftBorderWidth > 0 || targetBorders.LeftBorderStyle != RtfBorderStyle.None)
+			if (targetBorders.LeftBorderWidth > 0 || targetBorders.LeftBorderStyle != RtfBorderStyle.Undefined)
 			{
 				width = 8 * targetBorders.LeftBorderWidth;
 				xw.WriteAttributeString(W_NAMESPACE_PREFIX, "val", W_NAMESPACE, ToBorderStyleName(targetBorders.LeftBorderStyle));
@@ -105,10 +105,10 @@ internal partial class CanvasWriter
 		{
 			targetBorders = (cell.Row.RightBorderWidth > 0) ? (RtfBorderObject)cell.Row : cell.Table;
 		}
-		if (forceAll || targetBorders.RightBorderWidth > 0 || targetBorders.RightBorderStyle != RtfBorderStyle.None)
+		if (forceAll || targetBorders.RightBorderWidth > 0 || targetBorders.RightBorderStyle != RtfBorderStyle.Undefined)
 		{
 			xw.WriteStartElement("right", W_NAMESPACE);
-			if (targetBorders.RightBorderWidth > 0 || targetBorders.RightBorderStyle != RtfBorderStyle.None)
+			if (targetBorders.RightBorderWidth > 0 || targetBorders.RightBorderStyle != RtfBorderStyle.Undefined)
 			{
 				width = 8 * targetBorders.RightBorderWidth;
 				xw.WriteAttributeString(W_NAMESPACE_PREFIX, "val", W_NAMESPACE, ToBorderStyleName(targetBorders.RightBorderStyle));
@@ -125,7 +125,7 @@ internal partial class CanvasWriter
 		}
 
 		targetBorders = (borders.HorizontalGridWidth > 0) ? borders : ((cell == null) ? borders : ((cell.Row.HorizontalGridWidth > 0) ? (RtfBorderObject)cell.Row : cell.Table));
-		if (targetBorders.HorizontalGridWidth > 0 || targetBorders.HorizontalGridStyle != RtfBorderStyle.None)
+		if (targetBorders.HorizontalGridWidth > 0 || targetBorders.HorizontalGridStyle != RtfBorderStyle.Undefined)
 		{
 			xw.WriteStartElement("insideH", W_NAMESPACE);
 			width = 8 * targetBorders.HorizontalGridWidth;
@@ -137,7 +137,7 @@ internal partial class CanvasWriter
 		}
 
 		targetBorders = (borders.VerticalGridWidth > 0) ? borders : ((cell == null) ? borders : ((cell.Row.VerticalGridWidth > 0) ? (RtfBorderObject)cell.Row : cell.Table));
-		if (targetBorders.VerticalGridWidth > 0 || targetBorders.VerticalGridStyle != RtfBorderStyle.None)
+		if (targetBorders.VerticalGridWidth > 0 || targetBorders.VerticalGridStyle != RtfBorderStyle.Undefined)
 		{
 			xw.WriteStartElement("insideV", W_NAMESPACE);
 			width = 8 * targetBorders.VerticalGridWidth;
@@ -152,7 +152,7 @@ internal partial class CanvasWriter
 		{
 			RtfDiagonalObject diagonalBorders = (RtfDiagonalObject)borders;
 			diagonalBorders = (diagonalBorders.ForwardDiagonalWidth > 0) ? diagonalBorders : ((cell == null) ? diagonalBorders : ((cell.Row.ForwardDiagonalWidth > 0) ? (RtfDiagonalObject)cell.Row : cell.Table));
-			if (diagonalBorders.ForwardDiagonalWidth > 0 || diagonalBorders.ForwardDiagonalStyle != RtfBorderStyle.None)
+			if (diagonalBorders.ForwardDiagonalWidth > 0 || diagonalBorders.ForwardDiagonalStyle != RtfBorderStyle.Undefined)
 			{
 				xw.WriteStartElement("tr2bl", W_NAMESPACE);
 				width = 8 * diagonalBorders.ForwardDiagonalWidth;
@@ -165,7 +165,7 @@ internal partial class CanvasWriter
 
 			diagonalBorders = (RtfDiagonalObject)borders;
 			diagonalBorders = (diagonalBorders.BackwardDiagonalWidth > 0) ? diagonalBorders : ((cell == null) ? diagonalBorders : ((cell.Row.BackwardDiagonalWidth > 0) ? (RtfDiagonalObject)cell.Row : cell.Table));
-			if (diagonalBorders.BackwardDiagonalWidth > 0 || diagonalBorders.BackwardDiagonalStyle != RtfBorderStyle.None)
+			if (diagonalBorders.BackwardDiagonalWidth > 0 || diagonalBorders.BackwardDiagonalStyle != RtfBorderStyle.Undefined)
 			{
 				xw.WriteStartElement("tl2br", W_NAMESPACE);
 				width = 8 * diagonalBorders.BackwardDiagonalWidth;
@@ -533,6 +533,8 @@ internal partial class CanvasWriter
 				return "through";
 			case ShapeWrapType.Tight:
 				return "tight";
+			case ShapeWrapType.TopBottom:
+				return "topAndBottom";
 			default:
 				return "default";
 		}
@@ -544,8 +546,15 @@ internal partial class CanvasWriter
 		{
 			case FillType.Picture:
 				return "frame";
+			case FillType.Texture:
+				return "tile";
+			case FillType.Shade:
 			case FillType.ShadeScale:
 				return "gradient";
+			case FillType.ShadeCenter:
+			case FillType.ShadeShape:
+			case FillType.ShadeTitle:
+				return "gradientRadial";
 			case FillType.Solid:
 				return "solid";
 			case FillType.Background:
@@ -560,7 +569,7 @@ internal partial class CanvasWriter
 		{
 			return "auto";
 		}
-		return C1WordDocument.ColorToRGBString(color);
+		return C1WordDocument.ColorToHtmlHEX(color);
 	}
 
 	private static string FormatDecimalNoLeadingZero(float twip)
@@ -611,7 +620,7 @@ internal partial class CanvasWriter
 		value = RtfPicture.NormalizeEncoding(value);
 		if (value == ImageEncoding.Tiff)
 		{
-			return "tif";
+			return "tiff";
 		}
 		if (value == ImageEncoding.Ico)
 		{

@@ -21,23 +21,23 @@ internal partial class CanvasWriter
         xw.WriteStartElement("dk1", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteStartElement("sysClr", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteAttributeString("val", "windowText");
-        xw.WriteAttributeString("lastClr", C1WordDocument.C1RGB(colors[1]));
+        xw.WriteAttributeString("lastClr", C1WordDocument.ColorToHtmlHEX(colors[1]));
         xw.WriteEndElement(); // sysClr
         xw.WriteEndElement(); // dk1
         xw.WriteStartElement("lt1", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteStartElement("sysClr", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteAttributeString("val", "window");
-        xw.WriteAttributeString("lastClr", C1WordDocument.C1RGB(colors[0]));
+        xw.WriteAttributeString("lastClr", C1WordDocument.ColorToHtmlHEX(colors[0]));
         xw.WriteEndElement(); // sysClr
         xw.WriteEndElement(); // lt1
         xw.WriteStartElement("dk2", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteStartElement("srgbClr", "http://schemas.openxmlformats.org/drawingml/2006/main");
-        xw.WriteAttributeString("val", C1WordDocument.C1RGB(colors[3]));
+        xw.WriteAttributeString("val", C1WordDocument.ColorToHtmlHEX(colors[3]));
         xw.WriteEndElement(); // srgbClr
         xw.WriteEndElement(); // dk2
         xw.WriteStartElement("lt2", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteStartElement("srgbClr", "http://schemas.openxmlformats.org/drawingml/2006/main");
-        xw.WriteAttributeString("val", C1WordDocument.C1RGB(colors[2]));
+        xw.WriteAttributeString("val", C1WordDocument.ColorToHtmlHEX(colors[2]));
         xw.WriteEndElement(); // srgbClr
         xw.WriteEndElement(); // lt2
 
@@ -45,19 +45,19 @@ internal partial class CanvasWriter
         {
             xw.WriteStartElement("accent" + index.ToString(), "http://schemas.openxmlformats.org/drawingml/2006/main");
             xw.WriteStartElement("srgbClr", "http://schemas.openxmlformats.org/drawingml/2006/main");
-            xw.WriteAttributeString("val", C1WordDocument.C1RGB(colors[index + 3]));
+            xw.WriteAttributeString("val", C1WordDocument.ColorToHtmlHEX(colors[index + 3]));
             xw.WriteEndElement(); // srgbClr
             xw.WriteEndElement(); // accent
         }
 
         xw.WriteStartElement("hlink", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteStartElement("srgbClr", "http://schemas.openxmlformats.org/drawingml/2006/main");
-        xw.WriteAttributeString("val", C1WordDocument.C1RGB(colors[10]));
+        xw.WriteAttributeString("val", C1WordDocument.ColorToHtmlHEX(colors[10]));
         xw.WriteEndElement(); // srgbClr
         xw.WriteEndElement(); // hlink
         xw.WriteStartElement("folHlink", "http://schemas.openxmlformats.org/drawingml/2006/main");
         xw.WriteStartElement("srgbClr", "http://schemas.openxmlformats.org/drawingml/2006/main");
-        xw.WriteAttributeString("val", C1WordDocument.C1RGB(colors[11]));
+        xw.WriteAttributeString("val", C1WordDocument.ColorToHtmlHEX(colors[11]));
         xw.WriteEndElement(); // srgbClr
         xw.WriteEndElement(); // folHlink
 

@@ -15,7 +15,7 @@ internal partial class CanvasWriter
 		writer.WriteStartElement("docDefaults", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 		writer.WriteStartElement("rPrDefault", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 		writer.WriteStartElement("rPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		Font defaultFont = document.bk;
+		Font defaultFont = document.DefaultFont;
 		writer.WriteStartElement("rFonts", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 		writer.WriteAttributeString("w", "ascii", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", defaultFont.Name);
 		writer.WriteAttributeString("w", "eastAsia", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "SimSun");
@@ -204,7 +204,7 @@ internal partial class CanvasWriter
 			}
 			if (Convert.ToInt32(latentStyles[i, 2]) >= 0)
 			{
-				writer.WriteAttributeString("w", "defUIPriority", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", Convert.ToInt32(latentStyles[i, 2]).ToString());
+				writer.WriteAttributeString("w", "uiPriority", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", Convert.ToInt32(latentStyles[i, 2]).ToString());
 			}
 			if (!Convert.ToBoolean(latentStyles[i, 3]))
 			{
@@ -212,13 +212,13 @@ internal partial class CanvasWriter
 			}
 			if (Convert.ToBoolean(latentStyles[i, 4]))
 			{
-				writer.WriteAttributeString("w", "qformat", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "on");
+				writer.WriteAttributeString("w", "qFormat", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "on");
 			}
 			writer.WriteEndElement();
 		}
 		writer.WriteEndElement();
 		int styleIndex = -1;
-		foreach (RtfStyle item in document.bf.g)
+		foreach (RtfStyle item in document.DocumentSection.Styles)
 		{
 			RtfStyle rtfStyle = item;
 			string styleType = string.Empty;
@@ -307,7 +307,7 @@ internal partial class CanvasWriter
 				writer.WriteEndElement();
 				writer.WriteStartElement("tblPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 				writer.WriteStartElement("tblInd", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-				writer.WriteAttributeString("w", "w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", ToTwips(rtfTableStyle.Table.cg_));
+				writer.WriteAttributeString("w", "w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", ToTwips(rtfTableStyle.Table.TableIndent));
 				writer.WriteAttributeString("w", "type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "dxa");
 				writer.WriteEndElement();
 				if (((RtfBorderObject)rtfTableStyle.Table).HasAnyBorder)

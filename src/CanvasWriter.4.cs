@@ -13,11 +13,6 @@ using C1.Word;
 
 internal partial class CanvasWriter
 {
-	private Dictionary<string, List<string>> RelationshipTargets;
-	private C1WordDocument document;
-	private C1ZipFile package;
-	private string currentPartName;
-
 	private void WriteSettings(XmlWriter w)
 	{
 		w.WriteStartDocument(true);
@@ -40,7 +35,7 @@ internal partial class CanvasWriter
 		w.WriteEndElement();
 
 		w.WriteStartElement("characterSpacingControl", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		w.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", document.ShapesWord2007Compatible ? "dontCompress" : "doNotCompress");
+		w.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "doNotCompress");
 		w.WriteEndElement();
 
 
@@ -215,7 +210,7 @@ internal partial class CanvasWriter
 		w.WriteRaw(Environment.NewLine);
 		w.WriteStartElement("w", "fonts", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 		WriteNamespaceDeclarations(w, NamespaceFlags.CombinedA);
-		foreach (RtfFont fontNative in document.Fonts.Items)
+		foreach (RtfFont fontNative in document.Fonts.Entries)
 		{
 			C1.Util.Font font = fontNative.UnderlyingFont;
 			string fontName = fontNative.StoredFontName;
@@ -639,7 +634,7 @@ internal partial class CanvasWriter
 		WriteNamespaceDeclarations(w, NamespaceFlags.CombinedC);
 
 		RtfParagraph p = null;
-		foreach (var item in rhf.Content)
+		foreach (RtfObject item in rhf.Content)
 		{
 			if (item.IsEmpty) continue;
 			if (item.IsParContent)

@@ -216,18 +216,20 @@ internal partial class CanvasWriter
 		}
 		if (obj is RtfDrawingCanvas)
 		{
-			if (PendingPageBreak && obj.ParagraphOwner == null)
+			// Outside a paragraph the VML form needs a paragraph and a run (the DrawingML form writes its own).
+			bool wrap = obj.ParagraphOwner == null && document.ShapesWord2007Compatible;
+			if (wrap)
 			{
-				WriteParagraph(writer, new RtfParagraph(document.CurrentSection)
-				{
-					obj
-				});
-				PendingPageBreak = false;
+				writer.WriteStartElement("p", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+				writer.WriteStartElement("r", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 			}
-			else
+			WriteCanvas(writer, (RtfDrawingCanvas)obj);
+			if (wrap)
 			{
-				WriteCanvas(writer, (RtfDrawingCanvas)obj);
+				writer.WriteEndElement();
+				writer.WriteEndElement();
 			}
+			PendingPageBreak = false;
 			return;
 		}
 		if (obj is RtfSdtContent)
@@ -249,7 +251,7 @@ internal partial class CanvasWriter
 	private void WriteParagraphProperties(XmlWriter writer, RtfParagraph paragraph, RtfParagraph baseParagraph = null, bool writeRunProperties = true, bool forStyle = false)
 	{
 		writer.WriteStartElement("pPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		WriteBorders(writer, "bBdr", paragraph);
+		WriteBorders(writer, "pBdr", paragraph);
 		RtfParagraphStyle style = paragraph.Style;
 		if (style != null && !string.IsNullOrEmpty(style.Name))
 		{
@@ -413,7 +415,7 @@ internal partial class CanvasWriter
 			}
 			if (rtfParagraph == paragraph)
 			{
-				if (rtfObject is RtfDrawingCanvas)
+				if (rtfObject is RtfDrawingCanvas && document.ShapesWord2007Compatible)
 				{
 					writer.WriteStartElement("r", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 					writer.WriteStartElement("rPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
@@ -422,7 +424,7 @@ internal partial class CanvasWriter
 					writer.WriteEndElement();
 				}
 				WriteObject(writer, rtfObject);
-				if (rtfObject is RtfDrawingCanvas)
+				if (rtfObject is RtfDrawingCanvas && document.ShapesWord2007Compatible)
 				{
 					writer.WriteEndElement();
 				}
@@ -558,7 +560,7 @@ internal partial class CanvasWriter
 			if (!RtfColor.IsTransparent(run.ForeColor) && (!isDefaults || !RtfColor.IsBlack(run.ForeColor)))
 			{
 				writer.WriteStartElement("color", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-				writer.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", C1WordDocument.GetHexColor(run.ForeColor));
+				writer.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", C1WordDocument.ColorToHtmlHEX(run.ForeColor));
 				writer.WriteEndElement();
 			}
 		}
@@ -576,7 +578,7 @@ internal partial class CanvasWriter
 				writer.WriteStartElement("shd", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 				writer.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "clear");
 				writer.WriteAttributeString("w", "color", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "auto");
-				writer.WriteAttributeString("w", "fill", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", C1WordDocument.GetHexColor(run.BackColor));
+				writer.WriteAttributeString("w", "fill", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", C1WordDocument.ColorToHtmlHEX(run.BackColor));
 				writer.WriteEndElement();
 			}
 		}

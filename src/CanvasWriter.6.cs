@@ -30,18 +30,10 @@ internal partial class CanvasWriter
         }
 
         string uri = hyperlink.Target;
-        // Get the hyperlink content
-        // and write the anchor if hyperlink has multiple children otherwise as a relationship.
         RtfParagraphContent content = hyperlink.Content;
 
         w.WriteStartElement("hyperlink", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         w.WriteAttributeString("w", "history", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "1");
-        if (content.Count > 1)
-        {
-            w.WriteAttributeString("w", "anchor", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", uri);
-            WriteNestedObjects(w, hyperlink);
-        }
-        else
         {
             // Check if the hyperlink refers to a bookmark with a name that matches its target
             if (document.Bookmarks.Names.Contains(uri))
@@ -141,24 +133,29 @@ internal partial class CanvasWriter
             w.WriteStartElement("r", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
             w.WriteStartElement("rPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
             WriteRunFontProperties(w, para.Font, null, false, false, false);
-            w.WriteEndElement();
-
             if (!RtfColor.IsBlack(para.ForeColor))
             {
-                w.WriteStartElement("rPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                w.WriteStartElement("color", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                 w.WriteAttributeString(
                     "w",
-                    "color",
+                    "val",
                     "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
                     ToColorValue(para.ForeColor, Color.FromArgb(255, 0, 0, 0)));
                 w.WriteEndElement();
             }
+            w.WriteEndElement();
         }
         else if (rb is RtfLineBreak && rb.Owner is RtfInnerContent && (rb.Owner.Owner is RtfSection))
         {
             para = new RtfParagraph((rb.Owner));
             WriteParagraph(w, para);
             return;
+        }
+        else
+        {
+            // a page or column break outside a paragraph goes into a paragraph of its own
+            w.WriteStartElement("p", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            w.WriteStartElement("r", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         }
         w.WriteStartElement("br", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         string brkType = null;
@@ -180,7 +177,8 @@ internal partial class CanvasWriter
             w.WriteAttributeString("w", "type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", brkType);
         }
         w.WriteEndElement();
-        if (para != null)
+        w.WriteEndElement();
+        if (para == null)
         {
             w.WriteEndElement();
         }
@@ -194,7 +192,6 @@ internal partial class CanvasWriter
         w.WriteStartElement("sdt", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         w.WriteStartElement("sdtPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         WriteRunProperties(w, sdtObj.SdtText, null, false, false, true);
-        w.WriteEndElement();
 
         if (sdtObj.Id != 0)
         {
@@ -211,6 +208,7 @@ internal partial class CanvasWriter
         w.WriteStartElement("docPartUnique", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         if(!string.IsNullOrEmpty(sdtObj.PartUnique))
             w.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", sdtObj.PartUnique);
+        w.WriteEndElement();
         w.WriteEndElement();
         w.WriteEndElement();
 
@@ -337,6 +335,7 @@ internal partial class CanvasWriter
             isAdHoc = true;
         }
 
+        w.WriteStartElement("r", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         w.WriteStartElement("pict", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         Image imageData = rp.Image;
         ImageEncoding imageEncod = rp.ImageFormat;
@@ -486,6 +485,7 @@ internal partial class CanvasWriter
             }
         }
 
+        w.WriteEndElement();
         w.WriteEndElement();
 
         if (isAdHoc)

@@ -64,7 +64,7 @@ internal partial class CanvasWriter
 					break;
 			}
 			w.WriteStartElement("posOffset", "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing");
-			w.WriteValue(ToTwips(630f * hpos));
+			w.WriteValue(ToTwips(635f * hpos));
 			w.WriteEndElement(); // posOffset
 			w.WriteEndElement(); // positionH
 
@@ -85,13 +85,13 @@ internal partial class CanvasWriter
 					break;
 			}
 			w.WriteStartElement("posOffset", "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing");
-			w.WriteValue(ToTwips(630f * vpos));
+			w.WriteValue(ToTwips(635f * vpos));
 			w.WriteEndElement(); // posOffset
 			w.WriteEndElement(); // positionV
 
 			w.WriteStartElement("extent", "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing");
-			w.WriteAttributeString("cx", ToTwips(630f * drawing.Width));
-			w.WriteAttributeString("cy", ToTwips(630f * drawing.Height));
+			w.WriteAttributeString("cx", ToTwips(635f * drawing.Width));
+			w.WriteAttributeString("cy", ToTwips(635f * drawing.Height));
 			w.WriteEndElement();
 
 			w.WriteStartElement("effectExtent", "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing");
@@ -252,7 +252,7 @@ internal partial class CanvasWriter
 			cx = 21600;
 			cy = 21600;
 
-			Code shapeType = Code.Rectangle;
+			Code shapeType = Code.PictureFrame;
 
 			w.WriteStartElement("shapetype", "urn:schemas-microsoft-com:vml");
 			w.WriteAttributeString("id", "_x0000_t" + (int)shapeType);

@@ -58,7 +58,7 @@ internal partial class CanvasWriter
             case Code.RoundRectangle:
                 if (!document.ShapesWord2007Compatible)
                     cNvPrName = string.Format("Rectangle {0}", beforeShape);
-                preset = "rect";
+                preset = shape.ShapeType == Code.RoundRectangle ? "roundRect" : "rect";
                 break;
             case Code.Ellipse:
                 if (!document.ShapesWord2007Compatible)
@@ -132,9 +132,9 @@ internal partial class CanvasWriter
             if (drawingShape is LineShape)
             {
                 Point start = ((LineShape)drawingShape).StartPoint;
-                if (start.X > shape.LeftInches)
+                if (start.X > drawingShape.Left)
                     flipH = true;
-                if (start.Y > shape.TopInches)
+                if (start.Y > drawingShape.Top)
                     flipV = true;
             }
             if (flipH)
@@ -267,7 +267,7 @@ internal partial class CanvasWriter
             if (shape.ShapeType != Code.Line)
             {
                 w.WriteAttributeString("rot", "0");
-                w.WriteAttributeString("vert", (shape.TextFlow == RtfTextFlow.Horizontal) ? "horz" : (shape.TextFlow == RtfTextFlow.TopToBottom) ? "eaVert" : "vert270");
+                w.WriteAttributeString("vert", (shape.TextFlow == RtfTextFlow.LeftToRight) ? "horz" : (shape.TextFlow == RtfTextFlow.TopToBottom) ? "eaVert" : "vert270");
                 w.WriteAttributeString("wrap", wrap ? "square" : "none");
                 w.WriteAttributeString("lIns", ToTwips(shape.TextLeftMargin));
                 w.WriteAttributeString("tIns", ToTwips(shape.TextTopMargin));
@@ -355,7 +355,7 @@ internal partial class CanvasWriter
 
                 w.WriteStartElement("xfrm", "http://schemas.openxmlformats.org/drawingml/2006/main");
                 if (drawingShape.Rotation != 0)
-                    w.WriteAttributeString("rot", (60000f * drawingShape.Rotation).ToString());
+                    w.WriteAttributeString("rot", ((int)Math.Round(60000f * drawingShape.Rotation)).ToString(System.Globalization.CultureInfo.InvariantCulture));
                 w.WriteStartElement("off", "http://schemas.openxmlformats.org/drawingml/2006/main");
                 //Twips to EMU
                 w.WriteAttributeString("x", ToTwips(635f * shape.LeftInches));

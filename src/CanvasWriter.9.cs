@@ -47,7 +47,7 @@ internal partial class CanvasWriter
     xw.WriteStartElement("tbl", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
     xw.WriteStartElement("tblPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 
-    if (tbl.Style != null && document.StyleSheet.Styles.Contains(tbl.Style))
+    if (tbl.Style != null && document.DocumentSection.Styles.Contains(tbl.Style))
     {
       xw.WriteStartElement("tblStyle", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
       xw.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", tbl.Style.Name);
@@ -180,7 +180,7 @@ internal partial class CanvasWriter
 
     // write style
     xw.WriteStartElement("tblPrEx", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-    if (row.OwnerTable.Style != null && document.StyleSheet.Styles.Contains(row.OwnerTable.Style))
+    if (row.OwnerTable.Style != null && document.DocumentSection.Styles.Contains(row.OwnerTable.Style))
     {
       xw.WriteStartElement("tblStyle", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
       xw.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", row.OwnerTable.Style.Name);
@@ -221,7 +221,7 @@ internal partial class CanvasWriter
         xw.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "1");
         xw.WriteEndElement();
         xw.WriteStartElement("wAfter", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-        xw.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", ToTwips(Bl));
+        xw.WriteAttributeString("w", "w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", ToTwips(Bl));
         xw.WriteAttributeString("w", "type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "dxa");
         xw.WriteEndElement();
       }
@@ -464,7 +464,7 @@ internal partial class CanvasWriter
     xw.WriteStartElement("sectPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
     xw.WriteAttributeString("w", "rsidR", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", last ? "003E491C" : "00000000");
 
-    if (section.SectionBreak != RtfSectionBreak.None)
+    if (section.SectionBreak != default(RtfSectionBreak))
     {
       xw.WriteStartElement("type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
       switch (section.SectionBreak)
@@ -613,24 +613,24 @@ internal partial class CanvasWriter
     if (par != null)
       WriteObject(xw, par);
 
+    if (toc != null)
+    {
+      xw.WriteStartElement("p", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+      WriteFieldRun(xw, toc, Kind.Kind3);
+      xw.WriteEndElement(); // p
+    }
+
     last &= subSections.Count == 0;
     if (!last)
     {
       xw.WriteStartElement("p", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
       xw.WriteStartElement("pPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-      WriteBorders(xw, "bBdr", section);
+      WriteBorders(xw, "pBdr", section);
     }
     WriteSectionProperties(xw, section, last);
     if (!last)
     {
       xw.WriteEndElement(); // pPr
-      xw.WriteEndElement(); // p
-    }
-
-    if (toc != null)
-    {
-      xw.WriteStartElement("p", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-      WriteFieldRun(xw, toc, Kind.Kind3);
       xw.WriteEndElement(); // p
     }
 

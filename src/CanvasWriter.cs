@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.XPath;
 using C1.Zip;
 using C1.Word;
-using C1.Word.DrawingML;
 using System.Globalization;
 using GrapeCity.Documents.Drawing;
 using C1.Word.Objects;
@@ -216,7 +215,7 @@ internal partial class CanvasWriter
         }
 
         // word\numbering.xml
-        RtfListTable lstTable = this.document.Impl.ListTable;
+        RtfListTable lstTable = this.document.DocumentSection.ListTable;
         if (lstTable != null)
         {
             using (MemoryStream stream = new MemoryStream())
@@ -399,7 +398,7 @@ internal partial class CanvasWriter
         writer.WriteStartElement("CharactersWithSpaces");
 
 
-        writer.WriteValue((chars + chars_incl_spaces).ToString());
+        writer.WriteValue(chars_incl_spaces.ToString());
 
 
         writer.WriteEndElement();

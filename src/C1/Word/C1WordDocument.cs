@@ -41,9 +41,9 @@ namespace C1.Word
 	}
 
 	/// <summary>
-	/// Represents a Word document built in code and saved as RTF or text.
+	/// Represents a Word document built in code and saved as RTF, DOCX or text.
 	/// </summary>
-	public class C1WordDocument
+	public partial class C1WordDocument
 	{
 		internal static readonly C1WordDocument _defaultDocument;
 
@@ -318,7 +318,7 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Saves the document to a file in the format given by the file extension (".rtf", ".txt").
+		/// Saves the document to a file in the format given by the file extension (".rtf", ".docx", ".txt").
 		/// </summary>
 		/// <param name="fileName">The name of the file.</param>
 		public void Save(string fileName)
@@ -329,7 +329,7 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Saves the document to a stream in the format given by a file extension (".rtf", ".txt").
+		/// Saves the document to a stream in the format given by a file extension (".rtf", ".docx", ".txt").
 		/// </summary>
 		/// <param name="stream">The stream to write to.</param>
 		/// <param name="ext">The file extension.</param>
@@ -354,6 +354,9 @@ namespace C1.Word
 					using (RtfWriter writer = new RtfWriter(this, stream, false))
 						_section.WriteRtf(writer);
 					break;
+				case FileFormat.OpenXml:
+					SaveDocx(stream);
+					break;
 				case FileFormat.Text:
 					using (StreamWriter writer = new StreamWriter(stream, new UTF8Encoding(false), 1024, true))
 						_section.WriteText(writer);
@@ -371,6 +374,8 @@ namespace C1.Word
 					return FileFormat.Rtf;
 				case "txt":
 					return FileFormat.Text;
+				case "docx":
+					return FileFormat.OpenXml;
 				default:
 					throw new ArgumentException(Strings.Errors.UnknownFileFormat, "ext");
 			}
