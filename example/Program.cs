@@ -18,6 +18,7 @@ namespace Example
             XmlSave(outDir);
             PdfNotes(outDir);
             DocxLoad(outDir);
+            DocxSave(outDir);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace C1.Word
 	}
 
 	/// <summary>
-	/// Represents a Word document built in code and saved as RTF or text.
+	/// Represents a Word document built in code and saved as RTF, DOCX or text.
 	/// </summary>
 	public partial class C1WordDocument
 	{
@@ -320,7 +320,7 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Saves the document to a file in the format given by the file extension (".rtf", ".xml", ".txt").
+		/// Saves the document to a file in the format given by the file extension (".rtf", ".docx", ".xml", ".txt").
 		/// </summary>
 		/// <param name="fileName">The name of the file.</param>
 		public void Save(string fileName)
@@ -331,7 +331,7 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Saves the document to a stream in the format given by a file extension (".rtf", ".xml", ".txt").
+		/// Saves the document to a stream in the format given by a file extension (".rtf", ".docx", ".xml", ".txt").
 		/// </summary>
 		/// <param name="stream">The stream to write to.</param>
 		/// <param name="ext">The file extension.</param>
@@ -355,6 +355,9 @@ namespace C1.Word
 					_section.RegisterColors(this);
 					using (RtfWriter writer = new RtfWriter(this, stream, false))
 						_section.WriteRtf(writer);
+					break;
+				case FileFormat.OpenXml:
+					SaveDocx(stream);
 					break;
 				case FileFormat.Xml:
 					SaveXml(stream);
