@@ -13,6 +13,7 @@ namespace Example
             Directory.CreateDirectory(outDir);
             Fonts();
             Pdf(outDir);
+            RtfLoad(outDir);
         }
     }
 }

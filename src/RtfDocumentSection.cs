@@ -170,15 +170,7 @@ internal class RtfDocumentSection : RtfSection
 
                 if (name == "fonttbl")
                 {
-                    _rtfFontCollection = new RtfFontCollection(this);
-                    _rtfFontCollection.ReadRtf(rtf);
-                    if (_rtfFontCollection.Count > 0)
-                    {
-                        // Used default font is initialize document font in section.
-                        Document.DefaultFont = (C1.Util.Font)_rtfFontCollection[0];
-                        Document.SetFont(Document.DefaultFont, false);
-                        rtf.SetFontUpTo(Document.DefaultFont, 2);
-                    }
+                    ReadFontTable(rtf);
                     break;
                 }
 
@@ -293,6 +285,30 @@ internal class RtfDocumentSection : RtfSection
         }
 
         return true;
+    }
+
+    private void ReadFontTable(RtfReader rtf)
+    {
+        _rtfFontCollection = new RtfFontCollection(this);
+        _rtfFontCollection.ReadRtf(rtf);
+        if (_rtfFontCollection.Count > 0)
+        {
+            // Used default font is initialize document font in section.
+            Document.DefaultFont = (C1.Util.Font)_rtfFontCollection[0];
+            Document.SetFont(Document.DefaultFont, false);
+            rtf.SetFontUpTo(Document.DefaultFont, 2);
+        }
+    }
+
+    // A font table written with a blank name word is an anonymous group of groups ("{{\f0...}...}"):
+    // such a group, met before any content or font table, is read as the font table.
+    internal void ReadAnonymousGroup(RtfReader rtf)
+    {
+        if (Count > 0 || _rtfFontCollection.Count > 0 || !rtf.ReadNextElement(false, false))
+            return;
+        rtf.RepeatNextElement();
+        if (rtf.CurrentElementType == Category.Category3 && !((GroupToken)rtf.CurrentElement).Closed)
+            ReadFontTable(rtf);
     }
 
     internal override void WriteRtf(RtfWriter rtf)
@@ -482,7 +498,12 @@ internal class RtfDocumentSection : RtfSection
     #endregion member
 
     #region internal
-    internal static void SkipUnknown(RtfReader reader) { }
+    // An unknown ignorable destination ({\*\word ...}) is skipped with its group; any other unknown word alone.
+    internal static void SkipUnknown(RtfReader reader)
+    {
+        if (reader.IsDestination)
+            RtfContent.SkipGroup(reader);
+    }
     internal static void DumpXmlNode(XmlReader reader)
     {
         System.Text.StringBuilder s = new System.Text.StringBuilder();

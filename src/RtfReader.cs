@@ -12,6 +12,7 @@ internal class RtfReader : RtfConverterBase
 	private C1.Util.Font _currentFont;
 	private bool _forceUnicode;
 	private System.Drawing.Color _currentColor;
+	private RtfToken _destination;
 
 	public RtfReader(C1WordDocument document, Stream stream)
 		: base(document)
@@ -143,6 +144,12 @@ internal class RtfReader : RtfConverterBase
 		{
 			return _reader.BaseStream.Position == _reader.BaseStream.Length;
 		}
+	}
+
+	// True when the current control word is the first word of an ignorable group: it names its destination.
+	internal bool IsDestination
+	{
+		get { return _destination != null && _destination == CurrentElement; }
 	}
 
 	internal System.Drawing.Color CurrentColor
@@ -494,7 +501,7 @@ internal class RtfReader : RtfConverterBase
 			_ignoreReadKeywordWithValue = false;
 			return CurrentElement;
 		}
-		long nextKeyPosition = 0;
+		long nextKeyPosition = 0, start = _reader.BaseStream.Position;
 		RtfToken elementPrevious = null;
 		char keyLastChar;
 		char keyChar = '\0';
@@ -527,7 +534,7 @@ internal class RtfReader : RtfConverterBase
 				break;
 			}
 
-			C1WordDocument.Assert(keyChar >= ' ');
+			C1WordDocument.Assert(keyChar >= ' ' || keyChar == '\t');
 			if (keyChar == '\\')
 			{
 				if (specialValue != Category.Category7 || !ReadBackslash(valueText))
@@ -543,14 +550,13 @@ internal class RtfReader : RtfConverterBase
 				if (keyChar == '{')
 				{ // '{'
 					valueKeywordTrim = false;
+					if (specialValue != Category.Category0)
+						break;
 					while (Depth >= fontStack.Count)
 					{
 						colorStack.Push(CurrentColor);
 						fontStack.Push(CurrentFont);
 					}
-
-					if (specialValue != Category.Category0)
-						break;
 					specialValue = Category.Category3;
 					char optionalChar = ReadChar();
 					if (optionalChar == '\\')
@@ -568,15 +574,14 @@ internal class RtfReader : RtfConverterBase
 				if (keyChar == '}')
 				{ // '}'
 					valueKeywordTrim = false;
+					if (specialValue != Category.Category0)
+						break;
 					while (fontStack.Count > 0 &&
 						Depth <= fontStack.Count)
 					{
 						CurrentColor = colorStack.Pop();
 						CurrentFont = fontStack.Pop();
 					}
-
-					if (specialValue != Category.Category0)
-						break;
 
 					C1WordDocument.Assert(CurrentElement != null);
 					RtfToken element = elementStack.Peek();
@@ -796,6 +801,8 @@ internal class RtfReader : RtfConverterBase
 			_reader.BaseStream.Position = nextKeyPosition; // restore position
 		}
 
+		IgnorableGroupToken group = elementStack.Count > 0 ? elementStack.Peek() as IgnorableGroupToken : null;
+		_destination = group != null && !group.Closed && group.Offset == start ? elementPrevious : null;
 		elementPrevious.Position = elementStack.Count;
 		elementStack.Push(elementPrevious);
 		return elementPrevious;

@@ -43,7 +43,7 @@ namespace C1.Word
 	/// <summary>
 	/// Represents a Word document built in code and saved as RTF or text.
 	/// </summary>
-	public class C1WordDocument
+	public partial class C1WordDocument
 	{
 		internal static readonly C1WordDocument _defaultDocument;
 

@@ -137,6 +137,8 @@ namespace C1.Word.Objects
                         if (count > parser.Depth && carg.Closed)
                             return content.Count > cc;
                         C1WordDocument.Assert(count <= parser.Depth);
+                        if (content is RtfDocumentSection && parser.CurrentElementType == Category.Category3)
+                            ((RtfDocumentSection)content).ReadAnonymousGroup(parser);
                         break;
                     case Category.Category1:
                     case Category.Category7:
@@ -334,6 +336,7 @@ namespace C1.Word.Objects
                         return end;
                     }
                     case "shpgrp":
+                    case "shpinst": // the canvas group's name word may be blank: its shape instance starts it
                     {
                         RtfDrawingCanvas canvas = new RtfDrawingCanvas(owner);
                         canvas.ReadRtf(parser);

@@ -85,13 +85,7 @@ namespace C1.Word.Objects
                                 continue;
 
                             case "fldrslt":
-                                if (r is RtfHyperlink)
-                                {
-                                    ((RtfHyperlink)r).ParseContentField(parser);
-                                    continue;
-                                }
-                                if (r != null)
-                                    r.ReadRtf(parser);
+                                ReadResult(parser, r);
                                 continue;
 
                             case "fldedit":
@@ -130,6 +124,14 @@ namespace C1.Word.Objects
                             GroupToken arg = (GroupToken)parser.CurrentElement;
                             if (bb > parser.Depth && arg.Closed)
                                 return r;
+                            // The result's name word may be blank: a plain group after the instruction is the result.
+                            if (r != null && !arg.Closed && parser.CurrentElementType == Category.Category3 && parser.Depth == bb &&
+                                parser.ReadNextElement(false, false))
+                            {
+                                parser.RepeatNextElement();
+                                if (parser.CurrentControlWord != "fldrslt")
+                                    ReadResult(parser, r);
+                            }
                         }
                         break;
                     case Category.Category7:
@@ -236,6 +238,14 @@ namespace C1.Word.Objects
                 }
             }
             return r;
+        }
+
+        private static void ReadResult(RtfReader parser, RtfField r)
+        {
+            if (r is RtfHyperlink)
+                ((RtfHyperlink)r).ParseContentField(parser);
+            else if (r != null)
+                r.ReadRtf(parser);
         }
 		#endregion
 		#region Global

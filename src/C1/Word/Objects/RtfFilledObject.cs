@@ -947,7 +947,8 @@ namespace C1.Word.Objects
                 {
                     case Category.Category7:
                         // text string
-                        if (!name && (format != UnknownEncoding) && reader.CurrentText != "")
+                        // The blip word may be blank: the data is kept and its format found from its bytes.
+                        if (!name && reader.CurrentText != "")
                         {
                             sb.Append(reader.CurrentText);
                         }

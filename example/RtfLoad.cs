@@ -1,0 +1,96 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using C1.Word;
+using C1.Word.Objects;
+using GrapeCity.Documents.Imaging;
+using Font = C1.Util.Font;
+using FontStyle = C1.Util.FontStyle;
+using Image = GrapeCity.Documents.Drawing.Image;
+
+namespace Example
+{
+    internal static partial class Program
+    {
+        // Loading RTF into a C1WordDocument (C1WordDocument.Load).
+        private static void RtfLoad(string outDir)
+        {
+            MemoryStream png = new MemoryStream();
+            new GcBitmap(16, 8).SaveAsPng(png);
+
+            // 1. An RTF file written by hand.
+            string hand = Path.Combine(outDir, "handwritten.rtf");
+            File.WriteAllText(hand, @"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl{\f0\froman Times New Roman;}{\f1\fswiss Arial;}}
+{\colortbl;\red255\green0\blue0;\red0\green0\blue255;}
+\pard\plain\f0\fs24 Plain \b bold\b0  and \i italic\i0  text.\par
+\pard\plain\f1\fs20\cf1 Arial caf\'e9 \u8364? red.\par
+\pard\plain{\*\bkmkstart intro}Marked{\*\bkmkend intro}\par
+\pard\plain{\field{\*\fldinst HYPERLINK ""https://example.com/""}{\fldrslt\cf2\ul Example}}\par
+\pard\plain Page {\field{\*\fldinst PAGE}{\fldrslt 1}}\par
+\trowd\cellx2000\cellx4000\pard\intbl A1\cell B1\cell\row
+\trowd\cellx2000\cellx4000\pard\intbl A2\cell B2\cell\row
+\pard{\pict\pngblip\picwgoal240\pichgoal120 " + Convert.ToHexString(png.ToArray()) + @"}\par}");
+            var doc = new C1WordDocument();
+            doc.Load(hand);
+            var all = All(doc.MainSection).ToList();
+            var table = all.OfType<RtfTable>().Single();
+            var picture = all.OfType<RtfPicture>().Single();
+            var red = all.OfType<RtfString>().First(s => s.ForeColor.ToArgb() == Color.Red.ToArgb());
+            Console.WriteLine($"rtf load: read {hand}: {doc.MainSection.Content.Count} items, red run \"{red.Text}\" in {red.Font.Name}, " +
+                $"table {table.Rows.Count} rows, picture {picture.Width}x{picture.Height} pt, bookmark {all.OfType<RtfBookmarkStart>().Single().Name}, " +
+                $"hyperlink {all.OfType<RtfHyperlink>().Single().Target}, field {all.OfType<RtfPageField>().Single().UniqueName}");
+
+            // 2. Round trip: a document built in code, saved, loaded and saved again.
+            var built = new C1WordDocument();
+            Font arial = new Font("Arial", 14, FontStyle.Bold), times = new Font("Times New Roman", 11);
+            var title = new RtfParagraph();
+            title.Add(new RtfString("Title", arial) { ForeColor = Color.Blue });
+            title.Add(new RtfString(" and text", times) { ForeColor = Color.DarkRed });
+            built.MainSection.Add(title);
+            var grid = new RtfTable(2, 2);
+            for (int r = 0; r < 2; r++)
+                for (int c = 0; c < 2; c++)
+                {
+                    var cell = new RtfParagraph();
+                    cell.Add(new RtfString($"R{r}C{c}", times));
+                    grid.Rows[r].Cells[c].Content.Add(cell);
+                }
+            built.MainSection.Add(grid);
+            var pict = new RtfParagraph();
+            pict.Add(new RtfPicture(Image.FromStream(new MemoryStream(png.ToArray()))));
+            built.MainSection.Add(pict);
+            built.NewPage();
+            var header = new RtfParagraph();
+            header.Add(new RtfString("Header", times));
+            built.MainSection.Header.Add(header);
+            var section = new RtfSection(built.MainSection);
+            built.MainSection.Add(section);
+            var last = new RtfParagraph();
+            last.Add(new RtfString("Second section", arial));
+            section.Add(last);
+            string first = Path.Combine(outDir, "roundtrip-1.rtf"), second = Path.Combine(outDir, "roundtrip-2.rtf");
+            built.Save(first);
+            var loaded = new C1WordDocument();
+            loaded.Load(first);
+            loaded.Save(second);
+            var items = All(loaded.MainSection).ToList();
+            Console.WriteLine($"rtf round trip: wrote {first}, loaded it and wrote {second}: text \"{string.Concat(items.OfType<RtfString>().Select(s => s.Text))}\", " +
+                $"{items.OfType<RtfTable>().Count()} table, {items.OfType<RtfPicture>().Count()} picture, {items.OfType<RtfSection>().Count()} more section");
+        }
+
+        // Every object of the content, tables' cells included.
+        private static System.Collections.Generic.IEnumerable<object> All(IEnumerable content)
+        {
+            foreach (object o in content)
+            {
+                yield return o;
+                IEnumerable inner = o is RtfTable t ? t.Rows.Cast<RtfRow>().SelectMany(r => r.Cells.Cast<RtfCell>()).Select(c => c.Content) : o as IEnumerable;
+                if (inner != null)
+                    foreach (object x in All(inner))
+                        yield return x;
+            }
+        }
+    }
+}
