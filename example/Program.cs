@@ -19,6 +19,7 @@ namespace Example
             PdfNotes(outDir);
             DocxLoad(outDir);
             DocxSave(outDir);
+            RtfLoad(outDir);
         }
     }
 }
