@@ -74,6 +74,7 @@ namespace Example
                     "<w:sectPr><w:headerReference w:type=\"default\" r:id=\"rId2\"/></w:sectPr></w:body></w:document>"),
                 ("word/media/image1.png", null),
             };
+            File.Delete(path);
             using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
                 foreach (var (name, xml) in parts)
                     using (var s = zip.CreateEntry(name).Open())
