@@ -34,6 +34,7 @@ namespace Example
             pdf.DrawSvg("<svg viewBox='0 0 100 100'><rect x='0' y='0' width='60' height='40' fill='blue'/>" +
                 "<circle cx='70' cy='70' r='25' fill='yellow' stroke='black'/><path d='M10 90 L40 60 Q60 90 90 90 Z' fill='none' stroke='red'/></svg>",
                 new RectangleF(72, 320, 150, 150));
+            pdf.DrawStringRtf(@"{\rtf1{\colortbl;\red255\green0\blue0;}Plain, {\b bold}, {\cf1 red}.\par A second paragraph.}", sans, Color.Black, new RectangleF(300, 320, 250, 100));
             string file = Path.Combine(outDir, "drawing.pdf");
             pdf.Save(file);
             Console.WriteLine($"pdf: wrote {file}, {pdf.PageCount} pages, {new FileInfo(file).Length} bytes");

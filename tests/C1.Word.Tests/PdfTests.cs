@@ -159,6 +159,31 @@ namespace C1.Word.Tests
         }
 
         [Fact]
+        public void RtfRunsAreDrawnInTheirFontsAndColours()
+        {
+            const string rtf = @"{\rtf1{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0 plain {\b bold} {\cf1 red}\par second}";
+            var pdf = new C1PdfDocument();
+            pdf.Compression = CompressionLevel.NoCompression;
+            var font = new Font("Arial", 12);
+            pdf.DrawStringRtf(rtf, font, Color.Black, new RectangleF(72, 72, 300, 200));
+            byte[] data = Save(pdf);
+            using (var doc = PdfDocument.Open(data))
+            {
+                // Letters, as the RTF reader drops the lone space between two groups.
+                var letters = doc.GetPage(1).Letters.Where(l => l.Value != " ").ToList();
+                string text = string.Concat(letters.Select(l => l.Value));
+                Assert.Equal("plainboldredsecond", text);
+                Assert.Contains("Bold", letters[text.IndexOf("bold")].FontName);
+                Assert.DoesNotContain("Bold", letters[0].FontName);
+                Assert.Equal((1.0, 0.0, 0.0), letters[text.IndexOf("red")].Color.ToRGBValues());
+                Assert.Equal((0.0, 0.0, 0.0), letters[text.IndexOf("second")].Color.ToRGBValues());
+                Assert.True(letters[text.IndexOf("second")].GlyphRectangle.Bottom < letters[0].GlyphRectangle.Bottom);
+            }
+            Assert.Contains("1 0 0 rg", Encoding.ASCII.GetString(data));
+            Assert.True(pdf.MeasureStringRtf(rtf.Replace("second", @"second\par third"), font).Height > pdf.MeasureStringRtf(rtf, font).Height);
+        }
+
+        [Fact]
         public void BadBeziersAndUnknownExtensionGiveTheLibraryError()
         {
             var pdf = new C1PdfDocument();

@@ -25,9 +25,14 @@ namespace C1.Pdf
         // the spaces at a wrapping break belong to no line.
         internal List<KeyValuePair<int, int>> GetSplittedStringInfo(string text, Font f, RectangleF rc, StringFormat sf, int start)
         {
-            List<KeyValuePair<int, int>> lines = new List<KeyValuePair<int, int>>();
             bool wrap = rc.Width > 0 && (sf == null || (sf.FormatFlags & StringFormatFlags.NoWrap) == 0);
-            int[] adv = Advances(FontEntry(f), text);
+            return SplitLines(text, Advances(FontEntry(f), text).Select(a => a * f.Size / 1000).ToArray(), wrap ? rc.Width : 0, start);
+        }
+
+        // The lines of the text from start, as above, for characters advancing by adv (in points); a width of 0 does not wrap.
+        private static List<KeyValuePair<int, int>> SplitLines(string text, float[] adv, float width, int start)
+        {
+            List<KeyValuePair<int, int>> lines = new List<KeyValuePair<int, int>>();
             for (int i = start; i <= text.Length; )
             {
                 int end = text.IndexOf('\n', i);
@@ -37,11 +42,11 @@ namespace C1.Pdf
                 {
                     int e = lineEnd, space = -1;
                     float w = 0;
-                    for (int j = s; wrap && j < lineEnd; j++)
+                    for (int j = s; width > 0 && j < lineEnd; j++)
                     {
                         space = text[j] == ' ' ? j : space;
-                        w += adv[j] * f.Size / 1000;
-                        if (w > rc.Width && j > s && text[j] != ' ')
+                        w += adv[j];
+                        if (w > width && j > s && text[j] != ' ')
                         {
                             e = space > s ? space : j;
                             break;

@@ -269,7 +269,7 @@ namespace C1.Word
 		}
 
 		// The body of an RTF text, read into a document of its own whose default font and colour are those given.
-		private static RtfInnerContent ReadRtfText(string text, Font font, Color color)
+		internal static RtfInnerContent ReadRtfText(string text, Font font, Color color)
 		{
 			C1WordDocument doc = new C1WordDocument { DefaultFont = font, _AutoColor = color };
 			using (RtfReader reader = new RtfReader(doc, new MemoryStream(Encoding.UTF8.GetBytes(text))))
