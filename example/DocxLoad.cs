@@ -26,6 +26,15 @@ namespace Example
                 $"{body.OfType<RtfParagraph>().Count(p => p.Content.OfType<RtfListText>().Any())} list items, " +
                 $"table {table.Rows.Count}x{table.Rows[0].Cells.Count}, picture {picture.Width}x{picture.Height}pt, " +
                 $"link {link.Target}, header \"{doc.MainSection.Header.Content.Cast<RtfParagraph>().Single().Content.OfType<RtfString>().Last().Text}\", title \"{doc.Info.Title}\"");
+
+            // Round trip: the document of the DOCX save saved, loaded and saved again.
+            string first = Path.Combine(outDir, "roundtrip-1.docx"), second = Path.Combine(outDir, "roundtrip-2.docx");
+            MakeDocxDocument(false).Save(first);
+            doc = new C1WordDocument();
+            doc.Load(first);
+            doc.Save(second);
+            Console.WriteLine($"docx round trip: {first} loaded and saved as {second}: {doc.MainSection.Content.OfType<RtfTable>().Count()} table, " +
+                $"{doc.MainSection.Content.OfType<RtfDrawingCanvas>().Single().Shapes.Count} canvas shapes, {new FileInfo(first).Length} -> {new FileInfo(second).Length} bytes");
         }
 
         // A .docx written by hand as XML parts: runs in two fonts and colours, a numbered list, a 2x2 table,

@@ -40,6 +40,9 @@ namespace Example
             string error = "";
             try { doc.DrawBeziers(pen, new PointF[5]); } catch (ArgumentException e) { error = e.Message; }
             Console.WriteLine($"word shapes: wrote {file} with 8 shapes; 5 Bezier points: {error}");
+            file = Path.Combine(outDir, "word-shapes.docx");
+            doc.Save(file);
+            Console.WriteLine($"word shapes: wrote {file}, the same 8 shapes on the page's canvas in word/document.xml, {new FileInfo(file).Length} bytes");
 
             doc = new C1WordDocument();
             Image image = MakeImage(false);

@@ -639,19 +639,17 @@ internal partial class CanvasWriter
                 continue;
             }
 
-            for (int j = 0; j < p.Length; j++)
+            for (int j = 0; j < p.Length; j++, count += 2)
             {
                 w.WriteStartElement("gd", "http://schemas.openxmlformats.org/drawingml/2006/main"); /* x-axis */
                 w.WriteAttributeString("name", $"T{count}");
-                w.WriteAttributeString("fmla", $"*/ {p[p.Length - 1].X} w {w2}");
+                w.WriteAttributeString("fmla", $"*/ {p[j].X} w {w2}");
                 w.WriteEndElement();
                 w.WriteStartElement("gd", "http://schemas.openxmlformats.org/drawingml/2006/main"); /* y-axis */
                 w.WriteAttributeString("name", $"T{count + 1}");
-                w.WriteAttributeString("fmla", $"*/ {p[p.Length - 1].Y} h {h2}");
+                w.WriteAttributeString("fmla", $"*/ {p[j].Y} h {h2}");
                 w.WriteEndElement();
             }
-
-            count += 2;
         }
         w.WriteEndElement();
 
@@ -671,7 +669,7 @@ internal partial class CanvasWriter
                 continue;
             }
 
-            for (int j = 0; j < p.Length; j++)
+            for (int j = 0; j < p.Length; j++, count += 2)
             {
                 w.WriteStartElement("cxn", "http://schemas.openxmlformats.org/drawingml/2006/main");
                 w.WriteAttributeString("ang", "0");
@@ -683,8 +681,6 @@ internal partial class CanvasWriter
 
                 w.WriteEndElement();
             }
-
-            count += 2;
         }
         w.WriteEndElement();
 

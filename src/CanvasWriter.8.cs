@@ -451,7 +451,7 @@ internal partial class CanvasWriter
 
             int left = (int)System.Math.Round(shape.LeftInches * 20);
             int top = (int)System.Math.Round(shape.TopInches * 20);
-            int width = 5 + (int)System.Math.Round(shape.WidthInches * 20);
+            int width = (int)System.Math.Round(shape.WidthInches * 20);
             int height = (int)System.Math.Round(shape.HeightInches * 20);
 
             string elName = "shape";

@@ -1186,7 +1186,7 @@ internal class DocxImporter
 			return paragraph;
 		}
 		CultureInfo paragraphCulture = document.CurrentCulture;
-		RtfHorizontalAlignment alignment = document.CurrentAlignment;
+		RtfHorizontalAlignment alignment = RtfHorizontalAlignment.Undefined;
 		new RtfString(paragraph);
 		RtfListText listText = null;
 		while (reader.Read())
@@ -3344,10 +3344,10 @@ internal class DocxImporter
 						switch (reader.Name)
 						{
 							case "x":
-								canvas.Left = ParseInt(reader.Value) / 12600f;
+								canvas.Left = ParseInt(reader.Value) / 12700f;
 								break;
 							case "y":
-								canvas.Top = ParseInt(reader.Value) / 12600f;
+								canvas.Top = ParseInt(reader.Value) / 12700f;
 								break;
 						}
 					}
@@ -3402,12 +3402,12 @@ internal class DocxImporter
 					if (inPositionH)
 					{
 						reader.Read();
-						canvas.HorizontalPosition = ParseInt(reader.Value) / 12600f;
+						canvas.HorizontalPosition = ParseInt(reader.Value) / 12700f;
 					}
 					else if (inPositionV)
 					{
 						reader.Read();
-						canvas.VerticalPosition = ParseInt(reader.Value) / 12600f;
+						canvas.VerticalPosition = ParseInt(reader.Value) / 12700f;
 					}
 					break;
 				case "extent":
@@ -3416,10 +3416,10 @@ internal class DocxImporter
 						switch (reader.Name)
 						{
 							case "cx":
-								canvas.Right = canvas.Left + ParseInt(reader.Value) / 12600f;
+								canvas.Right = canvas.Left + ParseInt(reader.Value) / 12700f;
 								break;
 							case "cy":
-								canvas.Bottom = canvas.Top + ParseInt(reader.Value) / 12600f;
+								canvas.Bottom = canvas.Top + ParseInt(reader.Value) / 12700f;
 								break;
 						}
 					}

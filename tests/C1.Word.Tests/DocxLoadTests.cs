@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using C1.Word.Objects;
 using GrapeCity.Documents.Imaging;
 using Xunit;
@@ -118,6 +119,37 @@ namespace C1.Word.Tests
             Assert.Equal("https://example.org/", header.Content.OfType<RtfHyperlink>().Single().Target);
             Assert.Equal(("Hand made", "A writer", "load"), (doc.Info.Title, doc.Info.Author, doc.Info.Keywords[1]));
             Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 0), doc.Info.CreationTime);
+        }
+
+        // What a round trip must keep, read from a saved package: the alignment and the runs (text, font, size, colour)
+        // of each paragraph with text or a break, the tables' rows, header and footer, media, canvas extent and shapes.
+        private static string[] Kept(C1WordDocument doc)
+        {
+            XNamespace w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+            var ms = new MemoryStream();
+            doc.Save(ms, FileFormat.OpenXml);
+            var zip = new ZipArchive(new MemoryStream(ms.ToArray()));
+            XElement Part(string name) => XDocument.Load(zip.GetEntry(name).Open()).Root;
+            XElement body = Part("word/document.xml");
+            return body.Descendants(w + "p").Where(p => p.Descendants(w + "t").Concat(p.Descendants(w + "br")).Any())
+                .Select(p => p.Element(w + "pPr")?.Element(w + "jc") + string.Concat(p.Elements(w + "r").Where(r => r.Element(w + "t") != null).Select(r => r.Element(w + "rPr") + r.Value)))
+                .Concat(body.Descendants(w + "tr").Select(tr => string.Join(",", tr.Elements(w + "tc").Select(tc => tc.Descendants(w + "gridSpan").SingleOrDefault()))))
+                .Concat(zip.Entries.Where(e => e.FullName.StartsWith("word/header") || e.FullName.StartsWith("word/footer")).Select(e => Part(e.FullName).Value))
+                .Concat(zip.Entries.Where(e => e.FullName.StartsWith("word/media/")).Select(e => Convert.ToBase64String(new BinaryReader(e.Open()).ReadBytes((int)e.Length))))
+                .Concat(body.Descendants().Where(e => e.Name.LocalName == "imagedata" || e.Name.LocalName == "extent" || e.Name.LocalName == "spPr").Select(e => e.Name.LocalName == "imagedata" ? (string)e.Parent.Attribute("style") : e.ToString()))
+                .ToArray();
+        }
+
+        [Fact]
+        public void SavedDocxLoadsAndSavesAgainWithItsContent()
+        {
+            var ms = new MemoryStream();
+            DocxSaveTests.MakeDocument(false).Save(ms, FileFormat.OpenXml);
+            var doc = new C1WordDocument();
+            doc.Load(new MemoryStream(ms.ToArray()), FileFormat.OpenXml);
+            string[] saved = Kept(DocxSaveTests.MakeDocument(false));
+            Assert.Equal(3, saved.Count(s => s.Contains("prstGeom")));
+            Assert.Equal(saved, Kept(doc));
         }
 
         [Fact]

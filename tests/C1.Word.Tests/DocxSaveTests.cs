@@ -64,7 +64,7 @@ namespace C1.Word.Tests
             return (string)parts["word/_rels/document.xml.rels"].Root.Elements(Rel + "Relationship").Single(r => (string)r.Attribute("Id") == id).Attribute("Target");
         }
 
-        private static C1WordDocument MakeDocument(bool vml)
+        internal static C1WordDocument MakeDocument(bool vml)
         {
             var doc = new C1WordDocument { ShapesWord2007Compatible = vml };
             doc.Info.Title = "Docx test";

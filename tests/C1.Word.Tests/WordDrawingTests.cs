@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using C1.Util;
 using C1.Word.Objects;
 using GrapeCity.Documents.Imaging;
@@ -96,6 +98,41 @@ namespace C1.Word.Tests
             Assert.Equal((Rgb(Color.Green), "0"), (shapes[6]["fillColor"], shapes[6]["fLine"]));
             Assert.Equal(new[] { 2000, 7000, 3600, 9000 }, Box(shapes[8]));
             Assert.All(shapes.Skip(5), s => Assert.True(s.ContainsKey("pVerticies") && s.ContainsKey("pSegmentInfo")));
+        }
+
+        [Fact]
+        public void ShapesAreSavedAsDocxWithTheirGeometry()
+        {
+            var doc = new C1WordDocument();
+            var pen = new Pen(Color.Red, 2);
+            doc.DrawLine(pen, 100, 100, 200, 150);
+            doc.DrawRectangle(pen, new RectangleF(100, 200, 80, 40));
+            doc.FillEllipse(Color.Yellow, new RectangleF(200, 200, 80, 40));
+            doc.DrawRectangle(pen, new RectangleF(300, 200, 80, 40), new SizeF(20, 20));
+            doc.DrawArc(pen, new RectangleF(100, 300, 80, 80), 0, 90);
+            doc.FillPie(Color.Green, new RectangleF(200, 300, 80, 80), 0, 90);
+            doc.DrawPolygon(pen, new[] { new PointF(300, 300), new PointF(380, 300), new PointF(340, 380) });
+            doc.DrawBeziers(pen, new[] { new PointF(100, 400), new PointF(120, 450), new PointF(160, 350), new PointF(180, 400) });
+            var ms = new MemoryStream();
+            doc.Save(ms, FileFormat.OpenXml);
+            XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
+            XElement body = XDocument.Load(new ZipArchive(ms).GetEntry("word/document.xml").Open()).Root;
+
+            // The page's canvas background, then one shape per call: its preset or path, its box in points.
+            XElement[] shapes = body.Descendants(a + "xfrm").Skip(1).Select(x => x.Parent).ToArray();
+            Assert.Equal(new[] { "line", "rect", "ellipse", "roundRect", "moveTo lnTo cubicBezTo", "moveTo lnTo cubicBezTo close", "moveTo lnTo close", "moveTo cubicBezTo" },
+                shapes.Select(s => (string)s.Element(a + "prstGeom")?.Attribute("prst") ?? string.Join(" ", s.Descendants(a + "path").Elements().Select(e => e.Name.LocalName).Distinct())));
+            Assert.Equal(new[] { "100 100 100 50", "100 200 80 40", "200 200 80 40", "300 200 80 40", "140 340 40 40", "240 340 40 40", "300 300 80 80", "100 350 80 100" },
+                shapes.Select(s => string.Join(" ", s.Element(a + "xfrm").Elements().Attributes().Select(v => (int)v / 12700))));
+            Assert.Equal(("25400", "FF0000"), ((string)shapes[1].Element(a + "ln").Attribute("w"), (string)shapes[1].Element(a + "ln").Descendants(a + "srgbClr").Single().Attribute("val")));
+            Assert.Equal(("FFFF00", null), ((string)shapes[2].Element(a + "solidFill").Element(a + "srgbClr").Attribute("val"), shapes[2].Element(a + "ln")));
+            Assert.Equal("0,1000 400,2000 1200,0 1600,1000", string.Join(" ", shapes[7].Descendants(a + "pt").Select(p => p.Attribute("x").Value + "," + p.Attribute("y").Value)));
+            // Each point of a path has guides of its own.
+            Assert.All(shapes.Skip(4), s =>
+            {
+                string[] guides = s.Descendants(a + "gd").Select(g => (string)g.Attribute("name")).ToArray();
+                Assert.True(guides.Length >= 2 * s.Descendants(a + "pt").Count() && guides.Distinct().Count() == guides.Length);
+            });
         }
 
         [Fact]
