@@ -3971,14 +3971,14 @@ internal class DocxImporter
 										new Guid(reader.Value);
 										break;
 									case "cx":
-										width = ParseDouble(reader.Value) / 12600.0;
+										width = ParseDouble(reader.Value) / 12700.0;
 										if (shape.WidthInches <= 0f)
 										{
 											shape.WidthInches = (float)width;
 										}
 										break;
 									case "cy":
-										height = ParseDouble(reader.Value) / 12600.0;
+										height = ParseDouble(reader.Value) / 12700.0;
 										if (shape.HeightInches <= 0f)
 										{
 											shape.HeightInches = (float)height;
