@@ -77,6 +77,8 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
         this.TagName = "div";
     }
 
+    public List<Entry> Entries => this.Items;
+
     public int Depth {
         get {
             return this.depth;
@@ -98,7 +100,7 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
 
     /// <summary>
     /// The base version stores nothing and returns the child unchanged. ParseChild calls it on a
-    /// newly created container, passing this container, and ignores the result.
+    /// newly created container, passing this container, and adds the new container to the result.
     /// </summary>
     public virtual IEntryStore AttachChild(IEntryStore child) {
         return child;
@@ -136,7 +138,7 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
                     target.Add((Entry)box);
                     target = (IEntryStore)box;
                 }
-                InlineElement.CreateElement(context.TagName, target, style).Render(context);
+                InlineElement.CreateElement(context.TagName, target, style).Parse(context);
             }
             else if (context.IsInlineElement) {
                 // A tag this container may not hold ends the container without consuming the tag,
@@ -182,7 +184,7 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
         BlockContainer parent = this;
         BlockContainer container = child as BlockContainer;
         if (container != null)
-            container.AttachChild((IEntryStore)this);
+            parent = container.AttachChild((IEntryStore)this) as BlockContainer ?? this;
         if (parent != this && parent.RootBox == null)
             parent.ApplyStyle(context, parent.TagName);
         parent.Add(child as Entry);
@@ -257,8 +259,8 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
             BlockContainer previousBlock = previous as BlockContainer;
             BlockContainer nextBlock = next as BlockContainer;
             if (previousBlock != null || nextBlock != null) {
-                float bottom = previous.ComputedStyle.Border.Bottom;
-                float top = next.ComputedStyle.Border.Top;
+                float bottom = previous.Style.Border.Bottom;
+                float top = next.Style.Border.Top;
                 if ((double)bottom > 0.0 || (double)top > 0.0)
                     return -Math.Min(bottom, top);
                 bool previousIsItem = previous is ListItem || (Entry)previous.Parent is ListItem;
@@ -282,7 +284,7 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
 
     /// <summary>
     /// Text runs at depth zero become plain wrappers. Deeper runs become OffsetBlockBox entries
-    /// whose reserved width is reduced by Depth.
+    /// whose descent is reduced by Depth.
     /// </summary>
     protected override void AddRun(TextStyle2 style, string text, bool preserve) {
         if (this.Depth == 0)
@@ -404,8 +406,8 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
     };
 
     /// <summary>
-    /// Reports less reserved width, by the offset given at construction. AddRun sets that offset to
-    /// the container's Depth.
+    /// Reports less descent, by the offset given at construction, which shifts the run's baseline.
+    /// AddRun sets that offset to the container's Depth.
     /// </summary>
     internal class OffsetBlockBox : BlockContainer.BlockWrapper {
         private readonly float offset;
@@ -415,9 +417,9 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
             this.offset = offset;
         }
 
-        public override float ReservedWidth {
+        public override float Ascent {
             get {
-                return base.ReservedWidth - this.offset;
+                return base.Ascent - this.offset;
             }
         }
     }

@@ -6,25 +6,25 @@ internal abstract class ContentLayoutItem : Entry
 
     public abstract object Content();
 
-    public override void bs(RectangleF bounds)
+    public override void DrawContent(RectangleF bounds)
     {
-        x(al, Content(), bounds);
+        x(Style, Content(), bounds);
     }
 
     public override void Draw()
     {
-        if (ac == true)
+        if (IsLayoutDirty == true)
         {
-            if (af == true)
+            if (IsAutoSize == true)
             {
-                TextStyle2 layoutContext = al;
-                RectangleF s = w;
-                s.Size = p(layoutContext, Content(), ag ? -1f : s.Width);
+                TextStyle2 layoutContext = Style;
+                RectangleF s = ContentRect;
+                s.Size = p(layoutContext, Content(), IsAutoWidth ? -1f : s.Width);
                 RectangleF bounds = layoutContext.ApplyOuterRect(s);
-                bf(bounds.Size);
+                SetSize(bounds.Size);
             }
 
-            f(false);
+            SetLayoutDirty(false);
         }
     }
     public override string ToString()

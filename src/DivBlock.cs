@@ -20,7 +20,7 @@ internal class DivBlock : ElementBase, IEntryHost, IDrawable {
     /// Parses DOM node attributes and values.
     /// </summary>
     /// <param name="_info">Information about the rendering.</param>
-    public void Render(RenderContext _info) {
+    public void Parse(RenderContext _info) {
     }
 
     /// <summary>
@@ -39,12 +39,12 @@ internal class ObjectElement : ContentLayoutItem, IStyled2, ILayoutNode, IDrawab
 
     private string tagName;
 
-    internal ObjectElement(object obj, PageView oi) : base(oi.aj) {
+    internal ObjectElement(object obj, PageView oi) : base(oi.RootBox) {
         content = obj;
         owner = oi;
     }
 
-    internal ObjectElement(object obj, ParentContext dh) : base(dh.aj) {
+    internal ObjectElement(object obj, ParentContext dh) : base(dh.RootBox) {
         content = obj;
         owner = dh;
     }
@@ -57,7 +57,7 @@ internal class ObjectElement : ContentLayoutItem, IStyled2, ILayoutNode, IDrawab
     /// Parses DOM node attributes and values.
     /// </summary>
     /// <param name="_info">Information about the rendering.</param>
-    public void Render(RenderContext _info) {
+    public void Parse(RenderContext _info) {
     }
 
     /// <summary>
@@ -91,7 +91,7 @@ internal class InlineElement : ContentLayoutItem, IBlockContent, ILayoutNode, ID
 
     internal InlineElement(IEntryStore c, TextStyle2 p)
         : base(p) {
-        base.a = c as Entry;
+        base.Parent = c as Entry;
         TagName = "span";
     }
 
@@ -103,41 +103,41 @@ internal class InlineElement : ContentLayoutItem, IBlockContent, ILayoutNode, ID
     /// Parses DOM node attributes and values.
     /// </summary>
     /// <param name="_info">Information about the rendering.</param>
-    public virtual void Render(RenderContext _info) {
-        _info.o("span");
-        int savedState = Store.aa;
-        if (_info.i) {
+    public virtual void Parse(RenderContext _info) {
+        _info.OnStartTag("span");
+        int savedState = Store.Depth;
+        if (_info.IsBlockElement) {
             ResolveStyle(_info);
-            _info.h();
+            _info.ConsumeHeadElements();
         }
 
         IEntryStore store = Store;
-        while (!_info.k()) {
-            if (_info.m == string.Empty) {
-                bool addSpaces = store is TextContainer || store.aj != null && !store.aj.Wrap;
-                string text = _info.j(addSpaces);
+        while (!_info.Advance()) {
+            if (_info.TagName == string.Empty) {
+                bool addSpaces = store is TextContainer || store.RootBox != null && !store.RootBox.Wrap;
+                string text = _info.ReadContent(addSpaces);
                 if (text.Length > 0) {
-                    store.Set(text, aj);
+                    store.Set(text, RootBox);
                 }
 
-                _info.h();
+                _info.ConsumeHeadElements();
                 continue;
             }
 
-            if (_info.m == "br") {
-                store.Set("\r\n", aj);
-                _info.n();
+            if (_info.TagName == "br") {
+                store.Set("\r\n", RootBox);
+                _info.SkipWhitespace();
                 store.IsDirty = true;
-                _info.h();
+                _info.ConsumeHeadElements();
                 continue;
             }
 
-            if (_info.m == "hr") {
+            if (_info.TagName == "hr") {
                 if (store.Entries.Count > 0 && store is BlockBox) {
                     var block = store as BlockBox;
-                    Entry parent = ((Entry)block).a;
-                    var newBlock = new BlockBox(parent.aj?.CloneFor(block, false));
-                    newBlock.ay(parent);
+                    Entry parent = ((Entry)block).Parent;
+                    var newBlock = new BlockBox(parent.RootBox?.CloneFor(block, false));
+                    newBlock.Attach(parent);
                     if (parent is IEntryStore) {
                         (parent as IEntryStore).Add(newBlock);
                     }
@@ -145,44 +145,44 @@ internal class InlineElement : ContentLayoutItem, IBlockContent, ILayoutNode, ID
                     store = newBlock;
                 }
 
-                var rule = new RuleBox(aj);
-                rule.b(_info);
+                var rule = new RuleBox(RootBox);
+                rule.ApplyAttributes(_info);
                 store.Add(rule);
-                _info.n();
+                _info.SkipWhitespace();
                 store.IsDirty = true;
-                _info.h();
+                _info.ConsumeHeadElements();
                 continue;
             }
 
-            if (_info.i) {
-                InlineElement span = CreateElement(_info.m, store, aj.CloneFor(store, true));
-                span.Render(_info);
+            if (_info.IsBlockElement) {
+                InlineElement span = CreateElement(_info.TagName, store, RootBox.CloneFor(store, true));
+                span.Parse(_info);
                 continue;
             }
 
-            if (_info.k) {
-                _info.h();
+            if (_info.IsBlockEndTag) {
+                _info.ConsumeHeadElements();
                 break;
             }
 
-            if (_info.j || _info.l) {
+            if (_info.IsInlineElement || _info.IsInlineEndTag) {
                 break;
             }
 
-            store.IsDirty |= _info.n();
-            _info.h();
+            store.IsDirty |= _info.SkipWhitespace();
+            _info.ConsumeHeadElements();
         }
 
-        store.aa = savedState;
-        _info.p("span");
+        store.Depth = savedState;
+        _info.OnEndTag("span");
     }
 
     protected virtual void ResolveStyle(RenderContext los) {
-        aj = los.b(aj, base.a);
+        RootBox = los.ResolveBox(RootBox, base.Parent);
     }
 
     public IEntryStore Store {
-        get { return base.a as IEntryStore; }
+        get { return base.Parent as IEntryStore; }
     }
 
     /// <summary>
@@ -211,20 +211,20 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
     private TextStyle2 cellStyle;
 
     internal TableElement(TextStyle2 p) : base(p) {
-        z = "table";
-        h(new RowList(this, 0, 0));
-        Rows.c = 2f;
+        TagName = "table";
+        Add(new RowList(this, 0, 0));
+        Rows.Spacing = 2f;
 
         InitStyles();
     }
 
     private void InitStyles() {
-        defaultStyle = BoxFactory.c(this);
+        defaultStyle = BoxFactory.CreateStyle(this);
         defaultStyle.BorderColor = Color.Gray;
-        defaultStyle.Padding = BoxSpacing.f;
+        defaultStyle.Padding = BoxSpacing.Empty;
         defaultStyle.Locked = true;
 
-        cellStyle = BoxFactory.c(this);
+        cellStyle = BoxFactory.CreateStyle(this);
         cellStyle.VerticalPosition = C1.Util.VerticalAlignment.Center;
         cellStyle.HorizontalPosition = C1.Util.HorizontalAlignment.Left;
         cellStyle.Margin = new BoxSpacing(cellPadding);
@@ -239,13 +239,13 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
     }
 
     public RowList Rows {
-        get { return ((BoxContainer)this).q[0] as RowList; }
+        get { return ((BoxContainer)this).Items[0] as RowList; }
     }
 
     public Tier Alignment {
         get {
             if (layout == Tier.Tier2) {
-                var parent = i(typeof(TableElement));
+                var parent = FindAncestor(typeof(TableElement));
                 if (parent != null) {
                     return (parent as TableElement).Alignment;
                 }
@@ -262,58 +262,58 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
     /// Parses DOM node attributes and values.
     /// </summary>
     /// <param name="_info">Information about the rendering.</param>
-    public override void Render(RenderContext _info) {
-        _info.o("table");
-        ReadAttributes(_info);
-        _info.h();
+    public override void Parse(RenderContext _info) {
+        _info.OnStartTag("table");
+        ApplyAttributes(_info);
+        _info.ConsumeHeadElements();
         int row = -1;
         int column = 0;
         TableRowBase currentRow = null;
         var rowCellStyle = cellStyle;
         var rowHeaderStyle = headerStyle;
-        while (!_info.k()) {
-            if (_info.m == "caption" && row < 0 && column == 0 && Rows.a is TableElement && Rows.a.a is BlockContainer) {
+        while (!_info.Advance()) {
+            if (_info.TagName == "caption" && row < 0 && column == 0 && Rows.Parent is TableElement && Rows.Parent.Parent is BlockContainer) {
                 bool bottomCaption = false;
-                var container = Rows.a.a as BlockContainer;
-                int insertIndex = Math.Max(0, container.q.Count - 1);
+                var container = Rows.Parent.Parent as BlockContainer;
+                int insertIndex = Math.Max(0, container.Items.Count - 1);
 
-                foreach (var prop in _info.n.Keys) {
+                foreach (var prop in _info.Attributes.Keys) {
                     if (prop.ToString().ToLower() == "align") {
-                        var val = _info.n[prop].ToString().ToLower();
+                        var val = _info.Attributes[prop].ToString().ToLower();
                         bottomCaption = val.Equals("bottom");
                     }
                 }
 
-                var divAsCell = new BlockBox(aj) {
-                    aj = new TextStyle2(this, null) {
+                var divAsCell = new BlockBox(RootBox) {
+                    RootBox = new TextStyle2(this, null) {
                         HorizontalPosition = C1.Util.HorizontalAlignment.Center
                     }
                 };
 
-                divAsCell.Render(_info);
+                divAsCell.Parse(_info);
 
                 if (bottomCaption) {
-                    ((BlockContainer)Rows.a.a).h(divAsCell);
+                    ((BlockContainer)Rows.Parent.Parent).Add(divAsCell);
                 } else {
-                    container.q.Insert(insertIndex, divAsCell);
-                    (divAsCell as Entry).a = container;
+                    container.Items.Insert(insertIndex, divAsCell);
+                    (divAsCell as Entry).Parent = container;
                 }
-            } else if (_info.m == "tr") {
+            } else if (_info.TagName == "tr") {
                 row++;
                 column = 0;
-                while (Rows.q.Count <= row) {
+                while (Rows.Items.Count <= row) {
                     currentRow = new TableRowBase(Rows);
-                    Rows.h(currentRow);
+                    Rows.Add(currentRow);
                 }
 
                 rowCellStyle = DeriveStyle(_info, cellStyle);
                 rowHeaderStyle = DeriveStyle(_info, headerStyle);
-                _info.h();
-                _info.n();
-            } else if (_info.m == "/tr") {
-                _info.h();
-                _info.n();
-            } else if (_info.m == "td" || _info.m == "th") {
+                _info.ConsumeHeadElements();
+                _info.SkipWhitespace();
+            } else if (_info.TagName == "/tr") {
+                _info.ConsumeHeadElements();
+                _info.SkipWhitespace();
+            } else if (_info.TagName == "td" || _info.TagName == "th") {
                 if (row < 0) {
                     row = 0;
                 }
@@ -323,13 +323,13 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
                 }
 
                 BlockContainer cell;
-                if (_info.m == "td") {
+                if (_info.TagName == "td") {
                     var style = Alignment == Tier.Tier1 ? rowCellStyle.CloneFor(this, false) : rowCellStyle;
                     cell = new TableCell(false, currentRow, style);
                 } else {
                     if (currentRow == null) {
                         currentRow = new TableRowBase(Rows);
-                        Rows.h(currentRow);
+                        Rows.Add(currentRow);
                     }
 
                     var style = Alignment == Tier.Tier1 ? rowHeaderStyle.CloneFor(this, false) : rowHeaderStyle;
@@ -337,13 +337,13 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
                 }
 
                 if (rowCellStyle != null && rowCellStyle.Vertical) {
-                    cell.j = rowCellStyle.RightToLeft;
+                    cell.RightToLeft = rowCellStyle.RightToLeft;
                 }
 
-                if (cell.aj != null && _info.n.Count > 0) {
-                    var font2 = cell.aj.CloneFor(this, false);
-                    font2.Wrap = !_info.n.ContainsKey("nowrap");
-                    if (_info.n.TryGetValue("valign", out var value)) {
+                if (cell.RootBox != null && _info.Attributes.Count > 0) {
+                    var font2 = cell.RootBox.CloneFor(this, false);
+                    font2.Wrap = !_info.Attributes.ContainsKey("nowrap");
+                    if (_info.Attributes.TryGetValue("valign", out var value)) {
                         switch (value.ToString().ToLower()) {
                             case "top":
                                 font2.VerticalPosition = C1.Util.VerticalAlignment.Top;
@@ -358,74 +358,74 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
                         }
                     }
 
-                    cell.aj = font2;
+                    cell.RootBox = font2;
                 }
 
-                Rows[row, column].c = cell;
-                cell.Render(_info);
-                int e = Rows[row, column].e;
-                if (ae) {
-                    float val = TableElement.ComputeColumnWidth(cell, Rows.b[column].a, e);
-                    if (Rows.b[column].a != val) {
-                        Rows.b[column].b = val;
+                Rows[row, column].Cell = cell;
+                cell.Parse(_info);
+                int e = Rows[row, column].HSpan;
+                if (HasChildren) {
+                    float val = TableElement.ComputeColumnWidth(cell, Rows.Columns[column].MinWidth, e);
+                    if (Rows.Columns[column].MinWidth != val) {
+                        Rows.Columns[column].MinWidth = val;
                     }
                 }
 
                 column += e;
             } else {
-                if (_info.l) {
-                    if (string.Compare(_info.m, 1, z, 0, z.Length, true) != 0) {
+                if (_info.IsInlineEndTag) {
+                    if (string.Compare(_info.TagName, 1, TagName, 0, TagName.Length, true) != 0) {
                         break;
                     }
 
-                    _info.h();
+                    _info.ConsumeHeadElements();
                     break;
                 }
 
-                _info.h();
+                _info.ConsumeHeadElements();
             }
         }
 
         if (Alignment == Tier.Tier1) {
-            Rows.c = 0f;
-            int lastRow = Rows.q.Count - 1;
-            int lastColumn = Rows.b.Count - 1;
+            Rows.Spacing = 0f;
+            int lastRow = Rows.Items.Count - 1;
+            int lastColumn = Rows.Columns.Count - 1;
             bool noLeft = false;
             bool noTop = false;
             bool noRight = false;
             bool noBottom = false;
-            if (Rows.aj != null) {
-                BoxSpacing location = Rows.aj.Padding;
-                noLeft = location.g == 0f;
-                noTop = location.h == 0f;
-                noRight = location.i == 0f;
-                noBottom = location.j == 0f;
+            if (Rows.RootBox != null) {
+                BoxSpacing location = Rows.RootBox.Padding;
+                noLeft = location.Left == 0f;
+                noTop = location.Top == 0f;
+                noRight = location.Right == 0f;
+                noBottom = location.Bottom == 0f;
             }
 
-            for (int r = 0; r < Rows.q.Count; r++) {
-                for (int c = 0; c < Rows.b.Count; c++) {
-                    var font = Rows[r, c].c.aj;
+            for (int r = 0; r < Rows.Items.Count; r++) {
+                for (int c = 0; c < Rows.Columns.Count; c++) {
+                    var font = Rows[r, c].Cell.RootBox;
                     BoxSpacing location2 = font.Padding;
-                    float left = (c == 0 && !noLeft) ? 0f : location2.g;
-                    float top = (r == 0 && !noTop) ? 0f : location2.h;
-                    float right = (c == lastColumn && noRight) ? location2.i : 0f;
-                    float bottom = (r == lastRow && noBottom) ? location2.j : 0f;
+                    float left = (c == 0 && !noLeft) ? 0f : location2.Left;
+                    float top = (r == 0 && !noTop) ? 0f : location2.Top;
+                    float right = (c == lastColumn && noRight) ? location2.Right : 0f;
+                    float bottom = (r == lastRow && noBottom) ? location2.Bottom : 0f;
                     font.Padding = new BoxSpacing(left, top, right, bottom);
                 }
             }
         }
 
-        _info.p("table");
+        _info.OnEndTag("table");
     }
 
     internal static float ComputeColumnWidth(BoxContainer r, float left, int colNum) {
-        foreach (Entry item in r.q) {
+        foreach (Entry item in r.Items) {
             WidgetBox widget = item as WidgetBox;
             if (widget != null) {
-                if (widget.x > 0) {
-                    left = Math.Max(left, widget.x);
+                if (widget.LayoutWidth > 0) {
+                    left = Math.Max(left, widget.LayoutWidth);
                 } else {
-                    var size = widget.m(((StyleBox)widget).a);
+                    var size = widget.MeasureText(((StyleBox)widget).Text);
                     left = Math.Max(left, (int)(size.Width / colNum));
                 }
             } else if (item is BoxContainer) {
@@ -436,7 +436,7 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
         return left;
     }
 
-    public override bool AcceptsAttribute(string tagName) {
+    public override bool CanContain(string tagName) {
         switch (tagName) {
             case "caption":
                 return false;
@@ -449,21 +449,21 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
         get { return attributeNames; }
     }
 
-    protected override void ReadAttributes(RenderContext los) {
+    protected override void ApplyAttributes(RenderContext los) {
         var style = defaultStyle;
-        var tagName = los.m;
+        var tagName = los.TagName;
 
-        for (var ancestor = ((Entry)this).a; ancestor != null; ancestor = ancestor.a) {
-            if (ancestor.aj != null && ancestor.aj.HorizontalPosition != C1.Util.HorizontalAlignment.Left) {
-                style = style != null ? style.CloneFor(this, false) : BoxFactory.c(this);
-                style.HorizontalPosition = ancestor.aj.HorizontalPosition;
+        for (var ancestor = ((Entry)this).Parent; ancestor != null; ancestor = ancestor.Parent) {
+            if (ancestor.RootBox != null && ancestor.RootBox.HorizontalPosition != C1.Util.HorizontalAlignment.Left) {
+                style = style != null ? style.CloneFor(this, false) : BoxFactory.CreateStyle(this);
+                style.HorizontalPosition = ancestor.RootBox.HorizontalPosition;
                 break;
             }
         }
 
-        style = los.a(style, this, AllowedAttributes);
+        style = los.ApplyAttributes(style, this, AllowedAttributes);
         if (style != null) {
-            if (style.Padding.m > 0) {
+            if (style.Padding.Horizontal > 0) {
                 cellStyle.Padding = new BoxSpacing(0.75f);
                 cellStyle.BorderColor = style.BorderColor;
 
@@ -472,52 +472,52 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
             }
         }
 
-        style = los.d(style, this, tagName, out var attributes);
-        d(attributes);
-        los.n();
+        style = los.ResolveStyles(style, this, tagName, out var attributes);
+        ApplyStyles(attributes);
+        los.SkipWhitespace();
 
         // save the specified width and height
         if (style.FixedWidth > 0) {
-            x = style.FixedWidth;
+            LayoutWidth = style.FixedWidth;
         }
 
         if (style.FixedHeight > 0) {
-            y = style.FixedHeight;
+            LayoutHeight = style.FixedHeight;
         }
 
         if (style.Vertical) {
-            j = Rows.j = aj.RightToLeft;
+            RightToLeft = Rows.RightToLeft = style.RightToLeft;
         }
 
-        Rows.aj = style.CloneFor(Rows, false);
+        Rows.RootBox = style.CloneFor(Rows, false);
 
         var alignment = style.HorizontalPosition;
-        this.aj = BoxFactory.c(this);
+        this.RootBox = BoxFactory.CreateStyle(this);
 
         if (alignment != C1.Util.HorizontalAlignment.Left) {
-            this.aj.HorizontalPosition = alignment;
+            this.RootBox.HorizontalPosition = alignment;
         }
 
         // setting width and height for cells
-        if (!ag) {
-            Rows.x = x;
-            x = -1;
+        if (!IsAutoWidth) {
+            Rows.LayoutWidth = LayoutWidth;
+            LayoutWidth = -1;
         }
 
-        if (!ah) {
-            Rows.y = y;
-            y = -1;
+        if (!IsAutoHeight) {
+            Rows.LayoutHeight = LayoutHeight;
+            LayoutHeight = -1;
         }
 
-        if (los.n.TryGetValue("cellspacing", out var value) && value is string) {
-            Rows.c = Math.Max(0f, BoxFactory.aj(value.ToString()));
+        if (los.Attributes.TryGetValue("cellspacing", out var value) && value is string) {
+            Rows.Spacing = Math.Max(0f, BoxFactory.aj(value.ToString()));
         }
 
-        if (los.n.TryGetValue("cellpadding", out var value2) && value2 is string) {
+        if (los.Attributes.TryGetValue("cellpadding", out var value2) && value2 is string) {
             this.cellPadding = Math.Max(0f, BoxFactory.aj(value2.ToString()));
         }
 
-        var tier = los.g(los.m, BoxFactory.StyleKey.ab);
+        var tier = los.GetStyleValue(los.TagName, BoxFactory.StyleKey.ab);
         if (tier != null) {
             Alignment = (Tier)tier;
         }
@@ -525,26 +525,26 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
 
     private TextStyle2 DeriveStyle(RenderContext los, TextStyle2 font) {
         TextStyle2 style = font.CloneFor(this, false);
-        style = los.a(style, this, AllowedAttributes);
-        style = los.b(style, this);
+        style = los.ApplyAttributes(style, this, AllowedAttributes);
+        style = los.ResolveBox(style, this);
         return style;
     }
 
     private bool IsCellCovered(int row, int column) {
-        for (int i = 0; i < Rows.q.Count; i++) {
+        for (int i = 0; i < Rows.Items.Count; i++) {
             if (i > row) {
                 break;
             }
 
-            TableRowBase tableRow = (TableRowBase)Rows.q[i];
-            if (tableRow.h) {
-                for (int col = 0; col < Rows.b.Count; col++) {
+            TableRowBase tableRow = (TableRowBase)Rows.Items[i];
+            if (tableRow.HasSpans) {
+                for (int col = 0; col < Rows.Columns.Count; col++) {
                     if (col > column) {
                         break;
                     }
 
-                    int rowSpan = tableRow.a(col, true);
-                    int colSpan = tableRow.a(col, false);
+                    int rowSpan = tableRow.GetSpan(col, true);
+                    int colSpan = tableRow.GetSpan(col, false);
                     if (rowSpan > 1 || colSpan > 1) {
                         int lastRow = i + rowSpan - 1;
                         int lastColumn = col + colSpan - 1;
@@ -575,7 +575,7 @@ internal class TableRow : TableRowBase, IRowBlock, ILayoutNode, IDrawable, IEntr
     /// Parses DOM node attributes and values.
     /// </summary>
     /// <param name="_info">Information about the rendering.</param>
-    public void Render(RenderContext _info) {
+    public void Parse(RenderContext _info) {
     }
 
     /// <summary>

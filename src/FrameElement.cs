@@ -1,6 +1,6 @@
 /*
  * A frame entry built on FrameBase from a source object and an owning ParentContext. Drawing and
- * parsing do nothing here, and FrameSource only stores a string.
+ * parsing do nothing here, and TagName only stores a string.
  */
 #pragma warning disable 109
 
@@ -22,7 +22,7 @@ internal class FrameElement : FrameBase, IEntryHost, IDrawable {
     public void Parse(RenderContext context) {
     }
 
-    public string FrameSource {
+    public string TagName {
         get {
             return this.frameSource;
         }

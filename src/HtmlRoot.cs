@@ -40,7 +40,7 @@ internal class HtmlRoot : BlockContainer {
     /// ResourceCache using the current PreserveWhitespace and replaces Content; assigning the same
     /// value does not reload.
     /// </summary>
-    public string IsParagraph {
+    public string Source {
         get {
             return this.source ?? string.Empty;
         }
@@ -67,7 +67,7 @@ internal class HtmlRoot : BlockContainer {
                 return;
             // AvailableWidth comes from LayoutWidth, so the width must be set before Content is
             // assigned.
-            RenderContext context = new RenderContext((IEntryStore)this);
+            RenderContext context = new RenderContext(this);
             context.SkipWhitespace();
             context.AvailableWidth = this.LayoutWidth;
             context.ConsumeHeadElements();
@@ -113,10 +113,10 @@ internal class HtmlRoot : BlockContainer {
         base.Draw();
         if (!this.NeedsRelayout)
             return;
-        this.SetClipMode(Entry.ClipMode.Children, false);
+        this.SetFlag(Entry.ClipMode.Children, false);
         this.UpdateBounds(true);
         base.Draw();
-        this.SetClipMode(Entry.ClipMode.Children, true);
+        this.SetFlag(Entry.ClipMode.Children, true);
     }
 
     public override void DrawIn(RectangleF bounds) {
@@ -164,7 +164,7 @@ internal class HtmlRoot : BlockContainer {
         child.Border = default(BoxSpacing);
         child.Margin = default(BoxSpacing);
         child.IsModified = false;
-        child.Indent = new TextIndent(0);
+        child.Indent = new CssLength(0);
         return child;
     }
 

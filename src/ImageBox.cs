@@ -6,16 +6,16 @@ internal class ImageBox : ImageContent, IRenderable, ILayoutNode, IDrawable, IEn
     private string source;
 
     internal ImageBox(TextStyle2 style)
-      : base(style, (RenderContext)null)
+      : base(style, null)
     {
-        this.Source = "img";
+        this.TagName = "img";
     }
 
-    public void ReadAttributes(RenderContext context)
+    public void Parse(RenderContext context)
     {
     }
 
-    public string Source
+    public string TagName
     {
         get => this.source;
         set => this.source = value;

@@ -3,7 +3,7 @@ using GrapeCity.Documents.Drawing;
 /// <summary>
 /// Provides formatting interface for images.
 /// </summary>
-internal class ImageContent : ContentLayoutItem
+internal class ImageContent : InlineObject2
 {
     private Image picture;
     private System.Drawing.SizeF pictureSize;
@@ -29,10 +29,10 @@ internal class ImageContent : ContentLayoutItem
                 var change = value == null ? System.Drawing.SizeF.Empty : new System.Drawing.SizeF(value.Width, value.Height);
                 picture = value;
 
-                if (!af || pictureSize == change)
-                    l();
+                if (!IsAutoSize || pictureSize == change)
+                    InvalidateMeasure();
                 else
-                    g();
+                    InvalidateParent();
 
                 pictureSize = change;
             }
@@ -45,9 +45,9 @@ internal class ImageContent : ContentLayoutItem
     }
 
     /// <summary>
-    /// Gets the maximum width of the inner content of the item.
+    /// Gets the part below the baseline: an image has none.
     /// </summary>
-    public override float ReservedWidth
+    public override float Ascent
     {
         get
         {

@@ -63,12 +63,12 @@ internal class InputElement : BlockContainer {
     public override void DrawChildren(RectangleF bounds) {
         if (!this.HasChildren)
             return;
-        if (((Entry)this).ComputedStyle.Clip)
-            this.Renderer.PushClipRect(((Entry)this).ComputedStyle.ApplyInnerRect(bounds));
+        if (((Entry)this).Style.Clip)
+            this.Renderer.PushClipRect(((Entry)this).Style.ApplyInnerRect(bounds));
         for (int index = 0; index < ((BoxContainer)this).Items.Count; ++index) {
             Entry child = ((BoxContainer)this).Items[index];
-            if (child.Visible) {
-                RectangleF childBounds = child.Bounds;
+            if (child.IsVisible) {
+                RectangleF childBounds = child.LayoutRect;
                 if (child is TextLayoutBase.WidgetBox && (this.Kind == Rank.Rank3 || this.Kind == Rank.Rank2))
                     childBounds.X += (float)this.Image.Width + 2f;
                 childBounds.Offset(bounds.Location);
@@ -76,7 +76,7 @@ internal class InputElement : BlockContainer {
                     child.DrawIn(childBounds);
             }
         }
-        if (!((Entry)this).ComputedStyle.Clip)
+        if (!((Entry)this).Style.Clip)
             return;
         this.Renderer.PopClip();
     }
@@ -109,7 +109,7 @@ internal class InputElement : BlockContainer {
             break;
             case Rank.Rank5:
             case Rank.Rank6:
-            this.Image = this.Image != (GrapeCity.Documents.Drawing.Image)null ? ButtonImages.FromImage(this.Image, false, AlignKind.Left) : ButtonImages.Create(this.MeasureText(this.RootBox, this.IsParagraph), this.IsParagraph, this.RootBox.Font, false, AlignKind.Left);
+            this.Image = this.Image != (GrapeCity.Documents.Drawing.Image)null ? ButtonImages.FromImage(this.Image, false, AlignKind.Left) : ButtonImages.Create(this.MeasureText(this.RootBox, this.Value), this.Value, this.RootBox.Font, false, AlignKind.Left);
             this.SetSize(this.Image.Width, this.Image.Height);
             break;
             case Rank.Rank0:
@@ -119,7 +119,7 @@ internal class InputElement : BlockContainer {
             if (this.Size > 0)
                 this.SetWidth(this.MeasureText(this.RootBox, new string('X', this.Size)).Width);
             if (this.RootBox != null && this.RootBox.Font != null)
-                this.SetHeight((int)Math.Round((double)this.RootBox.MeasureHeight((C1.Util.IDocumentRenderer)null)));
+                this.SetHeight((int)Math.Round((double)this.RootBox.MeasureHeight()));
             break;
         }
         this.UpdateBounds(false);
@@ -179,7 +179,7 @@ internal class InputElement : BlockContainer {
             }
         }
         this.IsChecked = context.Attributes.ContainsKey("checked");
-        this.IsParagraph = context.GetAttribute("value");
+        this.Value = context.GetAttribute("value");
         this.Name = context.GetAttribute("name");
         this.Kind = kind;
         // Used only when no style was resolved from the markup. Text and password boxes also get
@@ -202,7 +202,7 @@ internal class InputElement : BlockContainer {
     /// This string property holds the value text. An empty value reads as "Submit Query" for Rank5,
     /// "Reset" for Rank6, and empty for every other kind.
     /// </summary>
-    public string IsParagraph {
+    public string Value {
         get {
             if (string.IsNullOrEmpty(this.inputValue)) {
                 Rank current = this.Kind;

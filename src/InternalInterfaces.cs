@@ -1,5 +1,5 @@
-// Interfaces moved out of InternalTypes.cs while the parts they name (the markup layout engine, the
-// RTF reader, the product information) are not yet in the build; they return there when those parts land.
+// Interfaces moved out of InternalTypes.cs while the parts they name (the RTF reader, the product
+// information) are not yet in the build; they return there when those parts land.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,39 +14,6 @@ internal interface IProductInfo<out TProduct> where TProduct : ProductBase, new(
     bool IsRegistered { get; set; }
     bool IsValid { get; }
     DateTime BaseDate { get; }
-}
-
-internal interface IItemHolder : IDrawable
-{
-    List<Entry> Items { get; }
-}
-
-internal interface IStyled : IDrawable
-{
-    Style Style { get; }
-}
-
-internal interface IHasBorder : IDrawable
-{
-    Border Border { get; }
-}
-
-internal interface IHasShading : IDrawable
-{
-    IBlockContent Shading { get; }
-}
-
-internal interface IEntryStore : IEntryHost, IDrawable
-{
-    List<Entry> Entries { get; }
-    bool IsDirty { get; set; }
-    void Add(Entry entry);
-    void Set(string name, TextStyle2 style);
-}
-
-internal interface IEntryOwner : IEntryHost, IDrawable
-{
-    IEntryStore Store { get; }
 }
 
 internal interface IRtfItemList : C1.Word.Objects.IRtfContent, IEnumerable

@@ -41,6 +41,26 @@ internal enum Direction
     Right = 3,
 }
 
+internal interface IItemHolder : IDrawable
+{
+    List<Entry> Items { get; }
+}
+
+internal interface IStyled : IDrawable
+{
+    Style Style { get; }
+}
+
+internal interface IHasBorder : IDrawable
+{
+    Border Border { get; }
+}
+
+internal interface IHasShading : IDrawable
+{
+    IBlockContent Shading { get; }
+}
+
 [Flags]
 internal enum TextStyle
 {
@@ -156,6 +176,15 @@ internal enum Grade
     Grade2 = 2,
 }
 
+internal interface IEntryStore : IEntryHost, IDrawable
+{
+    List<Entry> Entries { get; }
+    int Depth { get; set; }
+    bool IsDirty { get; set; }
+    void Add(Entry entry);
+    void Set(string name, TextStyle2 style);
+}
+
 internal enum Rank
 {
     Rank0 = 0,
@@ -180,6 +209,11 @@ internal enum Level
     Level7 = 7,
     Level8 = 8,
     Level9 = 9,
+}
+
+internal interface IEntryOwner : IEntryHost, IDrawable
+{
+    IEntryStore Store { get; }
 }
 
 internal enum Category : byte
@@ -540,4 +574,48 @@ internal enum Slot
     Slot9 = 9,
     Slot10 = 10,
     Slot11 = 11,
+}
+
+internal interface IEntryHost
+{
+    string TagName { get; set; }
+    void Parse(RenderContext context);
+    TextStyle2 RootBox { get; set; }
+}
+
+internal interface GridContext
+{
+    TextStyle2 Style { get; }
+}
+
+internal interface ITableBlock : GridContext
+{
+}
+
+internal interface ILayoutNode
+{
+}
+
+internal interface IStyled2
+{
+}
+
+internal interface IBlockContent
+{
+}
+
+internal interface IRenderable
+{
+}
+
+internal interface IRowBlock
+{
+}
+
+internal interface Border
+{
+}
+
+internal sealed class Style
+{
 }

@@ -11,12 +11,12 @@ internal class ListMarker : StyleBox
     private const string CircleSymbol = "¡";
 
     public ListMarker(OrderedList list, int number)
-      : base(list.aj, (string)null)
+      : base(list.RootBox, (string)null)
     {
-        TextStyle2 style = BoxFactory.c((Entry)list);
+        TextStyle2 style = BoxFactory.CreateStyle((Entry)list);
         style.HorizontalPosition = HorizontalAlignment.Right;
         bool flag = false;
-        switch (list.IsParagraph)
+        switch (list.ListStyle)
         {
             case Level.Level0:
                 base.Text = (string)null;
@@ -52,13 +52,13 @@ internal class ListMarker : StyleBox
         if (flag)
         {
             C1.Util.Font font = Entry.q((Entry)list);
-            this.aj = style.CloneFor(list, false);
-            this.aj.Font = new C1.Util.Font("Wingdings", 2f * font.Size / 3f);
-            this.aj.VerticalPosition = VerticalAlignment.Bottom;
-            this.y = font.Height - this.aj.Font.Height / 5f;
+            this.RootBox = style.CloneFor(list, false);
+            this.RootBox.Font = new C1.Util.Font("Wingdings", 2f * font.Size / 3f);
+            this.RootBox.VerticalPosition = VerticalAlignment.Bottom;
+            this.LayoutHeight = font.Height - this.RootBox.Font.Height / 5f;
         }
         else
-            this.aj = style;
+            this.RootBox = style;
     }
 
     private static string ToRoman(int value)

@@ -1,6 +1,6 @@
 /*
- * Models one option of a select element. ParseOption records the selected attribute in Text and
- * gives selected options a light-blue style. DrawOption draws the text when the parent is a list
+ * Models one option of a select element. ParseOption records the selected attribute in Selected and
+ * gives selected options a light-blue style. DrawContent draws the text when the parent is a list
  * box or the option is selected.
  */
 #pragma warning disable 109
@@ -21,19 +21,19 @@ internal class OptionElement : StyleBox {
     /// index 2 with a line of 15 is 30 lower. In drop-down mode, only a selected option is drawn,
     /// with a transparent background.
     /// </summary>
-    public override void DrawOption(RectangleF bounds) {
-        TextStyle2 style = this.ComputedStyle.CloneFor(this, false);
+    public override void DrawContent(RectangleF bounds) {
+        TextStyle2 style = this.Style.CloneFor(this, false);
         SelectElement select = ((Entry)this).Parent as SelectElement;
         if (select == null)
             return;
-        if (select.IsParagraph || this.Text) {
-            if (select.IsParagraph) {
+        if (select.Multiple || this.Selected) {
+            if (select.Multiple) {
                 int index = select.Items.IndexOf((Entry)this);
                 if (index >= select.Size)
                     return;
                 if (index == 0)
                     select.OptionOffset = bounds.X;
-                float lineHeight = select.RootBox.MeasureHeight((C1.Util.IDocumentRenderer)null);
+                float lineHeight = select.RootBox.MeasureHeight();
                 bounds.X = select.OptionOffset;
                 bounds.Y += (float)(int)Math.Round((double)((float)index * lineHeight));
             }
@@ -44,11 +44,11 @@ internal class OptionElement : StyleBox {
     }
 
     /// <summary>
-    /// A style is created only when none exists and the option is selected.
+    /// A selected option gets a light-blue style of its own; the others keep the select's style.
     /// </summary>
     public void ParseOption(RenderContext context) {
-        this.Text = context.Attributes.ContainsKey("selected");
-        if (this.RootBox != null || !this.Text)
+        this.Selected = context.Attributes.ContainsKey("selected");
+        if (!this.Selected)
             return;
         this.RootBox = new TextStyle2(this, null) {
             Font = FormElement.FitToParent(),
@@ -56,7 +56,7 @@ internal class OptionElement : StyleBox {
         };
     }
 
-    public bool Text {
+    public bool Selected {
         get {
             return this.selected;
         }

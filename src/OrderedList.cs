@@ -17,7 +17,7 @@ internal class OrderedList : BlockContainer
         this.TagName = "ul";
     }
 
-    public Level IsParagraph
+    public Level ListStyle
     {
         get
         {
@@ -29,18 +29,18 @@ internal class OrderedList : BlockContainer
             if (this.listStyle == value)
                 return;
             this.listStyle = value;
-            this.g();
+            this.InvalidateParent();
         }
     }
 
     public override void Draw()
     {
         int count = this.EnsureMarkers();
-        if (this.aj != null && (double)this.aj.Border.Left < 45.0 && count >= 18 && (this.listStyle == Level.Level5 || this.listStyle == Level.Level4))
+        if (this.RootBox != null && (double)this.RootBox.Border.Left < 45.0 && count >= 18 && (this.listStyle == Level.Level5 || this.listStyle == Level.Level4))
         {
-            BoxSpacing border = this.aj.Border;
+            BoxSpacing border = this.RootBox.Border;
             border.Left = 45f;
-            this.aj.Border = border;
+            this.RootBox.Border = border;
         }
         base.Draw();
         for (int index = 0; index < count; ++index)
@@ -48,46 +48,46 @@ internal class OrderedList : BlockContainer
             BlockContainer item = this.GetItem(index);
             ListMarker marker = this.GetMarker(index);
             marker.Draw();
-            if (this.j)
+            if (this.RightToLeft)
             {
-                marker.aa = ((Entry)item).aa + item.x + 6f;
+                marker.OffsetX = ((Entry)item).OffsetX + item.LayoutWidth + 6f;
             }
             else
             {
-                marker.x = Math.Max(marker.x, ((Entry)item).aa - 6f);
+                marker.LayoutWidth = Math.Max(marker.LayoutWidth, ((Entry)item).OffsetX - 6f);
             }
 
-            marker.ab = ((Entry)item).ab;
-            marker.ba(Entry.ClipMode.b, true);
-            ((Entry)marker).c = true;
-            marker.f(false);
+            marker.OffsetY = ((Entry)item).OffsetY;
+            marker.SetFlag(Entry.ClipMode.Visible, true);
+            ((Entry)marker).IsVisible = true;
+            marker.SetLayoutDirty(false);
         }
-        this.f(false);
+        this.SetLayoutDirty(false);
     }
 
-    public override void Draw(RectangleF bounds)
+    public override void DrawChildren(RectangleF bounds)
     {
-        if (!this.ae)
+        if (!this.HasChildren)
             return;
-        this.ai.PushClipRect(bounds);
+        this.Renderer.PushClipRect(bounds);
         for (int index = 0; index < base.Items.Count; ++index)
         {
             Entry entry = base.Items[index];
-            if (entry.c)
+            if (entry.IsVisible)
             {
-                RectangleF rect = entry.o;
+                RectangleF rect = entry.LayoutRect;
                 rect.Offset(bounds.Location);
                 entry.DrawIn(rect);
             }
         }
-        this.ai.PopClip();
+        this.Renderer.PopClip();
     }
 
     protected override void ApplyAttributes(RenderContext context)
     {
         base.ApplyAttributes(context);
-        if (this.aj != null && this.aj.Vertical)
-            this.j = this.aj.RightToLeft;
+        if (this.RootBox != null && this.RootBox.Vertical)
+            this.RightToLeft = this.RootBox.RightToLeft;
         this.listStyle = context.TagName == "ol" ? Level.Level1 : Level.Level6;
         object typeValue;
         if (context.Attributes.TryGetValue("type", out typeValue))
@@ -129,7 +129,7 @@ internal class OrderedList : BlockContainer
         {
             if (entry is ListMarker)
             {
-                entry.ba(Entry.ClipMode.b, false);
+                entry.SetFlag(Entry.ClipMode.Visible, false);
                 ++markerCount;
             }
             else if (entry is ListItem)
@@ -149,7 +149,7 @@ internal class OrderedList : BlockContainer
             for (int index = 0; index < itemCount; ++index)
             {
                 ListMarker marker = new ListMarker(this, this.startNumber + index);
-                marker.ba(Entry.ClipMode.b, false);
+                marker.SetFlag(Entry.ClipMode.Visible, false);
                 this.Add(marker);
             }
         }

@@ -4,7 +4,7 @@ internal class PageView : ViewBase, IEntryHost, IDrawable
 {
 	private string name;
 
-	internal PageView(object owner, ParentContext parent) : base(owner, parent.aj)
+	internal PageView(object owner, ParentContext parent) : base(owner, parent.RootBox)
 	{
 	}
 
@@ -16,11 +16,11 @@ internal class PageView : ViewBase, IEntryHost, IDrawable
 	{
 	}
 
-	public void Apply(RenderContext context)
+	public void Parse(RenderContext context)
 	{
 	}
 
-	public string Name
+	public string TagName
 	{
 		get
 		{

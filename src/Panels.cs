@@ -252,7 +252,7 @@ internal class RowList : BoxContainer
         if (rect.Width <= 0f ||
             rect.Height <= 0f ||
             !IsVisible ||
-            !Context.ClipRect.IntersectsWith(rect))
+            !Renderer.ClipRect.IntersectsWith(rect))
         {
             return;
         }
@@ -269,7 +269,7 @@ internal class RowList : BoxContainer
         }
         // Row rectangles are relative to the grid, so each is moved by rect's location and cut to
         // the inner rectangle before drawing.
-        RectangleF clipRect = Context.ClipRect;
+        RectangleF clipRect = Renderer.ClipRect;
         RectangleF innerRect = Style.ApplyInnerRect(rect);
         if (!clipRect.IntersectsWith(innerRect))
         {

@@ -198,7 +198,7 @@ internal class ParentContext : FlowContext, IEntryHost, IDrawable {
     public void Parse(RenderContext context) {
     }
 
-    public string RootTag {
+    public string TagName {
         get {
             return this.rootTag;
         }

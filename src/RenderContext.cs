@@ -23,11 +23,11 @@ internal class RenderContext
         this.tokenizer = new HtmlTokenizer(root.Content);
     }
 
-    public C1.Util.IFlowDocument Document => this.Owner.ai;
+    public C1.Util.IFlowDocument Document => this.Owner.Renderer;
 
-    public HtmlRoot Owner => this.factory.s;
+    public HtmlRoot Owner => this.factory.Owner;
 
-    public TextStyle2 CurrentBox => this.Owner.aj;
+    public TextStyle2 CurrentBox => this.Owner.RootBox;
 
     public TextStyle2 ApplyAttributes(TextStyle2 style, Entry entry, string[] names)
     {
@@ -102,16 +102,16 @@ internal class RenderContext
                                 {
                                     float containerWidth = this.AvailableWidth;
                                     float insets = 0.0f;
-                                    for (Entry parent = entry; parent.a != null; parent = parent.a)
+                                    for (Entry parent = entry; parent.Parent != null; parent = parent.Parent)
                                     {
-                                        if ((double)parent.a.x > 0.0)
+                                        if ((double)parent.Parent.LayoutWidth > 0.0)
                                         {
-                                            containerWidth = parent.a.x;
+                                            containerWidth = parent.Parent.LayoutWidth;
                                             break;
                                         }
-                                        if (parent.a.aj != null)
+                                        if (parent.Parent.RootBox != null)
                                         {
-                                            insets += parent.a.aj.Border.Left + parent.a.aj.Border.Right + 2f * parent.a.aj.Padding.Horizontal;
+                                            insets += parent.Parent.RootBox.Border.Left + parent.Parent.RootBox.Border.Right + 2f * parent.Parent.RootBox.Padding.Horizontal;
                                         }
                                     }
                                     float available = containerWidth - insets;
@@ -143,9 +143,9 @@ internal class RenderContext
       string tag,
       out Dictionary<BoxFactory.StyleKey, object> styles)
     {
-        if (entry != null && entry.aj != null && entry.aj.Interactive)
+        if (entry != null && entry.RootBox != null && entry.RootBox.Interactive)
         {
-            TextStyle2 clone = entry.aj.CloneFor(entry, false);
+            TextStyle2 clone = entry.RootBox.CloneFor(entry, false);
             clone.Padding = BoxSpacing.Empty;
             clone.BackColor = Color.Transparent;
             clone.Picture = null;
@@ -153,9 +153,9 @@ internal class RenderContext
             return clone;
         }
         styles = factory.a(tag);
-        if (entry != null && entry.a != null && entry.a.aj != null && !string.IsNullOrEmpty(entry.a.aj.Name))
+        if (entry != null && entry.Parent != null && entry.Parent.RootBox != null && !string.IsNullOrEmpty(entry.Parent.RootBox.Name))
         {
-            string str = entry.a.aj.Name;
+            string str = entry.Parent.RootBox.Name;
             Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("." + str + " " + tag);
             if (dictionary != null && dictionary.Count > 0)
                 styles = RenderContext.MergeStyles(styles, dictionary);
@@ -237,7 +237,7 @@ internal class RenderContext
         {
             float num = BoxFactory.s(s2, style, entry);
             if ((double)num > 0.0)
-                styles[BoxFactory.StyleKey.b] = (object)num;
+                styles[BoxFactory.StyleKey.FontSize] = (object)num;
         }
         if (s3 != null && s3.Length > 0)
             styles[BoxFactory.StyleKey.h] = (object)BoxFactory.ag(s3);

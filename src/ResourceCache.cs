@@ -34,7 +34,6 @@ internal class ResourceCache
         string str1 = ResourceCache.cache[(object)path] as string;
         if (str1 != null)
             return str1;
-        path = path.ToLower();
         if (path.StartsWith("res://"))
         {
             using (Stream stream = ResourceLoader.GetStream(path.Substring(6)))
@@ -47,7 +46,7 @@ internal class ResourceCache
         {
             if (path.StartsWith("www."))
                 path = "http://" + path;
-            if (download && path.StartsWith("http://"))
+            if (download && (path.StartsWith("http://") || path.StartsWith("https://")))
             {
                 using (HttpClient client = new HttpClient())
                 {
@@ -151,9 +150,9 @@ internal class ResourceCache
         {
             if (path.StartsWith("res://"))
                 return path;
-            if (path.StartsWith("http://"))
+            if (path.StartsWith("http://") || path.StartsWith("https://"))
                 return path;
-            if (basePath.StartsWith("http://"))
+            if (basePath.StartsWith("http://") || basePath.StartsWith("https://"))
             {
                 int num = basePath.IndexOf('/', 8);
                 if (num > -1)
@@ -171,7 +170,7 @@ internal class ResourceCache
             }
             if (basePath.Length > 0)
                 path = Path.Combine(Path.GetDirectoryName(basePath), path);
-            path = path.Replace('/', '\\');
+            path = path.Replace('/', Path.DirectorySeparatorChar);
             return HttpUtility.UrlDecode(path);
         }
         return path;

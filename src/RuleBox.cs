@@ -40,20 +40,20 @@ internal class RuleBox : StackPanel
 
     public override void Draw()
     {
-        if (this.ac)
+        if (this.IsLayoutDirty)
         {
             float width = 10;
-            if (((Entry)this).a != null && ((Entry)this).a.x != 1e+06f && (double)((Entry)this).a.w.Width > 0.0)
-                width = ((Entry)this).a.w.Width;
-            this.x = width;
+            if (((Entry)this).Parent != null && ((Entry)this).Parent.LayoutWidth != 1e+06f && (double)((Entry)this).Parent.ContentRect.Width > 0.0)
+                width = ((Entry)this).Parent.ContentRect.Width;
+            this.LayoutWidth = width;
 
             float num = this.widthPercent;
             if ((double)num < 0.0 || (double)num > 100.0)
                 num = 100f;
-            this.Items[0].x = this.w.Width * num / 100f;
+            this.Items[0].LayoutWidth = this.ContentRect.Width * num / 100f;
 
-            TextStyle2 style = this.aj;
-            this.y = style.FixedHeight < 0.0 ? this.Items[0].y + Entry.q(this).Height / 2f + style.Border.Vertical + style.Margin.Vertical : style.FixedHeight;
+            TextStyle2 style = this.RootBox;
+            this.LayoutHeight = style.FixedHeight < 0.0 ? this.Items[0].LayoutHeight + Entry.q(this).Height / 2f + style.Border.Vertical + style.Margin.Vertical : style.FixedHeight;
 
             base.Draw();
         }
@@ -61,20 +61,20 @@ internal class RuleBox : StackPanel
 
     public void ApplyAttributes(RenderContext context)
     {
-        this.aj = BoxFactory.c((Entry)this);
-        this.aj.VerticalPosition = C1.Util.VerticalAlignment.Center;
-        this.aj.HorizontalPosition = C1.Util.HorizontalAlignment.Center;
+        this.RootBox = BoxFactory.CreateStyle((Entry)this);
+        this.RootBox.VerticalPosition = C1.Util.VerticalAlignment.Center;
+        this.RootBox.HorizontalPosition = C1.Util.HorizontalAlignment.Center;
 
-        TextStyle2 lineStyle = BoxFactory.c((Entry)this);
+        TextStyle2 lineStyle = BoxFactory.CreateStyle((Entry)this);
         lineStyle.Picture = ruleImage;
         StackPanel line = new StackPanel(lineStyle, false);
-        line.y = 2f;
+        line.LayoutHeight = 2f;
         this.Add(line);
         if (context == null)
             return;
-        this.aj = context.ResolveBoxWithTag(this.aj, (Entry)this, context.TagName);
-        if (this.aj.Vertical)
-            this.j = this.aj.RightToLeft;
+        this.RootBox = context.ResolveBoxWithTag(this.RootBox, (Entry)this, context.TagName);
+        if (this.RootBox.Vertical)
+            this.RightToLeft = this.RootBox.RightToLeft;
         if (context.Attributes.ContainsKey("noshade"))
         {
             lineStyle.Picture = null;
@@ -85,7 +85,7 @@ internal class RuleBox : StackPanel
             lineStyle.BackColor = BoxFactory.ag(str1);
         string str2 = context.GetAttribute("size");
         if (str2 != null && str2.Length > 0)
-            line.y = Math.Max(BoxFactory.aj(str2), 1f);
+            line.LayoutHeight = Math.Max(BoxFactory.aj(str2), 1f);
         string str3 = context.GetAttribute("width");
         if (str3 != null && str3.Length > 0 && str3.EndsWith("%"))
         {
@@ -98,13 +98,13 @@ internal class RuleBox : StackPanel
         object o = BoxFactory.o(str4);
         if (o == null)
             return;
-        this.aj.HorizontalPosition = (C1.Util.HorizontalAlignment)o;
+        this.RootBox.HorizontalPosition = (C1.Util.HorizontalAlignment)o;
     }
 
-    public override float MinimumWidth
+    public override float Ascent
     {
         get => Entry.s((Entry)this);
     }
 
-    public override Entry.LayoutFlags LayoutFlags => Entry.LayoutFlags.b | Entry.LayoutFlags.c;
+    public override Entry.LayoutFlags Flags => Entry.LayoutFlags.ForceBreak | Entry.LayoutFlags.LineBreak;
 }

@@ -29,8 +29,8 @@ internal class SelectElement : BlockContainer {
             return;
         for (int index = 0; index < ((BoxContainer)this).Items.Count; ++index) {
             Entry child = ((BoxContainer)this).Items[index];
-            if (child.Visible) {
-                RectangleF childBounds = child.Bounds;
+            if (child.IsVisible) {
+                RectangleF childBounds = child.LayoutRect;
                 childBounds.Offset(bounds.Location);
                 child.DrawIn(childBounds);
             }
@@ -45,10 +45,10 @@ internal class SelectElement : BlockContainer {
     /// </summary>
     public override void Draw() {
         base.Draw();
-        if (this.IsParagraph && this.Size > 0)
-            this.SetHeight((int)Math.Round((double)((float)this.Size * this.RootBox.MeasureHeight((C1.Util.IDocumentRenderer)null))));
-        if (this.IsParagraph && this.Size > 0)
-            this.SetHeight((int)Math.Round((double)((float)this.Size * this.RootBox.MeasureHeight((C1.Util.IDocumentRenderer)null))));
+        if (this.Multiple && this.Size > 0)
+            this.SetHeight((int)Math.Round((double)((float)this.Size * this.RootBox.MeasureHeight())));
+        if (this.Multiple && this.Size > 0)
+            this.SetHeight((int)Math.Round((double)((float)this.Size * this.RootBox.MeasureHeight())));
         string widest = new string('X', 10);
         foreach (OptionElement option in Enumerable.Cast<OptionElement>((IEnumerable)((BoxContainer)this).Items)) {
             if (((StyleBox)option).Text.Length > widest.Length)
@@ -61,7 +61,7 @@ internal class SelectElement : BlockContainer {
     protected override void ApplyAttributes(RenderContext context) {
         base.ApplyAttributes(context);
         // This bool property records whether the multiple attribute is present.
-        this.IsParagraph = context.Attributes.ContainsKey("multiple");
+        this.Multiple = context.Attributes.ContainsKey("multiple");
         string sizeText = context.GetAttribute("size");
         int parsedSize;
         if (sizeText != null && int.TryParse(sizeText, out parsedSize))
@@ -114,7 +114,7 @@ internal class SelectElement : BlockContainer {
         context.OnEndTag("select");
     }
 
-    public bool IsParagraph {
+    public bool Multiple {
         get {
             return this.multiple;
         }

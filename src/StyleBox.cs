@@ -32,7 +32,7 @@ internal class StyleBox : ContentLayoutItem
         }
         else if (this.IsMeasured)
         {
-          this.Invalidate();
+          this.InvalidateMeasure();
         }
       }
     }

@@ -23,8 +23,8 @@ internal class TextAreaElement : BlockContainer {
     /// </summary>
     public override void Draw() {
         base.Draw();
-        if (this.IsParagraph > 0)
-            this.SetHeight((int)Math.Round((double)((float)this.IsParagraph * this.RootBox.MeasureHeight((C1.Util.IDocumentRenderer)null))));
+        if (this.Rows > 0)
+            this.SetHeight((int)Math.Round((double)((float)this.Rows * this.RootBox.MeasureHeight())));
         if (this.Columns > 0)
             this.SetWidth(this.MeasureText(this.RootBox, new string('X', this.Columns)).Width);
         this.UpdateBounds(false);
@@ -35,7 +35,7 @@ internal class TextAreaElement : BlockContainer {
         string rowsText = context.GetAttribute("rows");
         int parsedRows;
         if (rowsText != null && int.TryParse(rowsText, out parsedRows))
-            this.IsParagraph = parsedRows;
+            this.Rows = parsedRows;
         string columnsText = context.GetAttribute("cols");
         int parsedColumns;
         if (columnsText != null && int.TryParse(columnsText, out parsedColumns))
@@ -53,7 +53,7 @@ internal class TextAreaElement : BlockContainer {
     /// <summary>
     /// This int property holds the row count.
     /// </summary>
-    public int IsParagraph {
+    public int Rows {
         get {
             return this.rows;
         }

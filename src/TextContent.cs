@@ -27,9 +27,9 @@ internal class TextContent
     }
 
     /// <summary>
-    /// Gets the maximum width of the inner content of the item.
+    /// Gets the part below the baseline: none.
     /// </summary>
-    public override float ReservedWidth
+    public override float Ascent
     {
         get
         {

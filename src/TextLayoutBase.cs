@@ -246,7 +246,7 @@ internal abstract class TextLayoutBase : BoxContainer
       return true;
     }
 
-    if (EffectiveStyle.Wrap && x + entry.Width > limit)
+    if (Style.Wrap && x + entry.LayoutWidth > limit)
     {
       overflowed = true;
       return true;
@@ -264,7 +264,7 @@ internal abstract class TextLayoutBase : BoxContainer
     {
       return true;
     }
-    if (EffectiveStyle.Wrap && x - entry.Width < limit)
+    if (Style.Wrap && x - entry.LayoutWidth < limit)
     {
       overflowed = true;
       return true;
@@ -294,7 +294,7 @@ internal abstract class TextLayoutBase : BoxContainer
   {
     // Layout is skipped unless invalidated, and SetNeedsLayout(false) at the end clears the flag
     // again.
-    if (!this.NeedsLayout) { return; }
+    if (!this.IsLayoutDirty) { return; }
 
     var blocks = this.Items;
     // Iterating backwards keeps indices valid while GroupedRun items from the previous
@@ -303,7 +303,7 @@ internal abstract class TextLayoutBase : BoxContainer
     {
       var block = blocks[i];
       if (block is WidgetBox)
-        block.SetState(Entry.ClipMode.Visible, true);
+        block.SetFlag(Entry.ClipMode.Visible, true);
       else if (block is GroupedRun)
         blocks.RemoveAt(i);
     }
@@ -311,21 +311,21 @@ internal abstract class TextLayoutBase : BoxContainer
     // FitWidth takes the parent's content width when the parent is itself limited and has a
     // positive content width. Otherwise the layout becomes UnlimitedSize wide and later shrinks to
     // its content.
-    if (base.FitWidth)
+    if (base.IsAutoWidth)
     {
       float width = UnlimitedSize;
       if (this.Parent != null)
       {
-        if (this.Parent.Width != UnlimitedSize)
+        if (this.Parent.LayoutWidth != UnlimitedSize)
         {
-          if (this.Parent.ContentBounds.Width > 0f) { width = this.Parent.ContentBounds.Width; }
+          if (this.Parent.ContentRect.Width > 0f) { width = this.Parent.ContentRect.Width; }
         }
       }
       this.SetWidth(width);
     }
 
     //Prepare layout parameters.
-    var area = ContentBounds;
+    var area = ContentRect;
     var pt = area.Location;
     // rowheight tracks the largest Height minus Ascent and maxascent the largest Ascent on the
     // current line; their sum is how far the next line moves down.
@@ -343,7 +343,7 @@ internal abstract class TextLayoutBase : BoxContainer
     if (!RightToLeft)
     {
       // LineSpacing shifts only the first line's start; wrapped lines restart at area.Left.
-      pt.X += EffectiveStyle.LineSpacing;
+      pt.X += Style.LineSpacing;
       float xmax = area.X, xtmp = 0;
       for (int i = 0; i < blocks.Count; i++)
       {
@@ -353,11 +353,11 @@ internal abstract class TextLayoutBase : BoxContainer
         // ignore invisible blocks
         if (block.IsVisible)
         {
-          if (block.NeedsLayout)
+          if (block.IsLayoutDirty)
           {
             block.Draw();
             //get the max block width corresponding to the top block.
-            MeasuredWidth = System.Math.Max(MeasuredWidth, block.Bounds.Width);
+            MeasuredWidth = System.Math.Max(MeasuredWidth, block.LayoutRect.Width);
           }
           overflowed = false;
           // A run at the start of a line never overflows, so a run wider than the area sits alone
@@ -400,20 +400,20 @@ internal abstract class TextLayoutBase : BoxContainer
             blockMaxAscent = maxascent;
           }
           // Disregard blocks without size
-          if (block.Width > 0f || block.Height > 0f)
+          if (block.LayoutWidth > 0f || block.LayoutHeight > 0f)
           {
             // Only sized items reach here; zero-size items get no Location, leave startLine
             // unchanged and do not affect the extents.
             startLine = false;
-            block.Location = pt;
+            block.LayoutOffset = pt;
             // Move X position (always positive)
-            pt.X += block.Width;
+            pt.X += block.LayoutWidth;
             // xmax is the furthest right edge over all lines; it is used below to shrink an
             // unlimited width.
             xmax = System.Math.Max(xmax, pt.X);
             float localascent = block.Ascent;
             // Compute row height & ascent extents
-            rowheight = System.Math.Max(rowheight, block.Height - localascent);
+            rowheight = System.Math.Max(rowheight, block.LayoutHeight - localascent);
             maxascent = System.Math.Max(maxascent, localascent);
           }
           // This is inside the visibility test, so a hidden line-ending item never forces a break.
@@ -424,13 +424,13 @@ internal abstract class TextLayoutBase : BoxContainer
       if (startLine)
         breaks.RemoveAt(breaks.Count - 1);
       // update text block width according to internal content width 
-      if (this.Width == UnlimitedSize)
+      if (this.LayoutWidth == UnlimitedSize)
         extent.Width = xmax - area.X;
     }
     else
     {
       // Right-to-left placement starts at the right edge less LineSpacing and moves left.
-      pt.X += area.Width - EffectiveStyle.LineSpacing;
+      pt.X += area.Width - Style.LineSpacing;
       float xmin = area.Right, xtmp = 0;
       // Last sized WidgetBox placed; when there is none, the run-merging pass below is skipped.
       Entry lastValidBlock = null;
@@ -442,7 +442,7 @@ internal abstract class TextLayoutBase : BoxContainer
         // ignore invisible blocks
         if (block.IsVisible)
         {
-          if (block.NeedsLayout)
+          if (block.IsLayoutDirty)
           {
             // Unlike the left-to-right pass, this pass does not update MeasuredWidth.
             block.Draw();
@@ -483,13 +483,13 @@ internal abstract class TextLayoutBase : BoxContainer
             blockMaxAscent = maxascent;
           }
           // Disregard blocks without size
-          if (block.Width > 0f || block.Height > 0f)
+          if (block.LayoutWidth > 0f || block.LayoutHeight > 0f)
           {
             startLine = false;
             // Subtracting before assigning makes Location the run's left edge, and pt.X is left at
             // that edge, ready for the next run.
-            pt.X -= block.Width;
-            block.Location = pt;
+            pt.X -= block.LayoutWidth;
+            block.LayoutOffset = pt;
             xmin = System.Math.Min(xmin, pt.X);
 
             if (breaker != null)
@@ -499,7 +499,7 @@ internal abstract class TextLayoutBase : BoxContainer
 
             float localascent = block.Ascent;
             // Compute row height & ascent extents
-            rowheight = System.Math.Max(rowheight, block.Height - localascent);
+            rowheight = System.Math.Max(rowheight, block.LayoutHeight - localascent);
             maxascent = System.Math.Max(maxascent, localascent);
           }
           brk = this.EndsLine(block);
@@ -509,7 +509,7 @@ internal abstract class TextLayoutBase : BoxContainer
       if (startLine)
         breaks.RemoveAt(breaks.Count - 1);
 
-      if (this.Width == UnlimitedSize)
+      if (this.LayoutWidth == UnlimitedSize)
       {
         // padding equals xmin minus area.X, the unused space left of the leftmost run. Example:
         // area.X 0 and xmin 999800 give padding 999800; extent.Width drops by that much and every
@@ -521,9 +521,9 @@ internal abstract class TextLayoutBase : BoxContainer
         {
           if (block.IsVisible)
           {
-            pt = block.Location;
+            pt = block.LayoutOffset;
             pt.X -= padding;
-            block.Location = pt;
+            block.LayoutOffset = pt;
           }
         }
       }
@@ -595,20 +595,20 @@ internal abstract class TextLayoutBase : BoxContainer
                 if (glybase != null)
                 {
                   xvalue.Append(((StyleBox)glybase).Text);
-                  if (glybase.Width > 0f)
+                  if (glybase.LayoutWidth > 0f)
                   {
                     if (newrect.Width > 0)
                     {
-                      newrect = RectangleF.Union(newrect, glybase.Bounds);
+                      newrect = RectangleF.Union(newrect, glybase.LayoutRect);
                     }
                     else
                     {
-                      newrect = glybase.Bounds;
+                      newrect = glybase.LayoutRect;
                     }
                   }
                   // The hidden parts stay in Items, so the next Draw can show them again when it
                   // removes the GroupedRun.
-                  glybase.SetState(Entry.ClipMode.Visible, false);
+                  glybase.SetFlag(Entry.ClipMode.Visible, false);
                 }
               }
             }
@@ -623,7 +623,7 @@ internal abstract class TextLayoutBase : BoxContainer
               this.Items.Insert(j, newBlock);
 
               newBlock.Draw();
-              newBlock.Bounds = newrect;
+              newBlock.LayoutRect = newrect;
 
               // The insertion shifts every later item by one, so the line end and all following
               // break indices grow by one, and j steps past the new run.
@@ -650,7 +650,7 @@ internal abstract class TextLayoutBase : BoxContainer
     // Adjust x and y positions
     if (breaks.Count > 0)
       AlignLines(breaks);
-    this.SetNeedsLayout(false);
+    this.SetLayoutDirty(false);
   }
 
   /// <summary>
@@ -664,7 +664,7 @@ internal abstract class TextLayoutBase : BoxContainer
     // the first item.
     int i = index - 1;
     var blocks = Items;
-    for (; i >= 0 && (!blocks[i].IsVisible || blocks[i].Width == 0f); i--)
+    for (; i >= 0 && (!blocks[i].IsVisible || blocks[i].LayoutWidth == 0f); i--)
     {
       ;
     }
@@ -679,12 +679,12 @@ internal abstract class TextLayoutBase : BoxContainer
   /// <param name="breaks"></param>
   private void AlignLines(List<int> breaks)
   {
-    var area = ContentBounds;
-    var halign = EffectiveStyle.HorizontalPosition;
-    var valign = EffectiveStyle.VerticalPosition;
+    var area = ContentRect;
+    var halign = Style.HorizontalPosition;
+    var valign = Style.VerticalPosition;
 
     // horizontal align
-    if (halign != C1.Util.HorizontalAlignment.None)
+    if (halign != default(C1.Util.HorizontalAlignment))
     {
       // Stretch is skipped for right-to-left layouts; every other alignment runs in both
       // directions.
@@ -716,7 +716,7 @@ internal abstract class TextLayoutBase : BoxContainer
     }
 
     // adjust without linebreak
-    if (valign != C1.Util.VerticalAlignment.None)
+    if (valign != default(C1.Util.VerticalAlignment))
       this.DistributeVertically(area, valign, breaks);
   }
 
@@ -731,13 +731,13 @@ internal abstract class TextLayoutBase : BoxContainer
     for (; i < start + count; i++)
     {
       var localglyph = localglyphs[i];
-      maxascent = System.Math.Max(maxascent, localglyph.Height - localglyph.Ascent);
+      maxascent = System.Math.Max(maxascent, localglyph.LayoutHeight - localglyph.Ascent);
     }
     i = start;
     for (; i < start + count; i++)
     {
       var block = localglyphs[i];
-      float localascent = block.Height - block.Ascent;
+      float localascent = block.LayoutHeight - block.Ascent;
       block.Offset(0f, maxascent - localascent);
     }
   }
@@ -750,7 +750,7 @@ internal abstract class TextLayoutBase : BoxContainer
     float adjust;
     var glyphs = this.Items;
     for (int i = breaks[breaks.Count - 1]; i < glyphs.Count; i++)
-      ymax = System.Math.Max(ymax, glyphs[i].Bounds.Bottom);
+      ymax = System.Math.Max(ymax, glyphs[i].LayoutRect.Bottom);
 
     adjust = area.Bottom - ymax;
     if (adjust <= 0.1f)

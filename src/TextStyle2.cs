@@ -38,7 +38,7 @@ internal class TextStyle2
     private float lineSpacing;
     private float fixedWidth;
     private float fixedHeight;
-    private TextIndent indent;
+    private CssLength indent;
     private TextSize direction;
     private StringFormat format;
     private TextDecorations decorations;
@@ -87,7 +87,7 @@ internal class TextStyle2
 
         if (Default == null && Owner != null)
         {
-            Default = Owner.aj = this;
+            Default = Owner.RootBox = this;
             Default.Font = Font.Create("Arial", 12, FontStyle.Regular);
             Default.ForeColor = Color.Black;
             Default.Locked = true;
@@ -107,8 +107,8 @@ internal class TextStyle2
             FixedWidth = FixedHeight = -1;
             Clip = true;
 
-            Indent = TextIndent.f;
-            Border = Padding = Margin = BoxSpacing.f;
+            Indent = CssLength.Empty;
+            Border = Padding = Margin = BoxSpacing.Empty;
         }
     }
 
@@ -124,7 +124,7 @@ internal class TextStyle2
     {
         get
         {
-            return owner.ai;
+            return owner.Renderer;
         }
     }
 
@@ -308,7 +308,7 @@ internal class TextStyle2
         get
         {
             if (rightToLeft)
-                return spacing.e();
+                return spacing.Mirror();
             else
                 return spacing;
         }
@@ -525,7 +525,7 @@ internal class TextStyle2
             if (margin != value)
             {
                 margin = value;
-                resolvedMargin = rightToLeft ? value.e() : value;
+                resolvedMargin = rightToLeft ? value.Mirror() : value;
             }
         }
     }
@@ -549,7 +549,7 @@ internal class TextStyle2
             if (padding != value)
             {
                 padding = value;
-                resolvedPadding = rightToLeft ? value.e() : value;
+                resolvedPadding = rightToLeft ? value.Mirror() : value;
             }
         }
     }
@@ -562,7 +562,7 @@ internal class TextStyle2
         }
     }
 
-    public TextIndent Indent
+    public CssLength Indent
     {
         get
         {
@@ -589,7 +589,7 @@ internal class TextStyle2
             if (border != value)
             {
                 border = value;
-                resolvedBorder = rightToLeft ? value.e() : value;
+                resolvedBorder = rightToLeft ? value.Mirror() : value;
                 ThrowIfLocked();
             }
         }
@@ -942,9 +942,9 @@ internal class TextStyle2
     /// <param name="rect"></param>
     public RectangleF ApplyOuterRect(RectangleF rect)
     {
-        rect = margin.c(rect, rightToLeft);
-        rect = padding.c(rect, rightToLeft);
-        rect = border.c(rect, rightToLeft);
+        rect = margin.Inflate(rect, rightToLeft);
+        rect = padding.Inflate(rect, rightToLeft);
+        rect = border.Inflate(rect, rightToLeft);
         return rect;
     }
 
@@ -964,8 +964,8 @@ internal class TextStyle2
     /// <param name="height"></param>
     public SizeF ExpandDimensions(float width, float height)
     {
-        width += margin.m + border.m + padding.m;
-        height += margin.l + border.l + padding.l;
+        width += margin.Horizontal + border.Horizontal + padding.Horizontal;
+        height += margin.Vertical + border.Vertical + padding.Vertical;
         return new SizeF(width, height);
     }
 
@@ -975,7 +975,7 @@ internal class TextStyle2
     /// <param name="width"></param>
     public float ExpandWidth(float width)
     {
-        return width + margin.m + border.m + padding.m;
+        return width + margin.Horizontal + border.Horizontal + padding.Horizontal;
     }
 
     /// <summary>
@@ -984,7 +984,7 @@ internal class TextStyle2
     /// <param name="height"></param>
     public float ExpandHeight(float height)
     {
-        return height + margin.l + border.l + padding.l;
+        return height + margin.Vertical + border.Vertical + padding.Vertical;
     }
 
     /// <summary>
@@ -993,9 +993,9 @@ internal class TextStyle2
     /// <param name="rect"></param>
     public RectangleF ApplyInnerRect(RectangleF rect)
     {
-        rect = margin.d(rect, rightToLeft);
-        rect = padding.d(rect, rightToLeft);
-        rect = border.d(rect, rightToLeft);
+        rect = margin.Deflate(rect, rightToLeft);
+        rect = padding.Deflate(rect, rightToLeft);
+        rect = border.Deflate(rect, rightToLeft);
         return rect;
     }
 
@@ -1015,8 +1015,8 @@ internal class TextStyle2
     /// <param name="height"></param>
     public SizeF ShrinkDimensions(float width, float height)
     {
-        width -= margin.m + border.m + padding.m;
-        height -= margin.l + border.l + padding.l;
+        width -= margin.Horizontal + border.Horizontal + padding.Horizontal;
+        height -= margin.Vertical + border.Vertical + padding.Vertical;
         return new SizeF(Math.Max(width, 0), Math.Max(height, 0));
     }
 
@@ -1026,7 +1026,7 @@ internal class TextStyle2
     /// <param name="width"></param>
     public float ShrinkWidth(float width)
     {
-        width -= margin.m + border.m + padding.m;
+        width -= margin.Horizontal + border.Horizontal + padding.Horizontal;
         return Math.Max(width, 0);
     }
 
@@ -1036,7 +1036,7 @@ internal class TextStyle2
     /// <param name="height"></param>
     public float ShrinkHeight(float height)
     {
-        height -= margin.l + border.l + padding.l;
+        height -= margin.Vertical + border.Vertical + padding.Vertical;
         return Math.Max(height, 0);
     }
 
@@ -1061,7 +1061,7 @@ internal class TextStyle2
             result.IsModified = false;
             result.LineSpacing = 0;
 
-            result.Indent = new TextIndent(0);
+            result.Indent = new CssLength(0);
         }
 
         if (this.source == null) // Клонирование глобального стиля

@@ -28,7 +28,7 @@ internal abstract class ValueItem : ContentLayoutItem
                 }
                 else
                 {
-                    this.Invalidate();
+                    this.InvalidateMeasure();
                 }
             }
         }
