@@ -322,16 +322,16 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
                     column++;
                 }
 
+                if (currentRow == null) {
+                    currentRow = new TableRowBase(Rows);
+                    Rows.Add(currentRow);
+                }
+
                 BlockContainer cell;
                 if (_info.TagName == "td") {
                     var style = Alignment == Tier.Tier1 ? rowCellStyle.CloneFor(this, false) : rowCellStyle;
                     cell = new TableCell(false, currentRow, style);
                 } else {
-                    if (currentRow == null) {
-                        currentRow = new TableRowBase(Rows);
-                        Rows.Add(currentRow);
-                    }
-
                     var style = Alignment == Tier.Tier1 ? rowHeaderStyle.CloneFor(this, false) : rowHeaderStyle;
                     cell = new TableCell(true, currentRow, style);
                 }
@@ -404,7 +404,11 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
 
             for (int r = 0; r < Rows.Items.Count; r++) {
                 for (int c = 0; c < Rows.Columns.Count; c++) {
-                    var font = Rows[r, c].Cell.RootBox;
+                    var font = Rows[r, c].Cell?.RootBox;
+                    if (font == null) {
+                        continue;
+                    }
+
                     BoxSpacing location2 = font.Padding;
                     float left = (c == 0 && !noLeft) ? 0f : location2.Left;
                     float top = (r == 0 && !noTop) ? 0f : location2.Top;
@@ -515,6 +519,7 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
 
         if (los.Attributes.TryGetValue("cellpadding", out var value2) && value2 is string) {
             this.cellPadding = Math.Max(0f, BoxFactory.aj(value2.ToString()));
+            cellStyle.Margin = headerStyle.Margin = new BoxSpacing(cellPadding);
         }
 
         var tier = los.GetStyleValue(los.TagName, BoxFactory.StyleKey.ab);

@@ -16,14 +16,10 @@ using C1.Util;
 using GrapeCity.Documents.Text;
 using Image = GrapeCity.Documents.Drawing.Image;
 
-/// <summary>
-/// Layout and drawing node of the markup engine.
-/// </summary>
+/// <summary>Layout and drawing node of the markup engine.</summary>
 internal abstract class Entry : IDrawable
 {
-    /// <summary>
-    /// Line breaking behaviour of an entry inside a text layout.
-    /// </summary>
+    /// <summary>Line breaking behaviour of an entry inside a text layout.</summary>
     [Flags]
     public enum LayoutFlags
     {
@@ -35,9 +31,7 @@ internal abstract class Entry : IDrawable
         ForceBreak = 2,
     }
 
-    /// <summary>
-    /// State flags of an entry.
-    /// </summary>
+    /// <summary>State flags of an entry.</summary>
     [Flags]
     public enum ClipMode
     {
@@ -76,68 +70,35 @@ internal abstract class Entry : IDrawable
         rootBox = style;
     }
 
-    /// <summary>
-    /// Gets or sets the entry's own style, or null to use the parent's.
-    /// </summary>
-    public TextStyle2 RootBox
-    {
-        get { return rootBox; }
-        set { rootBox = value; }
-    }
+    /// <summary>Gets or sets the entry's own style, or null to use the parent's.</summary>
+    public TextStyle2 RootBox { get { return rootBox; } set { rootBox = value; } }
 
-    /// <summary>
-    /// Gets the style in force: the own style, else the parent's, else the default style.
-    /// </summary>
+    /// <summary>Gets the style in force: the own style, else the parent's, else the default style.</summary>
     public TextStyle2 Style
     {
         get { return rootBox ?? (parent != null ? parent.Style : TextStyle2.Default); }
     }
 
-    /// <summary>
-    /// Gets or sets the parent entry.
-    /// </summary>
-    public Entry Parent
-    {
-        get { return parent; }
-        set { parent = value; }
-    }
+    /// <summary>Gets or sets the parent entry.</summary>
+    public Entry Parent { get { return parent; } set { parent = value; } }
 
-    /// <summary>
-    /// Gets the flow context that owns the entry.
-    /// </summary>
-    internal FlowContext ak
-    {
-        get { return rootBox?.Owner ?? parent?.ak; }
-    }
+    /// <summary>Gets the flow context that owns the entry.</summary>
+    internal FlowContext ak { get { return rootBox?.Owner ?? parent?.ak; } }
 
-    /// <summary>
-    /// Gets the document the entry measures and draws on.
-    /// </summary>
-    public IFlowDocument Renderer
-    {
-        get { return ak?.Renderer; }
-    }
+    /// <summary>Gets the document the entry measures and draws on.</summary>
+    public IFlowDocument Renderer { get { return ak?.Renderer; } }
 
-    /// <summary>
-    /// Gets or sets whether the entry is shown; a hidden style also hides it.
-    /// </summary>
+    /// <summary>Gets or sets whether the entry is shown; a hidden style also hides it.</summary>
     public bool IsVisible
     {
         get { return GetFlag(ClipMode.Visible) && (rootBox == null || !rootBox.Hidden); }
         set { SetFlag(ClipMode.Visible, value); }
     }
 
-    /// <summary>
-    /// Gets whether the layout must run again.
-    /// </summary>
-    public bool IsLayoutDirty
-    {
-        get { return GetFlag(ClipMode.Dirty); }
-    }
+    /// <summary>Gets whether the layout must run again.</summary>
+    public bool IsLayoutDirty { get { return GetFlag(ClipMode.Dirty); } }
 
-    /// <summary>
-    /// Marks the layout as dirty, or as done.
-    /// </summary>
+    /// <summary>Marks the layout as dirty, or as done.</summary>
     public void SetLayoutDirty(bool value)
     {
         SetFlag(ClipMode.Dirty, value);
@@ -147,9 +108,7 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Gets or sets the width; a negative value makes the width automatic.
-    /// </summary>
+    /// <summary>Gets or sets the width; a negative value makes the width automatic.</summary>
     public float LayoutWidth
     {
         get { return rect.Width; }
@@ -165,9 +124,7 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Gets or sets the height; a negative value makes the height automatic.
-    /// </summary>
+    /// <summary>Gets or sets the height; a negative value makes the height automatic.</summary>
     public float LayoutHeight
     {
         get { return rect.Height; }
@@ -183,77 +140,34 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Gets or sets the rectangle in the parent's coordinates.
-    /// </summary>
-    public RectangleF LayoutRect
-    {
-        get { return rect; }
-        set { rect = value; }
-    }
+    /// <summary>Gets or sets the rectangle in the parent's coordinates.</summary>
+    public RectangleF LayoutRect { get { return rect; } set { rect = value; } }
 
-    /// <summary>
-    /// Gets the content rectangle in the entry's own coordinates.
-    /// </summary>
+    /// <summary>Gets the content rectangle in the entry's own coordinates.</summary>
     public RectangleF ContentRect
     {
         get { return Style.ApplyInnerRect(new RectangleF(PointF.Empty, rect.Size)); }
     }
 
-    /// <summary>
-    /// Gets or sets the position in the parent.
-    /// </summary>
-    public PointF LayoutOffset
-    {
-        get { return rect.Location; }
-        set { rect.Location = value; }
-    }
+    /// <summary>Gets or sets the position in the parent.</summary>
+    public PointF LayoutOffset { get { return rect.Location; } set { rect.Location = value; } }
 
-    /// <summary>
-    /// Gets or sets the horizontal position in the parent.
-    /// </summary>
-    public float OffsetX
-    {
-        get { return rect.X; }
-        set { rect.X = value; }
-    }
+    /// <summary>Gets or sets the horizontal position in the parent.</summary>
+    public float OffsetX { get { return rect.X; } set { rect.X = value; } }
 
-    /// <summary>
-    /// Gets or sets the vertical position in the parent.
-    /// </summary>
-    public float OffsetY
-    {
-        get { return rect.Y; }
-        set { rect.Y = value; }
-    }
+    /// <summary>Gets or sets the vertical position in the parent.</summary>
+    public float OffsetY { get { return rect.Y; } set { rect.Y = value; } }
 
-    /// <summary>
-    /// Gets whether either direction is sized from the content.
-    /// </summary>
-    public bool IsAutoSize
-    {
-        get { return (flags & (ClipMode.AutoWidth | ClipMode.AutoHeight)) != 0; }
-    }
+    /// <summary>Gets whether either direction is sized from the content.</summary>
+    public bool IsAutoSize { get { return (flags & (ClipMode.AutoWidth | ClipMode.AutoHeight)) != 0; } }
 
-    /// <summary>
-    /// Gets whether the width is sized from the content.
-    /// </summary>
-    public bool IsAutoWidth
-    {
-        get { return GetFlag(ClipMode.AutoWidth); }
-    }
+    /// <summary>Gets whether the width is sized from the content.</summary>
+    public bool IsAutoWidth { get { return GetFlag(ClipMode.AutoWidth); } }
 
-    /// <summary>
-    /// Gets whether the height is sized from the content.
-    /// </summary>
-    public bool IsAutoHeight
-    {
-        get { return GetFlag(ClipMode.AutoHeight); }
-    }
+    /// <summary>Gets whether the height is sized from the content.</summary>
+    public bool IsAutoHeight { get { return GetFlag(ClipMode.AutoHeight); } }
 
-    /// <summary>
-    /// Gets whether a visible entry below this one was left dirty by the last layout.
-    /// </summary>
+    /// <summary>Gets whether a visible entry below this one was left dirty by the last layout.</summary>
     public bool NeedsRelayout
     {
         get
@@ -272,80 +186,36 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Gets whether the layout has run at least once.
-    /// </summary>
-    public bool IsLaidOut
-    {
-        get { return GetFlag(ClipMode.LaidOut); }
-    }
+    /// <summary>Gets whether the layout has run at least once.</summary>
+    public bool IsLaidOut { get { return GetFlag(ClipMode.LaidOut); } }
 
-    /// <summary>
-    /// Gets whether the entry has an area to arrange its children in.
-    /// </summary>
-    public bool IsArrangeValid
-    {
-        get { return rect.Width > 0f && rect.Height > 0f; }
-    }
+    /// <summary>Gets whether the entry has an area to arrange its children in.</summary>
+    public bool IsArrangeValid { get { return rect.Width > 0f && rect.Height > 0f; } }
 
-    /// <summary>
-    /// Gets whether the entry has a parent.
-    /// </summary>
-    public bool IsAttached
-    {
-        get { return parent != null; }
-    }
+    /// <summary>Gets whether the entry has a parent.</summary>
+    public bool IsAttached { get { return parent != null; } }
 
-    /// <summary>
-    /// Gets whether the entry has been measured by a layout.
-    /// </summary>
-    public bool IsMeasured
-    {
-        get { return GetFlag(ClipMode.LaidOut); }
-    }
+    /// <summary>Gets whether the entry has been measured by a layout.</summary>
+    public bool IsMeasured { get { return GetFlag(ClipMode.LaidOut); } }
 
-    /// <summary>
-    /// Gets whether the entry holds children.
-    /// </summary>
-    public bool HasChildren
-    {
-        get { return this is IItemHolder holder && holder.Items.Count > 0; }
-    }
+    /// <summary>Gets whether the entry holds children.</summary>
+    public bool HasChildren { get { return this is IItemHolder holder && holder.Items.Count > 0; } }
 
-    /// <summary>
-    /// Gets or sets whether the entry is a leaf.
-    /// </summary>
-    public bool IsLeaf
-    {
-        get { return GetFlag(ClipMode.Leaf); }
-        set { SetFlag(ClipMode.Leaf, value); }
-    }
+    /// <summary>Gets or sets whether the entry is a leaf.</summary>
+    public bool IsLeaf { get { return GetFlag(ClipMode.Leaf); } set { SetFlag(ClipMode.Leaf, value); } }
 
-    /// <summary>
-    /// Gets or sets whether the entry is placed right to left.
-    /// </summary>
+    /// <summary>Gets or sets whether the entry is placed right to left.</summary>
     public bool RightToLeft
     {
         get { return GetFlag(ClipMode.RightToLeft); }
         set { SetFlag(ClipMode.RightToLeft, value); }
     }
 
-    /// <summary>
-    /// Gets or sets the break mark that keeps runs apart when they are merged.
-    /// </summary>
-    public bool BreakFlag
-    {
-        get { return GetFlag(ClipMode.Break); }
-        set { SetFlag(ClipMode.Break, value); }
-    }
+    /// <summary>Gets or sets the break mark that keeps runs apart when they are merged.</summary>
+    public bool BreakFlag { get { return GetFlag(ClipMode.Break); } set { SetFlag(ClipMode.Break, value); } }
 
-    /// <summary>
-    /// Gets the line breaking behaviour of the entry.
-    /// </summary>
-    public virtual LayoutFlags Flags
-    {
-        get { return LayoutFlags.None; }
-    }
+    /// <summary>Gets the line breaking behaviour of the entry.</summary>
+    public virtual LayoutFlags Flags { get { return LayoutFlags.None; } }
 
     /// <summary>
     /// Gets the part of the entry below the baseline: the font descent of a text run, 0 for a box.
@@ -363,17 +233,13 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Gets a flag.
-    /// </summary>
+    /// <summary>Gets a flag.</summary>
     public bool GetFlag(ClipMode mode)
     {
         return (flags & mode) != 0;
     }
 
-    /// <summary>
-    /// Sets a flag and returns whether it changed.
-    /// </summary>
+    /// <summary>Sets a flag and returns whether it changed.</summary>
     public bool SetFlag(ClipMode mode, bool value)
     {
         ClipMode old = flags;
@@ -381,9 +247,7 @@ internal abstract class Entry : IDrawable
         return old != flags;
     }
 
-    /// <summary>
-    /// Sets a flag and, when it changed and invalidate is true, marks the layout dirty.
-    /// </summary>
+    /// <summary>Sets a flag and, when it changed and invalidate is true, marks the layout dirty.</summary>
     public void SetFlag(ClipMode mode, bool value, bool invalidate)
     {
         if (SetFlag(mode, value) && invalidate)
@@ -392,17 +256,13 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Marks the layout of this entry dirty.
-    /// </summary>
+    /// <summary>Marks the layout of this entry dirty.</summary>
     public void InvalidateMeasure()
     {
         flags |= ClipMode.Dirty;
     }
 
-    /// <summary>
-    /// Marks the layout of this entry and of all its ancestors dirty.
-    /// </summary>
+    /// <summary>Marks the layout of this entry and of all its ancestors dirty.</summary>
     public void InvalidateParent()
     {
         for (Entry entry = this; entry != null; entry = entry.parent)
@@ -411,18 +271,14 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Sets the parent and marks the parent's layout dirty.
-    /// </summary>
+    /// <summary>Sets the parent and marks the parent's layout dirty.</summary>
     public void Attach(Entry parent)
     {
         this.parent = parent;
         parent?.InvalidateMeasure();
     }
 
-    /// <summary>
-    /// Returns the nearest ancestor of the given type, or null.
-    /// </summary>
+    /// <summary>Returns the nearest ancestor of the given type, or null.</summary>
     public Entry FindAncestor(Type type)
     {
         Entry entry = parent;
@@ -433,9 +289,7 @@ internal abstract class Entry : IDrawable
         return entry;
     }
 
-    /// <summary>
-    /// Moves the entry within its parent.
-    /// </summary>
+    /// <summary>Moves the entry within its parent.</summary>
     public void Offset(float dx, float dy)
     {
         rect.Offset(dx, dy);
@@ -458,41 +312,31 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Records the rectangle the entry was last drawn at.
-    /// </summary>
+    /// <summary>Records the rectangle the entry was last drawn at.</summary>
     public void SetDrawRect(RectangleF r)
     {
         drawRect = r;
     }
 
-    /// <summary>
-    /// Sets the size during layout, keeping the auto flags.
-    /// </summary>
+    /// <summary>Sets the size during layout, keeping the auto flags.</summary>
     public void SetSize(SizeF size)
     {
         rect.Size = size;
     }
 
-    /// <summary>
-    /// Sets the size during layout, keeping the auto flags.
-    /// </summary>
+    /// <summary>Sets the size during layout, keeping the auto flags.</summary>
     public void SetSize(float width, float height)
     {
         rect.Size = new SizeF(width, height);
     }
 
-    /// <summary>
-    /// Sets the width during layout, keeping the auto flag.
-    /// </summary>
+    /// <summary>Sets the width during layout, keeping the auto flag.</summary>
     public void SetWidth(float width)
     {
         rect.Width = width;
     }
 
-    /// <summary>
-    /// Sets the height during layout, keeping the auto flag.
-    /// </summary>
+    /// <summary>Sets the height during layout, keeping the auto flag.</summary>
     public void SetHeight(float height)
     {
         rect.Height = height;
@@ -547,9 +391,7 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Gets the rectangle relative to the root of the tree.
-    /// </summary>
+    /// <summary>Gets the rectangle relative to the root of the tree.</summary>
     public RectangleF GetBounds(IDocumentRenderer renderer)
     {
         RectangleF bounds = rect;
@@ -560,17 +402,13 @@ internal abstract class Entry : IDrawable
         return bounds;
     }
 
-    /// <summary>
-    /// Returns a memberwise copy of the entry.
-    /// </summary>
+    /// <summary>Returns a memberwise copy of the entry.</summary>
     public virtual Entry Clone()
     {
         return (Entry)MemberwiseClone();
     }
 
-    /// <summary>
-    /// Lays the entry out; the base has nothing to place.
-    /// </summary>
+    /// <summary>Lays the entry out; the base has nothing to place.</summary>
     public virtual void Draw()
     {
         SetLayoutDirty(false);
@@ -621,9 +459,7 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Draws the entry's own content inside the insets; the base has none.
-    /// </summary>
+    /// <summary>Draws the entry's own content inside the insets; the base has none.</summary>
     public virtual void DrawContent(RectangleF r)
     {
     }
@@ -662,25 +498,19 @@ internal abstract class Entry : IDrawable
         }
     }
 
-    /// <summary>
-    /// Gets the size of one line of text in the entry's font.
-    /// </summary>
+    /// <summary>Gets the size of one line of text in the entry's font.</summary>
     public static SizeF MeasureContent(Entry entry)
     {
         return entry.Renderer.MeasureString("X", q(entry));
     }
 
-    /// <summary>
-    /// Gets the font in force for an entry.
-    /// </summary>
+    /// <summary>Gets the font in force for an entry.</summary>
     public static C1.Util.Font q(Entry entry)
     {
         return entry.Style.Font ?? TextStyle2.Default.Font;
     }
 
-    /// <summary>
-    /// Gets the default part below the baseline for an entry: its font descent.
-    /// </summary>
+    /// <summary>Gets the default part below the baseline for an entry: its font descent.</summary>
     public static float s(Entry entry)
     {
         return entry.Style.LineHeight;
@@ -718,25 +548,19 @@ internal abstract class Entry : IDrawable
         return new SizeF(image.Width * 0.75f, image.Height * 0.75f);
     }
 
-    /// <summary>
-    /// Measures a text on one line in the given style.
-    /// </summary>
+    /// <summary>Measures a text on one line in the given style.</summary>
     public SizeF MeasureText(TextStyle2 style, string text)
     {
         return p(style, text, -1f);
     }
 
-    /// <summary>
-    /// Measures a text on one line in the style in force.
-    /// </summary>
+    /// <summary>Measures a text on one line in the style in force.</summary>
     public SizeF MeasureText(string text)
     {
         return p(Style, text, -1f);
     }
 
-    /// <summary>
-    /// Draws content: an image stretched to r, anything else as text.
-    /// </summary>
+    /// <summary>Draws content: an image stretched to r, anything else as text.</summary>
     public void x(TextStyle2 style, object content, RectangleF r)
     {
         if (content is Image image)
@@ -754,7 +578,8 @@ internal abstract class Entry : IDrawable
     }
 
     /// <summary>
-    /// Draws a text on one line in r over the style's background colour, with its decorations.
+    /// Draws a text on one line in r over the style's background colour, with its decorations. A
+    /// style that was given no fore colour draws in the nearest ancestor's, else the default's.
     /// </summary>
     public void DrawText(TextStyle2 style, string text, RectangleF r)
     {
@@ -771,12 +596,18 @@ internal abstract class Entry : IDrawable
         C1.Util.Font font = style.Font ?? TextStyle2.Default.Font;
         StringFormat format = style.Format.Clone();
         format.FormatFlags |= StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces;
-        doc.DrawString(line, font, style.ForeColor, r, format);
+        Color color = style.ForeColor;
+        for (Entry entry = parent; color.IsEmpty && entry != null; entry = entry.parent)
+        {
+            color = entry.Style.ForeColor;
+        }
+        color = color.IsEmpty ? TextStyle2.Default.ForeColor : color;
+        doc.DrawString(line, font, color, r, format);
         if (style.Decorations != TextDecorations.None)
         {
             // The baseline lies the font descent above the bottom of the run.
             float baseline = r.Bottom - style.LineHeight;
-            Pen pen = new Pen(style.ForeColor, Math.Max(0.5f, font.Size / 16f));
+            Pen pen = new Pen(color, Math.Max(0.5f, font.Size / 16f));
             if ((style.Decorations & TextDecorations.Underline) != 0)
             {
                 doc.DrawLine(pen, r.Left, baseline + font.Size / 10f, r.Right, baseline + font.Size / 10f);

@@ -126,6 +126,12 @@ internal class InputElement : BlockContainer {
     }
 
     /// <summary>
+    /// An input holds only the text that follows it, as its label; the next block tag, such as
+    /// another control, ends it.
+    /// </summary>
+    public override bool CanContain(string tag) => false;
+
+    /// <summary>
     /// A missing type, or one not listed, gives Rank0; the comparison is done in lower case. A size
     /// or maxlength that does not parse leaves the previous value.
     /// </summary>

@@ -90,7 +90,7 @@ internal class RuleBox : StackPanel
         if (str3 != null && str3.Length > 0 && str3.EndsWith("%"))
         {
             string s = str3.Substring(0, str3.Length - 1);
-            this.widthPercent = BoxFactory.aj(s);
+            float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out this.widthPercent);
         }
         string str4 = context.GetAttribute("align");
         if (str4 == null || str4.Length <= 0)
