@@ -7,8 +7,9 @@
  * background, picture and border strokes, then DrawContent inside the insets and DrawChildren at
  * their layout rectangles. Style roles follow the engine, not the CSS names: Padding is the
  * stroked border width, Border an inner inset and Margin the cell padding. Text is measured and
- * drawn through the owner's IFlowDocument; an image pixel is 0.75 units (96 pixels an inch, as
- * lengths in px are read).
+ * drawn through the owner's IFlowDocument. Content images measure 0.75 units a pixel (96 pixels
+ * an inch, as lengths in px are read); DrawImage places images at one unit a pixel, as the form
+ * controls size themselves.
  */
 using System;
 using System.Drawing;
@@ -517,15 +518,15 @@ internal abstract class Entry : IDrawable
     }
 
     /// <summary>
-    /// Measures content: an image by its pixel size, anything else as text in the style's font, wrapped
-    /// at width or unlimited when width is negative. Trailing spaces count and a closing line break
-    /// does not.
+    /// Measures content: an image at 0.75 units a pixel, anything else as text in the style's
+    /// font, wrapped at width or unlimited when width is negative. Trailing spaces count and a
+    /// closing line break does not.
     /// </summary>
     public SizeF p(TextStyle2 style, object content, float width)
     {
         if (content is Image image)
         {
-            return PixelSize(image);
+            return new SizeF(image.Width * 0.75f, image.Height * 0.75f);
         }
         string text = style.FormatValue(content);
         if (text.Length == 0)
@@ -541,11 +542,6 @@ internal abstract class Entry : IDrawable
         StringFormat format = style.Format.Clone();
         format.FormatFlags |= width < 0f ? StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap : StringFormatFlags.MeasureTrailingSpaces;
         return Renderer.MeasureString(line, font, width < 0f ? TextLayoutBase.UnlimitedSize : width, format);
-    }
-
-    private static SizeF PixelSize(Image image)
-    {
-        return new SizeF(image.Width * 0.75f, image.Height * 0.75f);
     }
 
     /// <summary>Measures a text on one line in the given style.</summary>
@@ -627,7 +623,7 @@ internal abstract class Entry : IDrawable
     public void DrawImage(Image image, RectangleF r, ImageScaling scaling, C1.Util.ContentAlignment alignment, bool flag1, bool flag2, bool flag3)
     {
         IFlowDocument doc = Renderer;
-        SizeF size = PixelSize(image);
+        SizeF size = new SizeF(image.Width, image.Height);
         if (r.Width <= 0f || r.Height <= 0f)
         {
             return;

@@ -82,7 +82,7 @@ internal class RadioGlyphs {
             RadioGlyphs.FillDisc(g, 6f, 6f, 6f, Color.Gray);
             RadioGlyphs.FillDisc(g, 6f, 6f, 5f, Color.White);
             if (isChecked)
-                RadioGlyphs.FillDisc(g, 6f, 6f, 2.5f, Color.Black);
+                RadioGlyphs.FillDisc(g, 6f, 6f, 3f, Color.Black);
         }
         return C1.Util.Drawing.ToImage(bitmap);
     }

@@ -22,7 +22,7 @@ internal class ListItem : BlockContainer
             return base.AttachChild(parent);
         IEntryStore list = (IEntryStore)null;
         if (list == null)
-            list = BlockContainer.CreateElement(this.RootBox, "ul");
+            list = BlockContainer.CreateElement(null, "ul");
         parent.Add((Entry)(list as Entry));
         return list;
     }
