@@ -145,11 +145,10 @@ namespace C1.Util
                 throw new ArgumentNullException("Missing destinationType.");
             }
 
-            // Looks up a constructor on BoxSpacing that takes four ints; when GetConstructor finds
-            // none, ci is null and this branch produces nothing.
+            // Looks up the constructor on BoxSpacing that takes the four float sides.
             if (destinationType == typeof(InstanceDescriptor))
             {
-                var types = new Type[] { typeof(int), typeof(int), typeof(int), typeof(int) };
+                var types = new Type[] { typeof(float), typeof(float), typeof(float), typeof(float) };
                 var ci = typeof(BoxSpacing).GetConstructor(types);
                 if (ci != null)
                 {
@@ -201,7 +200,7 @@ namespace C1.Util
                 // than by reflection, with the same constructor lookup.
                 if (destinationType == typeof(InstanceDescriptor))
                 {
-                    var types = new Type[] { typeof(int), typeof(int), typeof(int), typeof(int) };
+                    var types = new Type[] { typeof(float), typeof(float), typeof(float), typeof(float) };
                     var ci = typeof(BoxSpacing).GetConstructor(types);
                     if (ci != null)
                     {
@@ -233,14 +232,14 @@ namespace C1.Util
             object[] values = new object[PROPERTIES.Length];
             for (int i = 0; i < values.Length; i++)
             {
-                // Values are looked up by side name; a missing key or any value not boxed as int
+                // Values are looked up by side name; a missing key or any value not boxed as float
                 // makes the result null.
                 values[i] = propertyValues[PROPERTIES[i]];
-                if (values[i] == null || !(values[i] is int))
+                if (values[i] == null || !(values[i] is float))
                     return null;
             }
             // The argument order matches PROPERTIES: left, top, right, bottom.
-            return new BoxSpacing((int)values[0], (int)values[1], (int)values[2], (int)values[3]);
+            return new BoxSpacing((float)values[0], (float)values[1], (float)values[2], (float)values[3]);
         }
 
         /// <summary>Returns whether changing a value on this object requires a call to
