@@ -4,6 +4,17 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 
+internal interface IProductInfo<out TProduct> where TProduct : ProductBase, new()
+{
+    TProduct Product { get; }
+    string ProductName { get; }
+    string ProductCode { get; }
+    bool IsTrial { get; }
+    bool IsRegistered { get; set; }
+    bool IsValid { get; }
+    DateTime BaseDate { get; }
+}
+
 internal enum DisplayMode
 {
     Off = 0,
@@ -40,6 +51,26 @@ internal enum Direction
     Down = 1,
     Left = 2,
     Right = 3,
+}
+
+internal interface IItemHolder : IDrawable
+{
+    List<Entry> Items { get; }
+}
+
+internal interface IStyled : IDrawable
+{
+    Style Style { get; }
+}
+
+internal interface IHasBorder : IDrawable
+{
+    Border Border { get; }
+}
+
+internal interface IHasShading : IDrawable
+{
+    IBlockContent Shading { get; }
 }
 
 [Flags]
@@ -157,6 +188,15 @@ internal enum Grade
     Grade2 = 2,
 }
 
+internal interface IEntryStore : IEntryHost, IDrawable
+{
+    List<Entry> Entries { get; }
+    int Depth { get; set; }
+    bool IsDirty { get; set; }
+    void Add(Entry entry);
+    void Set(string name, TextStyle2 style);
+}
+
 internal enum Rank
 {
     Rank0 = 0,
@@ -181,6 +221,11 @@ internal enum Level
     Level7 = 7,
     Level8 = 8,
     Level9 = 9,
+}
+
+internal interface IEntryOwner : IEntryHost, IDrawable
+{
+    IEntryStore Store { get; }
 }
 
 internal enum Category : byte
@@ -753,4 +798,48 @@ internal enum Slot
     Slot9 = 9,
     Slot10 = 10,
     Slot11 = 11,
+}
+
+internal interface IEntryHost
+{
+    string TagName { get; set; }
+    void Parse(RenderContext context);
+    TextStyle2 RootBox { get; set; }
+}
+
+internal interface GridContext
+{
+    TextStyle2 Style { get; }
+}
+
+internal interface ITableBlock : GridContext
+{
+}
+
+internal interface ILayoutNode
+{
+}
+
+internal interface IStyled2
+{
+}
+
+internal interface IBlockContent
+{
+}
+
+internal interface IRenderable
+{
+}
+
+internal interface IRowBlock
+{
+}
+
+internal interface Border
+{
+}
+
+internal sealed class Style
+{
 }
