@@ -510,7 +510,6 @@ internal class RtfReader : RtfConverterBase
 		StringBuilder valueKeyword = new StringBuilder();
 		StringBuilder valueValue = new StringBuilder();
 		bool valueKeywordTrim = false;
-		bool prependSpace = false;
 		Category specialValue = Category.Category0;
 
 		_forceUnicode = false;
@@ -623,10 +622,13 @@ internal class RtfReader : RtfConverterBase
 					else
 					{
 						if (specialValue != Category.Category0)
+						{ // a control word's delimiter space is its own
+							++nextKeyPosition;
 							break;
+						}
 						specialValue = Category.Category7;
-						prependSpace = trimStartBreaks;
-						trimStartBreaks = false;
+						if (trimStartBreaks)
+							valueText.Append(keyChar);
 					}
 				}
 				else if (keyChar == ';' && valueText.Length == 0)
@@ -742,11 +744,6 @@ internal class RtfReader : RtfConverterBase
 					}
 					else
 					{
-						if (prependSpace)
-						{
-							valueText.Append(' ');
-							prependSpace = false;
-						}
 						valueText.Append(keyChar);
 					}
 				}

@@ -169,10 +169,9 @@ namespace C1.Word.Tests
             byte[] data = Save(pdf);
             using (var doc = PdfDocument.Open(data))
             {
-                // Letters, as the RTF reader drops the lone space between two groups.
-                var letters = doc.GetPage(1).Letters.Where(l => l.Value != " ").ToList();
+                var letters = doc.GetPage(1).Letters.ToList();
                 string text = string.Concat(letters.Select(l => l.Value));
-                Assert.Equal("plainboldredsecond", text);
+                Assert.Equal("plain bold redsecond", text);
                 Assert.Contains("Bold", letters[text.IndexOf("bold")].FontName);
                 Assert.DoesNotContain("Bold", letters[0].FontName);
                 Assert.Equal((1.0, 0.0, 0.0), letters[text.IndexOf("red")].Color.ToRGBValues());

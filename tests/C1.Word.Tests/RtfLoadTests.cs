@@ -156,6 +156,26 @@ namespace C1.Word.Tests
 		}
 
 		[Fact]
+		public void KeepsSpacesAndParagraphsOfEachPar()
+		{
+			// Spaces between and after groups; a \par under no \pard ends its paragraph.
+			C1WordDocument doc = Load(@"{\rtf1{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0 plain {\b bold} {\cf1 red} and\par second}");
+			Assert.Equal("plain bold red and" + Environment.NewLine + "second" + Environment.NewLine, SaveText(doc));
+
+			// Runs that start or end with spaces: the writer puts its delimiter space before a run's own.
+			C1WordDocument spaced = new C1WordDocument();
+			RtfParagraph para = new RtfParagraph();
+			para.Add(new RtfString(" lead", new Font("Arial", 10)));
+			para.Add(new RtfString(" mid ", new Font("Arial", 10, FontStyle.Bold)));
+			para.Add(new RtfString("tail  ", new Font("Times New Roman", 12)));
+			spaced.MainSection.Add(para);
+			MemoryStream rtf = new MemoryStream();
+			spaced.Save(rtf, FileFormat.Rtf);
+			C1WordDocument loaded = Load(Encoding.ASCII.GetString(rtf.ToArray()));
+			Assert.Equal(new[] { " lead", " mid ", "tail  " }, All(loaded.MainSection).OfType<RtfString>().Select(s => s.Text).Where(s => s.Length > 0));
+		}
+
+		[Fact]
 		public void NotRtfGivesIncorrectRtf()
 		{
 			string file = Path.Combine(Path.GetTempPath(), "rtfload-" + Guid.NewGuid() + ".rtf");

@@ -110,7 +110,7 @@ namespace C1.Word.Objects
             RtfParagraphContent prContent = null;
             IRtfItemList list = content as IRtfItemList;
 
-            while (parser.ReadNextElement(false, false))
+            while (parser.ReadNextElement(false, prContent != null))
             {
                 if (ReadContentItem(parser, content, ref prContent))
                 {
@@ -185,7 +185,7 @@ namespace C1.Word.Objects
 
                 content.Add(obj);
                 RtfParagraph parCont = obj as RtfParagraph;
-                if (parCont != null)
+                if (parCont != null && parser.CurrentControlWord != "par") // a paragraph read up to its \par is done
                     prContent = parCont.Content;
             }
             return true;
@@ -320,6 +320,7 @@ namespace C1.Word.Objects
 
                         RtfString str = new RtfString(prContent);
                         prContent.Add(str);
+                        prContent = null;
                         return new RtfEmpty();
                     }
                     case "bkmkstart":

@@ -1030,8 +1030,7 @@ namespace C1.Word.Objects
                                 break;
 
                             case "bin":
-                                // read picture data
-                                C1WordDocument.Assert(reader.ReadChar() == ' ');
+                                // read picture data (the tokenizer took the delimiter space)
                                 SetImage(reader.ReadBytes(token.Value));
 
 								_height = image_height;

@@ -629,7 +629,7 @@ namespace C1.Word.Objects
       _ilListLevel = _ilListId = -1;
       try
       {
-        while (reader.ReadNextElement(false, false))
+        while (reader.ReadNextElement(false, true))
         {
           if (reader.IsFormatting)
           {

@@ -602,7 +602,6 @@ namespace C1.Word.Objects
 			_fontNumber = -1;
 			_foreColor = reader.CurrentColor;
 
-			int textLength = Owner is RtfParagraphContent ? ((RtfParagraphContent)Owner).TextLength : 0;
 			bool onexit = true;
 			while (onexit)
 			{
@@ -614,8 +613,6 @@ namespace C1.Word.Objects
 						{
 							for (int i = 0; i < txt.Length; i++)
 							{
-								if (i == 0 && txt[i] == ' ')
-									continue;
 								_text += txt[i];
 							}
 							if (reader.ReadNextElement(false, false))
@@ -716,7 +713,7 @@ namespace C1.Word.Objects
 						RtfDocumentSection.SkipUnknown(reader);
 						break;
 				}
-				onexit = reader.ReadNextElement(false, textLength > 0);
+				onexit = reader.ReadNextElement(false, true);
 			}
 		}
 
