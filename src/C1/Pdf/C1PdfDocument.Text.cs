@@ -112,7 +112,8 @@ namespace C1.Pdf
         public SizeF MeasureString(string text, Font font, float width, StringFormat sf)
         {
             List<KeyValuePair<int, int>> lines = GetSplittedStringInfo(text, font, new RectangleF(0, 0, width, 0), sf, 0);
-            return new SizeF(lines.Max(l => LineWidth(text.Substring(l.Key, l.Value), font)), lines.Count * MeasureStringHeight(font));
+            bool trailing = sf != null && (sf.FormatFlags & StringFormatFlags.MeasureTrailingSpaces) != 0;
+            return new SizeF(lines.Max(l => LineWidth(trailing ? text.Substring(l.Key, l.Value) : text.Substring(l.Key, l.Value).TrimEnd(' '), font)), lines.Count * MeasureStringHeight(font));
         }
 
         /// <summary>
