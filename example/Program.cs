@@ -20,6 +20,7 @@ namespace Example
             DocxLoad(outDir);
             DocxSave(outDir);
             RtfLoad(outDir);
+            Html(outDir);
         }
     }
 }

@@ -113,16 +113,23 @@ internal class InputElement : BlockContainer {
             this.SetSize(this.Image.Width, this.Image.Height);
             break;
             case Rank.Rank0:
-            // Text and password boxes with Size 20 get the width of twenty 'X' characters. Height
+            // Text and password boxes with Size 20, or none, get the width of twenty 'X' characters. Height
             // is the line height rounded to whole units.
             case Rank.Rank1:
-            if (this.Size > 0)
-                this.SetWidth(this.MeasureText(this.RootBox, new string('X', this.Size)).Width);
+            this.SetWidth(this.MeasureText(this.RootBox, new string('X', this.Size > 0 ? this.Size : 20)).Width);
             if (this.RootBox != null && this.RootBox.Font != null)
                 this.SetHeight((int)Math.Round((double)this.RootBox.MeasureHeight()));
             break;
         }
         this.UpdateBounds(false);
+    }
+
+    /// <summary>
+    /// Text boxes show their value, password boxes a '*' for each character of it.
+    /// </summary>
+    public override void DrawContent(RectangleF bounds) {
+        if (this.Kind == Rank.Rank0 || this.Kind == Rank.Rank1)
+            this.DrawText(this.Style, this.Kind == Rank.Rank0 ? this.Value : new string('*', this.Value.Length), bounds);
     }
 
     /// <summary>
@@ -188,16 +195,13 @@ internal class InputElement : BlockContainer {
         this.Value = context.GetAttribute("value");
         this.Name = context.GetAttribute("name");
         this.Kind = kind;
-        // Used only when no style was resolved from the markup. Text and password boxes also get
-        // 0.5 padding.
-        if (this.RootBox == null) {
-            this.RootBox = new TextStyle2(this, null) {
-                Font = FormElement.FitToParent()
-            };
+        // Inputs draw in the form font; text and password boxes also get a 0.5 border.
+        this.RootBox = new TextStyle2(this, null) {
+            Font = FormElement.FitToParent()
+        };
 
-            if (this.Kind == Rank.Rank1 || this.Kind == Rank.Rank0)
-                this.RootBox.Padding = new BoxSpacing(0.5f);
-        }
+        if (this.Kind == Rank.Rank1 || this.Kind == Rank.Rank0)
+            this.RootBox.Padding = new BoxSpacing(0.5f);
         // An image input without a loaded image gets a placeholder glyph instead.
         if (kind != Rank.Rank7 || this.Image != (GrapeCity.Documents.Drawing.Image)null)
             return;

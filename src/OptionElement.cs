@@ -18,7 +18,7 @@ internal class OptionElement : StyleBox {
     /// <summary>
     /// In list box mode, only the first Size options are drawn. The first one records its x in
     /// OptionOffset, and each option is placed at that x and index times the line height lower, so
-    /// index 2 with a line of 15 is 30 lower. In drop-down mode, only a selected option is drawn,
+    /// index 2 with a line of 15 is 30 lower. In drop-down mode, only a selected option is drawn, at that x,
     /// with a transparent background.
     /// </summary>
     public override void DrawContent(RectangleF bounds) {
@@ -26,15 +26,15 @@ internal class OptionElement : StyleBox {
         SelectElement select = ((Entry)this).Parent as SelectElement;
         if (select == null)
             return;
+        int index = select.Items.IndexOf((Entry)this);
+        if (index == 0)
+            select.OptionOffset = bounds.X;
         if (select.Multiple || this.Selected) {
+            bounds.X = select.OptionOffset;
             if (select.Multiple) {
-                int index = select.Items.IndexOf((Entry)this);
                 if (index >= select.Size)
                     return;
-                if (index == 0)
-                    select.OptionOffset = bounds.X;
                 float lineHeight = select.RootBox.MeasureHeight();
-                bounds.X = select.OptionOffset;
                 bounds.Y += (float)(int)Math.Round((double)((float)index * lineHeight));
             }
             else

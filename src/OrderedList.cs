@@ -70,14 +70,20 @@ internal class OrderedList : BlockContainer
         if (!this.HasChildren)
             return;
         this.Renderer.PushClipRect(bounds);
+        // Each marker is drawn just before its item, so a document that flows what it is given keeps their order.
+        int item = 0;
         for (int index = 0; index < base.Items.Count; ++index)
         {
-            Entry entry = base.Items[index];
-            if (entry.IsVisible)
+            if (base.Items[index] is ListMarker)
+                continue;
+            foreach (Entry entry in base.Items[index] is ListItem ? new[] { this.GetMarker(item++), base.Items[index] } : new[] { base.Items[index] })
             {
-                RectangleF rect = entry.LayoutRect;
-                rect.Offset(bounds.Location);
-                entry.DrawIn(rect);
+                if (entry.IsVisible)
+                {
+                    RectangleF rect = entry.LayoutRect;
+                    rect.Offset(bounds.Location);
+                    entry.DrawIn(rect);
+                }
             }
         }
         this.Renderer.PopClip();

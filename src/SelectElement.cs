@@ -67,8 +67,6 @@ internal class SelectElement : BlockContainer {
         if (sizeText != null && int.TryParse(sizeText, out parsedSize))
             this.Size = parsedSize;
         this.Name = context.GetAttribute("name");
-        if (this.RootBox != null)
-            return;
         this.RootBox = new TextStyle2(this, null) {
             Font = FormElement.FitToParent(),
             Padding = new BoxSpacing(0.5f)
@@ -98,7 +96,7 @@ internal class SelectElement : BlockContainer {
             }
             else {
                 if (context.TagName == "option") {
-                    option = new OptionElement(this.RootBox);
+                    option = new OptionElement(null);
                     option.ParseOption(context);
                     this.Add((Entry)option);
                 }

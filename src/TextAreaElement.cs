@@ -41,9 +41,6 @@ internal class TextAreaElement : BlockContainer {
         if (columnsText != null && int.TryParse(columnsText, out parsedColumns))
             this.Columns = parsedColumns;
         this.Name = context.GetAttribute("name");
-        // The default font and padding apply only when no style was resolved from the markup.
-        if (this.RootBox != null)
-            return;
         this.RootBox = new TextStyle2(this, null) {
             Font = FormElement.FitToParent(),
             Padding = new BoxSpacing(0.5f)

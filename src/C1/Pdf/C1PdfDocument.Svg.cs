@@ -3,7 +3,7 @@ using C1.Util;
 
 namespace C1.Pdf
 {
-    public partial class C1PdfDocument : ISvgTarget
+    public partial class C1PdfDocument
     {
         /// <summary>
         /// Draws an SVG (its rect, circle, ellipse, line, polyline, polygon and path shapes) stretched to the rectangle.

@@ -9,20 +9,6 @@ using System.Xml.Linq;
 namespace C1.Util
 {
     /// <summary>
-    /// The drawing members an SVG is drawn through (those of the PDF and Word documents).
-    /// </summary>
-    internal interface ISvgTarget
-    {
-        void PushClipRect(RectangleF rc);
-        void PopClip();
-        void FillEllipse(Color color, RectangleF rc);
-        void DrawEllipse(Pen pen, RectangleF rc);
-        void DrawLine(Pen pen, PointF pt1, PointF pt2);
-        void FillPath(Color color, PointF[] points, byte[] types, bool winding);
-        void DrawPath(Pen pen, PointF[] points, byte[] types, bool close);
-    }
-
-    /// <summary>
     /// Reads the basic shapes of an SVG (rect, circle, ellipse, line, polyline, polygon, path) and draws them on a document.
     /// </summary>
     internal static class SvgReader
@@ -30,7 +16,7 @@ namespace C1.Util
         /// <summary>
         /// Draws an SVG stretched to <paramref name="rcImage"/> and clipped to <paramref name="rcClip"/>.
         /// </summary>
-        public static void Draw(ISvgTarget doc, string text, RectangleF rcImage, RectangleF rcClip)
+        public static void Draw(IFlowDocument doc, string text, RectangleF rcImage, RectangleF rcClip)
         {
             XElement svg = XDocument.Parse(text).Root;
             RectangleF vb = ViewBox(svg, out SizeF size);
@@ -43,7 +29,7 @@ namespace C1.Util
         /// <summary>
         /// Draws an SVG in a rectangle, sized by <paramref name="mode"/> and aligned by <paramref name="align"/>, clipped to the rectangle.
         /// </summary>
-        public static void Draw(ISvgTarget doc, string text, RectangleF rc, ContentAlignment align, ImageSizeMode mode)
+        public static void Draw(IFlowDocument doc, string text, RectangleF rc, ContentAlignment align, ImageSizeMode mode)
         {
             ViewBox(XDocument.Parse(text).Root, out SizeF size);
             Draw(doc, text, Place(size, rc, align, mode), rc);
@@ -97,7 +83,7 @@ namespace C1.Util
         }
 
         // Draws the shapes among the children of e, with the fill, stroke and stroke width inherited from e.
-        private static void SvgShapes(ISvgTarget doc, XElement e, Func<PointF, PointF> map, float scale, string fill, string stroke, float width)
+        private static void SvgShapes(IFlowDocument doc, XElement e, Func<PointF, PointF> map, float scale, string fill, string stroke, float width)
         {
             foreach (XElement c in e.Elements())
             {

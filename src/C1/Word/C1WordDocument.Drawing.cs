@@ -12,7 +12,7 @@ namespace C1.Word
 {
 	// Drawing and measuring: text flows into the body as paragraphs; shapes and pictures go onto a canvas anchored to
 	// the page they are drawn on. Coordinates and sizes are in points.
-	public partial class C1WordDocument : ISvgTarget
+	public partial class C1WordDocument
 	{
 		private static readonly RtfHorizontalAlignment[] s_alignments =
 		{
