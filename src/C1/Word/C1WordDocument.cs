@@ -187,22 +187,6 @@ namespace C1.Word
 			OnPageAdded(new RtfPageAddedArgs(_section.Content));
 		}
 
-		/// <summary>
-		/// Ends the current line: a line break goes before the next content added to a section.
-		/// </summary>
-		public void LineBreak()
-		{
-			m_LineBreak = true;
-		}
-
-		/// <summary>
-		/// Ends the current column: a column break goes before the next content added to a section.
-		/// </summary>
-		public void ColumnBreak()
-		{
-			m_ColumnBreak = true;
-		}
-
 		internal void OnPageAdded(RtfPageAddedArgs e)
 		{
 			if (PageAdded != null)
@@ -313,8 +297,7 @@ namespace C1.Word
 		{
 			_section.Clear();
 			_currentFont = null;
-			CurrentAlignment = RtfHorizontalAlignment.Left;
-			_rtfListId = _rtfListLevel = -1;
+			SetDefaultFormat();
 			m_AutoPageBreak = m_ColumnBreak = m_LineBreak = false;
 			ClearPages();
 		}
@@ -373,7 +356,7 @@ namespace C1.Word
 
 		private static FileFormat GetFormat(string ext)
 		{
-			switch ((ext ?? string.Empty).TrimStart('.').ToLowerInvariant())
+			switch (ext.TrimStart('.').ToLowerInvariant())
 			{
 				case "rtf":
 					return FileFormat.Rtf;

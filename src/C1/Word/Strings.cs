@@ -108,11 +108,11 @@ namespace C1.Word
 			}
 
 			/// <summary>
-			/// Gets the error string for a file extension or format the document cannot save.
+			/// Gets the error string for a file extension or format the document cannot save or load.
 			/// </summary>
 			public static string UnknownFileFormat
 			{
-				get { return "Unknown file format of the Word document (use *.rtf or *.txt)."; }
+				get { return "Unknown file format of the Word document (it saves *.rtf, *.docx, *.xml and *.txt, and loads *.rtf and *.docx)."; }
 			}
 			#endregion
 		}

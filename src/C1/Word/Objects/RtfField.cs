@@ -271,6 +271,7 @@ namespace C1.Word.Objects
         bool _proof;
         int _idf; //MSWord X.X revision save id
         string _arguments = string.Empty; // the instruction after the field name
+        internal string _text; // the displayed text, null until set
 
         /// <summary>
         /// Gets the field name.
@@ -280,12 +281,12 @@ namespace C1.Word.Objects
         /// <summary>
         /// Gets or sets the displayed field text.
         /// </summary>
-		public abstract string ValueText { get; set; }
+		public virtual string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
 		
         /// <summary>
         /// Gets the field value.
         /// </summary>
-        public abstract object Value { get; }
+        public virtual object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
         
 		internal RtfSimpleField()
         {

@@ -7,59 +7,43 @@ namespace C1.Word.Objects
 	/// <summary>Represents a PAGE field: the number of the current page.</summary>
 	public class RtfPageField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates a PAGE field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfPageField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "PAGE"; } }
-		/// <inheritdoc />
-		public override string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
-		/// <inheritdoc />
-		public override object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
 	}
 
 	/// <summary>Represents a PAGEREF field: the number of the page that holds a bookmark.</summary>
 	public class RtfPageRefField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates a PAGEREF field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfPageRefField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "PAGEREF"; } }
-		/// <inheritdoc />
-		public override string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
-		/// <inheritdoc />
-		public override object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
 	}
 
 	/// <summary>Represents a NUMPAGES field: the number of pages of the document.</summary>
 	public class RtfNumPagesField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates a NUMPAGES field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfNumPagesField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "NUMPAGES"; } }
-		/// <inheritdoc />
-		public override string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
-		/// <inheritdoc />
-		public override object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
 	}
 
 	/// <summary>Represents a DATE field: the current date.</summary>
 	public class RtfDateField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates a DATE field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfDateField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "DATE"; } }
 		/// <summary>Gets or sets the displayed text; by default the current date in the field culture.</summary>
-		public override string ValueText { get { return _text ?? DateTime.Now.ToString("d", Culture); } set { _text = value; } }
+		public override string ValueText { get { return _text ?? DateTime.Now.ToString("d", Culture); } }
 		/// <inheritdoc />
 		public override object Value { get { return ValueText; } }
 	}
@@ -67,14 +51,13 @@ namespace C1.Word.Objects
 	/// <summary>Represents a TIME field: the current time.</summary>
 	public class RtfTimeField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates a TIME field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfTimeField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "TIME"; } }
 		/// <summary>Gets or sets the displayed text; by default the current time in the field culture.</summary>
-		public override string ValueText { get { return _text ?? DateTime.Now.ToString("t", Culture); } set { _text = value; } }
+		public override string ValueText { get { return _text ?? DateTime.Now.ToString("t", Culture); } }
 		/// <inheritdoc />
 		public override object Value { get { return ValueText; } }
 	}
@@ -82,61 +65,41 @@ namespace C1.Word.Objects
 	/// <summary>Represents a FILENAME field: the file name of the document.</summary>
 	public class RtfFileNameField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates a FILENAME field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfFileNameField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "FILENAME"; } }
-		/// <inheritdoc />
-		public override string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
-		/// <inheritdoc />
-		public override object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
 	}
 
 	/// <summary>Represents a SEQ field: a number in a named sequence (figures, tables...).</summary>
 	public class RtfSequenceField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates a SEQ field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfSequenceField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "SEQ"; } }
-		/// <inheritdoc />
-		public override string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
-		/// <inheritdoc />
-		public override object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
 	}
 
 	/// <summary>Represents an AUTONUM field: an automatic paragraph number.</summary>
 	public class RtfNumField : RtfSimpleField
 	{
-		private string _text;
 		/// <summary>Creates an AUTONUM field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfNumField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "AUTONUM"; } }
-		/// <inheritdoc />
-		public override string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
-		/// <inheritdoc />
-		public override object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
 	}
 
 	/// <summary>Represents a TOC field: a table of contents.</summary>
 	public class RtfTocField : RtfComplexField
 	{
-		private string _text;
 		/// <summary>Creates a TOC field.</summary>
 		/// <param name="owner">The object that holds the field.</param>
 		public RtfTocField(RtfObject owner) : base(owner) { }
 		/// <inheritdoc />
 		public override string UniqueName { get { return "TOC"; } }
-		/// <inheritdoc />
-		public override string ValueText { get { return _text ?? string.Empty; } set { _text = value; } }
-		/// <inheritdoc />
-		public override object Value { get { return string.IsNullOrEmpty(_text) ? null : _text; } }
 	}
 
 	/// <summary>Represents a HYPERLINK field: content that links to an address or to a bookmark of the document.</summary>
