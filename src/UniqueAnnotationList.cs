@@ -167,14 +167,12 @@ internal class CommentAnnotation : FormFieldBase
     /// </summary>
     /// <param name="doc">C1PdfDocumentBase itself.</param>
     internal void WriteComment(C1PdfDocumentBase doc) {
-        // Writes a single /Text annotation dictionary: its type, subtype, text, colour and
+        // Writes a single /Text annotation dictionary that holds only its type, subtype and
         // rectangle.
         ObjectNumber = doc.BeginObj("Comment annotation");
         doc.BeginDict();
         doc.AddDictEntry("Type", "/Annot");
         doc.AddDictEntry("Subtype", "/Text");
-        doc.AddTextEntry("Contents", Text, true);
-        doc.AddDictEntry("C", string.Format("[{0}]", doc.FmtColor(FillColor)));
         doc.Write("/Rect [{0} {1} {2} {3}]\r\n",
             doc.FmtDouble(Bounds.Left),
             doc.FmtDouble(Bounds.Top),

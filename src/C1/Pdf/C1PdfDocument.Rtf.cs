@@ -107,8 +107,7 @@ namespace C1.Pdf
                     {
                     }
                     SetFont(fonts[i]);
-                    Op(ColorOps(colors[i], false) + "BT\r\n" + currentFontName + "1 0 0 1 " + Pt(x, y + m[1]) + " Tm\r\n<"
-                        + Convert.ToHexString(GetCorrectedUTF(GetCorrected(s.Substring(i, e - i)), false)) + "> Tj\r\nET\r\n");
+                    Op(ColorOps(colors[i], false) + TextOp(x, y + m[1], GetCorrected(s.Substring(i, e - i))));
                     x += adv.Skip(i).Take(e - i).Sum();
                 }
                 y += m[0];

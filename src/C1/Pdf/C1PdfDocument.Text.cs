@@ -90,6 +90,12 @@ namespace C1.Pdf
             return line.TrimEnd() + e;
         }
 
+        // A text object showing the text in the current font from a point on its baseline.
+        private string TextOp(float x, float baseline, string text)
+        {
+            return "BT\r\n" + currentFontName + "1 0 0 1 " + Pt(x, baseline) + " Tm\r\n<" + Convert.ToHexString(GetCorrectedUTF(text, false)) + "> Tj\r\nET\r\n";
+        }
+
         /// <summary>
         /// Measures a text drawn in a font, without wrapping.
         /// </summary>
@@ -162,7 +168,7 @@ namespace C1.Pdf
                 {
                     x += sf.Alignment == HorizontalAlignment.Center ? (rc.Width - w) / 2 : sf.Alignment == HorizontalAlignment.Right ? rc.Width - w : 0;
                 }
-                Op("BT\r\n" + currentFontName + "1 0 0 1 " + Pt(x, baseline) + " Tm\r\n<" + Convert.ToHexString(GetCorrectedUTF(line, false)) + "> Tj\r\nET\r\n");
+                Op(TextOp(x, baseline, line));
                 if (font.Underline)
                 {
                     decorations += Rect(new RectangleF(x, baseline + size * 0.1f, w, size * 0.06f));

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using C1.Util;
+using C1.Word;
 using GrapeCity.Documents.Common;
 using Image = GrapeCity.Documents.Drawing.Image;
 
@@ -16,7 +17,7 @@ namespace C1.Pdf
     {
         private PaperKind _paperKind = PaperKind.Letter;
         private bool _landscape;
-        private SizeF _pageSize = PaperSize(PaperKind.Letter);
+        private SizeF _pageSize = C1WordDocument.toSize(PaperKind.Letter);
 
         /// <summary>
         /// Initializes a new instance of the <see cref="C1PdfDocument"/> class with one empty Letter page.
@@ -42,7 +43,7 @@ namespace C1.Pdf
                 _paperKind = value;
                 if (value != PaperKind.Custom)
                 {
-                    SizeF s = PaperSize(value);
+                    SizeF s = C1WordDocument.toSize(value);
                     SetPageSize(_landscape ? new SizeF(s.Height, s.Width) : s);
                 }
             }
@@ -65,15 +66,15 @@ namespace C1.Pdf
         }
 
         /// <summary>
-        /// Gets or sets the size of new pages (and of the current page while it is empty), in points.
+        /// Gets or sets the size of new pages (and of the current page while it is empty), in 1/96 inch.
         /// </summary>
         public SizeF PageSize
         {
-            get { return _pageSize; }
+            get { return new SizeF(_pageSize.Width * 96 / 72, _pageSize.Height * 96 / 72); }
             set
             {
                 _paperKind = PaperKind.Custom;
-                SetPageSize(value);
+                SetPageSize(new SizeF(value.Width * 72 / 96, value.Height * 72 / 96));
             }
         }
 
@@ -113,32 +114,6 @@ namespace C1.Pdf
             {
                 Pages[_currPage].Size = size;
             }
-        }
-
-        private static SizeF PaperSize(PaperKind kind)
-        {
-            float[] mm = kind switch
-            {
-                PaperKind.A3 => new[] { 297f, 420f },
-                PaperKind.A4 => new[] { 210f, 297f },
-                PaperKind.A5 => new[] { 148f, 210f },
-                PaperKind.A6 => new[] { 105f, 148f },
-                PaperKind.B4 => new[] { 250f, 353f },
-                PaperKind.B5 => new[] { 176f, 250f },
-                PaperKind.Quarto => new[] { 215f, 275f },
-                _ => null,
-            };
-            float[] inch = kind switch
-            {
-                PaperKind.Legal => new[] { 8.5f, 14f },
-                PaperKind.Tabloid => new[] { 11f, 17f },
-                PaperKind.Ledger => new[] { 17f, 11f },
-                PaperKind.Statement => new[] { 5.5f, 8.5f },
-                PaperKind.Executive => new[] { 7.25f, 10.5f },
-                PaperKind.Folio => new[] { 8.5f, 13f },
-                _ => new[] { 8.5f, 11f },
-            };
-            return mm != null ? new SizeF(mm[0] * 72 / 25.4f, mm[1] * 72 / 25.4f) : new SizeF(inch[0] * 72, inch[1] * 72);
         }
 
         /// <summary>
@@ -242,15 +217,25 @@ namespace C1.Pdf
             }
         }
 
+        // Strokes the path (nothing when the pen's colour is fully transparent).
         private void Stroke(Pen pen, string path, PointF origin)
         {
+            if (pen.Color.A == 0)
+            {
+                return;
+            }
             o(pen.Color);
             Begin(origin);
             Op(ColorOps(pen.Color, true) + FmtDouble(pen.Width) + " w\r\n" + path + "S\r\nQ\r\n");
         }
 
+        // Fills the path (nothing when the colour is fully transparent).
         private void Fill(Color color, string path, PointF origin, bool evenOdd)
         {
+            if (color.A == 0)
+            {
+                return;
+            }
             o(color);
             Begin(origin);
             Op(ColorOps(color, false) + path + (evenOdd ? "f*" : "f") + "\r\nQ\r\n");

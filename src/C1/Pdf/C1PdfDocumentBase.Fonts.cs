@@ -148,11 +148,9 @@ namespace C1.Pdf
             StringBuilder cmap = new StringBuilder("/CIDInit /ProcSet findresource begin\n12 dict begin\nbegincmap\n"
                 + "/CIDSystemInfo << /Registry (Adobe) /Ordering (UCS) /Supplement 0 >> def\n/CMapName /Adobe-Identity-UCS def\n/CMapType 2 def\n"
                 + "1 begincodespacerange\n<0000> <FFFF>\nendcodespacerange\n");
-            KeyValuePair<ushort, string>[] mapped = f.glyphs.Where(g => g.Key != 0).ToArray();
-            for (int i = 0; i < mapped.Length; i += 100)
+            foreach (KeyValuePair<ushort, string>[] block in f.glyphs.Where(g => g.Key != 0).Chunk(100))
             {
-                IEnumerable<KeyValuePair<ushort, string>> block = mapped.Skip(i).Take(100);
-                cmap.Append(block.Count() + " beginbfchar\n");
+                cmap.Append(block.Length + " beginbfchar\n");
                 foreach (KeyValuePair<ushort, string> g in block)
                 {
                     cmap.Append("<" + g.Key.ToString("X4") + "> <" + Convert.ToHexString(Encoding.BigEndianUnicode.GetBytes(g.Value)) + ">\n");

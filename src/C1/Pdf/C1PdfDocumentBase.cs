@@ -170,9 +170,10 @@ namespace C1.Pdf
         // Registers the graphics state of a translucent colour.
         internal void o(Color c)
         {
-            if (c.A != 0 && c.A != 255 && !gsDict.Contains(StateOf(c)))
+            GraphicsState gs = StateOf(c);
+            if (c.A != 0 && c.A != 255 && !gsDict.Contains(gs))
             {
-                gsDict.Add(StateOf(c));
+                gsDict.Add(gs);
             }
         }
 

@@ -23,7 +23,7 @@ namespace C1.Pdf
         /// <summary>
         /// Gets the index of the page the bookmark goes to (-1 when it is on no page).
         /// </summary>
-        public int PageIndex { get; internal set; }
+        public int PageIndex { get; }
 
         /// <summary>
         /// Gets the text of the bookmark.
