@@ -196,9 +196,6 @@ internal abstract class Entry : IDrawable
     /// <summary>Gets whether the entry has a parent.</summary>
     public bool IsAttached { get { return parent != null; } }
 
-    /// <summary>Gets whether the entry has been measured by a layout.</summary>
-    public bool IsMeasured { get { return GetFlag(ClipMode.LaidOut); } }
-
     /// <summary>Gets whether the entry holds children.</summary>
     public bool HasChildren { get { return this is IItemHolder holder && holder.Items.Count > 0; } }
 
@@ -617,8 +614,9 @@ internal abstract class Entry : IDrawable
 
     /// <summary>
     /// Draws an image into r. Clip places it at its pixel size by the alignment and clips it to r;
-    /// Stretch and the TileStretch modes fill r; Scale keeps the proportions; Tile repeats it from
-    /// the top left; Hide draws nothing. The three flags are not used.
+    /// Stretch and the one-way TileStretch modes fill r; TileStretch fills r but keeps the corners
+    /// at their pixel size; Scale keeps the proportions; Tile repeats it from the top left; Hide
+    /// draws nothing. The three flags are not used.
     /// </summary>
     public void DrawImage(Image image, RectangleF r, ImageScaling scaling, C1.Util.ContentAlignment alignment, bool flag1, bool flag2, bool flag3)
     {
@@ -654,6 +652,26 @@ internal abstract class Entry : IDrawable
                     }
                 }
                 break;
+            case ImageScaling.TileStretch:
+                {
+                    // Thirds of the image: the corners keep their pixel size (at most half of r), the edges
+                    // stretch along r and the middle both ways, so a bevelled frame keeps thin edges.
+                    float cw = Math.Min(size.Width / 3f, r.Width / 2f), ch = Math.Min(size.Height / 3f, r.Height / 2f);
+                    float[] sx = { 0f, size.Width / 3f, size.Width * 2f / 3f, size.Width }, sy = { 0f, size.Height / 3f, size.Height * 2f / 3f, size.Height };
+                    float[] dx = { r.Left, r.Left + cw, r.Right - cw, r.Right }, dy = { r.Top, r.Top + ch, r.Bottom - ch, r.Bottom };
+                    for (int i = 0; i < 9; i++)
+                    {
+                        int col = i % 3, row = i / 3;
+                        float kx = (dx[col + 1] - dx[col]) / (sx[col + 1] - sx[col]), ky = (dy[row + 1] - dy[row]) / (sy[row + 1] - sy[row]);
+                        if (kx > 0f && ky > 0f)
+                        {
+                            // the whole image scaled so that this part lands on its place, clipped to it
+                            doc.DrawImage(image, new RectangleF(dx[col] - sx[col] * kx, dy[row] - sy[row] * ky, size.Width * kx, size.Height * ky),
+                                RectangleF.FromLTRB(dx[col], dy[row], dx[col + 1], dy[row + 1]));
+                        }
+                    }
+                    break;
+                }
             case ImageScaling.Hide:
                 break;
             default:

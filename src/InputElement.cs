@@ -133,17 +133,29 @@ internal class InputElement : BlockContainer {
     }
 
     /// <summary>
-    /// An input holds only the text that follows it, as its label; the next block tag, such as
-    /// another control, ends it.
+    /// A check box or radio button holds only the text that follows it, as its label; the next
+    /// block tag, such as another control, ends it.
     /// </summary>
     public override bool CanContain(string tag) => false;
+
+    /// <summary>
+    /// Any other input ends at its tag: the text that follows belongs to the enclosing block.
+    /// </summary>
+    public override void Parse(RenderContext context) {
+        string type = context.GetAttribute("type")?.ToLower();
+        if (type == "checkbox" || type == "radio") {
+            base.Parse(context);
+            return;
+        }
+        this.ApplyAttributes(context);
+        context.ConsumeHeadElements();
+    }
 
     /// <summary>
     /// A missing type, or one not listed, gives Rank0; the comparison is done in lower case. A size
     /// or maxlength that does not parse leaves the previous value.
     /// </summary>
     protected override void ApplyAttributes(RenderContext context) {
-        base.ApplyAttributes(context);
         Rank kind = Rank.Rank0;
         string type = context.GetAttribute("type");
         if (!string.IsNullOrEmpty(type)) {
@@ -195,13 +207,15 @@ internal class InputElement : BlockContainer {
         this.Value = context.GetAttribute("value");
         this.Name = context.GetAttribute("name");
         this.Kind = kind;
-        // Inputs draw in the form font; text and password boxes also get a 0.5 border.
+        // Inputs draw in the form font; text and password boxes also get a 0.5 border. The markup's
+        // styles then apply over it.
         this.RootBox = new TextStyle2(this, null) {
             Font = FormElement.FitToParent()
         };
 
         if (this.Kind == Rank.Rank1 || this.Kind == Rank.Rank0)
             this.RootBox.Padding = new BoxSpacing(0.5f);
+        base.ApplyAttributes(context);
         // An image input without a loaded image gets a placeholder glyph instead.
         if (kind != Rank.Rank7 || this.Image != (GrapeCity.Documents.Drawing.Image)null)
             return;

@@ -18,8 +18,8 @@ internal class OptionElement : StyleBox {
     /// <summary>
     /// In list box mode, only the first Size options are drawn. The first one records its x in
     /// OptionOffset, and each option is placed at that x and index times the line height lower, so
-    /// index 2 with a line of 15 is 30 lower. In drop-down mode, only a selected option is drawn, at that x,
-    /// with a transparent background.
+    /// index 2 with a line of 15 is 30 lower. In drop-down mode, only a selected option, or the first
+    /// when none is, is drawn, at that x, with a transparent background.
     /// </summary>
     public override void DrawContent(RectangleF bounds) {
         TextStyle2 style = this.Style.CloneFor(this, false);
@@ -29,7 +29,7 @@ internal class OptionElement : StyleBox {
         int index = select.Items.IndexOf((Entry)this);
         if (index == 0)
             select.OptionOffset = bounds.X;
-        if (select.Multiple || this.Selected) {
+        if (select.Multiple || this.Selected || index == 0 && !select.Items.Exists(option => ((OptionElement)option).Selected)) {
             bounds.X = select.OptionOffset;
             if (select.Multiple) {
                 if (index >= select.Size)

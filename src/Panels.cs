@@ -394,6 +394,8 @@ internal class RowList : BoxContainer
             }
         }
         bool measured = false;
+        // spanShares[ci]: the widest share a cell starting in an earlier column gives column ci
+        float[] spanShares = new float[Columns.Count];
         for (int ci = 0; ci < Columns.Count; ci++)
         {
             ColumnDef col = Columns[ci];
@@ -401,10 +403,10 @@ internal class RowList : BoxContainer
             {
                 continue;
             }
-            // A column's width is the largest visible cell's width divided by its column span,
-            // counted only in the column where the cell starts. Example: a cell 120 wide spanning
-            // 3 columns contributes 40.
-            float width = 0f;
+            // A column's width is the largest visible cell's width divided by its column span, in
+            // each column the cell spans. Example: a cell 120 wide spanning 3 columns contributes
+            // 40 to each.
+            float width = spanShares[ci];
             float textWidth = -1f;
             for (int ri = 0; ri < Items.Count; ri++)
             {
@@ -418,6 +420,10 @@ internal class RowList : BoxContainer
                         cell.Draw();
                     }
                     width = Math.Max(width, cell.LayoutWidth / panelCell.HSpan);
+                    for (int j = ci + 1; j < ci + panelCell.HSpan && j < spanShares.Length; j++)
+                    {
+                        spanShares[j] = Math.Max(spanShares[j], cell.LayoutWidth / panelCell.HSpan);
+                    }
                     TextLayoutBase text = cell as TextLayoutBase;
                     if (text != null)
                     {

@@ -59,7 +59,6 @@ internal class SelectElement : BlockContainer {
     }
 
     protected override void ApplyAttributes(RenderContext context) {
-        base.ApplyAttributes(context);
         // This bool property records whether the multiple attribute is present.
         this.Multiple = context.Attributes.ContainsKey("multiple");
         string sizeText = context.GetAttribute("size");
@@ -71,6 +70,7 @@ internal class SelectElement : BlockContainer {
             Font = FormElement.FitToParent(),
             Padding = new BoxSpacing(0.5f)
         };
+        base.ApplyAttributes(context);
     }
 
     /// <summary>

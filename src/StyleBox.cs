@@ -30,7 +30,7 @@ internal class StyleBox : ContentLayoutItem
         {
           this.InvalidateParent();
         }
-        else if (this.IsMeasured)
+        else if (this.IsLaidOut)
         {
           this.InvalidateMeasure();
         }

@@ -31,7 +31,6 @@ internal class TextAreaElement : BlockContainer {
     }
 
     protected override void ApplyAttributes(RenderContext context) {
-        base.ApplyAttributes(context);
         string rowsText = context.GetAttribute("rows");
         int parsedRows;
         if (rowsText != null && int.TryParse(rowsText, out parsedRows))
@@ -45,6 +44,7 @@ internal class TextAreaElement : BlockContainer {
             Font = FormElement.FitToParent(),
             Padding = new BoxSpacing(0.5f)
         };
+        base.ApplyAttributes(context);
     }
 
     /// <summary>
