@@ -548,9 +548,9 @@ internal enum Code
     Item65535 = 65535,
 
     // The names the code uses, at the same shape-type numbers.
-    a = 0, NotPrimitive = 0, Freeform = 0, None2 = 0,
+    a = 0, Freeform = 0,
     b = 1, Rectangle = 1,
-    c = 2, RoundRectangle = 2, RoundRect = 2,
+    c = 2, RoundRectangle = 2,
     d = 3, Ellipse = 3,
     e = 4,
     f = 5, IsoscelesTriangle = 5,
@@ -623,7 +623,7 @@ internal enum Code
     bu = 72, IrregularSeal2 = 72,
     bv = 73, LightningBolt = 73,
     bw = 74, Heart = 74,
-    bx = 75, Picture = 75, PictureFrame = 75,
+    bx = 75, PictureFrame = 75,
     by = 76, QuadArrow = 76,
     bz = 77, LeftArrowCallout = 77,
     ca = 78, RightArrowCallout = 78,

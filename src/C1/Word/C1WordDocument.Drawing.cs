@@ -510,8 +510,7 @@ namespace C1.Word
 		/// <summary>Draws an image in a rectangle, sized by <paramref name="mode"/> and aligned by <paramref name="align"/>, clipped to the rectangle.</summary>
 		public void DrawImage(Image img, RectangleF rc, ContentAlignment align, ImageSizeMode mode)
 		{
-			float dx = img.HorizontalResolution > 0 ? img.HorizontalResolution : 96, dy = img.VerticalResolution > 0 ? img.VerticalResolution : 96;
-			DrawImage(img, SvgReader.Place(new SizeF(img.Width * 72 / dx, img.Height * 72 / dy), rc, align, mode), rc);
+			DrawImage(img, SvgReader.Place(RtfPicture.GetSizeInPoints(img), rc, align, mode), rc);
 		}
 
 		/// <summary>

@@ -1,8 +1,7 @@
 /*
- * The 90-degree callout shapes (shape types 178-181), filled shapes built like Callout1Shape.
+ * The 90-degree callout shapes (shape types 178-181): filled shapes that the shape factory (RtfShape.ShapeType)
+ * makes and gives their bounds.
  */
-using System.Drawing;
-
 namespace C1.Word.Canvas
 {
 	/// <summary>
@@ -10,16 +9,6 @@ namespace C1.Word.Canvas
 	/// </summary>
 	public class Callout90Shape : FilledShape
 	{
-		public Callout90Shape() : this(null, 0, 0, -1, -1) { }
-		public Callout90Shape(Point pt1, Point pt2) : this(null, pt1.X, pt1.Y, pt2.X, pt2.Y) { }
-		public Callout90Shape(int x1, int y1, int x2, int y2) : this(null, x1, y1, x2, y2) { }
-		public Callout90Shape(IShapeContainer container, int x1, int y1, int x2, int y2)
-			: base(container)
-		{
-			StartPoint = new Point(x1, y1);
-			EndPoint = new Point(x2, y2);
-		}
-
 		internal override AutoShapeType Geometry => AutoShapeType.Item178;
 		internal override ShapeTextLayout TextMode => ShapeTextLayout.Default2;
 	}
@@ -29,16 +18,6 @@ namespace C1.Word.Canvas
 	/// </summary>
 	public class AccentCallout90Shape : FilledShape
 	{
-		public AccentCallout90Shape() : this(null, 0, 0, -1, -1) { }
-		public AccentCallout90Shape(Point pt1, Point pt2) : this(null, pt1.X, pt1.Y, pt2.X, pt2.Y) { }
-		public AccentCallout90Shape(int x1, int y1, int x2, int y2) : this(null, x1, y1, x2, y2) { }
-		public AccentCallout90Shape(IShapeContainer container, int x1, int y1, int x2, int y2)
-			: base(container)
-		{
-			StartPoint = new Point(x1, y1);
-			EndPoint = new Point(x2, y2);
-		}
-
 		internal override AutoShapeType Geometry => AutoShapeType.Item179;
 		internal override ShapeTextLayout TextMode => ShapeTextLayout.Default2;
 	}
@@ -48,16 +27,6 @@ namespace C1.Word.Canvas
 	/// </summary>
 	public class BorderCallout90Shape : FilledShape
 	{
-		public BorderCallout90Shape() : this(null, 0, 0, -1, -1) { }
-		public BorderCallout90Shape(Point pt1, Point pt2) : this(null, pt1.X, pt1.Y, pt2.X, pt2.Y) { }
-		public BorderCallout90Shape(int x1, int y1, int x2, int y2) : this(null, x1, y1, x2, y2) { }
-		public BorderCallout90Shape(IShapeContainer container, int x1, int y1, int x2, int y2)
-			: base(container)
-		{
-			StartPoint = new Point(x1, y1);
-			EndPoint = new Point(x2, y2);
-		}
-
 		internal override AutoShapeType Geometry => AutoShapeType.Item180;
 		internal override ShapeTextLayout TextMode => ShapeTextLayout.Default2;
 	}
@@ -67,16 +36,6 @@ namespace C1.Word.Canvas
 	/// </summary>
 	public class AccentBorderCallout90Shape : FilledShape
 	{
-		public AccentBorderCallout90Shape() : this(null, 0, 0, -1, -1) { }
-		public AccentBorderCallout90Shape(Point pt1, Point pt2) : this(null, pt1.X, pt1.Y, pt2.X, pt2.Y) { }
-		public AccentBorderCallout90Shape(int x1, int y1, int x2, int y2) : this(null, x1, y1, x2, y2) { }
-		public AccentBorderCallout90Shape(IShapeContainer container, int x1, int y1, int x2, int y2)
-			: base(container)
-		{
-			StartPoint = new Point(x1, y1);
-			EndPoint = new Point(x2, y2);
-		}
-
 		internal override AutoShapeType Geometry => AutoShapeType.Item181;
 		internal override ShapeTextLayout TextMode => ShapeTextLayout.Default2;
 	}

@@ -39,7 +39,7 @@ namespace C1.Word.Canvas
 
 		internal override AutoShapeType Geometry
 		{
-			get { return AutoShapeType.None2; }
+			get { return AutoShapeType.Freeform; }
 		}
 
 		internal override ShapeTextLayout TextMode

@@ -330,7 +330,7 @@ namespace C1.Word.Canvas
 
 		internal override AutoShapeType Geometry
 		{
-			get { return AutoShapeType.Picture; }
+			get { return AutoShapeType.PictureFrame; }
 		}
 
 		internal override ShapeTextLayout TextMode

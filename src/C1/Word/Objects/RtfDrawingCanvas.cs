@@ -506,7 +506,7 @@ namespace C1.Word.Objects
       // Before adding the first shape, we need to add shape for canvas
       if (_shapes.Count == 0)
       {
-        RtfShape groupShape = new RtfShape(this, Code.Picture)
+        RtfShape groupShape = new RtfShape(this, Code.PictureFrame)
         {
           LeftInches = GroupLeft,
           TopInches = GroupTop,
@@ -524,7 +524,7 @@ namespace C1.Word.Objects
         _shapes.Add(groupShape);
       }
 
-      if (shape.ShapeType == Code.TextBox || shape.ShapeType == Code.Picture)
+      if (shape.ShapeType == Code.TextBox || shape.ShapeType == Code.PictureFrame)
       {
         shape.HasLine = false;
       }
@@ -647,7 +647,7 @@ namespace C1.Word.Objects
 
       for (int sn = 0; sn < _shapes.Count; sn++)
       {
-        if (_shapes[sn].ShapeType == Code.NotPrimitive && _shapes[sn].ZOrder == 0 && _shapes[sn].MatchesEdges(minx, miny, maxx, maxy))
+        if (_shapes[sn].ShapeType == Code.Freeform && _shapes[sn].ZOrder == 0 && _shapes[sn].MatchesEdges(minx, miny, maxx, maxy))
         {
           if (shape != null)
           {
@@ -675,7 +675,7 @@ namespace C1.Word.Objects
 
       if (shape == null)
       {
-        shape = AddShapeOfType(Code.NotPrimitive);
+        shape = AddShapeOfType(Code.Freeform);
       }
       else
       {
@@ -1026,7 +1026,7 @@ namespace C1.Word.Objects
       for (int i = 0; i < _shapes.Count; i++)
       {
         RtfShape item = _shapes[i];
-        if (item.ShapeType == Code.RoundRect && item.MatchesBounds(rect))
+        if (item.ShapeType == Code.RoundRectangle && item.MatchesBounds(rect))
         {
           return item;
         }
@@ -1034,7 +1034,7 @@ namespace C1.Word.Objects
 
       // roundrect not found 
       //
-      RtfShape shape = AddShapeOfType(Code.RoundRect);
+      RtfShape shape = AddShapeOfType(Code.RoundRectangle);
       shape.Bounds = rect;
       shape.AdjustValue = (float)arcSize;
 
@@ -1094,7 +1094,7 @@ namespace C1.Word.Objects
       for (int i = 0; i < _shapes.Count; i++)
       {
         RtfShape item = _shapes[i];
-        if (item.ShapeType == Code.Picture && item.Picture != null && item.MatchesBounds(rect))
+        if (item.ShapeType == Code.PictureFrame && item.Picture != null && item.MatchesBounds(rect))
         {
           return item;
         }
@@ -1102,7 +1102,7 @@ namespace C1.Word.Objects
 
       // shape not found 
       //
-      RtfShape shape = AddShapeOfType(Code.Picture);
+      RtfShape shape = AddShapeOfType(Code.PictureFrame);
       shape.Bounds = rect;
 
       return shape;
