@@ -136,11 +136,9 @@ namespace C1.Word
 			}
 		}
 
-		// Writes the OpenXml package: the tables are filled first, as for RTF.
+		// Writes the OpenXml package (Save has filled the font and colour tables).
 		private void SaveDocx(Stream stream)
 		{
-			SetFont(_defaultFont, true);
-			_section.RegisterColors(this);
 			using (C1ZipFile zip = new C1ZipFile(stream, true))
 				new CanvasWriter(this).WriteParts(zip);
 		}

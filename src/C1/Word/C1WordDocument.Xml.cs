@@ -11,9 +11,6 @@ namespace C1.Word
 		/// </summary>
 		private void SaveXml(Stream stream)
 		{
-			// The font list is written from the font table; fonts go into it before writing, as for RTF.
-			SetFont(_defaultFont, true);
-			_section.RegisterColors(this);
 			XmlWriterSettings settings = new XmlWriterSettings { Encoding = new UTF8Encoding(false), CloseOutput = false };
 			using (XmlWriter writer = XmlWriter.Create(stream, settings))
 				_section.WriteXml(writer);

@@ -330,12 +330,12 @@ namespace C1.Word
 		/// <param name="format">The file format.</param>
 		public void Save(Stream stream, FileFormat format)
 		{
+			// The default font is font 0 (\deff0); fonts and colours go into the tables before writing.
+			SetFont(_defaultFont, true);
+			_section.RegisterColors(this);
 			switch (format)
 			{
 				case FileFormat.Rtf:
-					// The default font is font 0 (\deff0); fonts and colours go into the tables before writing.
-					SetFont(_defaultFont, true);
-					_section.RegisterColors(this);
 					using (RtfWriter writer = new RtfWriter(this, stream, false))
 						_section.WriteRtf(writer);
 					break;
