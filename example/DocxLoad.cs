@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using C1.Word;
 using C1.Word.Objects;
-using GrapeCity.Documents.Imaging;
 
 namespace Example
 {
@@ -27,9 +26,9 @@ namespace Example
                 $"table {table.Rows.Count}x{table.Rows[0].Cells.Count}, picture {picture.Width}x{picture.Height}pt, " +
                 $"link {link.Target}, header \"{doc.MainSection.Header.Content.Cast<RtfParagraph>().Single().Content.OfType<RtfString>().Last().Text}\", title \"{doc.Info.Title}\"");
 
-            // Round trip: the document of the DOCX save saved, loaded and saved again.
+            // Round trip: the document of the DOCX save job saved, loaded and saved again.
             string first = Path.Combine(outDir, "roundtrip-1.docx"), second = Path.Combine(outDir, "roundtrip-2.docx");
-            MakeDocxDocument(false).Save(first);
+            BuildWordDocument().Save(first);
             doc = new C1WordDocument();
             doc.Load(first);
             doc.Save(second);
@@ -55,8 +54,6 @@ namespace Example
                 "<pic:pic xmlns:pic=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:nvPicPr><pic:cNvPr id=\"1\" name=\"image1.png\"/></pic:nvPicPr>" +
                 "<pic:blipFill><a:blip r:embed=\"rId3\"/></pic:blipFill><pic:spPr><a:xfrm><a:off x=\"0\" y=\"0\"/><a:ext cx=\"508000\" cy=\"254000\"/></a:xfrm></pic:spPr>" +
                 "</pic:pic></a:graphicData></a:graphic></wp:inline></w:drawing></w:r>";
-            var png = new MemoryStream();
-            new GcBitmap(40, 20).SaveAsPng(png);
             var parts = new (string, string)[]
             {
                 ("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">" +
@@ -87,7 +84,7 @@ namespace Example
             using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
                 foreach (var (name, xml) in parts)
                     using (var s = zip.CreateEntry(name).Open())
-                        s.Write(xml == null ? png.ToArray() : Encoding.UTF8.GetBytes(xml));
+                        s.Write(xml == null ? MakeImage().Data : Encoding.UTF8.GetBytes(xml));
         }
     }
 }

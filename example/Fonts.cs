@@ -10,10 +10,9 @@ namespace Example
         private static void Fonts()
         {
             FontSubSet bold = FontSubSet.GetFontSubSet(new FontKey("DejaVu Sans", true, false));
-            Console.WriteLine($"font: DejaVu Sans bold ascent {bold.Ascent} height {bold.Height} fixed pitch {bold.IsFixedPitch} " +
-                $"panose {BitConverter.ToString(bold.Panose)} width of 'W' {bold.GetMetrics('W', false).Width}");
             Font arial = new Font("Arial", 12);
-            Console.WriteLine($"font: Arial (not installed) falls back, line height {arial.Height:0.##}pt at 12pt");
+            Console.WriteLine($"font: DejaVu Sans bold ascent {bold.Ascent} height {bold.Height} fixed pitch {bold.IsFixedPitch} " +
+                $"panose {BitConverter.ToString(bold.Panose)} width of 'W' {bold.GetMetrics('W', false).Width}; Arial falls back, {arial.Height:0.##}pt line at 12pt");
 
             FontSubSet sans = FontSubSet.GetFontSubSet(new FontKey("DejaVu Sans", false, false));
             sans.MeasureText("AV", false, out int width, out int height);

@@ -5,7 +5,6 @@ using C1.Pdf;
 using C1.Util;
 using C1.Word;
 using GrapeCity.Documents.Drawing;
-using GrapeCity.Documents.Imaging;
 using Font = C1.Util.Font;
 
 namespace Example
@@ -16,20 +15,16 @@ namespace Example
         private static void Html(string outDir)
         {
             var font = new Font("Arial", 11);
-            var bitmap = new GcBitmap(40, 30);
-            using (var g = new GcGraphics(bitmap))
-                g.FillRectangle(new RectangleF(5, 5, 30, 20), Color.SteelBlue);
-            var png = new MemoryStream();
-            bitmap.SaveAsPng(png);
+            byte[] png = MakeImage().Data;
             string picture = Path.Combine(outDir, "html-picture.png");
-            File.WriteAllBytes(picture, png.ToArray());
+            File.WriteAllBytes(picture, png);
             string markup = "<style>.note { color: red; font-style: italic }</style>" +
                 "<h1>Markup</h1><p>Plain <b>bold</b>, <i>italic</i> and <font color=green>green</font> words.</p>" +
                 "<h2>Lists and a table</h2><p class=note>Styled by a class.</p>" +
                 "<ol><li>first</li><li>second</li></ol><ul><li>apple</li><li>pear</li></ul>" +
                 "<table border=1 cellpadding=6><tr><td colspan=2>spanned cell</td></tr><tr><td>left</td><td>right</td></tr></table>" +
                 "<hr><p>A file <img src=\"" + picture + "\"> and a data URI <img src=\"data:image/png;base64," +
-                Convert.ToBase64String(png.ToArray()) + "\"> picture.</p>";
+                Convert.ToBase64String(png) + "\"> picture.</p>";
 
             var pdf = new C1PdfDocument();
             pdf.DrawStringHtml(markup, font, Color.Black, new RectangleF(72, 72, 400, 650), 0);

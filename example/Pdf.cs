@@ -21,7 +21,8 @@ namespace Example
             pdf.DrawString(text + text + text, sans, Color.Navy, new RectangleF(72, 72, 200, 200));
             var sf = new StringFormat { Alignment = HorizontalAlignment.Center };
             pdf.DrawString("Centred title", new Font("Times New Roman", 20, FontStyle.Bold), Color.DarkRed, new RectangleF(72, 300, 450, 40), sf);
-            pdf.DrawImage(MakeImage(false), new RectangleF(72, 400, 200, 100), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
+            Image png = MakeImage();
+            pdf.DrawImage(png, new RectangleF(72, 400, 200, 100), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
             pdf.DrawImage(MakeImage(true), new RectangleF(300, 400, 200, 100), ContentAlignment.BottomRight, ImageSizeMode.Clip);
             pdf.NewPage();
             var pen = new Pen(Color.Black, 2);
@@ -37,15 +38,22 @@ namespace Example
             pdf.DrawStringRtf(@"{\rtf1{\colortbl;\red255\green0\blue0;}Plain, {\b bold}, {\cf1 red}.\par A second paragraph.}", sans, Color.Black, new RectangleF(300, 320, 250, 100));
             string file = Path.Combine(outDir, "drawing.pdf");
             pdf.Save(file);
-            Console.WriteLine($"pdf: wrote {file}, {pdf.PageCount} pages, {new FileInfo(file).Length} bytes");
+            Console.WriteLine($"pdf: wrote {file}, {pdf.PageCount} pages (text in two fonts, then shapes), {new FileInfo(file).Length} bytes");
 
             SizeF line = pdf.MeasureString(text, sans);
             SizeF wrapped = pdf.MeasureString(text + text + text, sans, 150);
             Console.WriteLine($"pdf: measured {line.Width:0.#}x{line.Height:0.#}pt on one line, {wrapped.Width:0.#}x{wrapped.Height:0.#}pt wrapped to 150pt");
+            Console.WriteLine($"pdf: drew a {png.Width}x{png.Height} PNG with transparency scaled and centred, and a JPEG at its natural size bottom right");
+
+            pdf.Compression = CompressionLevel.NoCompression;
+            string plain = Path.Combine(outDir, "drawing-uncompressed.pdf");
+            pdf.Save(plain);
+            Console.WriteLine($"pdf: wrote {plain} without compression, {new FileInfo(plain).Length} bytes");
+            Console.WriteLine("pdf: drew an SVG (a rect, a circle and a path) and an RTF fragment with bold and red text on page 2");
         }
 
         // A small picture with transparent corners, as PNG, or as JPEG.
-        private static Image MakeImage(bool jpeg)
+        private static Image MakeImage(bool jpeg = false)
         {
             var bitmap = new GcBitmap(40, 30);
             using (var g = new GcGraphics(bitmap))

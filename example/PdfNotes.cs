@@ -28,7 +28,7 @@ namespace Example
             pdf.AddBookmark("Fields", 1, 260);
             pdf.AddLink("#part2", new RectangleF(72, 40, 200, 14));
             pdf.AddField(new PdfTextBox { Name = "name", Text = "Jane Doe" }, new RectangleF(72, 260, 160, 20));
-            pdf.AddField(new PdfPushButton { Name = "ok", Text = "OK", Image = MakeImage(false) }, new RectangleF(250, 260, 60, 30));
+            pdf.AddField(new PdfPushButton { Name = "ok", Text = "OK", Image = MakeImage() }, new RectangleF(250, 260, 60, 30));
             pdf.AddField(new PdfRadioButton { Name = "size", Text = "Small" }, new RectangleF(72, 300, 14, 14));
             pdf.AddField(new PdfRadioButton { Name = "size", Text = "Large", Checked = true }, new RectangleF(100, 300, 14, 14));
             var combo = new PdfComboBox { Name = "colour", Text = "Red" };

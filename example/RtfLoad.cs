@@ -5,10 +5,6 @@ using System.IO;
 using System.Linq;
 using C1.Word;
 using C1.Word.Objects;
-using GrapeCity.Documents.Imaging;
-using Font = C1.Util.Font;
-using FontStyle = C1.Util.FontStyle;
-using Image = GrapeCity.Documents.Drawing.Image;
 
 namespace Example
 {
@@ -17,9 +13,6 @@ namespace Example
         // Loading RTF into a C1WordDocument (C1WordDocument.Load).
         private static void RtfLoad(string outDir)
         {
-            MemoryStream png = new MemoryStream();
-            new GcBitmap(16, 8).SaveAsPng(png);
-
             // 1. An RTF file written by hand.
             string hand = Path.Combine(outDir, "handwritten.rtf");
             File.WriteAllText(hand, @"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl{\f0\froman Times New Roman;}{\f1\fswiss Arial;}}
@@ -31,7 +24,7 @@ namespace Example
 \pard\plain Page {\field{\*\fldinst PAGE}{\fldrslt 1}}\par
 \trowd\cellx2000\cellx4000\pard\intbl A1\cell B1\cell\row
 \trowd\cellx2000\cellx4000\pard\intbl A2\cell B2\cell\row
-\pard{\pict\pngblip\picwgoal240\pichgoal120 " + Convert.ToHexString(png.ToArray()) + @"}\par}");
+\pard{\pict\pngblip\picwgoal240\pichgoal120 " + Convert.ToHexString(MakeImage().Data) + @"}\par}");
             var doc = new C1WordDocument();
             doc.Load(hand);
             var all = All(doc.MainSection).ToList();
@@ -42,36 +35,9 @@ namespace Example
                 $"table {table.Rows.Count} rows, picture {picture.Width}x{picture.Height} pt, bookmark {all.OfType<RtfBookmarkStart>().Single().Name}, " +
                 $"hyperlink {all.OfType<RtfHyperlink>().Single().Target}, field {all.OfType<RtfPageField>().Single().UniqueName}");
 
-            // 2. Round trip: a document built in code, saved, loaded and saved again.
-            var built = new C1WordDocument();
-            Font arial = new Font("Arial", 14, FontStyle.Bold), times = new Font("Times New Roman", 11);
-            var title = new RtfParagraph();
-            title.Add(new RtfString("Title", arial) { ForeColor = Color.Blue });
-            title.Add(new RtfString(" and text", times) { ForeColor = Color.DarkRed });
-            built.MainSection.Add(title);
-            var grid = new RtfTable(2, 2);
-            for (int r = 0; r < 2; r++)
-                for (int c = 0; c < 2; c++)
-                {
-                    var cell = new RtfParagraph();
-                    cell.Add(new RtfString($"R{r}C{c}", times));
-                    grid.Rows[r].Cells[c].Content.Add(cell);
-                }
-            built.MainSection.Add(grid);
-            var pict = new RtfParagraph();
-            pict.Add(new RtfPicture(Image.FromStream(new MemoryStream(png.ToArray()))));
-            built.MainSection.Add(pict);
-            built.NewPage();
-            var header = new RtfParagraph();
-            header.Add(new RtfString("Header", times));
-            built.MainSection.Header.Add(header);
-            var section = new RtfSection(built.MainSection);
-            built.MainSection.Add(section);
-            var last = new RtfParagraph();
-            last.Add(new RtfString("Second section", arial));
-            section.Add(last);
+            // 2. Round trip: the document of the RTF-save job saved, loaded and saved again.
             string first = Path.Combine(outDir, "roundtrip-1.rtf"), second = Path.Combine(outDir, "roundtrip-2.rtf");
-            built.Save(first);
+            BuildWordDocument().Save(first);
             var loaded = new C1WordDocument();
             loaded.Load(first);
             loaded.Save(second);

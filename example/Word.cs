@@ -6,9 +6,7 @@ using C1.Word;
 using C1.Word.Canvas;
 using C1.Word.Objects;
 using GrapeCity.Documents.Common;
-using GrapeCity.Documents.Imaging;
 using Font = C1.Util.Font;
-using Image = GrapeCity.Documents.Drawing.Image;
 
 namespace Example
 {
@@ -17,26 +15,26 @@ namespace Example
         // Word documents built in code (C1.Word.C1WordDocument), saved as RTF and as text.
         private static void Word(string outDir)
         {
-            C1WordDocument doc = BuildWordDocument(out int pagesAdded);
+            C1WordDocument doc = BuildWordDocument();
             string rtf = Path.Combine(outDir, "document.rtf");
             doc.Save(rtf);
-            Console.WriteLine($"word: wrote {rtf}, {new FileInfo(rtf).Length} bytes ({pagesAdded} pages added)");
+            Console.WriteLine($"word: wrote {rtf}, {new FileInfo(rtf).Length} bytes: runs, a table, a picture, a canvas, a bookmark and the document info");
             string text = Path.Combine(outDir, "document.txt");
             doc.Save(text);
             Console.WriteLine($"word: wrote {text}: {File.ReadAllText(text).Replace(Environment.NewLine, " | ").Trim()}");
-            doc.PaperKind = PaperKind.Letter;
-            doc.Landscape = true;
-            Console.WriteLine($"word: Letter landscape page {doc.PageSize.Width}x{doc.PageSize.Height} (1/96 inch)");
+            var setup = new C1WordDocument { PaperKind = PaperKind.Letter, Landscape = true };
+            int pages = 0;
+            setup.PageAdded += (s, e) => pages++;
+            setup.NewPage();
+            Console.WriteLine($"word: Letter landscape page {setup.PageSize.Width}x{setup.PageSize.Height} (1/96 inch), {pages} page added by NewPage");
         }
 
-        // The document of the RTF-save job: runs in two fonts and colours, alignment and indents, a bookmark,
-        // a header and a footer, a page break, a table with a merged cell, a picture, a canvas of shapes,
-        // a second section and the document information.
-        internal static C1WordDocument BuildWordDocument(out int pagesAdded)
+        // The document of the RTF-save job: runs in two fonts and colours with bold, italic and underline,
+        // alignment and indents, a bookmark, a header and a footer, a page break, a table with a merged cell,
+        // a picture, a canvas of shapes, a second section and the document information.
+        private static C1WordDocument BuildWordDocument(bool vml = false)
         {
-            var doc = new C1WordDocument();
-            int pages = 0;
-            doc.PageAdded += (s, e) => pages++;
+            var doc = new C1WordDocument { ShapesWord2007Compatible = vml };
             doc.Info.Title = "Example document";
             doc.Info.Author = "Example author";
             doc.Info.Subject = "Jobs";
@@ -63,7 +61,7 @@ namespace Example
             body.Add(table);
 
             var picture = new RtfParagraph(body);
-            picture.Add(new RtfPicture(MakePicture()));
+            picture.Add(new RtfPicture(MakeImage()));
             body.Add(picture);
 
             var canvas = new RtfDrawingCanvas(body) { Rectangle = new RectangleF(0, 0, 300, 150) };
@@ -76,7 +74,6 @@ namespace Example
             var second = new RtfSection(body);
             body.Add(second);
             second.Add(Para(second, "The second section."));
-            pagesAdded = pages;
             return doc;
         }
 
@@ -85,15 +82,6 @@ namespace Example
             var p = new RtfParagraph(owner);
             p.Add(new RtfString(text));
             return p;
-        }
-
-        // A small PNG picture made in code.
-        internal static Image MakePicture()
-        {
-            var bitmap = new GcBitmap(32, 16);
-            using (var g = new GrapeCity.Documents.Drawing.GcGraphics(bitmap))
-                g.FillRectangle(new RectangleF(0, 0, 16, 16), Color.SeaGreen);
-            return bitmap.ToImage();
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Example
             Console.WriteLine($"word shapes: wrote {file}, the same 8 shapes on the page's canvas in word/document.xml, {new FileInfo(file).Length} bytes");
 
             doc = new C1WordDocument();
-            Image image = MakeImage(false);
+            Image image = MakeImage();
             doc.DrawImage(image, new RectangleF(72, 72, 300, 100), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
             doc.DrawImage(image, new RectangleF(72, 200, 300, 100), ContentAlignment.BottomRight, ImageSizeMode.Clip);
             doc.DrawImage(image, new RectangleF(72, 320, 300, 100));

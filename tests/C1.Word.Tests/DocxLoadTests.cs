@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using C1.Word.Objects;
-using GrapeCity.Documents.Imaging;
 using Xunit;
 
 namespace C1.Word.Tests
@@ -26,9 +25,6 @@ namespace C1.Word.Tests
         // a hyperlink, a header and the core properties.
         internal static byte[] HandMadeDocx(bool withDocument = true)
         {
-            var png = new MemoryStream();
-            var bitmap = new GcBitmap(40, 20);
-            bitmap.SaveAsPng(png);
             string item = "<w:numPr><w:ilvl w:val=\"0\"/><w:numId w:val=\"1\"/></w:numPr>";
             string cells(string a, string b) => $"<w:tr><w:tc>{Para(Run(a))}</w:tc><w:tc>{Para(Run(b))}</w:tc></w:tr>";
             string picture = "<w:r><w:drawing><wp:inline xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\">" +
@@ -77,7 +73,7 @@ namespace C1.Word.Tests
                     using (var s = zip.CreateEntry(name).Open())
                         s.Write(Encoding.UTF8.GetBytes(xml));
                 using (var s = zip.CreateEntry("word/media/image1.png").Open())
-                    s.Write(png.ToArray());
+                    s.Write(WordTests.Picture(40, 20).Data);
             }
             return ms.ToArray();
         }
@@ -126,16 +122,13 @@ namespace C1.Word.Tests
         private static string[] Kept(C1WordDocument doc)
         {
             XNamespace w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
-            var ms = new MemoryStream();
-            doc.Save(ms, FileFormat.OpenXml);
-            var zip = new ZipArchive(new MemoryStream(ms.ToArray()));
-            XElement Part(string name) => XDocument.Load(zip.GetEntry(name).Open()).Root;
-            XElement body = Part("word/document.xml");
+            var parts = DocxSaveTests.ReadPackage(doc, out var media);
+            XElement body = parts["word/document.xml"].Root;
             return body.Descendants(w + "p").Where(p => p.Descendants(w + "t").Concat(p.Descendants(w + "br")).Any())
                 .Select(p => p.Element(w + "pPr")?.Element(w + "jc") + string.Concat(p.Elements(w + "r").Where(r => r.Element(w + "t") != null).Select(r => r.Element(w + "rPr") + r.Value)))
                 .Concat(body.Descendants(w + "tr").Select(tr => string.Join(",", tr.Elements(w + "tc").Select(tc => tc.Descendants(w + "gridSpan").SingleOrDefault()))))
-                .Concat(zip.Entries.Where(e => e.FullName.StartsWith("word/header") || e.FullName.StartsWith("word/footer")).Select(e => Part(e.FullName).Value))
-                .Concat(zip.Entries.Where(e => e.FullName.StartsWith("word/media/")).Select(e => Convert.ToBase64String(new BinaryReader(e.Open()).ReadBytes((int)e.Length))))
+                .Concat(parts.Where(p => p.Key.StartsWith("word/header") || p.Key.StartsWith("word/footer")).Select(p => p.Value.Root.Value))
+                .Concat(media.Values.Select(Convert.ToBase64String))
                 .Concat(body.Descendants().Where(e => e.Name.LocalName == "imagedata" || e.Name.LocalName == "extent" || e.Name.LocalName == "spPr").Select(e => e.Name.LocalName == "imagedata" ? (string)e.Parent.Attribute("style") : e.ToString()))
                 .ToArray();
         }
@@ -144,11 +137,11 @@ namespace C1.Word.Tests
         public void SavedDocxLoadsAndSavesAgainWithItsContent()
         {
             var ms = new MemoryStream();
-            DocxSaveTests.MakeDocument(false).Save(ms, FileFormat.OpenXml);
+            WordTests.Document().Save(ms, FileFormat.OpenXml);
             var doc = new C1WordDocument();
             doc.Load(new MemoryStream(ms.ToArray()), FileFormat.OpenXml);
-            string[] saved = Kept(DocxSaveTests.MakeDocument(false));
-            Assert.Equal(3, saved.Count(s => s.Contains("prstGeom")));
+            string[] saved = Kept(WordTests.Document());
+            Assert.Equal(4, saved.Count(s => s.Contains("prstGeom")));
             Assert.Equal(saved, Kept(doc));
         }
 

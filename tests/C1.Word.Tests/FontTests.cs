@@ -7,7 +7,7 @@ namespace C1.Word.Tests
     public class FontTests
     {
         [Fact]
-        public void OpensFontByFamilyAndStyleWithMetrics()
+        public void OpensFontByFamilyAndStyleWithMetricsOrFallsBack()
         {
             FontSubSet bold = FontSubSet.GetFontSubSet(new FontKey("DejaVu Sans", true, false));
             FontSubSet regular = FontSubSet.GetFontSubSet(new FontKey("DejaVu Sans", false, false));
@@ -21,11 +21,7 @@ namespace C1.Word.Tests
             Assert.Equal(10, bold.Panose.Length);
             Assert.True(bold.GetMetrics('W', false).Width > bold.GetMetrics('i', false).Width);
             Assert.True(bold.GetMetrics('a', false).Width > regular.GetMetrics('i', false).Width);
-        }
-
-        [Fact]
-        public void FamilyThatIsNotInstalledFallsBackButFontKeepsItsName()
-        {
+            // A family that isn't installed falls back to an installed one; the font keeps its name.
             Font font = new Font("Arial", 12, FontStyle.Italic);
             Assert.NotNull(font.b());
             Assert.Equal("Arial", font.Name);
@@ -36,7 +32,7 @@ namespace C1.Word.Tests
         }
 
         [Fact]
-        public void MeasureTextGrowsWithTextAndLines()
+        public void MeasureTextGrowsWithTextAndLinesAndKerningNarrowsAPair()
         {
             FontSubSet fs = FontSubSet.GetFontSubSet(new FontKey("DejaVu Serif", false, false));
             fs.MeasureText("abc", false, out int w1, out int h1);
@@ -49,12 +45,8 @@ namespace C1.Word.Tests
             fs.MeasureText("\t", false, out int tab, out _);
             fs.MeasureText(" ", false, out int space, out _);
             Assert.Equal(8 * space, tab);
-        }
-
-        [Fact]
-        public void KernedPairShapesNarrowerThanItsLettersApart()
-        {
-            FontSubSet fs = FontSubSet.GetFontSubSet(new FontKey("DejaVu Sans", false, false));
+            // A kerned pair shapes narrower than its letters apart.
+            fs = FontSubSet.GetFontSubSet(new FontKey("DejaVu Sans", false, false));
             fs.MeasureText("A", false, out int a, out _);
             fs.MeasureText("V", false, out int v, out _);
             fs.Shaping("AV", false, false, new TextFormat(new Font("DejaVu Sans", 10)));

@@ -2,11 +2,9 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Text;
 using C1.Pdf;
 using C1.Util;
 using GrapeCity.Documents.Drawing;
-using GrapeCity.Documents.Imaging;
 using UglyToad.PdfPig;
 using Xunit;
 using Font = C1.Util.Font;
@@ -23,19 +21,15 @@ namespace C1.Word.Tests
         // Markup with headings, inline styles, a style sheet, lists, a table, a rule and two pictures (a file and a data: URI).
         private static string Markup()
         {
-            var bitmap = new GcBitmap(40, 30);
-            using (var g = new GcGraphics(bitmap))
-                g.FillRectangle(new RectangleF(5, 5, 30, 20), Color.SteelBlue);
-            var png = new MemoryStream();
-            bitmap.SaveAsPng(png);
+            byte[] png = WordTests.Picture(40, 30).Data;
             string file = Path.Combine(Path.GetTempPath(), "htmltests-picture.png");
-            File.WriteAllBytes(file, png.ToArray());
+            File.WriteAllBytes(file, png);
             return "<style>.note { color: red; font-style: italic }</style>" +
                 "<h1>Heading One</h1><p>Plain <b>bold</b> and <i>italic</i> and <font color=green>green</font> words.</p>" +
                 "<h2>Heading Two</h2><p class=note>Styled by class</p>" +
                 "<ol><li>first</li><li>second</li></ol><ul><li>apple</li><li>pear</li></ul>" +
                 "<table border=1 cellpadding=6><tr><td colspan=2>spanned cell</td></tr><tr><td>left</td><td>right</td></tr></table>" +
-                "<hr><p>File <img src=\"" + file + "\"> and data <img src=\"data:image/png;base64," + Convert.ToBase64String(png.ToArray()) + "\"> pictures</p>";
+                "<hr><p>File <img src=\"" + file + "\"> and data <img src=\"data:image/png;base64," + Convert.ToBase64String(png) + "\"> pictures</p>";
         }
 
         [Fact]
@@ -96,13 +90,8 @@ namespace C1.Word.Tests
         {
             var word = new C1WordDocument();
             Assert.Equal(float.MaxValue, word.DrawStringHtml(Markup(), Sans, Color.Black, new RectangleF(word.ClientRectangle.Location, new SizeF(400, 650)), 0));
-            var rtf = new MemoryStream();
-            word.Save(rtf, FileFormat.Rtf);
-            var loaded = new C1WordDocument();
-            loaded.Load(new MemoryStream(rtf.ToArray()), FileFormat.Rtf);
-            var text = new MemoryStream();
-            loaded.Save(text, FileFormat.Text);
-            Assert.Equal(Expected, string.Join(" ", Encoding.UTF8.GetString(text.ToArray()).Split((char[])null, StringSplitOptions.RemoveEmptyEntries)));
+            string text = WordTests.SaveAs(RtfLoadTests.Load(WordTests.SaveAs(word, ".rtf")), ".txt");
+            Assert.Equal(Expected, string.Join(" ", text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)));
         }
 
         [Fact]

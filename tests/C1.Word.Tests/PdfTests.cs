@@ -6,33 +6,20 @@ using System.Linq;
 using System.Text;
 using C1.Pdf;
 using C1.Util;
-using GrapeCity.Documents.Drawing;
-using GrapeCity.Documents.Imaging;
 using UglyToad.PdfPig;
 using Xunit;
 using Font = C1.Util.Font;
-using Image = GrapeCity.Documents.Drawing.Image;
 
 namespace C1.Word.Tests
 {
     public class PdfTests
     {
+        // Saves the document and checks the file with qpdf --check (.ci/run installs qpdf).
         internal static byte[] Save(C1PdfDocument pdf)
         {
             var ms = new MemoryStream();
             pdf.Save(ms, ".pdf");
-            return ms.ToArray();
-        }
-
-        internal static string[] PageTexts(byte[] data)
-        {
-            using (var doc = PdfDocument.Open(data))
-                return doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))).ToArray();
-        }
-
-        // qpdf --check, where qpdf is installed (.ci/run installs it).
-        internal static void AssertValid(byte[] data)
-        {
+            byte[] data = ms.ToArray();
             string file = Path.GetTempFileName();
             File.WriteAllBytes(file, data);
             var p = Process.Start(new ProcessStartInfo("qpdf", "--check " + file) { RedirectStandardOutput = true });
@@ -40,18 +27,13 @@ namespace C1.Word.Tests
             p.WaitForExit();
             File.Delete(file);
             Assert.True(p.ExitCode == 0, output);
+            return data;
         }
 
-        private static Image MakeImage(bool jpeg)
+        internal static string[] PageTexts(byte[] data)
         {
-            var bitmap = new GcBitmap(40, 20);
-            using (var g = new GcGraphics(bitmap))
-                g.FillRectangle(new RectangleF(0, 0, 20, 20), Color.Red);
-            if (!jpeg)
-                return bitmap.ToImage();
-            var ms = new MemoryStream();
-            bitmap.SaveAsJpeg(ms, null, 90);
-            return Image.FromBytes(ms.ToArray(), 0);
+            using (var doc = PdfDocument.Open(data))
+                return doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))).ToArray();
         }
 
         [Fact]
@@ -70,7 +52,6 @@ namespace C1.Word.Tests
             pdf.FillPie(Color.Orange, new RectangleF(350, 100, 100, 100), 0, 90);
             byte[] data = Save(pdf);
 
-            AssertValid(data);
             string[] pages = PageTexts(data);
             Assert.Equal(2, pages.Length);
             Assert.Equal("Wrapped text that runs over several lines of the box Centred", pages[0]);
@@ -101,22 +82,21 @@ namespace C1.Word.Tests
         public void ImagesAreAlignedAndScaled()
         {
             var pdf = new C1PdfDocument();
-            pdf.DrawImage(MakeImage(false), new RectangleF(100, 100, 200, 200), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
-            pdf.DrawImage(MakeImage(true), new RectangleF(100, 400, 200, 100), ContentAlignment.BottomRight, ImageSizeMode.Clip);
+            pdf.DrawImage(WordTests.Picture(40, 20), new RectangleF(100, 100, 200, 200), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
+            pdf.DrawImage(WordTests.Picture(40, 20, true), new RectangleF(100, 400, 200, 100), ContentAlignment.BottomRight, ImageSizeMode.Clip);
             byte[] data = Save(pdf);
-            AssertValid(data);
             using (var doc = PdfDocument.Open(data))
             {
                 var page = doc.GetPage(1);
-                var images = page.GetImages().OrderBy(i => -i.Bounds.Top).ToArray();
+                var images = page.GetImages().OrderBy(i => -i.BoundingBox.Top).ToArray();
                 Assert.Equal(2, images.Length);
                 // Scaled 40x20 into 200x200: 200x100, centred vertically (user y 150..250).
-                Assert.Equal(200, images[0].Bounds.Width, 1);
-                Assert.Equal(100, images[0].Bounds.Height, 1);
-                Assert.Equal(page.Height - 150, images[0].Bounds.Top, 1);
+                Assert.Equal(200, images[0].BoundingBox.Width, 1);
+                Assert.Equal(100, images[0].BoundingBox.Height, 1);
+                Assert.Equal(page.Height - 150, images[0].BoundingBox.Top, 1);
                 // Natural size (40x20 pixels at 96 dpi is 30x15 points) at the bottom right.
-                Assert.Equal(300, images[1].Bounds.Right, 1);
-                Assert.Equal(page.Height - 500, images[1].Bounds.Bottom, 1);
+                Assert.Equal(300, images[1].BoundingBox.Right, 1);
+                Assert.Equal(page.Height - 500, images[1].BoundingBox.Bottom, 1);
                 Assert.Contains("/SMask", Encoding.ASCII.GetString(data));
                 Assert.Contains("/DCTDecode", Encoding.ASCII.GetString(data));
             }
@@ -143,30 +123,23 @@ namespace C1.Word.Tests
         }
 
         [Fact]
-        public void SvgShapesAreDrawnInTheirColours()
-        {
-            var pdf = new C1PdfDocument();
-            pdf.Compression = CompressionLevel.NoCompression;
-            pdf.DrawSvg("<svg viewBox='0 0 100 100'><rect x='0' y='0' width='50' height='50' fill='blue'/>" +
-                "<circle cx='75' cy='75' r='20' fill='#ff0000' stroke='black'/><path d='M0 100 L50 60 Q70 90 100 100 Z' fill='lime'/></svg>",
-                new RectangleF(100, 100, 200, 200));
-            string s = Encoding.ASCII.GetString(Save(pdf));
-            Assert.Contains("0 0 1 rg", s);
-            Assert.Contains("1 0 0 rg", s);
-            Assert.Contains("0 1 0 rg", s);
-            // The 50x50 rect of the 100x100 view box fills the top-left quarter of the 200pt square.
-            Assert.Contains("100 692 m\n200 692 l\n200 592 l", s.Replace("\r\n", "\n"));
-        }
-
-        [Fact]
-        public void RtfRunsAreDrawnInTheirFontsAndColours()
+        public void SvgShapesAndRtfRunsAreDrawnInTheirColoursAndFonts()
         {
             const string rtf = @"{\rtf1{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0 plain {\b bold} {\cf1 red}\par second}";
             var pdf = new C1PdfDocument();
             pdf.Compression = CompressionLevel.NoCompression;
             var font = new Font("Arial", 12);
-            pdf.DrawStringRtf(rtf, font, Color.Black, new RectangleF(72, 72, 300, 200));
+            pdf.DrawSvg("<svg viewBox='0 0 100 100'><rect x='0' y='0' width='50' height='50' fill='blue'/>" +
+                "<circle cx='75' cy='75' r='20' fill='#ffff00' stroke='black'/><path d='M0 100 L50 60 Q70 90 100 100 Z' fill='lime'/></svg>",
+                new RectangleF(100, 100, 200, 200));
+            pdf.DrawStringRtf(rtf, font, Color.Black, new RectangleF(72, 400, 300, 200));
             byte[] data = Save(pdf);
+            string s = Encoding.ASCII.GetString(data);
+            Assert.Contains("0 0 1 rg", s);
+            Assert.Contains("1 1 0 rg", s);
+            Assert.Contains("0 1 0 rg", s);
+            // The 50x50 rect of the 100x100 view box fills the top-left quarter of the 200pt square.
+            Assert.Contains("100 692 m\n200 692 l\n200 592 l", s.Replace("\r\n", "\n"));
             using (var doc = PdfDocument.Open(data))
             {
                 var letters = doc.GetPage(1).Letters.ToList();
@@ -176,9 +149,8 @@ namespace C1.Word.Tests
                 Assert.DoesNotContain("Bold", letters[0].FontName);
                 Assert.Equal((1.0, 0.0, 0.0), letters[text.IndexOf("red")].Color.ToRGBValues());
                 Assert.Equal((0.0, 0.0, 0.0), letters[text.IndexOf("second")].Color.ToRGBValues());
-                Assert.True(letters[text.IndexOf("second")].GlyphRectangle.Bottom < letters[0].GlyphRectangle.Bottom);
+                Assert.True(letters[text.IndexOf("second")].BoundingBox.Bottom < letters[0].BoundingBox.Bottom);
             }
-            Assert.Contains("1 0 0 rg", Encoding.ASCII.GetString(data));
             Assert.True(pdf.MeasureStringRtf(rtf.Replace("second", @"second\par third"), font).Height > pdf.MeasureStringRtf(rtf, font).Height);
         }
 

@@ -7,24 +7,15 @@ using System.Linq;
 using System.Text;
 using C1.Word;
 using C1.Word.Objects;
-using GrapeCity.Documents.Imaging;
 using Xunit;
 using Font = C1.Util.Font;
 using FontStyle = C1.Util.FontStyle;
-using Image = GrapeCity.Documents.Drawing.Image;
 
 namespace C1.Word.Tests
 {
 	public class RtfLoadTests
 	{
-		private static byte[] Png(int width, int height)
-		{
-			MemoryStream png = new MemoryStream();
-			new GcBitmap(width, height).SaveAsPng(png);
-			return png.ToArray();
-		}
-
-		private static C1WordDocument Load(string rtf)
+		internal static C1WordDocument Load(string rtf)
 		{
 			C1WordDocument doc = new C1WordDocument();
 			doc.Load(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), FileFormat.Rtf);
@@ -50,21 +41,13 @@ namespace C1.Word.Tests
 			return string.Concat(All(content).OfType<RtfString>().Select(s => s.Text));
 		}
 
-		private static string SaveText(C1WordDocument doc)
-		{
-			MemoryStream text = new MemoryStream();
-			doc.Save(text, FileFormat.Text);
-			return Encoding.UTF8.GetString(text.ToArray());
-		}
-
 		// The tables (cell texts), pictures (size and pixels), sections and header/footer texts of a document.
 		private static string Describe(C1WordDocument doc)
 		{
 			IEnumerable<string> items = All(doc.MainSection).Select(o =>
 				o is RtfTable t ? "table " + string.Join("|", t.Rows.Cast<RtfRow>().Select(r => string.Join(",", r.Cells.Cast<RtfCell>().Select(c => Text(c.Content))))) :
 				o is RtfPicture p ? $"picture {p.Width:0.#}x{p.Height:0.#} {p.Image.Width}x{p.Image.Height}" :
-				o is RtfSection ? "section" : o is RtfPageBreak ? "page" : o is RtfHyperlink h ? "link " + h.Target + " " + h.ValueText :
-				o is RtfPageField ? "PAGE" : null).Where(s => s != null);
+				o is RtfSection ? "section" : o is RtfPageBreak ? "page" : o is RtfHyperlink h ? "link " + h.Target + " " + h.ValueText : null).Where(s => s != null);
 			return string.Join("; ", items) + "; header " + Text(doc.MainSection.Header) + "; footer " + Text(doc.MainSection.Footer);
 		}
 
@@ -80,7 +63,7 @@ namespace C1.Word.Tests
 \pard\plain Page {\field{\*\fldinst PAGE}{\fldrslt 1}}\par
 \trowd\cellx2000\cellx4000\pard\intbl A1\cell B1\cell\row
 \trowd\cellx2000\cellx4000\pard\intbl A2\cell B2\cell\row
-\pard{\pict\pngblip\picwgoal240\pichgoal120 " + Convert.ToHexString(Png(16, 8)) + @"}\par}");
+\pard{\pict\pngblip\picwgoal240\pichgoal120 " + Convert.ToHexString(WordTests.Picture(16, 8).Data) + @"}\par}");
 			List<object> all = All(doc.MainSection).ToList();
 
 			Assert.Equal(new[] { "Plain bold and italic text.", "Arial café € red.", "Marked", "Example", "Page ", "" },
@@ -103,56 +86,19 @@ namespace C1.Word.Tests
 		[Fact]
 		public void RoundTripKeepsTextTablesAndPictures()
 		{
-			C1WordDocument doc = new C1WordDocument();
-			Font arial = new Font("Arial", 14, FontStyle.Bold), times = new Font("Times New Roman", 11);
-			RtfParagraph title = new RtfParagraph();
-			title.Add(new RtfString("Title", arial) { ForeColor = Color.Blue });
-			title.Add(new RtfString(" and café text", times) { ForeColor = Color.DarkRed });
-			RtfHyperlink link = new RtfHyperlink(title) { Target = "https://example.com/" };
-			link.Add(new RtfString("a link", times));
-			title.Add(link);
-			doc.MainSection.Add(title);
-			RtfTable table = new RtfTable(2, 2);
-			for (int r = 0; r < 2; r++)
-				for (int c = 0; c < 2; c++)
-				{
-					RtfParagraph cell = new RtfParagraph();
-					cell.Add(new RtfString($"R{r}C{c}", times));
-					table.Rows[r].Cells[c].Content.Add(cell);
-				}
-			doc.MainSection.Add(table);
-			RtfParagraph picture = new RtfParagraph();
-			picture.Add(new RtfPicture(Image.FromStream(new MemoryStream(Png(20, 10)))));
-			doc.MainSection.Add(picture);
-			doc.NewPage();
-			RtfParagraph second = new RtfParagraph();
-			second.Add(new RtfString("Second page", times));
-			doc.MainSection.Add(second);
-			RtfParagraph header = new RtfParagraph(), footer = new RtfParagraph();
-			header.Add(new RtfString("Header", times));
-			footer.Add(new RtfString("Page ", times));
-			footer.Add(new RtfPageField(footer));
-			doc.MainSection.Header.Add(header);
-			doc.MainSection.Footer.Add(footer);
-			RtfSection section = new RtfSection(doc.MainSection);
-			doc.MainSection.Add(section);
-			RtfParagraph last = new RtfParagraph();
-			last.Add(new RtfString("Second section", arial));
-			section.Add(last);
+			C1WordDocument doc = WordTests.Document();
+			RtfParagraph first = (RtfParagraph)doc.MainSection.Content[0];
+			RtfHyperlink link = new RtfHyperlink(first) { Target = "https://example.com/" };
+			link.Add(new RtfString("a café link"));
+			first.Add(link);
+			C1WordDocument loaded = Load(WordTests.SaveAs(doc, ".rtf"));
+			C1WordDocument reloaded = Load(WordTests.SaveAs(loaded, ".rtf"));
 
-			MemoryStream first = new MemoryStream();
-			doc.Save(first, FileFormat.Rtf);
-			C1WordDocument loaded = Load(Encoding.ASCII.GetString(first.ToArray()));
-			MemoryStream again = new MemoryStream();
-			loaded.Save(again, FileFormat.Rtf);
-			C1WordDocument reloaded = Load(Encoding.ASCII.GetString(again.ToArray()));
-
-			Assert.Equal("table R0C0,R0C1|R1C0,R1C1; picture 15x7.5 20x10; page; section; header Header; footer Page ",
-				Describe(doc).Replace("link https://example.com/ a link; ", "").Replace("PAGE; ", ""));
-			Assert.Equal(Describe(doc), Describe(loaded));
-			Assert.Equal(Describe(doc), Describe(reloaded));
-			Assert.Equal(SaveText(doc), SaveText(loaded));
-			Assert.Equal(SaveText(doc), SaveText(reloaded));
+			// The merged-away cell's text is not written.
+			Assert.Equal("link https://example.com/ a café link; page; table c00,,c02|c10,c11,c12; picture 24x12 32x16; section; header Head; footer Foot", Describe(loaded));
+			Assert.Equal(Describe(loaded), Describe(reloaded));
+			Assert.Equal(WordTests.SaveAs(doc, ".txt"), WordTests.SaveAs(loaded, ".txt"));
+			Assert.Equal(WordTests.SaveAs(doc, ".txt"), WordTests.SaveAs(reloaded, ".txt"));
 		}
 
 		[Fact]
@@ -160,7 +106,7 @@ namespace C1.Word.Tests
 		{
 			// Spaces between and after groups; a \par under no \pard ends its paragraph.
 			C1WordDocument doc = Load(@"{\rtf1{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0 plain {\b bold} {\cf1 red} and\par second}");
-			Assert.Equal("plain bold red and" + Environment.NewLine + "second" + Environment.NewLine, SaveText(doc));
+			Assert.Equal("plain bold red and" + Environment.NewLine + "second" + Environment.NewLine, WordTests.SaveAs(doc, ".txt"));
 
 			// Runs that start or end with spaces: the writer puts its delimiter space before a run's own.
 			C1WordDocument spaced = new C1WordDocument();
@@ -169,31 +115,14 @@ namespace C1.Word.Tests
 			para.Add(new RtfString(" mid ", new Font("Arial", 10, FontStyle.Bold)));
 			para.Add(new RtfString("tail  ", new Font("Times New Roman", 12)));
 			spaced.MainSection.Add(para);
-			MemoryStream rtf = new MemoryStream();
-			spaced.Save(rtf, FileFormat.Rtf);
-			C1WordDocument loaded = Load(Encoding.ASCII.GetString(rtf.ToArray()));
+			C1WordDocument loaded = Load(WordTests.SaveAs(spaced, ".rtf"));
 			Assert.Equal(new[] { " lead", " mid ", "tail  " }, All(loaded.MainSection).OfType<RtfString>().Select(s => s.Text).Where(s => s.Length > 0));
 		}
 
 		[Fact]
-		public void NotRtfGivesIncorrectRtf()
+		public void NotRtfFailsAndUnknownWordsAndIgnorableGroupsAreSkipped()
 		{
-			string file = Path.Combine(Path.GetTempPath(), "rtfload-" + Guid.NewGuid() + ".rtf");
-			File.WriteAllText(file, "Just a line of text.");
-			try
-			{
-				Exception ex = Assert.ThrowsAny<Exception>(() => new C1WordDocument().Load(file));
-				Assert.Equal(Strings.Errors.IncorrectRtf, ex.Message);
-			}
-			finally
-			{
-				File.Delete(file);
-			}
-		}
-
-		[Fact]
-		public void SkipsUnknownWordsAndIgnorableGroups()
-		{
+			Assert.Equal(Strings.Errors.IncorrectRtf, Assert.ThrowsAny<Exception>(() => Load("Just a line of text.")).Message);
 			C1WordDocument doc = Load("{\\rtf1{\\fonttbl{\\f0 Arial;}}{\\*\\foo head}\\unknown\\pard A {\\*\\bar junk}\\bogus7 B\tC\\par}");
 			Assert.Equal("A B\tC", Text(doc.MainSection));
 		}

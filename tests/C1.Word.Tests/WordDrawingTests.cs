@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using C1.Util;
 using C1.Word.Objects;
-using GrapeCity.Documents.Imaging;
 using Xunit;
 using Font = C1.Util.Font;
 
@@ -17,17 +13,10 @@ namespace C1.Word.Tests
 {
     public class WordDrawingTests
     {
-        private static string Rtf(C1WordDocument doc)
-        {
-            var ms = new MemoryStream();
-            doc.Save(ms, ".rtf");
-            return Encoding.ASCII.GetString(ms.ToArray());
-        }
-
         // The shapes of the saved RTF, each as its property names and values (lengths in twips).
         private static List<Dictionary<string, string>> Shapes(C1WordDocument doc)
         {
-            return Rtf(doc).Split(@"{\shp{").Skip(1).Select(s => Regex.Matches(s, @"\{\\sn (\w+)\}\{\\sv ?([^{}]*)")
+            return WordTests.SaveAs(doc, ".rtf").Split(@"{\shp{").Skip(1).Select(s => Regex.Matches(s, @"\{\\sn (\w+)\}\{\\sv ?([^{}]*)")
                 .GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => g.First().Groups[2].Value)).ToList();
         }
 
@@ -39,6 +28,23 @@ namespace C1.Word.Tests
         private static string Rgb(Color c)
         {
             return ((c.B << 16) + (c.G << 8) + c.R).ToString();
+        }
+
+        // A line, a rectangle, a filled and outlined ellipse, a rounded rectangle, an arc, a pie, a polygon and a Bezier curve.
+        private static C1WordDocument Drawing()
+        {
+            var doc = new C1WordDocument();
+            var pen = new Pen(Color.Red, 2);
+            doc.DrawLine(pen, 100, 100, 200, 150);
+            doc.DrawRectangle(pen, new RectangleF(100, 200, 80, 40));
+            doc.FillEllipse(Color.Yellow, new RectangleF(200, 200, 80, 40));
+            doc.DrawEllipse(new Pen(Color.Blue, 1), new RectangleF(200, 200, 80, 40));
+            doc.DrawRectangle(pen, new RectangleF(300, 200, 80, 40), new SizeF(20, 20));
+            doc.DrawArc(pen, new RectangleF(100, 300, 80, 80), 0, 90);
+            doc.FillPie(Color.Green, new RectangleF(200, 300, 80, 80), 0, 90);
+            doc.DrawPolygon(pen, new[] { new PointF(300, 300), new PointF(380, 300), new PointF(340, 380) });
+            doc.DrawBeziers(pen, new[] { new PointF(100, 400), new PointF(120, 450), new PointF(160, 350), new PointF(180, 400) });
+            return doc;
         }
 
         [Fact]
@@ -72,18 +78,8 @@ namespace C1.Word.Tests
         [Fact]
         public void ShapesAreSavedAsRtfOnePerCall()
         {
-            var doc = new C1WordDocument();
-            var pen = new Pen(Color.Red, 2);
-            doc.DrawLine(pen, 100, 100, 200, 150);
-            doc.DrawRectangle(pen, new RectangleF(100, 200, 80, 40));
-            doc.FillEllipse(Color.Yellow, new RectangleF(200, 200, 80, 40));
-            doc.DrawEllipse(new Pen(Color.Blue, 1), new RectangleF(200, 200, 80, 40));
-            doc.DrawRectangle(pen, new RectangleF(300, 200, 80, 40), new SizeF(20, 20));
-            doc.DrawArc(pen, new RectangleF(100, 300, 80, 80), 0, 90);
-            doc.FillPie(Color.Green, new RectangleF(200, 300, 80, 80), 0, 90);
-            doc.DrawPolygon(pen, new[] { new PointF(300, 300), new PointF(380, 300), new PointF(340, 380) });
-            doc.DrawBeziers(pen, new[] { new PointF(100, 400), new PointF(120, 450), new PointF(160, 350), new PointF(180, 400) });
-            var e = Assert.Throws<ArgumentException>(() => doc.DrawBeziers(pen, new PointF[5]));
+            C1WordDocument doc = Drawing();
+            var e = Assert.Throws<ArgumentException>(() => doc.DrawBeziers(new Pen(Color.Red), new PointF[5]));
             Assert.Equal(Strings.Errors.BeziersRequires, e.Message);
 
             var shapes = Shapes(doc);
@@ -103,20 +99,8 @@ namespace C1.Word.Tests
         [Fact]
         public void ShapesAreSavedAsDocxWithTheirGeometry()
         {
-            var doc = new C1WordDocument();
-            var pen = new Pen(Color.Red, 2);
-            doc.DrawLine(pen, 100, 100, 200, 150);
-            doc.DrawRectangle(pen, new RectangleF(100, 200, 80, 40));
-            doc.FillEllipse(Color.Yellow, new RectangleF(200, 200, 80, 40));
-            doc.DrawRectangle(pen, new RectangleF(300, 200, 80, 40), new SizeF(20, 20));
-            doc.DrawArc(pen, new RectangleF(100, 300, 80, 80), 0, 90);
-            doc.FillPie(Color.Green, new RectangleF(200, 300, 80, 80), 0, 90);
-            doc.DrawPolygon(pen, new[] { new PointF(300, 300), new PointF(380, 300), new PointF(340, 380) });
-            doc.DrawBeziers(pen, new[] { new PointF(100, 400), new PointF(120, 450), new PointF(160, 350), new PointF(180, 400) });
-            var ms = new MemoryStream();
-            doc.Save(ms, FileFormat.OpenXml);
+            XElement body = DocxSaveTests.ReadPackage(Drawing(), out _)["word/document.xml"].Root;
             XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
-            XElement body = XDocument.Load(new ZipArchive(ms).GetEntry("word/document.xml").Open()).Root;
 
             // The page's canvas background, then one shape per call: its preset or path, its box in points.
             XElement[] shapes = body.Descendants(a + "xfrm").Skip(1).Select(x => x.Parent).ToArray();
@@ -125,7 +109,8 @@ namespace C1.Word.Tests
             Assert.Equal(new[] { "100 100 100 50", "100 200 80 40", "200 200 80 40", "300 200 80 40", "140 340 40 40", "240 340 40 40", "300 300 80 80", "100 350 80 100" },
                 shapes.Select(s => string.Join(" ", s.Element(a + "xfrm").Elements().Attributes().Select(v => (int)v / 12700))));
             Assert.Equal(("25400", "FF0000"), ((string)shapes[1].Element(a + "ln").Attribute("w"), (string)shapes[1].Element(a + "ln").Descendants(a + "srgbClr").Single().Attribute("val")));
-            Assert.Equal(("FFFF00", null), ((string)shapes[2].Element(a + "solidFill").Element(a + "srgbClr").Attribute("val"), shapes[2].Element(a + "ln")));
+            Assert.Equal(("FFFF00", "0000FF"), ((string)shapes[2].Element(a + "solidFill").Element(a + "srgbClr").Attribute("val"), (string)shapes[2].Element(a + "ln").Descendants(a + "srgbClr").Single().Attribute("val")));
+            Assert.Null(shapes[5].Element(a + "ln"));
             Assert.Equal("0,1000 400,2000 1200,0 1600,1000", string.Join(" ", shapes[7].Descendants(a + "pt").Select(p => p.Attribute("x").Value + "," + p.Attribute("y").Value)));
             // Each point of a path has guides of its own.
             Assert.All(shapes.Skip(4), s =>
@@ -139,7 +124,7 @@ namespace C1.Word.Tests
         public void ImagesArePicturesOfTheComputedSize()
         {
             var doc = new C1WordDocument();
-            var image = new GcBitmap(40, 20).ToImage(); // 30x15 points at 96 dpi
+            var image = WordTests.Picture(40, 20); // 30x15 points at 96 dpi
             doc.DrawImage(image, new RectangleF(100, 100, 300, 100), ContentAlignment.MiddleCenter, ImageSizeMode.Scale);
             doc.DrawImage(image, new RectangleF(100, 300, 300, 100), ContentAlignment.BottomRight, ImageSizeMode.Clip);
             doc.DrawImage(image, new RectangleF(100, 500, 300, 100));
@@ -152,7 +137,7 @@ namespace C1.Word.Tests
             Assert.Equal(new[] { 2000, 10000, 8000, 12000 }, Box(pictures[2]));
             // Clipped to its left half: the shape holds that half, the picture is cropped by the other.
             Assert.Equal(new[] { 2000, 13000, 5000, 15000 }, Box(pictures[3]));
-            Assert.Contains(@"\picwgoal6000\pichgoal2000\piccropl0\piccropr3000\piccropt0\piccropb0", Rtf(doc));
+            Assert.Contains(@"\picwgoal6000\pichgoal2000\piccropl0\piccropr3000\piccropt0\piccropb0", WordTests.SaveAs(doc, ".rtf"));
         }
 
         [Fact]

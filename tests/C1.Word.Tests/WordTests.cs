@@ -24,38 +24,71 @@ namespace C1.Word.Tests
             return Encoding.UTF8.GetString(ms.ToArray());
         }
 
-        internal static RtfParagraph Para(RtfObject owner, string text, Font font = null)
+        internal static RtfParagraph Para(RtfObject owner, string text)
         {
             var p = new RtfParagraph(owner);
-            p.Add(font == null ? new RtfString(text) : new RtfString(text, font));
+            p.Add(new RtfString(text));
             return p;
         }
 
-        internal static Image Png(int width, int height)
+        // A picture made in code, its left half red and the rest transparent; PNG, or JPEG.
+        internal static Image Picture(int width, int height, bool jpeg = false)
         {
             var bitmap = new GcBitmap(width, height);
             using (var g = new GrapeCity.Documents.Drawing.GcGraphics(bitmap))
                 g.FillRectangle(new RectangleF(0, 0, width / 2, height), Color.Red);
-            return bitmap.ToImage();
+            if (!jpeg)
+                return bitmap.ToImage();
+            var ms = new MemoryStream();
+            bitmap.SaveAsJpeg(ms, null, 90);
+            return Image.FromBytes(ms.ToArray(), 0);
+        }
+
+        // The document of the RTF-save job: runs in two fonts, sizes and colours with bold, italic and underline,
+        // alignment and an indent, a bookmark, a header and a footer, a page break, a table with a merged cell,
+        // a picture, a canvas of shapes, a second section and the document information.
+        internal static C1WordDocument Document(bool vml = false)
+        {
+            var doc = new C1WordDocument { ShapesWord2007Compatible = vml };
+            doc.Info.Title = "The title";
+            doc.Info.Author = "An author";
+            doc.Info.Subject = "A subject";
+            doc.Info.Keywords = new[] { "one", "two" };
+            doc.Info.CreationTime = new DateTime(2024, 5, 6, 7, 8, 0);
+            RtfSection body = doc.MainSection;
+            var p = new RtfParagraph(body) { Alignment = RtfHorizontalAlignment.Center, LeftIndent = 36 };
+            p.Add(new RtfBookmarkStart("mark"));
+            p.Add(new RtfString("Red Arial", new Font("Arial", 14, FontStyle.Bold)) { ForeColor = Color.Red });
+            p.Add(new RtfString("Blue Courier", new Font("Courier New", 10, FontStyle.Italic)) { ForeColor = Color.Blue });
+            p.Add(new RtfString("Underlined", new Font("Arial", 12), RtfUnderlineStyle.Single));
+            p.Add(new RtfBookmarkEnd("mark"));
+            body.Add(p);
+            body.Header.Add(Para(body, "Head"));
+            body.Footer.Add(Para(body, "Foot"));
+            doc.NewPage();
+            var table = new RtfTable(2, 3);
+            for (int r = 0; r < 2; r++)
+                for (int c = 0; c < 3; c++)
+                    table[r, c].Content.Add(Para(body, $"c{r}{c}"));
+            table[0, 0].SetMerged(1, 2);
+            body.Add(table);
+            body.Add(new RtfPicture(Picture(32, 16)));
+            var canvas = new RtfDrawingCanvas(body) { Rectangle = new RectangleF(0, 0, 300, 150) };
+            canvas.AddShape(new RectangleShape(200, 200, 2000, 1200));
+            canvas.AddShape(new EllipseShape(2400, 200, 4000, 1400));
+            canvas.AddShape(new LineShape(200, 1600, 4000, 2600));
+            canvas.AddShape(new TextBoxShape("Boxed", 4200, 200, 1600, 800));
+            body.Add(canvas);
+            var second = new RtfSection(body);
+            body.Add(second);
+            second.Add(Para(second, "Second"));
+            return doc;
         }
 
         [Fact]
         public void RunsKeepTheirFontSizeColourAndStyleInRtf()
         {
-            var doc = new C1WordDocument();
-            var p = new RtfParagraph(doc.MainSection) { Alignment = RtfHorizontalAlignment.Center, LeftIndent = 36 };
-            p.Add(new RtfString("Red Arial", new Font("Arial", 14, FontStyle.Bold)) { ForeColor = Color.Red });
-            p.Add(new RtfString("Blue Courier", new Font("Courier New", 10, FontStyle.Italic)) { ForeColor = Color.Blue });
-            p.Add(new RtfString("Underlined", new Font("Arial", 12), RtfUnderlineStyle.Single));
-            doc.MainSection.Add(p);
-            doc.MainSection.Header.Content.Add(Para(doc.MainSection, "Head"));
-            doc.MainSection.Footer.Content.Add(Para(doc.MainSection, "Foot"));
-            doc.NewPage();
-            var second = new RtfSection(doc.MainSection);
-            doc.MainSection.Add(second);
-            second.Add(Para(second, "Second"));
-            string rtf = SaveAs(doc, ".rtf");
-
+            string rtf = SaveAs(Document(), ".rtf");
             Assert.Matches(@"\{\\f1\\fswiss\\fcharset0(\{[^}]*\})?Arial;?\}", rtf);
             Assert.Matches(@"\{\\f2\\fmodern\\fcharset0(\{[^}]*\})?Courier New;?\}", rtf);
             Assert.Contains(@"\red255\green0\blue0;", rtf);
@@ -73,15 +106,7 @@ namespace C1.Word.Tests
         [Fact]
         public void TableWritesRowsCellEdgesAndMergedCells()
         {
-            var doc = new C1WordDocument();
-            var table = new RtfTable(2, 3);
-            for (int r = 0; r < 2; r++)
-                for (int c = 0; c < 3; c++)
-                    table[r, c].Content.Add(Para(doc.MainSection, $"c{r}{c}"));
-            table[0, 0].SetMerged(1, 2);
-            doc.MainSection.Add(table);
-            string rtf = SaveAs(doc, ".rtf");
-
+            string rtf = SaveAs(Document(), ".rtf");
             var rows = Regex.Matches(rtf, @"\\trowd(.*?)\\row").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(2, rows.Length);
             var edges = Regex.Matches(rows[1], @"\\cellx(\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
@@ -95,12 +120,7 @@ namespace C1.Word.Tests
         [Fact]
         public void PictureIsWrittenWithItsSizeAndBytesInHex()
         {
-            var doc = new C1WordDocument();
-            var p = new RtfParagraph(doc.MainSection);
-            p.Add(new RtfPicture(Png(32, 16)));
-            doc.MainSection.Add(p);
-            string rtf = SaveAs(doc, ".rtf");
-            Match pict = Regex.Match(rtf, @"\{\\pict\\picw(\d+)\\pich(\d+)[^ ]* ([0-9A-F]+)\}");
+            Match pict = Regex.Match(SaveAs(Document(), ".rtf"), @"\{\\pict\\picw(\d+)\\pich(\d+)[^ ]* ([0-9A-F]+)\}");
             Assert.True(pict.Success);
             Assert.Equal(2, int.Parse(pict.Groups[1].Value) / int.Parse(pict.Groups[2].Value));
             Assert.StartsWith("89504E470D0A1A0A", pict.Groups[3].Value);
@@ -109,15 +129,7 @@ namespace C1.Word.Tests
         [Fact]
         public void CanvasWritesOneShapeGroupPerObject()
         {
-            var doc = new C1WordDocument();
-            var canvas = new RtfDrawingCanvas(doc.MainSection) { Rectangle = new RectangleF(0, 0, 300, 150) };
-            canvas.AddShape(new RectangleShape(200, 200, 2000, 1200));
-            canvas.AddShape(new EllipseShape(2400, 200, 4000, 1400));
-            canvas.AddShape(new LineShape(200, 1600, 4000, 2600));
-            canvas.AddShape(new TextBoxShape("Boxed", 4200, 200, 1600, 800));
-            doc.MainSection.Add(canvas);
-            string rtf = SaveAs(doc, ".rtf");
-
+            string rtf = SaveAs(Document(), ".rtf");
             var shapes = Regex.Matches(rtf, @"\{\\shp\{\\\*\\shpinst\\shplid\d+\{\\sp\{\\sn relLeft\}\{\\sv (\d+)\}\}.*?shapeType\}\{\\sv (\d+)\}")
                 .Select(m => (left: int.Parse(m.Groups[1].Value), type: int.Parse(m.Groups[2].Value))).ToArray();
             Assert.Equal(new[] { (0, 75), (200, 1), (2400, 3), (200, 20), (4200, 202) }, shapes);
@@ -127,18 +139,8 @@ namespace C1.Word.Tests
         [Fact]
         public void BookmarkAndDocumentInfoAreWritten()
         {
-            var doc = new C1WordDocument();
-            doc.Info.Title = "The title";
-            doc.Info.Author = "An author";
-            doc.Info.Subject = "A subject";
-            doc.Info.Keywords = new[] { "one", "two" };
-            doc.Info.CreationTime = new DateTime(2024, 5, 6, 7, 8, 0);
-            doc.MainSection.Add(new RtfBookmarkStart("mark"));
-            doc.MainSection.Add(Para(doc.MainSection, "Marked"));
-            doc.MainSection.Add(new RtfBookmarkEnd("mark"));
-            string rtf = SaveAs(doc, ".rtf");
-
-            Assert.Matches(@"\{\\\*\\bkmkstart mark\}.*Marked.*\{\\\*\\bkmkend mark\}", rtf);
+            string rtf = SaveAs(Document(), ".rtf");
+            Assert.Matches(@"\{\\\*\\bkmkstart mark\}.*Red Arial.*\{\\\*\\bkmkend mark\}", rtf);
             Match info = Regex.Match(rtf, @"\{\\info(.*?)\}\}");
             Assert.Contains(@"{\title The title}", info.Value);
             Assert.Contains(@"{\author An author}", info.Value);
@@ -150,15 +152,8 @@ namespace C1.Word.Tests
         [Fact]
         public void TextSaveHasParagraphsAndTabSeparatedCells()
         {
-            var doc = new C1WordDocument();
-            doc.MainSection.Add(Para(doc.MainSection, "First"));
-            var table = new RtfTable(1, 2);
-            table[0, 0].Content.Add(Para(doc.MainSection, "a"));
-            table[0, 1].Content.Add(Para(doc.MainSection, "b"));
-            doc.MainSection.Add(table);
-            doc.MainSection.Add(Para(doc.MainSection, "Last"));
-            string[] lines = SaveAs(doc, ".txt").Split(Environment.NewLine).Where(l => l.Length > 0).ToArray();
-            Assert.Equal(new[] { "First", "a\tb", "Last" }, lines);
+            string[] lines = SaveAs(Document(), ".txt").Split(Environment.NewLine).Where(l => l.Length > 0).ToArray();
+            Assert.Equal(new[] { "Red ArialBlue CourierUnderlined", "c00\t\tc02", "c10\tc11\tc12", "Boxed", "Second" }, lines);
         }
 
         [Fact]
