@@ -11,10 +11,6 @@ namespace C1.Zip
     /// </summary>
     public enum CompressionLevelEnum
     {
-        /// <summary>Stored without compression.</summary>
-        NoCompression = 0,
-        /// <summary>Fastest compression.</summary>
-        BestSpeed = 1,
         /// <summary>Balanced compression.</summary>
         DefaultCompression = 6,
         /// <summary>Smallest output.</summary>
@@ -39,11 +35,6 @@ namespace C1.Zip
         {
         }
 
-        /// <summary>Reads a zip archive from a stream, which stays open.</summary>
-        public C1ZipFile(Stream stream) : this(stream, false, false)
-        {
-        }
-
         /// <summary>Writes a new zip archive to a stream when <paramref name="create"/> is true, else reads one; the stream stays open.</summary>
         public C1ZipFile(Stream stream, bool create) : this(stream, create, false)
         {
@@ -65,14 +56,11 @@ namespace C1.Zip
         internal ZipArchive Archive => _archive;
 
         /// <summary>Writes the archive (when creating) and closes the file.</summary>
-        public void Close()
+        public void Dispose()
         {
             _archive.Dispose();
             _ownedStream?.Dispose();
         }
-
-        /// <summary>Same as <see cref="Close"/>.</summary>
-        public void Dispose() => Close();
     }
 
     /// <summary>
@@ -103,13 +91,7 @@ namespace C1.Zip
         /// <summary>Adds an entry holding <paramref name="data"/> from its current position to its end.</summary>
         public void Add(Stream data, string entryName)
         {
-            CompressionLevel level = _zip.CompressionLevel switch
-            {
-                CompressionLevelEnum.NoCompression => CompressionLevel.NoCompression,
-                CompressionLevelEnum.BestSpeed => CompressionLevel.Fastest,
-                CompressionLevelEnum.BestCompression => CompressionLevel.SmallestSize,
-                _ => CompressionLevel.Optimal,
-            };
+            CompressionLevel level = _zip.CompressionLevel == CompressionLevelEnum.BestCompression ? CompressionLevel.SmallestSize : CompressionLevel.Optimal;
             using (Stream s = _zip.Archive.CreateEntry(entryName.Replace('\\', '/'), level).Open())
                 data.CopyTo(s);
         }

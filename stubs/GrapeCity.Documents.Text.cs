@@ -19,17 +19,9 @@ namespace GrapeCity.Documents.Text
     }
 
     /// <summary>
-    /// Alignment of text along a line.
+    /// Alignment of text along a line (the library only names the type, in an alias).
     /// </summary>
     public enum AlignmentType
     {
-        /// <summary>At the start of the line.</summary>
-        Leading,
-        /// <summary>Centered.</summary>
-        Center,
-        /// <summary>At the end of the line.</summary>
-        Trailing,
-        /// <summary>Stretched to both ends.</summary>
-        Justified,
     }
 }

@@ -125,14 +125,6 @@ namespace C1.Util
         }
 
         /// <summary>
-        /// Reads the font's tables.
-        /// </summary>
-        internal void Load()
-        {
-            Init();
-        }
-
-        /// <summary>
         /// Gets a stream over a table of the font, or null when the font has no such table.
         /// </summary>
         /// <param name="name">The 4-character table tag.</param>
@@ -207,7 +199,7 @@ namespace C1.Util
             if (best.File == null)
                 return null;
             FontFileSubSet result = new FontFileSubSet(best.File, best.Index);
-            result.Load();
+            result.Init();
             return result.IsInvalid ? null : result;
         }
 

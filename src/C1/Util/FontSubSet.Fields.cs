@@ -81,8 +81,6 @@ namespace C1.Util
         private ShapingRecord[] shapingRecords;
         private List<ShapingLigature> pendingLigatures;
 
-        private static bool codePagesRegistered;
-
         /// <summary>
         /// Gets a value indicating whether the font could not be read.
         /// </summary>
@@ -368,11 +366,7 @@ namespace C1.Util
         /// </summary>
         private string cw(int macLanguageId, byte[] data)
         {
-            if (!codePagesRegistered)
-            {
-                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-                codePagesRegistered = true;
-            }
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             int codePage;
             switch (macLanguageId)
             {

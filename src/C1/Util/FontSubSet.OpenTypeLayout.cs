@@ -901,7 +901,7 @@ namespace C1.Util
 
 						// 2. Get the placement offsets.
 						int mark2Index = subtable.Mark2Coverage.IndexOf(mark1.GlyphIndex);
-						if (mark2Index >= 0 && AttachMarkToMarkAnchors(mark1, backMark, subtable.Mark2AnchorTables, subtable.Mark1ClassSet, mark2Index, mark1Index))
+						if (mark2Index >= 0 && AttachAnchors(mark1, backMark, subtable.Mark2AnchorTables, subtable.Mark1ClassSet, mark2Index, mark1Index))
 						{
 							break;
 						}
@@ -1657,9 +1657,9 @@ namespace C1.Util
 			}
 
 			int backXCoordinate = front.XPlacement + backAnchor.XCoordinate;
-			int frontXCoordinate = back.XPlacement + frontAnchor.XCoordinate;
+			int frontXCoordinate = frontAnchor.XCoordinate;
 			int backYCoordinate = front.YPlacement + backAnchor.YCoordinate;
-			int frontYCoordinate = back.YPlacement + frontAnchor.YCoordinate;
+			int frontYCoordinate = frontAnchor.YCoordinate;
 
 			if (!back.Vertical)
 			{
@@ -1683,9 +1683,8 @@ namespace C1.Util
 				back.YPlacement = (backYCoordinate - frontYCoordinate);
 			}
 
-			// The attached mark takes up no space of its own, so the glyph after it lines up as if
-			// the mark were absent.
-			back.GlyphAdvance = 0;
+			// The attached mark takes up no space of its own; its advance is zeroed once every lookup
+			// has run (GlyphInfo.Structize), as a later lookup may still adjust it.
 			back.ExtraAdvance = 0;
 			return true;
 		}

@@ -102,19 +102,5 @@ namespace C1.Util
     {
       lookupEntries[^1].Subtables.Add(subtable);
     }
-
-    /// <summary>
-    /// AttachAnchors for mark-to-mark: the mark attached to (front) comes right before the moved
-    /// mark, so only its own advance lies between them, never a ligature's.
-    /// </summary>
-    private bool AttachMarkToMarkAnchors(GlyphInfo front, GlyphInfo back, AnchorTable[][] backAnchors, MarkArray markArray, int backIndex, int frontIndex)
-    {
-      GlyphInfo ligature = back.LigatureGlyph ?? front.LigatureGlyph;
-      if (!AttachAnchors(front, back, backAnchors, markArray, backIndex, frontIndex))
-        return false;
-      if (ligature != null && !back.Vertical && !back.RightToLeft)
-        back.XPlacement += ligature.GlyphAdvance - front.GlyphAdvance;
-      return true;
-    }
   }
 }

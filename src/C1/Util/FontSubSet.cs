@@ -145,7 +145,8 @@ namespace C1.Util
               baseAnchors[baseIndex] = anchors;
               for (int classIndex = 0; classIndex < markClassCount; classIndex++)
               {
-                anchors[classIndex] = ReadAnchor(offset + reader.ReadUInt16(), reader);
+                ushort anchorOffset = reader.ReadUInt16();
+                anchors[classIndex] = anchorOffset == 0 ? null : ReadAnchor(offset + anchorOffset, reader);
               }
             }
             k(new MarkToBaseSubtable(markCoverage, baseCoverage, markClassCount, markArray, baseAnchors));
@@ -216,7 +217,8 @@ namespace C1.Util
               mark2Anchors[markIndex] = anchors;
               for (int classIndex = 0; classIndex < markClassCount; classIndex++)
               {
-                anchors[classIndex] = ReadAnchor(offset + reader.ReadUInt16(), reader);
+                ushort anchorOffset = reader.ReadUInt16();
+                anchors[classIndex] = anchorOffset == 0 ? null : ReadAnchor(offset + anchorOffset, reader);
               }
             }
             k(new MarkToMarkSubtable(mark1Coverage, mark2Coverage, markClassCount, markArray, mark2Anchors));

@@ -130,8 +130,11 @@ namespace C1.Util
             GlyphAdvance += Vertical ? value.YAdvance : value.XAdvance;
         }
 
+        // Ends shaping of the glyph: a mark takes up no space of its own.
         internal void Structize()
         {
+            if (MarkClass)
+                GlyphAdvance = 0;
         }
     }
 
