@@ -30,7 +30,7 @@ namespace Example
         }
 
         // The document of the RTF-save job: runs in two fonts and colours with bold, italic and underline,
-        // alignment and indents, a bookmark, a header and a footer, a page break, a table with a merged cell,
+        // alignment and indents, a bookmark, Cyrillic and Greek text, a header and a footer, a page break, a table with a merged cell,
         // a picture, a canvas of shapes, a second section and the document information.
         private static C1WordDocument BuildWordDocument(bool vml = false)
         {
@@ -49,6 +49,7 @@ namespace Example
             body.Add(new RtfBookmarkStart("intro"));
             body.Add(Para(body, "A bookmarked paragraph."));
             body.Add(new RtfBookmarkEnd("intro"));
+            body.Add(Para(body, "Отчёт за квартал, Ελληνικά."));
             body.Header.Content.Add(Para(body, "Header text"));
             body.Footer.Content.Add(Para(body, "Footer text"));
 

@@ -481,14 +481,9 @@ internal class RtfReader : RtfConverterBase
 			}
 			char value = (char)System.Convert.ToInt16(szDecValue.ToString(), 10);
 			sb.Append(value);
-			if (_char == ' ')
-			{ // '\uN ' and 'N' follow this
-				if (ReadChar() != '?') _reader.BaseStream.Position--;
-			}
-			else
-			{
-				if (_char != '?') _reader.BaseStream.Position--;
-			}
+			if (_char != ' ') _reader.BaseStream.Position--; // a space delimits '\uN', the fallback follows
+			int fallback;
+			if (!ReadKeywordText("?") && ReadKeywordText("\\'")) ReadNumber(2, out fallback);
 			return true;
 		}
 		return false;
@@ -536,6 +531,13 @@ internal class RtfReader : RtfConverterBase
 			C1WordDocument.Assert(keyChar >= ' ' || keyChar == '\t');
 			if (keyChar == '\\')
 			{
+				long position = _reader.BaseStream.Position;
+				if (specialValue == Category.Category0 && ReadNextChar() == 'u' && ReadBackslash(valueText))
+				{ // '\uN' and its fallback begin a text
+					specialValue = Category.Category7;
+					continue;
+				}
+				_reader.BaseStream.Position = position;
 				if (specialValue != Category.Category7 || !ReadBackslash(valueText))
 				{
 					valueKeywordTrim = false;

@@ -116,7 +116,28 @@ namespace C1.Word.Tests
 			para.Add(new RtfString("tail  ", new Font("Times New Roman", 12)));
 			spaced.MainSection.Add(para);
 			C1WordDocument loaded = Load(WordTests.SaveAs(spaced, ".rtf"));
-			Assert.Equal(new[] { " lead", " mid ", "tail  " }, All(loaded.MainSection).OfType<RtfString>().Select(s => s.Text).Where(s => s.Length > 0));
+			Assert.Equal(new[] { " lead", " mid ", "tail  " }, Runs(loaded));
+		}
+
+		[Fact]
+		public void ReadsUnicodeEscapesWithoutTheirFallbacks()
+		{
+			// A \uN after a control word's delimiter space is read; its fallback, a ? or a \'hh, is skipped.
+			Assert.Equal(new[] { "От", " xОy" }, Runs(Load(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\pard{\b \u1054 ?\u1090 ?} x\u1054 ?y\par}")));
+			Assert.Equal(new[] { "Zoë!" }, Runs(Load(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\pard Zo\u235\'eb!\par}")));
+
+			C1WordDocument doc = new C1WordDocument();
+			RtfParagraph para = new RtfParagraph();
+			para.Add(new RtfString("Отчёт за квартал", new Font("DejaVu Serif", 14, FontStyle.Bold)));
+			para.Add(new RtfString("Ελληνικά και", new Font("Arial", 10)));
+			para.Add(new RtfString(" русский", new Font("Arial", 10, FontStyle.Italic)));
+			doc.MainSection.Add(para);
+			Assert.Equal(Runs(doc), Runs(Load(WordTests.SaveAs(doc, ".rtf"))));
+		}
+
+		private static IEnumerable<string> Runs(C1WordDocument doc)
+		{
+			return All(doc.MainSection).OfType<RtfString>().Select(s => s.Text).Where(s => s.Length > 0);
 		}
 
 		[Fact]
