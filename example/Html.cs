@@ -51,11 +51,13 @@ namespace Example
             SizeF narrow = pdf.MeasureStringHtml(text, font, 100);
             Console.WriteLine($"html: measured one paragraph {one.Height:0.#}pt, thirty {all.Height:0.#}pt high at 300pt, {narrow.Height:0.#}pt at 100pt");
 
-            var word = new C1WordDocument();
+            var word = new C1WordDocument { ShapesWord2007Compatible = true };
             word.DrawStringHtml(markup, font, Color.Black, new RectangleF(word.ClientRectangle.Location, new SizeF(400, 650)), 0);
             file = Path.Combine(outDir, "html.rtf");
             word.Save(file);
-            Console.WriteLine($"html: wrote {file}, {new FileInfo(file).Length} bytes");
+            string docx = Path.Combine(outDir, "html.docx");
+            word.Save(docx);
+            Console.WriteLine($"html: wrote {file}, {new FileInfo(file).Length} bytes, and {docx} (text boxes as VML), {new FileInfo(docx).Length} bytes");
 
             pdf = new C1PdfDocument();
             pdf.DrawStringHtml("<form>Name <input type=text value=\"Ann Smith\"><input type=checkbox checked> agree" +

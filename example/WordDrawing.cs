@@ -14,16 +14,18 @@ namespace Example
         // Drawing and measuring on a Word document (C1.Word.C1WordDocument).
         private static void WordDrawing(string outDir)
         {
-            var doc = new C1WordDocument();
+            var doc = new C1WordDocument { ShapesWord2007Compatible = true };
             string text = "The quick brown fox jumps over the lazy dog. ";
             var sans = new Font("Arial", 12);
             RectangleF client = doc.ClientRectangle;
             doc.DrawString(text + text, sans, Color.Navy, new RectangleF(client.X, 72, 250, 100));
-            doc.DrawString("A second paragraph", new Font("Times New Roman", 18, FontStyle.Bold), Color.DarkRed, new PointF(client.X + 36, 200));
+            doc.DrawString("Drawn text at a point", new Font("Times New Roman", 18, FontStyle.Bold), Color.DarkRed, new PointF(client.X + 36, 200));
+            doc.DrawStringRtf(@"{\rtf1\ansi{\colortbl;\red0\green128\blue0;}Plain, {\b bold} and {\cf1 green} text.\par}", sans, Color.Black, new RectangleF(client.X, 260, 300, 60));
             string file = Path.Combine(outDir, "word-text.rtf");
             doc.Save(file);
+            doc.Save(Path.ChangeExtension(file, ".docx"));
             SizeF line = doc.MeasureString(text, sans), big = doc.MeasureString(text, new Font("Arial", 24)), wrapped = doc.MeasureString(text + text, sans, 250);
-            Console.WriteLine($"word text: wrote {file}; measured {line.Width:0.#}x{line.Height:0.#}pt, {big.Width:0.#}x{big.Height:0.#}pt at 24pt, {wrapped.Width:0.#}x{wrapped.Height:0.#}pt wrapped to 250pt");
+            Console.WriteLine($"word text: wrote {file} and word-text.docx (VML), three text boxes; measured {line.Width:0.#}x{line.Height:0.#}pt, {big.Width:0.#}x{big.Height:0.#}pt at 24pt, {wrapped.Width:0.#}x{wrapped.Height:0.#}pt wrapped to 250pt");
 
             doc = new C1WordDocument();
             var pen = new Pen(Color.Red, 2);
@@ -52,12 +54,6 @@ namespace Example
             file = Path.Combine(outDir, "word-images.rtf");
             doc.Save(file);
             Console.WriteLine($"word images: wrote {file}: a {image.Width}x{image.Height} PNG scaled and centred, at natural size bottom right, stretched");
-
-            doc = new C1WordDocument();
-            doc.DrawStringRtf(@"{\rtf1\ansi{\colortbl;\red0\green128\blue0;}Plain, {\b bold} and {\cf1 green} text.\par}", sans, Color.Black, new RectangleF(client.X, 72, 300, 100));
-            file = Path.Combine(outDir, "word-rtf.rtf");
-            doc.Save(file);
-            Console.WriteLine($"word rtf: wrote {file}, {doc.MainSection.Content.Count} paragraph(s) from an RTF fragment");
 
             doc = new C1WordDocument();
             doc.DrawSvg("<svg viewBox='0 0 100 100'><rect x='0' y='0' width='60' height='40' fill='blue'/>" +

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using C1.Util;
+using C1.Word.Canvas;
 using C1.Word.Objects;
 using Xunit;
 using Font = C1.Util.Font;
@@ -47,25 +48,57 @@ namespace C1.Word.Tests
             return doc;
         }
 
+        // The text boxes on the document's page canvas, by their text.
+        private static Dictionary<string, RtfShape> TextBoxes(C1WordDocument doc)
+        {
+            return doc.MainSection.Content.OfType<RtfDrawingCanvas>().SelectMany(c => c.Shapes.Cast<RtfShape>()).Where(s => s.DrawingShape is TextBoxShape)
+                .GroupBy(s => string.Concat(((TextBoxShape)s.DrawingShape).Content.OfType<RtfParagraph>().SelectMany(p => p.Content.OfType<RtfString>()).Select(r => r.Text)))
+                .ToDictionary(g => g.Key, g => g.Last());
+        }
+
+        private static RtfString FirstRun(RtfShape box)
+        {
+            return (RtfString)((RtfParagraph)((TextBoxShape)box.DrawingShape).Content[0]).Content[0];
+        }
+
         [Fact]
-        public void DrawStringAddsParagraphsAndMeasureStringGrowsAndWraps()
+        public void DrawStringFillsTextBoxesAtTheRectangleAndMeasureStringGrowsAndWraps()
         {
             var doc = new C1WordDocument();
             var sans = new Font("Arial", 12);
             var serif = new Font("Times New Roman", 16, FontStyle.Bold);
-            RectangleF client = doc.ClientRectangle;
-            doc.DrawString("First paragraph", sans, Color.Navy, new RectangleF(client.X + 36, 100, 200, 50));
-            doc.DrawString("Second paragraph", serif, Color.DarkRed, new PointF(client.X, 200));
+            doc.DrawString("At a point", serif, Color.DarkRed, new PointF(80, 80));
+            doc.DrawString("Centred", sans, Color.Navy, new RectangleF(100, 200, 200, 50), new StringFormat { Alignment = HorizontalAlignment.Center });
+            var rc = new RectangleF(100, 300, 300, 100);
+            doc.DrawStringRtf(@"{\rtf1 Replaced\par}", sans, Color.Navy, rc);
+            doc.DrawStringRtf(@"{\rtf1\ansi{\colortbl;\red255\green0\blue0;}Plain {\b bold} {\cf1 red}\par}", sans, Color.Navy, rc);
 
-            RtfParagraph[] pars = doc.MainSection.Content.Cast<RtfParagraph>().ToArray();
-            Assert.Equal(2, pars.Length);
-            var first = (RtfString)pars[0].Content[0];
-            var second = (RtfString)pars[1].Content[0];
-            Assert.Equal(("First paragraph", "Arial", Color.Navy.ToArgb()), (first.Text, first.Font.Name, first.ForeColor.ToArgb()));
-            Assert.Equal(("Second paragraph", 16f, true, Color.DarkRed.ToArgb()), (second.Text, second.Font.Size, second.Font.Bold, second.ForeColor.ToArgb()));
-            Assert.Equal(36, pars[0].LeftIndent, 2);
-            Assert.Equal(client.Width - 236, pars[0].RightIndent, 2);
-            Assert.Equal(0, pars[1].RightIndent);
+            // One box per rectangle: a point takes the measured size; no text margins or outline, nothing in the body.
+            Dictionary<string, RtfShape> boxes = TextBoxes(doc);
+            Assert.Equal(new[] { "At a point", "Centred", "Plain bold red" }, boxes.Keys);
+            SizeF size = doc.MeasureString("At a point", serif);
+            RectangleF at = boxes["At a point"].Bounds;
+            Assert.True(at.Location == new PointF(80, 80) && Math.Abs(at.Width - size.Width) < 0.05 && Math.Abs(at.Height - size.Height) < 0.05, $"{at} {size}");
+            Assert.Equal(new RectangleF(100, 200, 200, 50), boxes["Centred"].Bounds);
+            Assert.Equal(rc, boxes["Plain bold red"].Bounds);
+            Assert.All(boxes.Values, b => Assert.Equal((0, 0, 0, 0, false), (b.TextLeftMargin, b.TextTopMargin, b.TextRightMargin, b.TextBottomMargin, b.HasLine)));
+            Assert.DoesNotContain(doc.MainSection.Content.Cast<object>(), o => o is RtfParagraph);
+
+            RtfString point = FirstRun(boxes["At a point"]);
+            Assert.Equal((16f, true, Color.DarkRed.ToArgb()), (point.Font.Size, point.Font.Bold, point.ForeColor.ToArgb()));
+            Assert.Equal(RtfHorizontalAlignment.Center, ((RtfParagraph)((TextBoxShape)boxes["Centred"].DrawingShape).Content[0]).Alignment);
+            RtfString[] runs = ((TextBoxShape)boxes["Plain bold red"].DrawingShape).Content.OfType<RtfParagraph>().SelectMany(p => p.Content.OfType<RtfString>()).Where(r => r.Text.Trim().Length > 0).ToArray();
+            Assert.Equal(new[] { false, true, false }, runs.Select(r => r.Font.Bold));
+            Assert.Equal(new[] { Color.Navy.ToArgb(), Color.Navy.ToArgb(), Color.Red.ToArgb() }, runs.Select(r => r.ForeColor.ToArgb()));
+            Assert.Equal(("Arial", 12f), (runs[0].Font.Name, runs[0].Font.Size));
+
+            // Markup: the words of one line lie in boxes side by side with one top, a word's box holding its space.
+            var word = new C1WordDocument();
+            word.DrawStringHtml("<p>Stock <b>low</b> in Porto</p>", sans, Color.Black, new RectangleF(72, 72, 400, 200), 0);
+            Dictionary<string, RtfShape> words = TextBoxes(word);
+            Assert.Equal(words["Stock "].Bounds.Top, words["low"].Bounds.Top);
+            Assert.True(words["low"].Bounds.Left >= words["Stock "].Bounds.Right - 0.05f);
+            Assert.True(words["Stock "].Bounds.Width > word.MeasureString("Stock", FirstRun(words["Stock "]).Font).Width + 1);
 
             SizeF one = doc.MeasureString("Hello world", sans);
             Assert.True(doc.MeasureString("Hello world, hello", sans).Width > one.Width);
@@ -73,6 +106,7 @@ namespace C1.Word.Tests
             SizeF wrapped = doc.MeasureString("Hello world hello world hello world", sans, 80);
             Assert.Equal(3 * one.Height, wrapped.Height, 2);
             Assert.True(wrapped.Width <= 80 && wrapped.Width > 40);
+            Assert.True(doc.MeasureStringRtf(@"{\rtf1 one\par two\par}", sans).Height > doc.MeasureStringRtf(@"{\rtf1 one\par}", sans).Height * 1.9);
         }
 
         [Fact]
@@ -138,24 +172,6 @@ namespace C1.Word.Tests
             // Clipped to its left half: the shape holds that half, the picture is cropped by the other.
             Assert.Equal(new[] { 2000, 13000, 5000, 15000 }, Box(pictures[3]));
             Assert.Contains(@"\picwgoal6000\pichgoal2000\piccropl0\piccropr3000\piccropt0\piccropb0", WordTests.SaveAs(doc, ".rtf"));
-        }
-
-        [Fact]
-        public void DrawStringRtfAddsTheRunsWithTheirFormatting()
-        {
-            var doc = new C1WordDocument();
-            var font = new Font("Arial", 11);
-            doc.DrawStringRtf(@"{\rtf1\ansi{\colortbl;\red255\green0\blue0;}Plain {\b bold} {\cf1 red}\par}", font, Color.Navy,
-                new RectangleF(doc.ClientRectangle.X + 10, 100, 300, 100));
-
-            var par = Assert.IsType<RtfParagraph>(doc.MainSection.Content[0]);
-            RtfString[] runs = par.Content.OfType<RtfString>().Where(r => r.Text.Trim().Length > 0).ToArray();
-            Assert.Equal(new[] { "Plain", "bold", "red" }, runs.Select(r => r.Text.Trim()));
-            Assert.Equal(new[] { false, true, false }, runs.Select(r => r.Font.Bold));
-            Assert.Equal(new[] { Color.Navy.ToArgb(), Color.Navy.ToArgb(), Color.Red.ToArgb() }, runs.Select(r => r.ForeColor.ToArgb()));
-            Assert.Equal(("Arial", 11f), (runs[0].Font.Name, runs[0].Font.Size));
-            Assert.Equal(10, par.LeftIndent, 2);
-            Assert.True(doc.MeasureStringRtf(@"{\rtf1 one\par two\par}", font).Height > doc.MeasureStringRtf(@"{\rtf1 one\par}", font).Height * 1.9);
         }
 
         [Fact]

@@ -10,8 +10,8 @@ using Image = GrapeCity.Documents.Drawing.Image;
 
 namespace C1.Word
 {
-	// Drawing and measuring: text flows into the body as paragraphs; shapes and pictures go onto a canvas anchored to
-	// the page they are drawn on. Coordinates and sizes are in points.
+	// Drawing and measuring: text, shapes and pictures go onto a canvas anchored to the page they are drawn on, text in
+	// text boxes. Coordinates and sizes are in points.
 	public partial class C1WordDocument
 	{
 		private static readonly RtfHorizontalAlignment[] s_alignments =
@@ -166,16 +166,18 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Measures a text drawn in a font, wrapped to a width unless the string format has NoWrap.
+		/// Measures a text drawn in a font, wrapped to a width unless the string format has NoWrap; trailing spaces count
+		/// only with MeasureTrailingSpaces.
 		/// </summary>
 		public SizeF MeasureString(string text, Font font, float width, StringFormat sf)
 		{
 			bool wrap = sf == null || (sf.FormatFlags & StringFormatFlags.NoWrap) == 0;
-			return Measure(new List<string> { text }, new List<Font> { font }, wrap ? width : 0);
+			bool trailing = sf != null && (sf.FormatFlags & StringFormatFlags.MeasureTrailingSpaces) != 0;
+			return Measure(new List<string> { text }, new List<Font> { font }, wrap ? width : 0, trailing);
 		}
 
 		/// <summary>
-		/// Adds the text to the body as a paragraph in the font and colour, indented to the rectangle's left and right edges.
+		/// Draws the text in the font and colour in a text box at the rectangle on the current page.
 		/// </summary>
 		/// <returns>The number of characters drawn: all of them.</returns>
 		public int DrawString(string text, Font font, Color color, RectangleF rc)
@@ -184,7 +186,8 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Adds the text to the body as a paragraph in the font and colour, indented from the point to the right margin.
+		/// Draws the text in the font and colour in a text box on the current page whose left-top is the point and whose
+		/// size is the text's measured size.
 		/// </summary>
 		/// <returns>The number of characters drawn: all of them.</returns>
 		public int DrawString(string text, Font font, Color color, PointF pt)
@@ -193,8 +196,8 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Adds the text to the body as a paragraph in the font and colour, indented to the rectangle's left and right
-		/// edges (a width of 0 leaves the right margin) and aligned as the string format says.
+		/// Draws the text in the font and colour in a text box at the rectangle on the current page, aligned as the
+		/// string format says; a rectangle with no width or height takes the measured one.
 		/// </summary>
 		/// <returns>The number of characters drawn: all of them.</returns>
 		public int DrawString(string text, Font font, Color color, RectangleF rc, StringFormat sf)
@@ -203,7 +206,7 @@ namespace C1.Word
 			if (sf != null)
 				p.Alignment = s_alignments[(int)sf.Alignment];
 			p.Content.Add(new RtfString(text, font) { ForeColor = color });
-			AddIndented(p, rc);
+			TextBox(rc, MeasureString(text, font, rc.Width, sf), false).Add(p);
 			return text.Length;
 		}
 
@@ -242,30 +245,30 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Adds the paragraphs of an RTF text to the body, indented to the rectangle's left and right edges; the parts the
-		/// RTF does not format are in the font and colour.
+		/// Draws the paragraphs of an RTF text in a text box at the rectangle on the current page, in place of what the box
+		/// held; the parts the RTF does not format are in the font and colour, and a rectangle with no width or height
+		/// takes the measured one.
 		/// </summary>
-		/// <returns>The position to continue from: the text length, since all of it flows into the body.</returns>
+		/// <returns>The position to continue from: the text length, since all of it is drawn.</returns>
 		public float DrawStringRtf(string text, Font font, Color color, RectangleF rc, float offset = 0)
 		{
+			RtfInnerContent content = TextBox(rc, MeasureStringRtf(text, font, rc.Width), true);
 			foreach (RtfObject obj in ReadRtfText(text, font, color))
-			{
-				if (obj is RtfParagraph)
-					AddIndented((RtfParagraph)obj, rc);
-				else
-					CurrentSection.Add(obj);
-			}
+				content.Add(obj);
 			return text.Length;
 		}
 
-		// Adds the paragraph to the body, its indents moved to the left and right edges of the rectangle.
-		private void AddIndented(RtfParagraph p, RectangleF rc)
+		// The content of the text box at the rectangle on the current page's canvas; where the rectangle has no width or
+		// height, the measured size gives it. The box has no text margins, so its text starts at the rectangle's left-top.
+		private RtfInnerContent TextBox(RectangleF rc, SizeF measured, bool clear)
 		{
-			RectangleF client = ClientRectangle;
-			p.LeftIndent += rc.X - client.X;
-			if (rc.Width > 0)
-				p.RightIndent += client.Right - rc.Right;
-			CurrentSection.Add(p);
+			if (rc.Width <= 0)
+				rc.Width = measured.Width;
+			if (rc.Height <= 0)
+				rc.Height = measured.Height;
+			RtfShape shape = PageCanvas.GetOrCreateTextBox(rc, clear);
+			shape.TextLeftMargin = shape.TextTopMargin = shape.TextRightMargin = shape.TextBottomMargin = 0;
+			return ((TextBoxShape)shape.DrawingShape).Content;
 		}
 
 		// The body of an RTF text, read into a document of its own whose default font and colour are those given.
@@ -282,8 +285,9 @@ namespace C1.Word
 
 		// The size of runs of text, each in its font, flowing one after another: lines break at line feeds and, where
 		// the width is above 0, at the last space before a character that would pass it (or before that character when
-		// the line has no space). The size is the widest line and the sum of the line heights, each the tallest font on its line.
-		private static SizeF Measure(List<string> texts, List<Font> fonts, float width)
+		// the line has no space). The size is the widest line, its trailing spaces counted where asked, and the sum of the
+		// line heights, each the tallest font on its line.
+		private static SizeF Measure(List<string> texts, List<Font> fonts, float width, bool trailing = false)
 		{
 			string text = string.Concat(texts);
 			List<float> adv = new List<float>(), hgt = new List<float>();
@@ -313,7 +317,7 @@ namespace C1.Word
 						break;
 					x += adv[e];
 					lh = Math.Max(lh, hgt[e]);
-					ink = text[e] == ' ' ? ink : x;
+					ink = text[e] == ' ' && !trailing ? ink : x;
 				}
 				bool wrapped = e < text.Length && text[e] != '\n';
 				if (wrapped && brk > s)

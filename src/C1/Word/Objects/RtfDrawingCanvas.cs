@@ -1083,6 +1083,7 @@ namespace C1.Word.Objects
       //
       RtfShape shape = AddShapeOfType(Code.TextBox);
       shape.Bounds = rect;
+      (shape.DrawingShape as TextBoxShape).Content.Clear(); // made with an empty paragraph; the caller fills it
 
       return shape;
     }
