@@ -651,14 +651,6 @@ internal class RtfReader : RtfConverterBase
 					specialValue = Category.Category7;
 					_reader.BaseStream.Position -= 2;
 				}
-				else if (keyChar == '?' && valueKeyword.Length == 1 && valueKeyword[0] == 'u' && valueValue.Length > 0)
-				{ // '\uN ?'
-					int value = System.Convert.ToInt32(valueValue.ToString());
-					specialValue = Category.Category7;
-					valueValue.Remove(0, valueValue.Length);
-					valueKeyword.Remove(0, valueKeyword.Length);
-					valueText.Append((char)value);
-				}
 				else if (char.IsDigit(keyChar) && valueKeyword.Length > 0 &&
 					specialValue != Category.Category7)
 				{
