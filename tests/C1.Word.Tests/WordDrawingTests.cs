@@ -52,13 +52,14 @@ namespace C1.Word.Tests
         private static Dictionary<string, RtfShape> TextBoxes(C1WordDocument doc)
         {
             return doc.MainSection.Content.OfType<RtfDrawingCanvas>().SelectMany(c => c.Shapes.Cast<RtfShape>()).Where(s => s.DrawingShape is TextBoxShape)
-                .GroupBy(s => string.Concat(((TextBoxShape)s.DrawingShape).Content.OfType<RtfParagraph>().SelectMany(p => p.Content.OfType<RtfString>()).Select(r => r.Text)))
+                .GroupBy(s => string.Concat(Runs(s).Select(r => r.Text)))
                 .ToDictionary(g => g.Key, g => g.Last());
         }
 
-        private static RtfString FirstRun(RtfShape box)
+        // The runs of a text box's paragraphs.
+        private static IEnumerable<RtfString> Runs(RtfShape box)
         {
-            return (RtfString)((RtfParagraph)((TextBoxShape)box.DrawingShape).Content[0]).Content[0];
+            return ((TextBoxShape)box.DrawingShape).Content.OfType<RtfParagraph>().SelectMany(p => p.Content.OfType<RtfString>());
         }
 
         [Fact]
@@ -84,10 +85,10 @@ namespace C1.Word.Tests
             Assert.All(boxes.Values, b => Assert.Equal((0, 0, 0, 0, false), (b.TextLeftMargin, b.TextTopMargin, b.TextRightMargin, b.TextBottomMargin, b.HasLine)));
             Assert.DoesNotContain(doc.MainSection.Content.Cast<object>(), o => o is RtfParagraph);
 
-            RtfString point = FirstRun(boxes["At a point"]);
+            RtfString point = Runs(boxes["At a point"]).First();
             Assert.Equal((16f, true, Color.DarkRed.ToArgb()), (point.Font.Size, point.Font.Bold, point.ForeColor.ToArgb()));
             Assert.Equal(RtfHorizontalAlignment.Center, ((RtfParagraph)((TextBoxShape)boxes["Centred"].DrawingShape).Content[0]).Alignment);
-            RtfString[] runs = ((TextBoxShape)boxes["Plain bold red"].DrawingShape).Content.OfType<RtfParagraph>().SelectMany(p => p.Content.OfType<RtfString>()).Where(r => r.Text.Trim().Length > 0).ToArray();
+            RtfString[] runs = Runs(boxes["Plain bold red"]).Where(r => r.Text.Trim().Length > 0).ToArray();
             Assert.Equal(new[] { false, true, false }, runs.Select(r => r.Font.Bold));
             Assert.Equal(new[] { Color.Navy.ToArgb(), Color.Navy.ToArgb(), Color.Red.ToArgb() }, runs.Select(r => r.ForeColor.ToArgb()));
             Assert.Equal(("Arial", 12f), (runs[0].Font.Name, runs[0].Font.Size));
@@ -98,7 +99,7 @@ namespace C1.Word.Tests
             Dictionary<string, RtfShape> words = TextBoxes(word);
             Assert.Equal(words["Stock "].Bounds.Top, words["low"].Bounds.Top);
             Assert.True(words["low"].Bounds.Left >= words["Stock "].Bounds.Right - 0.05f);
-            Assert.True(words["Stock "].Bounds.Width > word.MeasureString("Stock", FirstRun(words["Stock "]).Font).Width + 1);
+            Assert.True(words["Stock "].Bounds.Width > word.MeasureString("Stock", Runs(words["Stock "]).First().Font).Width + 1);
 
             SizeF one = doc.MeasureString("Hello world", sans);
             Assert.True(doc.MeasureString("Hello world, hello", sans).Width > one.Width);

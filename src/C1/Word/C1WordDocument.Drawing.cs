@@ -206,7 +206,7 @@ namespace C1.Word
 			if (sf != null)
 				p.Alignment = s_alignments[(int)sf.Alignment];
 			p.Content.Add(new RtfString(text, font) { ForeColor = color });
-			TextBox(rc, MeasureString(text, font, rc.Width, sf), false).Add(p);
+			TextBox(rc, () => MeasureString(text, font, rc.Width, sf), false).Add(p);
 			return text.Length;
 		}
 
@@ -252,20 +252,22 @@ namespace C1.Word
 		/// <returns>The position to continue from: the text length, since all of it is drawn.</returns>
 		public float DrawStringRtf(string text, Font font, Color color, RectangleF rc, float offset = 0)
 		{
-			RtfInnerContent content = TextBox(rc, MeasureStringRtf(text, font, rc.Width), true);
+			RtfInnerContent content = TextBox(rc, () => MeasureStringRtf(text, font, rc.Width), true);
 			foreach (RtfObject obj in ReadRtfText(text, font, color))
 				content.Add(obj);
 			return text.Length;
 		}
 
 		// The content of the text box at the rectangle on the current page's canvas; where the rectangle has no width or
-		// height, the measured size gives it. The box has no text margins, so its text starts at the rectangle's left-top.
-		private RtfInnerContent TextBox(RectangleF rc, SizeF measured, bool clear)
+		// height, the text is measured to give it. The box has no text margins, so its text starts at the rectangle's left-top.
+		private RtfInnerContent TextBox(RectangleF rc, Func<SizeF> measure, bool clear)
 		{
-			if (rc.Width <= 0)
-				rc.Width = measured.Width;
-			if (rc.Height <= 0)
-				rc.Height = measured.Height;
+			if (rc.Width <= 0 || rc.Height <= 0)
+			{
+				SizeF measured = measure();
+				rc.Width = rc.Width > 0 ? rc.Width : measured.Width;
+				rc.Height = rc.Height > 0 ? rc.Height : measured.Height;
+			}
 			RtfShape shape = PageCanvas.GetOrCreateTextBox(rc, clear);
 			shape.TextLeftMargin = shape.TextTopMargin = shape.TextRightMargin = shape.TextBottomMargin = 0;
 			return ((TextBoxShape)shape.DrawingShape).Content;
