@@ -62,6 +62,11 @@ namespace C1.Word.Tests
             return ((TextBoxShape)box.DrawingShape).Content.OfType<RtfParagraph>().SelectMany(p => p.Content.OfType<RtfString>());
         }
 
+        private static RtfParagraph Paragraph(RtfShape box)
+        {
+            return (RtfParagraph)((TextBoxShape)box.DrawingShape).Content[0];
+        }
+
         [Fact]
         public void DrawStringFillsTextBoxesAtTheRectangleAndMeasureStringGrowsAndWraps()
         {
@@ -87,7 +92,10 @@ namespace C1.Word.Tests
 
             RtfString point = Runs(boxes["At a point"]).First();
             Assert.Equal((16f, true, Color.DarkRed.ToArgb()), (point.Font.Size, point.Font.Bold, point.ForeColor.ToArgb()));
-            Assert.Equal(RtfHorizontalAlignment.Center, ((RtfParagraph)((TextBoxShape)boxes["Centred"].DrawingShape).Content[0]).Alignment);
+            Assert.Equal(RtfHorizontalAlignment.Center, Paragraph(boxes["Centred"]).Alignment);
+            // Text at a point fits its box and does not wrap; in a rectangle with a width it wraps.
+            Assert.Equal((true, false), (boxes["At a point"].IsFitShapeToText, Paragraph(boxes["At a point"]).WordWrap));
+            Assert.Equal((false, true), (boxes["Centred"].IsFitShapeToText, Paragraph(boxes["Centred"]).WordWrap));
             RtfString[] runs = Runs(boxes["Plain bold red"]).Where(r => r.Text.Trim().Length > 0).ToArray();
             Assert.Equal(new[] { false, true, false }, runs.Select(r => r.Font.Bold));
             Assert.Equal(new[] { Color.Navy.ToArgb(), Color.Navy.ToArgb(), Color.Red.ToArgb() }, runs.Select(r => r.ForeColor.ToArgb()));
@@ -100,6 +108,7 @@ namespace C1.Word.Tests
             Assert.Equal(words["Stock "].Bounds.Top, words["low"].Bounds.Top);
             Assert.True(words["low"].Bounds.Left >= words["Stock "].Bounds.Right - 0.05f);
             Assert.True(words["Stock "].Bounds.Width > word.MeasureString("Stock", Runs(words["Stock "]).First().Font).Width + 1);
+            Assert.Equal((true, false), (words["low"].IsFitShapeToText, Paragraph(words["low"]).WordWrap));
 
             SizeF one = doc.MeasureString("Hello world", sans);
             Assert.True(doc.MeasureString("Hello world, hello", sans).Width > one.Width);

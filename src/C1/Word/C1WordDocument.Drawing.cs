@@ -177,7 +177,7 @@ namespace C1.Word
 		}
 
 		/// <summary>
-		/// Draws the text in the font and colour in a text box at the rectangle on the current page.
+		/// Draws the text in the font and colour in a text box at the rectangle on the current page, wrapped to its width.
 		/// </summary>
 		/// <returns>The number of characters drawn: all of them.</returns>
 		public int DrawString(string text, Font font, Color color, RectangleF rc)
@@ -187,7 +187,7 @@ namespace C1.Word
 
 		/// <summary>
 		/// Draws the text in the font and colour in a text box on the current page whose left-top is the point and whose
-		/// size is the text's measured size.
+		/// size is the text's measured size; the box fits its text, which does not wrap.
 		/// </summary>
 		/// <returns>The number of characters drawn: all of them.</returns>
 		public int DrawString(string text, Font font, Color color, PointF pt)
@@ -197,7 +197,8 @@ namespace C1.Word
 
 		/// <summary>
 		/// Draws the text in the font and colour in a text box at the rectangle on the current page, aligned as the
-		/// string format says; a rectangle with no width or height takes the measured one.
+		/// string format says and wrapped to the rectangle's width unless it has NoWrap; a rectangle with no width or
+		/// height takes the measured one, and with no width or with NoWrap the box fits its text, which does not wrap.
 		/// </summary>
 		/// <returns>The number of characters drawn: all of them.</returns>
 		public int DrawString(string text, Font font, Color color, RectangleF rc, StringFormat sf)
@@ -206,7 +207,8 @@ namespace C1.Word
 			if (sf != null)
 				p.Alignment = s_alignments[(int)sf.Alignment];
 			p.Content.Add(new RtfString(text, font) { ForeColor = color });
-			TextBox(rc, () => MeasureString(text, font, rc.Width, sf), false).Add(p);
+			bool wrap = sf == null || (sf.FormatFlags & StringFormatFlags.NoWrap) == 0;
+			TextBox(rc, () => MeasureString(text, font, rc.Width, sf), false, wrap, new RtfObject[] { p });
 			return text.Length;
 		}
 
@@ -247,21 +249,21 @@ namespace C1.Word
 		/// <summary>
 		/// Draws the paragraphs of an RTF text in a text box at the rectangle on the current page, in place of what the box
 		/// held; the parts the RTF does not format are in the font and colour, and a rectangle with no width or height
-		/// takes the measured one.
+		/// takes the measured one. The text wraps to the rectangle's width; with no width the box fits its text.
 		/// </summary>
 		/// <returns>The position to continue from: the text length, since all of it is drawn.</returns>
 		public float DrawStringRtf(string text, Font font, Color color, RectangleF rc, float offset = 0)
 		{
-			RtfInnerContent content = TextBox(rc, () => MeasureStringRtf(text, font, rc.Width), true);
-			foreach (RtfObject obj in ReadRtfText(text, font, color))
-				content.Add(obj);
+			TextBox(rc, () => MeasureStringRtf(text, font, rc.Width), true, true, ReadRtfText(text, font, color));
 			return text.Length;
 		}
 
-		// The content of the text box at the rectangle on the current page's canvas; where the rectangle has no width or
-		// height, the text is measured to give it. The box has no text margins, so its text starts at the rectangle's left-top.
-		private RtfInnerContent TextBox(RectangleF rc, Func<SizeF> measure, bool clear)
+		// Adds the objects to the text box at the rectangle on the current page's canvas; where the rectangle has no width
+		// or height, the text is measured to give it. The box has no text margins, so its text starts at the rectangle's
+		// left-top. As in the PDF, its text wraps only where asked and the rectangle has a width; else the box fits its text.
+		private void TextBox(RectangleF rc, Func<SizeF> measure, bool clear, bool wrap, System.Collections.IEnumerable objects)
 		{
+			wrap = wrap && rc.Width > 0;
 			if (rc.Width <= 0 || rc.Height <= 0)
 			{
 				SizeF measured = measure();
@@ -270,7 +272,13 @@ namespace C1.Word
 			}
 			RtfShape shape = PageCanvas.GetOrCreateTextBox(rc, clear);
 			shape.TextLeftMargin = shape.TextTopMargin = shape.TextRightMargin = shape.TextBottomMargin = 0;
-			return ((TextBoxShape)shape.DrawingShape).Content;
+			shape.IsFitShapeToText = !wrap;
+			foreach (RtfObject obj in objects)
+			{
+				if (obj is RtfParagraph)
+					((RtfParagraph)obj).WordWrap = wrap;
+				((TextBoxShape)shape.DrawingShape).Content.Add(obj);
+			}
 		}
 
 		// The body of an RTF text, read into a document of its own whose default font and colour are those given.
