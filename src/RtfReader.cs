@@ -479,7 +479,7 @@ internal class RtfReader : RtfConverterBase
 					szDecValue.Append(_char);
 				}
 			}
-			char value = (char)System.Convert.ToInt16(szDecValue.ToString(), 10);
+			char value = (char)System.Convert.ToInt32(szDecValue.ToString(), 10);
 			sb.Append(value);
 			if (_char != ' ') _reader.BaseStream.Position--; // a space delimits '\uN', the fallback follows
 			int fallback;

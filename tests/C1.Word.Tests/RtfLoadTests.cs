@@ -125,6 +125,9 @@ namespace C1.Word.Tests
 			// A \uN after a control word's delimiter space is read; its fallback, a ? or a \'hh, is skipped.
 			Assert.Equal(new[] { "От", " xОy" }, Runs(Load(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\pard{\b \u1054 ?\u1090 ?} x\u1054 ?y\par}")));
 			Assert.Equal(new[] { "Zoë!" }, Runs(Load(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\pard Zo\u235\'eb!\par}")));
+			// A 16-bit value above 32767 is read in its unsigned form as in its negative one.
+			foreach (string n in new[] { "35486", "-30050" })
+				Assert.Equal(new[] { "日本語 text" }, Runs(Load(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\pard \u26085 ?\u26412 ?\u" + n + @" ? text\par}")));
 
 			C1WordDocument doc = new C1WordDocument();
 			RtfParagraph para = new RtfParagraph();
