@@ -17,7 +17,7 @@ namespace Example
             string hand = Path.Combine(outDir, "handwritten.rtf");
             File.WriteAllText(hand, @"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl{\f0\froman Times New Roman;}{\f1\fswiss Arial;}}
 {\colortbl;\red255\green0\blue0;\red0\green0\blue255;}
-\pard\plain\f0\fs24 Plain \b bold\b0  and \i italic\i0  text.\par
+\pard\plain\f0\fs24 Plain \b bold\b0  and \i italic\i0  text \endash  \ldblquote\u26085 ?\u26412 ?\u35486 ?\rdblquote .\par
 \pard\plain\f1\fs20\cf1 Arial caf\'e9 \u8364? red.\par
 \pard\plain{\*\bkmkstart intro}Marked{\*\bkmkend intro}\par
 \pard\plain{\field{\*\fldinst HYPERLINK ""https://example.com/""}{\fldrslt\cf2\ul Example}}\par
@@ -34,6 +34,9 @@ namespace Example
             Console.WriteLine($"rtf load: read {hand}: {doc.MainSection.Content.Count} items, red run \"{red.Text}\" in {red.Font.Name}, " +
                 $"table {table.Rows.Count} rows, picture {picture.Width}x{picture.Height} pt, bookmark {all.OfType<RtfBookmarkStart>().Single().Name}, " +
                 $"hyperlink {all.OfType<RtfHyperlink>().Single().Target}, field {all.OfType<RtfPageField>().Single().UniqueName}");
+            string text = Path.ChangeExtension(hand, ".txt");
+            doc.Save(text);
+            Console.WriteLine($"rtf load: saved it as {text}: {File.ReadLines(text).First()}");
 
             // 2. Round trip: the document of the RTF-save job saved, loaded and saved again.
             string first = Path.Combine(outDir, "roundtrip-1.rtf"), second = Path.Combine(outDir, "roundtrip-2.rtf");

@@ -107,6 +107,9 @@ namespace C1.Word.Tests
 			// Spaces between and after groups; a \par under no \pard ends its paragraph.
 			C1WordDocument doc = Load(@"{\rtf1{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0 plain {\b bold} {\cf1 red} and\par second}");
 			Assert.Equal("plain bold red and" + Environment.NewLine + "second" + Environment.NewLine, WordTests.SaveAs(doc, ".txt"));
+			// Quotes and dashes are saved as their characters, a tab as it is.
+			doc = Load(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\pard \ldblquote Hi\rdblquote  \endash  it\rquote s\tab ok\par}");
+			Assert.Equal("“Hi” – it’s\tok" + Environment.NewLine, WordTests.SaveAs(doc, ".txt"));
 
 			// Runs that start or end with spaces: the writer puts its delimiter space before a run's own.
 			C1WordDocument spaced = new C1WordDocument();

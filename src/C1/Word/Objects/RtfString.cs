@@ -1100,7 +1100,8 @@ namespace C1.Word.Objects
 		}
 		internal override void WriteText(System.IO.TextWriter textwr)
 		{
-			textwr.Write(Text);
+			foreach (char c in Text) // quotes, bullet and dashes as the DOCX writer writes them; tabs and breaks as they are
+				textwr.Write(c < ' ' ? c : ToUnicodeText(c.ToString())[0]);
 		}
 
 		/// <summary>
