@@ -153,7 +153,7 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
                 // the leading slash matches this tag case-insensitively, e.g. "/DIV" for "div";
                 // any other end tag is left for an outer parser.
                 if (context.IsInlineEndTag) {
-                    if (string.Compare(context.TagName, 1, this.tagName, 0, this.tagName.Length, true) == 0)
+                    if (context.TagName.Length == this.tagName.Length + 1 && string.Compare(context.TagName, 1, this.tagName, 0, this.tagName.Length, true) == 0)
                         context.ConsumeHeadElements();
                     break;
                 }
@@ -167,7 +167,7 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
                 StyleBox box = item as StyleBox;
                 if (box != null) {
                     string s = box.Text;
-                    if (!char.IsUpper(s, 0))
+                    if (!string.IsNullOrEmpty(s) && !char.IsUpper(s, 0))
                         box.Text = s.Substring(0, 1).ToUpper() + s.Substring(1);
                 }
             }
@@ -271,7 +271,7 @@ internal class BlockContainer : TextLayoutBase, Border, ILayoutNode, IDrawable, 
                     if (nextBlock == null || !nextBlock.IsParagraph)
                         return 0.0f;
                 }
-                return Entry.MeasureContent((Entry)nextBlock).Height * 2f / 3f;
+                return Entry.MeasureContent(next).Height * 2f / 3f;
             }
         }
         // Without a block neighbour, the spacing is the amount by which a positive fixed root
