@@ -83,7 +83,7 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
     {
         foreach (Entry child in Items)
         {
-            if (child.IsVisible)
+            if (child != null && child.IsVisible)
             {
                 child.Draw();
             }
@@ -104,7 +104,7 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
                 bool hasVisible = false;
                 foreach (Entry child in Items)
                 {
-                    if (child.IsVisible)
+                    if (child != null && child.IsVisible)
                     {
                         RectangleF r = child.LayoutRect;
                         size.Width = Math.Max(size.Width, r.Right);
@@ -136,7 +136,7 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
             {
                 foreach (Entry child in Items)
                 {
-                    if (child.IsVisible && child.IsLayoutDirty)
+                    if (child != null && child.IsVisible && child.IsLayoutDirty)
                     {
                         child.Draw();
                     }
@@ -152,9 +152,9 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
     /// <summary>
     /// Hidden children at both ends are trimmed from the run. The spare width between the rectangle
     /// and the union of the first and last child rectangles is then applied: Right moves all
-    /// children by it, Center by half, and Stretch moves item i by extra * i / (visibleCount - 1).
-    /// Example: three visible children with 60 spare move by 0, 30 and 60. Right to left, the spare
-    /// is negated.
+    /// children by it, Center by half, and Stretch moves the i-th visible child by
+    /// extra * i / (visibleCount - 1). Example: three visible children with 60 spare move by 0, 30
+    /// and 60, also with a hidden child between them. Right to left, the spare is negated.
     /// </summary>
     protected void AlignHorizontally(RectangleF rect, HorizontalAlignment alignment, int start, int count)
     {
@@ -162,7 +162,7 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
         {
             return;
         }
-        while (count > 0 && !Items[start].IsVisible)
+        while (count > 0 && Items[start]?.IsVisible != true)
         {
             start++;
             count--;
@@ -172,14 +172,14 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
             return;
         }
         // The first child is visible at this point, so this trim stops there at worst.
-        while (!Items[start + count - 1].IsVisible)
+        while (Items[start + count - 1]?.IsVisible != true)
         {
             count--;
         }
         int visibleCount = 1;
         for (int i = 1; i < count; i++)
         {
-            if (Items[start + i].IsVisible)
+            if (Items[start + i]?.IsVisible == true)
             {
                 visibleCount++;
             }
@@ -194,24 +194,25 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
             case HorizontalAlignment.Right:
                 for (int i = 0; i < count; i++)
                 {
-                    Items[start + i].Offset(extra, 0f);
+                    Items[start + i]?.Offset(extra, 0f);
                 }
                 break;
             case HorizontalAlignment.Center:
                 for (int i = 0; i < count; i++)
                 {
-                    Items[start + i].Offset(extra / 2f, 0f);
+                    Items[start + i]?.Offset(extra / 2f, 0f);
                 }
                 break;
             case HorizontalAlignment.Stretch:
                 // The loop starts at 1, so a single child is never moved and there is no division
                 // by zero.
+                int visibleIndex = 0;
                 for (int i = 1; i < count; i++)
                 {
                     Entry item = Items[start + i];
-                    if (item.IsVisible)
+                    if (item != null && item.IsVisible)
                     {
-                        item.Offset(extra * i / (visibleCount - 1), 0f);
+                        item.Offset(extra * ++visibleIndex / (visibleCount - 1), 0f);
                     }
                 }
                 break;
@@ -228,7 +229,7 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
         {
             return;
         }
-        while (count > 0 && !Items[start].IsVisible)
+        while (count > 0 && Items[start]?.IsVisible != true)
         {
             start++;
             count--;
@@ -237,14 +238,14 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
         {
             return;
         }
-        while (!Items[start + count - 1].IsVisible)
+        while (Items[start + count - 1]?.IsVisible != true)
         {
             count--;
         }
         int visibleCount = 1;
         for (int i = 1; i < count; i++)
         {
-            if (Items[start + i].IsVisible)
+            if (Items[start + i]?.IsVisible == true)
             {
                 visibleCount++;
             }
@@ -258,22 +259,23 @@ internal abstract class BoxContainer : Entry, IItemHolder, IDrawable
             case VerticalAlignment.Bottom:
                 for (int i = 0; i < count; i++)
                 {
-                    Items[start + i].Offset(0f, extra);
+                    Items[start + i]?.Offset(0f, extra);
                 }
                 break;
             case VerticalAlignment.Center:
                 for (int i = 0; i < count; i++)
                 {
-                    Items[start + i].Offset(0f, extra / 2f);
+                    Items[start + i]?.Offset(0f, extra / 2f);
                 }
                 break;
             case VerticalAlignment.Stretch:
+                int visibleIndex = 0;
                 for (int i = 1; i < count; i++)
                 {
                     Entry item = Items[start + i];
-                    if (item.IsVisible)
+                    if (item != null && item.IsVisible)
                     {
-                        item.Offset(0f, extra * i / (visibleCount - 1));
+                        item.Offset(0f, extra * ++visibleIndex / (visibleCount - 1));
                     }
                 }
                 break;
