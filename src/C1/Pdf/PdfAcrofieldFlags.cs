@@ -62,6 +62,6 @@ namespace C1.Pdf
         CommitOnSelChange = 1 << 26,
         
         /// <summary>Field's text store in rich text format in dictionary's RV entry.</summary>
-        RichText = 1 << 27,
+        RichText = 1 << 25,
     }
 }
