@@ -51,7 +51,7 @@ namespace C1.Pdf
         {
             // Y is bucketed by Math.Round(Y/4), which rounds halves to even: Y 9 and Y 10 both
             // give 2, while Y 14 gives 4. A later bookmark with the same key is ignored.
-            string s = string.Format("{0}{1}{2}{3}", bookmark.PageIndex, bookmark.Text, bookmark.Level, Math.Round(bookmark.Y / 4d));
+            string s = string.Format("{0}|{1}|{2}|{3}", bookmark.PageIndex, bookmark.Text, bookmark.Level, Math.Round(bookmark.Y / 4d));
             if (!quickDict.ContainsKey(s))            {
                 quickDict.Add(s, Count);
                 base.Add(bookmark);
@@ -63,7 +63,7 @@ namespace C1.Pdf
         /// is out of range.
         /// </summary>
         public PdfBookmark GetBy(string text, int page, int level, double y) {
-            string s = string.Format("{0}{1}{2}{3}", page, text, level, Math.Round(y / 4));
+            string s = string.Format("{0}|{1}|{2}|{3}", page, text, level, Math.Round(y / 4));
             if (quickDict.ContainsKey(s)) {
                 int index = quickDict[s];
                 if (index >= 0 && index < Count) {
