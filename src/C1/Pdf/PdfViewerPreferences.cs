@@ -466,6 +466,7 @@ namespace C1.Pdf
                 var str = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 if (str == null || str.Length == 0)
                 {
+                    SetValue("PrintPageRange", string.Empty);
                     return;
                 }
 
