@@ -318,7 +318,7 @@ namespace C1.Util
 							// last-wins rule that GetLookupIndices uses for requested features.
 							for (int i = tfFeatures.Length - 1; i >= 0; i--)
 							{
-								if (tfFeatures[i].FeatureTag == FeatureTag.kern)
+								if (tfFeatures[i] != null && tfFeatures[i].FeatureTag == FeatureTag.kern)
 								{
 									bEnableKerning = tfFeatures[i].Enabled;
 									break;
