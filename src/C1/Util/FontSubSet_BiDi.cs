@@ -679,11 +679,11 @@ namespace C1.Util
 						if (exts != null)
 						{
 							if (ContainsScript(ScriptCode.Hani, exts))
-								script = ScriptCode.Hani;
+								scriptC = ScriptCode.Hani;
 							else if (ContainsScript(ScriptCode.Deva, exts))
-								script = ScriptCode.Deva;
+								scriptC = ScriptCode.Deva;
 							else
-								script = exts[0];
+								scriptC = exts[0];
 						}
 						else
 							scriptC = script;
