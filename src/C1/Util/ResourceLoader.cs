@@ -72,7 +72,7 @@ namespace C1.Util
                         // silently skips the rest of that resource.
                         try
                         {
-                            ResourceReader rr = new ResourceReader(a.GetManifestResourceStream(s));
+                            using (ResourceReader rr = new ResourceReader(a.GetManifestResourceStream(s)))
                             foreach (DictionaryEntry de in rr)
                                 if (de.Value is Image)
                                     cachedImages[de.Key] = de.Value;
