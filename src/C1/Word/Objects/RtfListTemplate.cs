@@ -188,6 +188,10 @@ namespace C1.Word.Objects
                 throw new FormatException("The owner is Word/RTF list table only.");
 
             RtfListTemplate list = new RtfListTemplate((RtfListTable)owner);
+            list.ListKey = this.ListKey;
+            list.TemplateId = this.TemplateId;
+            list._levelCount = this._levelCount;
+            list._listOrder = this._listOrder;
 
             for (int i = 0; i < this.Count; i++)
             {
