@@ -109,7 +109,7 @@ internal partial class CanvasWriter
 			w.WriteEndElement();
 
 			w.WriteStartElement("cNvGraphicFramePr", "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing");
-			w.WriteStartElement("graphicFrameLocks", "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing");
+			w.WriteStartElement("a", "graphicFrameLocks", "http://schemas.openxmlformats.org/drawingml/2006/main");
 			w.WriteAttributeString("xmlns", "a", null, "http://schemas.openxmlformats.org/drawingml/2006/main");
 			w.WriteAttributeString("noChangeAspect", "1");
 			w.WriteAttributeString("noMove", "1");
