@@ -644,7 +644,7 @@ internal partial class CanvasWriter
 
             if (shape.ShapeType != Code.PictureFrame)
             {
-                if (shape.FillOk || drawingShape is FilledShape && RtfColor.IsTransparent(shape.FillColor))
+                if (drawingShape is FilledShape && (shape.FillOk || RtfColor.IsTransparent(shape.FillColor)))
                 {
                     FilledShape filledShape = (FilledShape)shape.DrawingShape;
                     if (filledShape.Fill == null || filledShape.Fill.Image == null)
