@@ -110,7 +110,7 @@ internal struct CssLength
 
         string number = text.Substring(0, num + 1);
         float num2;
-        if (!TryParseNumber(number, cultureInfo, out num2) && !ReferenceEquals(cultureInfo, CultureInfo.CurrentCulture) && !TryParseNumber(number, CultureInfo.CurrentCulture, out num2))
+        if (!TryParseNumber(number, cultureInfo, out num2) && (ReferenceEquals(cultureInfo, CultureInfo.CurrentCulture) || !TryParseNumber(number, CultureInfo.CurrentCulture, out num2)))
             throw new FormatException("UnitParseNumericPart");
 
 
