@@ -10,7 +10,13 @@ internal class EntryTable
     num = num << 8 | s.ReadByte();
     int num2 = num * 6;
     byte[] array = new byte[num2];
-    if (s.Read(array, 0, num2) == num2)
+    int total = 0;
+    int n;
+    while (total < num2 && (n = s.Read(array, total, num2 - total)) > 0)
+    {
+      total += n;
+    }
+    if (total == num2)
     {
       TableEntry[] entries = new TableEntry[num];
       this.Entries = entries;
