@@ -40,7 +40,10 @@ internal class HtmlTokenizer {
         int index;
         if (source[position] == '<') {
             bool hasComment = position + 3 < source.Length && source.Substring(position + 1, 3) == "!--";
-            index = hasComment ? source.IndexOf("-->", position + 1) + 2 : HtmlTokenizer.IndexOfUnquoted(source, '>', position + 1);
+            index = hasComment ? source.IndexOf("-->", position + 1) : HtmlTokenizer.IndexOfUnquoted(source, '>', position + 1);
+            if (hasComment && index >= 0) {
+                index += 2;
+            }
             if (index > position) {
                 string tag = source.Substring(position + 1, index - position - 1);
                 if (hasComment && tag.Length >= 1 + 2 + 2) {
@@ -148,17 +151,16 @@ internal class HtmlTokenizer {
                 str = ManageSpaces(str, 8);
             } else {
                 str = whitespaceRegex.Replace(str, " ");
+                str = HttpUtility.HtmlDecode(str);
             }
-
-            str = HttpUtility.HtmlDecode(str);
         }
 
         return str;
     }
 
     private string ManageSpaces(string text, int tabSpaces) {
+        text = HttpUtility.HtmlDecode(text);
         if (text.IndexOf('\t') > -1) {
-            text = HttpUtility.HtmlDecode(text);
             StringBuilder stringBuilder = new StringBuilder();
             int num = 0;
             string text2 = text;
