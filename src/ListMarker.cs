@@ -37,10 +37,10 @@ internal class ListMarker : StyleBox
                 base.Text = string.Format("{0}.", (object)number);
                 break;
             case Level.Level2:
-                base.Text = string.Format("{0}.", (object)(char)((uint)number + 97U - 1U));
+                base.Text = string.Format("{0}.", (object)ListMarker.ToAlpha(number, 'a'));
                 break;
             case Level.Level3:
-                base.Text = string.Format("{0}.", (object)(char)((uint)number + 65U - 1U));
+                base.Text = string.Format("{0}.", (object)ListMarker.ToAlpha(number, 'A'));
                 break;
             case Level.Level4:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToRoman(number).ToLower());
@@ -59,6 +59,20 @@ internal class ListMarker : StyleBox
         }
         else
             this.RootBox = style;
+    }
+
+    private static string ToAlpha(int value, char first)
+    {
+        if (value < 1)
+            return value.ToString();
+        StringBuilder stringBuilder = new StringBuilder();
+        while (value > 0)
+        {
+            --value;
+            stringBuilder.Insert(0, (char)(first + value % 26));
+            value /= 26;
+        }
+        return stringBuilder.ToString();
     }
 
     private static string ToRoman(int value)
