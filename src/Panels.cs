@@ -161,7 +161,7 @@ internal class RowList : BoxContainer
         // UpdateOffsets gives them.
         if (Columns.Count > 0 && Items.Count > 0)
         {
-            bounds.Width = Items[Items.Count - 1].LayoutRect.Right - bounds.X + Spacing;
+            bounds.Width = Items[Items.Count - 1].LayoutRect.Right - bounds.X;
         }
         // ApplyOuterRect grows the content size into the outer size before SetSize.
         bounds = Style.ApplyOuterRect(bounds);
@@ -321,11 +321,6 @@ internal class RowList : BoxContainer
     // hide cells covered by cells spanning multiple rows or columns
     private void UpdateCellVisibility()
     {
-        // Without merged cells, nothing is hidden here.
-        if (!_hasSpans)
-        {
-            return;
-        }
         // Every cell is shown first, so cells covered in an earlier layout reappear when a span no
         // longer reaches them.
         for (int ri = 0; ri < Items.Count; ri++)
@@ -337,6 +332,11 @@ internal class RowList : BoxContainer
                     cell.IsVisible = true;
                 }
             }
+        }
+        // Without merged cells, nothing is hidden here.
+        if (!_hasSpans)
+        {
+            return;
         }
         for (int ri = 0; ri < Items.Count; ri++)
         {
@@ -850,11 +850,14 @@ internal class RowList : BoxContainer
             }
         }
         // Column offsets are relative to the grid, while row offsets start at the content
-        // location. Hidden rows still take a gap but add no height.
+        // location. Hidden rows take no gap and add no height.
         offset = ContentRect.Location;
         foreach (TableRowBase row in Items.Cast<TableRowBase>())
         {
-            offset.Y += gap;
+            if (row.IsVisible)
+            {
+                offset.Y += gap;
+            }
             row.LayoutOffset = offset;
             row.SetWidth(computedWidth);
             if (row.IsVisible)
