@@ -269,7 +269,10 @@ internal class RtfDocumentSection : RtfSection
                 {
                     _docLanguageID = token.Value;
                     if (_docLanguageID > 0)
-                        _docCulture = new CultureInfo(_docLanguageID);
+                    {
+                        try { _docCulture = new CultureInfo(_docLanguageID); }
+                        catch (ArgumentException) { _docCulture = null; }
+                    }
                 }
                 else if (word == "ansicpg")
                 {
@@ -477,6 +480,10 @@ internal class RtfDocumentSection : RtfSection
         _rtfColorCollection.Clear();
         _rtfStyleCollection.Clear();
         bookmarkCollection.Clear();
+        _rtfListTable = null;
+        _latentstylemax = 0;
+        _latentstyleLocked = false;
+        _docCulture = null;
 
         Initialize();
     }
