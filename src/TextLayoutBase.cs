@@ -778,7 +778,7 @@ internal abstract class TextLayoutBase : BoxContainer
           {
             // Line i moves by adjust * i / (lines - 1), so the first line stays put and the last
             // reaches the bottom. Example: three lines with adjust 20 move by 0, 10 and 20.
-            glyphs[j].Offset(0f, adjust * i / (breaks.Count - 1));
+            glyphs[j].Offset(0f, breaks.Count > 1 ? adjust * i / (breaks.Count - 1) : 0f);
           }
         }
         break;
