@@ -828,7 +828,7 @@ internal static class UnicodeTables
   internal static bool IsBidiControl(int character)
   {
     if (character != 8206 && character != 8207 && character != 1564)
-      return character >= 8294 && character <= 8297;
+      return character >= 8294 && character <= 8297 || character >= 8234 && character <= 8238;
     return true;
   }
 
