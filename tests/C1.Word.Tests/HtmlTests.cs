@@ -50,6 +50,10 @@ namespace C1.Word.Tests
                 Assert.Equal(("Arial,Italic", "RGB: (1, 0, 0)"), (words["class"].FontName, words["class"].Color.ToString()));
                 Assert.Equal(2, page.GetImages().Count(i => i.WidthInSamples == 40 && i.HeightInSamples == 30));
             }
+            // Letters go on past z, and an entity in preformatted text with a tab is decoded once.
+            pdf = new C1PdfDocument();
+            pdf.DrawStringHtml("<ol type=a start=26><li>zed</li><li>next</li></ol><pre>a\tb &amp;lt;c&amp;gt;</pre>", Sans, Color.Black, new RectangleF(72, 72, 400, 650), 0);
+            Assert.Equal("z. zed aa. next a b &lt;c&gt;", PdfTests.PageTexts(PdfTests.Save(pdf))[0]);
         }
 
         [Fact]

@@ -82,6 +82,15 @@ namespace C1.Word.Tests
                 // The root's last item is the last top-level one.
                 Assert.Equal("Chapter 2", ((StringToken)((DictionaryToken)Get(doc, "Outlines", "Last")).Data["Title"]).Data);
             }
+            // Texts that end in digits, with their levels and positions, stay two bookmarks.
+            pdf = new C1PdfDocument();
+            pdf.AddBookmark("Step 1", 0, 420);
+            pdf.AddBookmark("Step 101", 0, 20);
+            using (var doc = PdfDocument.Open(PdfTests.Save(pdf)))
+            {
+                Assert.True(doc.TryGetBookmarks(out Bookmarks bookmarks));
+                Assert.Equal(2, bookmarks.GetNodes().Count());
+            }
         }
 
         [Fact]

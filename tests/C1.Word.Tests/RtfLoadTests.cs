@@ -81,6 +81,11 @@ namespace C1.Word.Tests
 			RtfHyperlink link = all.OfType<RtfHyperlink>().Single();
 			Assert.Equal(("https://example.com/", "Example"), (link.Target, link.ValueText));
 			Assert.Single(all.OfType<RtfPageField>());
+			// A second load into the same document keeps nothing of the first, such as its list table.
+			doc = Load(@"{\rtf1{\*\listtable{\list\listtemplateid1{\listlevel{\leveltext\'01\u8226 ?;}}\listid5}}\pard\ls1 item\par}");
+			Assert.Contains("listtable", WordTests.SaveAs(doc, ".rtf"));
+			doc.Load(new MemoryStream(Encoding.ASCII.GetBytes(@"{\rtf1\pard plain\par}")), FileFormat.Rtf);
+			Assert.DoesNotContain("listtable", WordTests.SaveAs(doc, ".rtf"));
 		}
 
 		[Fact]
@@ -150,7 +155,7 @@ namespace C1.Word.Tests
 		public void NotRtfFailsAndUnknownWordsAndIgnorableGroupsAreSkipped()
 		{
 			Assert.Equal(Strings.Errors.IncorrectRtf, Assert.ThrowsAny<Exception>(() => Load("Just a line of text.")).Message);
-			C1WordDocument doc = Load("{\\rtf1{\\fonttbl{\\f0 Arial;}}{\\*\\foo head}\\unknown\\pard A {\\*\\bar junk}\\bogus7 B\tC\\par}");
+			C1WordDocument doc = Load("{\\rtf1\\deflang1024{\\fonttbl{\\f0 Arial;}}{\\*\\foo head}\\unknown\\pard A {\\*\\bar junk}\\bogus7 B\tC\\par}");
 			Assert.Equal("A B\tC", Text(doc.MainSection));
 		}
 	}
