@@ -390,7 +390,7 @@ namespace C1.Word.Objects
                                 break;
 
                             case RtfListType.LowerLetter:
-                                replacement = new string((char)((int)'a' + index-1), 1);
+                                replacement = new string((char)((int)'a' + (index - 1) % 26), (index - 1) / 26 + 1);
                                 break;
 
                             case RtfListType.LowerRomanNumeral:
@@ -407,7 +407,7 @@ namespace C1.Word.Objects
                                 break;
 
                             case RtfListType.UpperLetter:
-                                replacement = new string((char)((int)'A' + index-1), 1);
+                                replacement = new string((char)((int)'A' + (index - 1) % 26), (index - 1) / 26 + 1);
                                 break;
 
                             case RtfListType.UpperRomanNumeral:
