@@ -335,31 +335,31 @@ internal class RtfDocumentSection : RtfSection
 
         if (_latentstylemax > 0)
         {
-            rtf.GetCharSet();
+            rtf.WriteIgnorableGroupStart();
             rtf.WriteControlWord("latentstyles");
             rtf.WriteControlWordValue("lsdstimax", _latentstylemax);
             rtf.WriteControlWordValue("lsdlockeddef", _latentstyleLocked ? 1 : 0);
-            rtf.GetEncoding();
+            rtf.WriteGroupEnd();
         }
 
         if (_rsidTable.Count > 0)
         {
-            rtf.GetCharSet();
+            rtf.WriteIgnorableGroupStart();
             rtf.WriteControlWord("rsidtbl");
             rtf.WriteEmptyText();
             foreach (int e in _rsidTable)
                 rtf.WriteControlWordValue("rsid", e);
-            rtf.GetEncoding();
+            rtf.WriteGroupEnd();
         }
 
         if (_rtfListTable != null)
             _rtfListTable.WriteRtf(rtf);
 
-        rtf.GetCharSet();
+        rtf.WriteIgnorableGroupStart();
         rtf.WriteControlWord("generator");
         rtf.WriteText(_generatorProvider, true, false);
         rtf.WriteSemicolon();
-        rtf.GetEncoding();
+        rtf.WriteGroupEnd();
 
         _documentProperties.WriteRtf(rtf);
 
@@ -373,7 +373,7 @@ internal class RtfDocumentSection : RtfSection
 
         base.WriteRtf(rtf);
 
-        rtf.GetEncoding();
+        rtf.WriteGroupEnd();
     }
 
     internal override void ReadXml(XmlReader reader)

@@ -19,7 +19,7 @@ internal class RtfReader : RtfConverterBase
 	{
 		_reader = new BinaryReader(stream, Encoding.ASCII);
 		_AmlSaveProperty = new Dictionary<int, object[]>();
-		GetCharSet();
+		SaveState();
 	}
 
 	public override void Dispose()
@@ -164,14 +164,14 @@ internal class RtfReader : RtfConverterBase
 		set { _currentFont = value; }
 	}
 
-	internal new void ShouldSkip(int p)
+	internal void ReadElementAt(int p)
 	{
 		_reader.BaseStream.Position = p;
 		_ignoreReadKeywordWithValue = false;
 		ReadNextElement(false, false);
 	}
 
-	internal new void GetCharSet()
+	internal void SaveState()
 	{
 		SaveStateAt(Depth);
 	}

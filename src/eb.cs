@@ -113,7 +113,7 @@ internal abstract class RtfConverterBase : IDisposable
 			{
 				saveTextFont = rtfReaderThis.CurrentFont;
 				document.SetFont(saveTextFont, false);
-				rtfReaderThis.GetCharSet();
+				rtfReaderThis.SaveState();
 			}
 			charSet = saveTextFont.GdiCharSet;
 		}
@@ -237,12 +237,12 @@ internal class RtfWriter : RtfConverterBase
 		WriteElement(new GroupToken(_writer.BaseStream.Position), true, false);
 	}
 
-	public new void GetCharSet()
+	public void WriteIgnorableGroupStart()
 	{
 		WriteElement(new IgnorableGroupToken(_writer.BaseStream.Position), true, false);
 	}
 
-	public new void GetEncoding()
+	public void WriteGroupEnd()
 	{
 		object[] objects = elementStack.ToArray();
 

@@ -421,7 +421,7 @@ namespace C1.Word.Objects
                     rtfParagraph.ReadRtf(reader);
                     if (rtfParagraph.CellDepth > Table.NestingLevel)
                     {
-                        reader.ShouldSkip(temp);
+                        reader.ReadElementAt(temp);
                         RtfTable rtfTable = new RtfTable(Content);
                         rtfTable.ReadNestedRows(reader);
                         Content.Add(rtfTable);

@@ -76,7 +76,7 @@ namespace C1.Word.Objects
                 cl.WriteRtf(writer);
                 writer.WriteSemicolon();
             }
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
         }
         #endregion
 

@@ -1324,7 +1324,7 @@ namespace C1.Word.Objects
     {
       stream.WriteGroupStart();
       stream.WriteControlWord("");
-      stream.GetCharSet();
+      stream.WriteIgnorableGroupStart();
       stream.WriteControlWord("shpinst");
       stream.WriteControlWordValue("shpleft", Left);
       stream.WriteControlWordValue("shptop", Top);
@@ -1355,8 +1355,8 @@ namespace C1.Word.Objects
       }
       _shapes.WriteRtf(stream);
 
-      stream.GetEncoding();
-      stream.GetEncoding();
+      stream.WriteGroupEnd();
+      stream.WriteGroupEnd();
     }
 
     internal override void ReadXml(XmlReader reader)

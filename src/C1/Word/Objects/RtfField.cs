@@ -356,7 +356,7 @@ namespace C1.Word.Objects
 								continue;
 							case "lang":
 								parser.Document.CurrentCulture = _cf = C1WordDocument.GetCultureByLocaleId(rca.Value);
-								parser.GetCharSet();
+								parser.SaveState();
 								continue;
 							case "insrsid":
 								_idf = rca.Value;
@@ -388,7 +388,7 @@ namespace C1.Word.Objects
         {
             writer.WriteGroupStart();
             writer.WriteControlWord("field");
-            writer.GetCharSet();
+            writer.WriteIgnorableGroupStart();
 
             writer.WriteControlWord("fldinst");
             writer.WriteEmptyText();
@@ -409,8 +409,8 @@ namespace C1.Word.Objects
                 writer.WriteText(r.ToString(), true, false);
 
             writer.WriteEmptyText();
-            writer.GetEncoding();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
+            writer.WriteGroupEnd();
             writer.WriteGroupStart();
 
             writer.WriteControlWord("");
@@ -424,9 +424,9 @@ namespace C1.Word.Objects
 
             writer.WriteControlWordValue("insrsid", this.InsertId);
             writer.WriteText(ValueText, true, false);
-            writer.GetEncoding();
-            writer.GetEncoding();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
+            writer.WriteGroupEnd();
+            writer.WriteGroupEnd();
         }
         internal void WriteLanguage(RtfWriter writer)
         {

@@ -259,7 +259,7 @@ namespace C1.Word.Objects
 				writer.WriteGroupStart();
 				writer.WriteControlWord("sn");
 				writer.WriteText(name, true, false);
-				writer.GetEncoding();
+				writer.WriteGroupEnd();
 				writer.WriteGroupStart();
 				writer.WriteControlWord("sv");
 				if (value is RtfObject)
@@ -274,8 +274,8 @@ namespace C1.Word.Objects
 				{
 					writer.WriteText(FormatValue(value), true, false);
 				}
-				writer.GetEncoding();
-				writer.GetEncoding();
+				writer.WriteGroupEnd();
+				writer.WriteGroupEnd();
 			}
 		}
 
@@ -618,22 +618,22 @@ namespace C1.Word.Objects
 
         internal override void WriteRtf(RtfWriter writer)
         {
-            writer.GetCharSet();
+            writer.WriteIgnorableGroupStart();
             writer.WriteControlWord("shppict");
             writer.WriteGroupStart();
             writer.WriteControlWord("pict");
-            writer.GetCharSet();
+            writer.WriteIgnorableGroupStart();
             writer.WriteControlWord("picprop");
             writer.WriteControlWordValue("shplid", ShapeId);
             ShapeParams.WriteRtf(writer);
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
 
             ImageEncoding format = Picture.ImageFormat;
             Picture.WriteBlipProperties(writer, format);
             Picture.WriteImageData(writer, format);
             
-            writer.GetEncoding();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
+            writer.WriteGroupEnd();
         }
 
         internal override void ReadXml(XmlReader reader)
@@ -1104,7 +1104,7 @@ namespace C1.Word.Objects
             WriteBlipProperties(writer, format);
             WriteImageData(writer, format);
             
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
         }
 
         internal void WriteBlipProperties(RtfWriter writer, ImageEncoding format)

@@ -55,7 +55,7 @@ namespace C1.Word.Objects
                 n++;
             }
 
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
 
         internal override void ReadXml(XmlReader r)
@@ -449,21 +449,21 @@ namespace C1.Word.Objects
             }
             if (_panose != null)
             {
-                w.GetCharSet();
+                w.WriteIgnorableGroupStart();
                 w.WriteControlWord("panose");
                 w.WriteText(PanoseHex, true, false);
-                w.GetEncoding();
+                w.WriteGroupEnd();
             }
             w.WriteText(_fontName, true, false);
             if (_altNames != null)
             {
-                w.GetCharSet();
+                w.WriteIgnorableGroupStart();
                 w.WriteControlWord("falt");
                 w.WriteText(_altNames, true, false);
-                w.GetEncoding();
+                w.WriteGroupEnd();
             }
 
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         #endregion
 
@@ -938,39 +938,39 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
             w.WriteGroupStart();
             w.WriteControlWord("title");
             w.WriteText(Title, true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         if (Author.Length > 0)
         {
             w.WriteGroupStart();
             w.WriteControlWord("author");
             w.WriteText(Author, true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         if (Operator.Length > 0)
         {
             w.WriteGroupStart();
             w.WriteControlWord("operator");
             w.WriteText(Operator, true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
 
         w.WriteGroupStart();
         w.WriteControlWord("creatim");
         new RtfDateTime(CreationTime).WriteRtf(w);
-        w.GetEncoding();
+        w.WriteGroupEnd();
 
         w.WriteGroupStart();
         w.WriteControlWord("revtim");
         new RtfDateTime(RevisionTime).WriteRtf(w);
-        w.GetEncoding();
+        w.WriteGroupEnd();
 
         if (Subject.Length > 0)
         {
             w.WriteGroupStart();
             w.WriteControlWord("subject");
             w.WriteText(Subject, true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         if (Keywords.Length > 0)
         {
@@ -987,13 +987,13 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
                 sb.Append(word.Trim());
             }
             w.WriteText(sb.ToString(), true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         if (_version != 0)
         {
             w.WriteGroupStart();
             w.WriteControlWordValue("version", _version);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
 
         if (Company.Length > 0)
@@ -1001,24 +1001,24 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
             w.WriteGroupStart();
             w.WriteControlWord("company");
             w.WriteText(Company, true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         if (Manager.Length > 0)
         {
             w.WriteGroupStart();
             w.WriteControlWord("manager");
             w.WriteText(Manager, true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         if (Comment.Length > 0)
         {
             w.WriteGroupStart();
             w.WriteControlWord("doccomm");
             w.WriteText(Comment, true, false);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
 
-        w.GetEncoding();
+        w.WriteGroupEnd();
     }
 
     #endregion

@@ -116,7 +116,7 @@ namespace C1.Word.Objects
             w.WriteGroupStart();
             w.WriteControlWord("header");
             base.WriteRtf(w);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         #endregion
 
@@ -162,7 +162,7 @@ namespace C1.Word.Objects
             w.WriteGroupStart();
             w.WriteControlWord("footer");
             base.WriteRtf(w);
-            w.GetEncoding();
+            w.WriteGroupEnd();
         }
         #endregion
 

@@ -469,7 +469,7 @@ namespace C1.Word.Objects
                 writer.WriteText(txt, true, false);
             }
             writer.WriteSemicolon();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
 
             switch (ListType)
             {
@@ -492,7 +492,7 @@ namespace C1.Word.Objects
                         writer.WriteText(new string((char)1, 1), true, false);
                     }
                     writer.WriteSemicolon();
-                    writer.GetEncoding();
+                    writer.WriteGroupEnd();
                     break;
             }
 
@@ -508,7 +508,7 @@ namespace C1.Word.Objects
             writer.WriteControlWordValue("fi", LevelParagraph.FirstLineIndent);
             writer.WriteControlWordValue("li", iIndent);
             writer.WriteControlWordValue("lin", iIndent);
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
         }
 
         internal override void ReadXml(XmlReader reader)

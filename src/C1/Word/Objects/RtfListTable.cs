@@ -167,16 +167,16 @@ namespace C1.Word.Objects
             SortedDictionary<int, RtfListTemplate> use;
             ICollection<RtfListTemplate> all = NormalizeTemplates(out use);
             
-            rtf.GetCharSet();
+            rtf.WriteIgnorableGroupStart();
             rtf.WriteControlWord("listtable");
 
             foreach (RtfListTemplate l in all)
             {
                 l.WriteRtf(rtf);
             }
-            rtf.GetEncoding();
+            rtf.WriteGroupEnd();
 
-            rtf.GetCharSet();
+            rtf.WriteIgnorableGroupStart();
             rtf.WriteControlWord("listoverridetable");
 
             foreach (KeyValuePair<int, RtfListTemplate> kv in use)
@@ -192,9 +192,9 @@ namespace C1.Word.Objects
 
                 lc++;
                 rtf.WriteControlWordValue("ls", lc);
-                rtf.GetEncoding();
+                rtf.WriteGroupEnd();
             }
-            rtf.GetEncoding();
+            rtf.WriteGroupEnd();
         }
 
         internal override void ReadXml(XmlReader reader)

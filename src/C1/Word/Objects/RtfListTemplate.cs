@@ -155,7 +155,7 @@ namespace C1.Word.Objects
             if (this.Id != 0)
                 rtf.WriteControlWordValue("listid", this.Id);
 
-            rtf.GetEncoding();
+            rtf.WriteGroupEnd();
         }
 
         internal override void ReadXml(XmlReader reader)

@@ -525,7 +525,7 @@ namespace C1.Word.Objects
                 base.WriteRtf(writer);
             }
 
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
 
             if (ListId > 0)
             {

@@ -848,7 +848,7 @@ namespace C1.Word.Objects
     {
       writer.WriteGroupStart();
       writer.WriteControlWord("shp");
-      writer.GetCharSet();
+      writer.WriteIgnorableGroupStart();
       writer.WriteControlWord("shpinst");
       writer.WriteControlWordValue("shplid", _rtfShapeId);
       ShapeParams.WriteRtf(writer);
@@ -862,11 +862,11 @@ namespace C1.Word.Objects
           writer.WriteControlWord("shptxt");
           writer.WriteEmptyText();
           content.WriteRtf(writer);
-          writer.GetEncoding();
+          writer.WriteGroupEnd();
         }
       }
-      writer.GetEncoding();
-      writer.GetEncoding();
+      writer.WriteGroupEnd();
+      writer.WriteGroupEnd();
     }
 
     internal override void ReadXml(XmlReader reader)
@@ -1044,20 +1044,20 @@ namespace C1.Word.Objects
                   hyperlink += "/";
               }
 
-              writer.GetCharSet();
+              writer.WriteIgnorableGroupStart();
               writer.WriteControlWord("hl");
 
               writer.WriteGroupStart();
               writer.WriteControlWord("hlfr");
               writer.WriteText(hyperlink, true, false);
-              writer.GetEncoding();
+              writer.WriteGroupEnd();
 
               writer.WriteGroupStart();
               writer.WriteControlWord(isExternal ? "hlsrc" : "hlloc");
               writer.WriteText(hyperlink, true, false);
-              writer.GetEncoding();
+              writer.WriteGroupEnd();
 
-              writer.GetEncoding();
+              writer.WriteGroupEnd();
               parameters["pihlShape"] = memoryStream.ToArray();
               parameters["fIsButton"] = 1;
             }

@@ -459,7 +459,7 @@ namespace C1.Word.Objects
 					case "lang":
 						CultureInfo c = C1WordDocument.GetCultureByLocaleId(kw.Value);
 						reader.Document.CurrentCulture = _culture = c;
-						reader.GetCharSet();
+						reader.SaveState();
 						return true;
 					case "langfe":
 					case "langnp":
@@ -778,7 +778,7 @@ namespace C1.Word.Objects
 			{
 				writer.WriteControlWord("par");
 			}
-			writer.GetEncoding();
+			writer.WriteGroupEnd();
 		}
 		/// <summary>
 		/// Saves this <b>RtfString</b> object to the specified file with RTF format.

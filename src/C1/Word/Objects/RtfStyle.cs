@@ -287,7 +287,7 @@ namespace C1.Word.Objects
             writer.WriteControlWordValue("snext", NextStyleId);
             writer.WriteText(Name, true, false);
             writer.WriteSemicolon();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
         }
         internal void WriteParagraphProperties(RtfWriter writer)
         {
@@ -423,7 +423,7 @@ namespace C1.Word.Objects
 		}
         internal override void WriteRtf(RtfWriter writer)
         {
-            writer.GetCharSet();
+            writer.WriteIgnorableGroupStart();
             writer.WriteControlWordValue(this.StyleTag, StyleId);
             writer.WriteEmptyText();
             writer.WriteControlWord("additive");
@@ -431,7 +431,7 @@ namespace C1.Word.Objects
 
             writer.WriteText(Name, true, false);
             writer.WriteSemicolon();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
         }
 		internal override void ReadXml(System.Xml.XmlReader reader)
 		{
@@ -654,7 +654,7 @@ namespace C1.Word.Objects
         }
         internal override void WriteRtf(RtfWriter writer)
         {
-            writer.GetCharSet();
+            writer.WriteIgnorableGroupStart();
             writer.WriteControlWordValue(this.StyleTag, StyleId);
             writer.WriteEmptyText();
             writer.WriteControlWord("tsrowd");
@@ -680,7 +680,7 @@ namespace C1.Word.Objects
             writer.WriteControlWord("ssemihidden");
             writer.WriteText(Name, true, false);
             writer.WriteSemicolon();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
         }
         internal override void ReadXml(System.Xml.XmlReader reader)
         {
@@ -808,12 +808,12 @@ namespace C1.Word.Objects
         }
         internal override void WriteRtf(RtfWriter writer)
         {
-            writer.GetCharSet();
+            writer.WriteIgnorableGroupStart();
             writer.WriteControlWordValue(this.StyleTag, StyleId);
             writer.WriteEmptyText();
             writer.WriteText(Name, true, false);
             writer.WriteSemicolon();
-            writer.GetEncoding();
+            writer.WriteGroupEnd();
         }
         internal override void ReadXml(System.Xml.XmlReader reader)
         {

@@ -152,7 +152,7 @@ namespace C1.Word.Objects
 			writer.WriteControlWord("stylesheet");
 			foreach (RtfStyle style in this)
 				style.WriteRtf(writer);
-			writer.GetEncoding();
+			writer.WriteGroupEnd();
 		}
 
 		internal override void WriteXml(System.Xml.XmlWriter writer)

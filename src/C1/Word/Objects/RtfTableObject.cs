@@ -252,7 +252,7 @@ namespace C1.Word.Objects
 				WriteNestedTableRTF(writer);
 			else
 				this._rows.WriteRtf(writer);
-			writer.GetEncoding();
+			writer.WriteGroupEnd();
 		}
 
 		internal override void ReadXml(System.Xml.XmlReader reader)
@@ -494,7 +494,7 @@ namespace C1.Word.Objects
 									break;
 
 								case "cell":
-									reader.ShouldSkip(temp);
+									reader.ReadElementAt(temp);
 									return;
 
 								default:
@@ -536,14 +536,14 @@ namespace C1.Word.Objects
                     }
                     j += Math.Max(cell.MergedColumns, 1);
                 }
-                writer.GetCharSet();
+                writer.WriteIgnorableGroupStart();
                 writer.WriteControlWord("nesttableprops");
                 row.WriteRtf(writer);
-                writer.GetEncoding();
+                writer.WriteGroupEnd();
                 writer.WriteGroupStart();
                 writer.WriteControlWord("nonesttables");
                 writer.WriteControlWord("par");
-                writer.GetEncoding();
+                writer.WriteGroupEnd();
             }
             RtfInnerContent cellOwner = Owner as RtfInnerContent;
             if (cellOwner != null && cellOwner.GetNextContent(this) == null)

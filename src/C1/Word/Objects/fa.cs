@@ -287,10 +287,10 @@ namespace C1.Word.Objects
 
 		internal override void WriteRtf(RtfWriter w)
 		{
-			w.GetCharSet();
+			w.WriteIgnorableGroupStart();
 			w.WriteControlWord("bkmkstart");
 			w.WriteText(Name, true, false);
-			w.GetEncoding();
+			w.WriteGroupEnd();
 		}
 
 		internal override void ReadXml(System.Xml.XmlReader x)
@@ -350,10 +350,10 @@ namespace C1.Word.Objects
 
 		internal override void WriteRtf(RtfWriter w)
 		{
-			w.GetCharSet();
+			w.WriteIgnorableGroupStart();
 			w.WriteControlWord("bkmkend");
 			w.WriteText(Name, true, false);
-			w.GetEncoding();
+			w.WriteGroupEnd();
 		}
 
 		internal override void ReadXml(System.Xml.XmlReader x)
