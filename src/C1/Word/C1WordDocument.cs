@@ -232,7 +232,7 @@ namespace C1.Word
 		/// </summary>
 		public RtfHorizontalAlignment CurrentAlignment { get; set; }
 
-		internal CultureInfo bl
+		internal CultureInfo DocumentCulture
 		{
 			get { return _section.Culture; }
 		}

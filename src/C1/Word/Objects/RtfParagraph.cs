@@ -415,7 +415,7 @@ namespace C1.Word.Objects
     {
       get
       {
-        CultureInfo def = Document.bl;
+        CultureInfo def = Document.DocumentCulture;
         CultureInfo res = def;
         foreach (var obj in _objs)
         {
