@@ -140,7 +140,7 @@ namespace C1.Word
 		private void SaveDocx(Stream stream)
 		{
 			using (C1ZipFile zip = new C1ZipFile(stream, true))
-				new CanvasWriter(this).WriteParts(zip);
+				new DocxWriter(this).WriteParts(zip);
 		}
 	}
 }

@@ -5,7 +5,7 @@ using System.Xml;
 using C1.Word;
 using C1.Word.Objects;
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
 	#region Canvas - DrawingML & VML methods
 	private void WriteCanvas(XmlWriter w, RtfDrawingCanvas drawing)

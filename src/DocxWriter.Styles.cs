@@ -4,7 +4,7 @@ using System.Xml;
 using C1.Util;
 using C1.Word.Objects;
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
 	private void WriteStyles(XmlWriter writer)
 	{

@@ -12,7 +12,7 @@ using C1.Word.Canvas;
 using C1.Word.Objects;
 
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
 	// strings for common xml attributes
 	private const string W_NAMESPACE = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";

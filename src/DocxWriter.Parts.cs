@@ -11,7 +11,7 @@ using C1.Zip;
 using C1.Word;
 
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
 	private void WriteSettings(XmlWriter w)
 	{

@@ -11,7 +11,7 @@ using Font = C1.Util.Font;
 using Image = GrapeCity.Documents.Drawing.Image;
 using ImageEncoding = GrapeCity.Documents.Drawing.ImageEncoding;
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
     /// <summary>
     /// Writes word document hyperlink in to OpenXML stream

@@ -6,7 +6,7 @@ using C1.Util;
 using C1.Word;
 using C1.Word.Objects;
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
 	private void WriteNamespaceDeclarations(XmlWriter writer, NamespaceFlags flags)
 	{

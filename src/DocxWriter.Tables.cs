@@ -8,7 +8,7 @@ using C1.Word;
 using C1.Word.Objects;
 using ContentAlignment = C1.Util.ContentAlignment;
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
 
   #region Content writing methods

@@ -16,7 +16,7 @@ using GrapeCity.Documents.Common;
 /// Represents the class used to create an Open XML (DOCX) document from 
 /// the <see cref="C1WordDocument"/> content.
 /// </summary>
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
     #region ** fields
 
@@ -84,7 +84,7 @@ internal partial class CanvasWriter
 #endregion //** fields
 
 #region ** constructor
-    public CanvasWriter(C1WordDocument document)
+    public DocxWriter(C1WordDocument document)
     {
         RelationshipTargets = new Dictionary<string, List<string>>();
         contentTypesByExtension = new Dictionary<string, string>();

@@ -7,7 +7,7 @@ using C1.Word;
 using C1.Word.Canvas;
 using C1.Word.Objects;
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
     #region export Drawing
 

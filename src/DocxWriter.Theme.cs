@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Xml;
 using C1.Word;
 
-internal partial class CanvasWriter
+internal partial class DocxWriter
 {
     private void WriteTheme(XmlWriter xw)
     {
