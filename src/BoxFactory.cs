@@ -19,45 +19,45 @@ internal class BoxFactory {
     /// </summary>
     public enum StyleKey {
         /// <summary>Font family (string).</summary>
-        a,
+        FontFamily,
         /// <summary>Font size in points (float); null means inherit.</summary>
         FontSize,
         /// <summary>Font size as a factor of the inherited size (float).</summary>
         FontScale,
         /// <summary>Bold (bool).</summary>
-        d,
+        Bold,
         /// <summary>Italic (bool).</summary>
         Italic,
         /// <summary>Text decoration (TextDecorations).</summary>
         Decorations,
         /// <summary>Fore colour (Color).</summary>
-        h,
+        ForeColor,
         /// <summary>Back colour (Color).</summary>
-        i,
+        BackColor,
         /// <summary>Background picture (Image).</summary>
         BackgroundImage,
         /// <summary>Border colour (Color).</summary>
-        k,
+        BorderColor,
         /// <summary>Border width (BoxSpacing, NaN sides unchanged), kept in TextStyle2.Padding.</summary>
-        l,
+        BorderWidth,
         /// <summary>Space around an object, hspace and vspace (BoxSpacing), kept in TextStyle2.Spacing.</summary>
-        m,
+        Spacing,
         /// <summary>Margin (BoxSpacing, NaN sides unchanged).</summary>
-        n,
+        Margin,
         /// <summary>CSS padding (BoxSpacing, NaN sides unchanged), kept in TextStyle2.Border.</summary>
         Padding,
         /// <summary>Horizontal alignment (HorizontalAlignment).</summary>
-        q,
+        HorizontalAlign,
         /// <summary>Vertical alignment (VerticalAlignment).</summary>
         VerticalAlign,
         /// <summary>Fixed width in points (float).</summary>
-        u,
+        Width,
         /// <summary>Fixed height in points (float).</summary>
-        v,
+        Height,
         /// <summary>Right to left (bool); also marks the direction as given.</summary>
-        y,
+        RightToLeft,
         /// <summary>Border collapse (Tier: 0 separate, 1 collapse, 2 inherit).</summary>
-        ab,
+        BorderCollapse,
         /// <summary>Wrapping of lines (bool).</summary>
         Wrap,
         /// <summary>Page break before (bool), kept as Italic in TextStyle2.Highlight.</summary>
@@ -163,7 +163,7 @@ internal class BoxFactory {
         FontStyle fontStyle = font != null ? font.Style : FontStyle.Regular;
         bool fontChanged = false;
         object value;
-        if (keys.TryGetValue(StyleKey.y, out value) && value != null) {
+        if (keys.TryGetValue(StyleKey.RightToLeft, out value) && value != null) {
             style.RightToLeft = (bool)value;
             style.Vertical = true;
         }
@@ -172,27 +172,27 @@ internal class BoxFactory {
             if (value == null)
                 continue;
             switch (pair.Key) {
-                case StyleKey.a: family = (string)value; fontChanged = true; break;
+                case StyleKey.FontFamily: family = (string)value; fontChanged = true; break;
                 case StyleKey.FontSize: size = (float)value; fontChanged = true; break;
                 case StyleKey.FontScale: size = BaseSize(entry, style) * (float)value; fontChanged = true; break;
-                case StyleKey.d: fontStyle = (bool)value ? fontStyle | FontStyle.Bold : fontStyle & ~FontStyle.Bold; fontChanged = true; break;
+                case StyleKey.Bold: fontStyle = (bool)value ? fontStyle | FontStyle.Bold : fontStyle & ~FontStyle.Bold; fontChanged = true; break;
                 case StyleKey.Italic: fontStyle = (bool)value ? fontStyle | FontStyle.Italic : fontStyle & ~FontStyle.Italic; fontChanged = true; break;
                 case StyleKey.Decorations:
                     TextDecorations decorations = (TextDecorations)value;
                     style.Decorations = decorations == TextDecorations.None ? decorations : style.Decorations | decorations;
                     break;
-                case StyleKey.h: if (!((Color)value).IsEmpty) style.ForeColor = (Color)value; break;
-                case StyleKey.i: if (!((Color)value).IsEmpty) style.BackColor = (Color)value; break;
-                case StyleKey.k: if (!((Color)value).IsEmpty) style.BorderColor = (Color)value; break;
+                case StyleKey.ForeColor: if (!((Color)value).IsEmpty) style.ForeColor = (Color)value; break;
+                case StyleKey.BackColor: if (!((Color)value).IsEmpty) style.BackColor = (Color)value; break;
+                case StyleKey.BorderColor: if (!((Color)value).IsEmpty) style.BorderColor = (Color)value; break;
                 case StyleKey.BackgroundImage: style.Picture = (GrapeCity.Documents.Drawing.Image)value; break;
-                case StyleKey.l: style.Padding = Merge(style.Padding, (BoxSpacing)value); break;
-                case StyleKey.m: style.Spacing = (BoxSpacing)value; break;
-                case StyleKey.n: style.Margin = Merge(style.Margin, (BoxSpacing)value); break;
+                case StyleKey.BorderWidth: style.Padding = Merge(style.Padding, (BoxSpacing)value); break;
+                case StyleKey.Spacing: style.Spacing = (BoxSpacing)value; break;
+                case StyleKey.Margin: style.Margin = Merge(style.Margin, (BoxSpacing)value); break;
                 case StyleKey.Padding: style.Border = Merge(style.Border, (BoxSpacing)value); break;
-                case StyleKey.q: style.HorizontalPosition = (HorizontalAlignment)value; break;
+                case StyleKey.HorizontalAlign: style.HorizontalPosition = (HorizontalAlignment)value; break;
                 case StyleKey.VerticalAlign: style.VerticalPosition = (VerticalAlignment)value; break;
-                case StyleKey.u: style.FixedWidth = (float)value; break;
-                case StyleKey.v: style.FixedHeight = (float)value; break;
+                case StyleKey.Width: style.FixedWidth = (float)value; break;
+                case StyleKey.Height: style.FixedHeight = (float)value; break;
                 case StyleKey.Wrap: style.Wrap = (bool)value; break;
                 case StyleKey.PageBreakBefore: style.Highlight = (bool)value ? style.Highlight | TextStyle.Italic : style.Highlight & ~TextStyle.Italic; break;
                 case StyleKey.PageBreakAfter: style.Highlight = (bool)value ? style.Highlight | TextStyle.Bold : style.Highlight & ~TextStyle.Bold; break;
@@ -461,10 +461,10 @@ internal class BoxFactory {
         int number;
         switch (name) {
             case "color":
-                keys[StyleKey.h] = ag(value);
+                keys[StyleKey.ForeColor] = ag(value);
                 break;
             case "background-color":
-                keys[StyleKey.i] = ag(value);
+                keys[StyleKey.BackColor] = ag(value);
                 break;
             case "background":
             case "background-image":
@@ -474,30 +474,30 @@ internal class BoxFactory {
                         keys[StyleKey.BackgroundImage] = ResourceCache.LoadImageRelative(basePath, url, download);
                     }
                     else if (!ag(token.Value).IsEmpty)
-                        keys[StyleKey.i] = ag(token.Value);
+                        keys[StyleKey.BackColor] = ag(token.Value);
                 }
                 break;
             case "font-family":
-                keys[StyleKey.a] = q(value);
+                keys[StyleKey.FontFamily] = q(value);
                 break;
             case "font-size":
                 ParseFontSize(keys, lower, width);
                 break;
             case "font-weight":
-                keys[StyleKey.d] = lower.StartsWith("bold") || int.TryParse(lower, out number) && number >= 600;
+                keys[StyleKey.Bold] = lower.StartsWith("bold") || int.TryParse(lower, out number) && number >= 600;
                 break;
             case "font-style":
                 keys[StyleKey.Italic] = lower == "italic" || lower == "oblique";
                 break;
             case "font":
                 // [style] [weight] size[/line-height] family
-                keys[StyleKey.d] = keys[StyleKey.Italic] = false;
+                keys[StyleKey.Bold] = keys[StyleKey.Italic] = false;
                 foreach (Match token in TokenRegex.Matches(value)) {
                     string word = token.Value.ToLowerInvariant();
                     if (word == "italic" || word == "oblique")
                         keys[StyleKey.Italic] = true;
                     else if (word.StartsWith("bold") || int.TryParse(word, out number) && number >= 600)
-                        keys[StyleKey.d] = true;
+                        keys[StyleKey.Bold] = true;
                     else if (char.IsDigit(word[0]) || word[0] == '.' || word.EndsWith("small") || word.EndsWith("large") || word == "medium") {
                         string[] parts = word.Split('/');
                         ParseFontSize(keys, parts[0], width);
@@ -505,7 +505,7 @@ internal class BoxFactory {
                             ParseDeclaration(keys, "line-height", parts[1], width, basePath, download);
                         string family = value.Substring(token.Index + token.Length).Trim();
                         if (family.Length > 0)
-                            keys[StyleKey.a] = q(family);
+                            keys[StyleKey.FontFamily] = q(family);
                         break;
                     }
                 }
@@ -520,7 +520,7 @@ internal class BoxFactory {
                 keys[StyleKey.Decorations] = decorations;
                 break;
             case "text-align":
-                keys[StyleKey.q] = o(value);
+                keys[StyleKey.HorizontalAlign] = o(value);
                 break;
             case "vertical-align":
                 if (lower == "top" || lower == "text-top")
@@ -536,12 +536,12 @@ internal class BoxFactory {
             case "width":
             case "height":
                 if (TryLength(value, width, 12f, out length))
-                    keys[name == "width" ? StyleKey.u : StyleKey.v] = length;
+                    keys[name == "width" ? StyleKey.Width : StyleKey.Height] = length;
                 break;
             case "margin":
             case "padding":
             case "border-width":
-                keys[name == "margin" ? StyleKey.n : name == "padding" ? StyleKey.Padding : StyleKey.l] = Sides(value, width);
+                keys[name == "margin" ? StyleKey.Margin : name == "padding" ? StyleKey.Padding : StyleKey.BorderWidth] = Sides(value, width);
                 break;
             case "margin-left":
             case "margin-top":
@@ -552,7 +552,7 @@ internal class BoxFactory {
             case "padding-right":
             case "padding-bottom":
                 if (TryLength(value, width, 12f, out length))
-                    PutSide(keys, name[0] == 'm' ? StyleKey.n : StyleKey.Padding, name.Substring(name.IndexOf('-') + 1), length);
+                    PutSide(keys, name[0] == 'm' ? StyleKey.Margin : StyleKey.Padding, name.Substring(name.IndexOf('-') + 1), length);
                 break;
             case "border":
             case "border-left":
@@ -568,31 +568,31 @@ internal class BoxFactory {
                     else if (word == "none" || word == "hidden")
                         borderWidth = 0f;
                     else if (!ag(word).IsEmpty)
-                        keys[StyleKey.k] = ag(word);
+                        keys[StyleKey.BorderColor] = ag(word);
                 }
-                PutSide(keys, StyleKey.l, name.Length > 6 ? name.Substring(7) : string.Empty, borderWidth);
+                PutSide(keys, StyleKey.BorderWidth, name.Length > 6 ? name.Substring(7) : string.Empty, borderWidth);
                 break;
             case "border-left-width":
             case "border-top-width":
             case "border-right-width":
             case "border-bottom-width":
                 if (TryLength(value, width, 12f, out length) || BorderWidth(lower, out length))
-                    PutSide(keys, StyleKey.l, name.Substring(7, name.Length - 13), length);
+                    PutSide(keys, StyleKey.BorderWidth, name.Substring(7, name.Length - 13), length);
                 break;
             case "border-color":
                 Match first = TokenRegex.Match(value);
                 if (first.Success)
-                    keys[StyleKey.k] = ag(first.Value);
+                    keys[StyleKey.BorderColor] = ag(first.Value);
                 break;
             case "border-style":
                 if (lower == "none" || lower == "hidden")
-                    keys[StyleKey.l] = new BoxSpacing(0f);
+                    keys[StyleKey.BorderWidth] = new BoxSpacing(0f);
                 break;
             case "border-collapse":
-                keys[StyleKey.ab] = lower == "collapse" ? Tier.Tier1 : lower == "inherit" ? Tier.Tier2 : Tier.Tier0;
+                keys[StyleKey.BorderCollapse] = lower == "collapse" ? Tier.Tier1 : lower == "inherit" ? Tier.Tier2 : Tier.Tier0;
                 break;
             case "direction":
-                keys[StyleKey.y] = lower == "rtl";
+                keys[StyleKey.RightToLeft] = lower == "rtl";
                 break;
             case "line-height":
                 // a bare number is a factor of the 12pt em

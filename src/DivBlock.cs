@@ -230,7 +230,7 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
         cellStyle.Margin = new BoxSpacing(cellPadding);
 
         Dictionary<BoxFactory.StyleKey, object> attributes = new Dictionary<BoxFactory.StyleKey, object> {
-            {BoxFactory.StyleKey.d, true}
+            {BoxFactory.StyleKey.Bold, true}
         };
         headerStyle = BoxFactory.d(null, this, attributes);
         headerStyle.VerticalPosition = C1.Util.VerticalAlignment.Center;
@@ -522,7 +522,7 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
             cellStyle.Margin = headerStyle.Margin = new BoxSpacing(cellPadding);
         }
 
-        var tier = los.GetStyleValue(los.TagName, BoxFactory.StyleKey.ab);
+        var tier = los.GetStyleValue(los.TagName, BoxFactory.StyleKey.BorderCollapse);
         if (tier != null) {
             Alignment = (Tier)tier;
         }

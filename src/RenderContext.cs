@@ -45,35 +45,35 @@ internal class RenderContext
                 switch (name)
                 {
                     case "align":
-                        styles[BoxFactory.StyleKey.q] = BoxFactory.o(value);
+                        styles[BoxFactory.StyleKey.HorizontalAlign] = BoxFactory.o(value);
                         break;
                     case "bgcolor":
-                        styles[BoxFactory.StyleKey.i] = (object)BoxFactory.ag(value);
+                        styles[BoxFactory.StyleKey.BackColor] = (object)BoxFactory.ag(value);
                         break;
                     case "border":
-                        styles[BoxFactory.StyleKey.l] = (object)new BoxSpacing(BoxFactory.aj(value));
+                        styles[BoxFactory.StyleKey.BorderWidth] = (object)new BoxSpacing(BoxFactory.aj(value));
                         break;
                     case "bordercolor":
-                        styles[BoxFactory.StyleKey.k] = (object)BoxFactory.ag(value);
+                        styles[BoxFactory.StyleKey.BorderColor] = (object)BoxFactory.ag(value);
                         break;
                     case "dir":
                         if (value.ToLower() == "rtl")
                         {
-                            styles[BoxFactory.StyleKey.y] = (object)true;
+                            styles[BoxFactory.StyleKey.RightToLeft] = (object)true;
                             break;
                         }
                         if (value.ToLower() == "ltr")
                         {
-                            styles[BoxFactory.StyleKey.y] = (object)false;
+                            styles[BoxFactory.StyleKey.RightToLeft] = (object)false;
                             break;
                         }
                         break;
                     case "height":
-                        styles[BoxFactory.StyleKey.v] = (object)BoxFactory.aj(value);
+                        styles[BoxFactory.StyleKey.Height] = (object)BoxFactory.aj(value);
                         break;
                     case "hspace":
                         hspace = BoxFactory.aj(value);
-                        styles[BoxFactory.StyleKey.m] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
+                        styles[BoxFactory.StyleKey.Spacing] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
                         break;
                     case "rightmargin":
                     case "leftmargin":
@@ -82,14 +82,14 @@ internal class RenderContext
                         if (!flag)
                         {
                             BoxSpacing defaultPadding = style != null ? style.Margin : new BoxSpacing(0.0f);
-                            styles[BoxFactory.StyleKey.n] = (object)BoxFactory.ab(this.Attributes, defaultPadding);
+                            styles[BoxFactory.StyleKey.Margin] = (object)BoxFactory.ab(this.Attributes, defaultPadding);
                             flag = true;
                             break;
                         }
                         break;
                     case "vspace":
                         vspace = BoxFactory.aj(value);
-                        styles[BoxFactory.StyleKey.m] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
+                        styles[BoxFactory.StyleKey.Spacing] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
                         break;
                     case "width":
                         if (value != "auto")
@@ -117,13 +117,13 @@ internal class RenderContext
                                     float available = containerWidth - insets;
                                     if ((double)available > 0.0)
                                     {
-                                        styles[BoxFactory.StyleKey.u] = (object)(available * result / 100f);
+                                        styles[BoxFactory.StyleKey.Width] = (object)(available * result / 100f);
                                         break;
                                     }
                                     break;
                                 }
                             }
-                            styles[BoxFactory.StyleKey.u] = (object)BoxFactory.aj(value);
+                            styles[BoxFactory.StyleKey.Width] = (object)BoxFactory.aj(value);
                             break;
                         }
                         break;
@@ -231,7 +231,7 @@ internal class RenderContext
         Dictionary<BoxFactory.StyleKey, object> styles = new Dictionary<BoxFactory.StyleKey, object>();
         if (s1 != null && s1.Length > 0)
         {
-            styles[BoxFactory.StyleKey.a] = (object)BoxFactory.q(s1);
+            styles[BoxFactory.StyleKey.FontFamily] = (object)BoxFactory.q(s1);
         }
         if (s2 != null && s2.Length > 0)
         {
@@ -240,7 +240,7 @@ internal class RenderContext
                 styles[BoxFactory.StyleKey.FontSize] = (object)num;
         }
         if (s3 != null && s3.Length > 0)
-            styles[BoxFactory.StyleKey.h] = (object)BoxFactory.ag(s3);
+            styles[BoxFactory.StyleKey.ForeColor] = (object)BoxFactory.ag(s3);
         return BoxFactory.d(style, entry, styles);
     }
 
