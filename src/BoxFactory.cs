@@ -115,7 +115,7 @@ internal class BoxFactory {
     /// <summary>
     /// Gets the rule of a selector ("tag", ".class", "#id", ".class tag"), or null.
     /// </summary>
-    public Dictionary<StyleKey, object> a(string selector) {
+    public Dictionary<StyleKey, object> GetRule(string selector) {
         Dictionary<StyleKey, object> rule;
         return this.rules.TryGetValue(selector, out rule) ? rule : null;
     }
@@ -123,39 +123,39 @@ internal class BoxFactory {
     /// <summary>
     /// Gets the rule of a "tag.class" selector for an entry, or null.
     /// </summary>
-    public Dictionary<StyleKey, object> b(Entry entry, string selector) {
-        return this.a(selector);
+    public Dictionary<StyleKey, object> GetRuleFor(Entry entry, string selector) {
+        return this.GetRule(selector);
     }
 
     /// <summary>
     /// Adds the rules of a style sheet (the body of a style tag); percentages are of the given width.
     /// </summary>
-    public void h(string css, float width) {
+    public void AddSheet(string css, float width) {
         ParseSheet(css, width, this.rules, this.owner.Source, this.owner.PreserveWhitespace);
     }
 
     /// <summary>
     /// Loads a linked style sheet, relative to the owner's source, and adds its rules.
     /// </summary>
-    public void i(string href) {
+    public void LoadSheet(string href) {
         if (string.IsNullOrEmpty(href))
             return;
         string css = ResourceCache.LoadTextRelative(this.owner.Source, href, this.owner.PreserveWhitespace);
         if (css != null)
-            this.h(css, this.owner.LayoutWidth);
+            this.AddSheet(css, this.owner.LayoutWidth);
     }
 
     /// <summary>
     /// Parses the declarations of a style attribute; percentages are of the given width.
     /// </summary>
-    public static Dictionary<StyleKey, object> j(string style, float width) {
+    public static Dictionary<StyleKey, object> ParseStyle(string style, float width) {
         return ParseDeclarations(style, width, null, false);
     }
 
     /// <summary>
     /// Returns a clone of the style (or, for null, a new style of the entry) with the keys applied.
     /// </summary>
-    public static TextStyle2 d(TextStyle2 style, Entry entry, Dictionary<StyleKey, object> keys) {
+    public static TextStyle2 ApplyKeys(TextStyle2 style, Entry entry, Dictionary<StyleKey, object> keys) {
         style = style != null ? style.CloneFor(entry, false) : CreateStyle(entry);
         Font font = style.Font;
         string family = font != null ? font.Name : TextStyle2.Default.Font.Name;
@@ -218,7 +218,7 @@ internal class BoxFactory {
     /// <summary>
     /// Parses an align value into a boxed HorizontalAlignment, or null.
     /// </summary>
-    public static object o(string align) {
+    public static object ParseAlign(string align) {
         switch (align.Trim().ToLowerInvariant()) {
             case "left": return HorizontalAlignment.Left;
             case "center": case "middle": return HorizontalAlignment.Center;
@@ -231,7 +231,7 @@ internal class BoxFactory {
     /// <summary>
     /// Parses a colour: a name, #rgb, #rrggbb (the # may be left out), rgb() or rgba(); Color.Empty if none.
     /// </summary>
-    public static Color ag(string color) {
+    public static Color ParseColor(string color) {
         string s = color.Trim().ToLowerInvariant();
         if (s.StartsWith("rgb")) {
             int open = s.IndexOf('('), close = s.IndexOf(')');
@@ -265,7 +265,7 @@ internal class BoxFactory {
     /// <summary>
     /// Parses a length (px, pt, pc, in, mm, cm, em, ex; a bare number is px) into points; 0 if none.
     /// </summary>
-    public static float aj(string length) {
+    public static float ParseCssLength(string length) {
         float result;
         return TryLength(length, 0f, 12f, out result) ? result : 0f;
     }
@@ -274,7 +274,7 @@ internal class BoxFactory {
     /// Reads the leftmargin, topmargin, rightmargin and bottommargin attributes; a missing one keeps
     /// its side of the given spacing.
     /// </summary>
-    public static BoxSpacing ab(Dictionary<string, object> attributes, BoxSpacing spacing) {
+    public static BoxSpacing ReadMargins(Dictionary<string, object> attributes, BoxSpacing spacing) {
         return new BoxSpacing(Side(attributes, "leftmargin", spacing.Left), Side(attributes, "topmargin", spacing.Top),
             Side(attributes, "rightmargin", spacing.Right), Side(attributes, "bottommargin", spacing.Bottom));
     }
@@ -282,7 +282,7 @@ internal class BoxFactory {
     /// <summary>
     /// Gets the font family of a face list: the first name, with the generic families mapped to fonts.
     /// </summary>
-    public static object q(string face) {
+    public static object FontFamilyOf(string face) {
         foreach (string part in face.Split(',')) {
             string name = part.Trim().Trim('"', '\'').Trim();
             switch (name.ToLowerInvariant()) {
@@ -299,7 +299,7 @@ internal class BoxFactory {
     /// <summary>
     /// Gets the font size in points of a font tag's size: 1 to 7, +n or -n from 3, or a length; -1 if none.
     /// </summary>
-    public static float s(string size, TextStyle2 style, Entry entry) {
+    public static float FontSizeOf(string size, TextStyle2 style, Entry entry) {
         size = size.Trim();
         int number;
         if (int.TryParse(size, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number)) {
@@ -461,10 +461,10 @@ internal class BoxFactory {
         int number;
         switch (name) {
             case "color":
-                keys[StyleKey.ForeColor] = ag(value);
+                keys[StyleKey.ForeColor] = ParseColor(value);
                 break;
             case "background-color":
-                keys[StyleKey.BackColor] = ag(value);
+                keys[StyleKey.BackColor] = ParseColor(value);
                 break;
             case "background":
             case "background-image":
@@ -473,12 +473,12 @@ internal class BoxFactory {
                         string url = token.Value.Substring(4, token.Value.Length - 5).Trim().Trim('"', '\'');
                         keys[StyleKey.BackgroundImage] = ResourceCache.LoadImageRelative(basePath, url, download);
                     }
-                    else if (!ag(token.Value).IsEmpty)
-                        keys[StyleKey.BackColor] = ag(token.Value);
+                    else if (!ParseColor(token.Value).IsEmpty)
+                        keys[StyleKey.BackColor] = ParseColor(token.Value);
                 }
                 break;
             case "font-family":
-                keys[StyleKey.FontFamily] = q(value);
+                keys[StyleKey.FontFamily] = FontFamilyOf(value);
                 break;
             case "font-size":
                 ParseFontSize(keys, lower, width);
@@ -505,7 +505,7 @@ internal class BoxFactory {
                             ParseDeclaration(keys, "line-height", parts[1], width, basePath, download);
                         string family = value.Substring(token.Index + token.Length).Trim();
                         if (family.Length > 0)
-                            keys[StyleKey.FontFamily] = q(family);
+                            keys[StyleKey.FontFamily] = FontFamilyOf(family);
                         break;
                     }
                 }
@@ -520,7 +520,7 @@ internal class BoxFactory {
                 keys[StyleKey.Decorations] = decorations;
                 break;
             case "text-align":
-                keys[StyleKey.HorizontalAlign] = o(value);
+                keys[StyleKey.HorizontalAlign] = ParseAlign(value);
                 break;
             case "vertical-align":
                 if (lower == "top" || lower == "text-top")
@@ -567,8 +567,8 @@ internal class BoxFactory {
                         borderWidth = length;
                     else if (word == "none" || word == "hidden")
                         borderWidth = 0f;
-                    else if (!ag(word).IsEmpty)
-                        keys[StyleKey.BorderColor] = ag(word);
+                    else if (!ParseColor(word).IsEmpty)
+                        keys[StyleKey.BorderColor] = ParseColor(word);
                 }
                 PutSide(keys, StyleKey.BorderWidth, name.Length > 6 ? name.Substring(7) : string.Empty, borderWidth);
                 break;
@@ -582,7 +582,7 @@ internal class BoxFactory {
             case "border-color":
                 Match first = TokenRegex.Match(value);
                 if (first.Success)
-                    keys[StyleKey.BorderColor] = ag(first.Value);
+                    keys[StyleKey.BorderColor] = ParseColor(first.Value);
                 break;
             case "border-style":
                 if (lower == "none" || lower == "hidden")

@@ -8,7 +8,7 @@ internal abstract class ContentLayoutItem : Entry
 
     public override void DrawContent(RectangleF bounds)
     {
-        x(Style, Content(), bounds);
+        DrawObject(Style, Content(), bounds);
     }
 
     public override void Draw()
@@ -19,7 +19,7 @@ internal abstract class ContentLayoutItem : Entry
             {
                 TextStyle2 layoutContext = Style;
                 RectangleF s = ContentRect;
-                s.Size = p(layoutContext, Content(), IsAutoWidth ? -1f : s.Width);
+                s.Size = MeasureObject(layoutContext, Content(), IsAutoWidth ? -1f : s.Width);
                 RectangleF bounds = layoutContext.ApplyOuterRect(s);
                 SetSize(bounds.Size);
             }

@@ -232,7 +232,7 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
         Dictionary<BoxFactory.StyleKey, object> attributes = new Dictionary<BoxFactory.StyleKey, object> {
             {BoxFactory.StyleKey.Bold, true}
         };
-        headerStyle = BoxFactory.d(null, this, attributes);
+        headerStyle = BoxFactory.ApplyKeys(null, this, attributes);
         headerStyle.VerticalPosition = C1.Util.VerticalAlignment.Center;
         headerStyle.HorizontalPosition = C1.Util.HorizontalAlignment.Center;
         headerStyle.Margin = new BoxSpacing(cellPadding);
@@ -514,11 +514,11 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
         }
 
         if (los.Attributes.TryGetValue("cellspacing", out var value) && value is string) {
-            Rows.Spacing = Math.Max(0f, BoxFactory.aj(value.ToString()));
+            Rows.Spacing = Math.Max(0f, BoxFactory.ParseCssLength(value.ToString()));
         }
 
         if (los.Attributes.TryGetValue("cellpadding", out var value2) && value2 is string) {
-            this.cellPadding = Math.Max(0f, BoxFactory.aj(value2.ToString()));
+            this.cellPadding = Math.Max(0f, BoxFactory.ParseCssLength(value2.ToString()));
             cellStyle.Margin = headerStyle.Margin = new BoxSpacing(cellPadding);
         }
 

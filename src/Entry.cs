@@ -84,10 +84,10 @@ internal abstract class Entry : IDrawable
     public Entry Parent { get { return parent; } set { parent = value; } }
 
     /// <summary>Gets the flow context that owns the entry.</summary>
-    internal FlowContext ak { get { return rootBox?.Owner ?? parent?.ak; } }
+    internal FlowContext Flow { get { return rootBox?.Owner ?? parent?.Flow; } }
 
     /// <summary>Gets the document the entry measures and draws on.</summary>
-    public IFlowDocument Renderer { get { return ak?.Renderer; } }
+    public IFlowDocument Renderer { get { return Flow?.Renderer; } }
 
     /// <summary>Gets or sets whether the entry is shown; a hidden style also hides it.</summary>
     public bool IsVisible
@@ -499,17 +499,17 @@ internal abstract class Entry : IDrawable
     /// <summary>Gets the size of one line of text in the entry's font.</summary>
     public static SizeF MeasureContent(Entry entry)
     {
-        return entry.Renderer.MeasureString("X", q(entry));
+        return entry.Renderer.MeasureString("X", FontOf(entry));
     }
 
     /// <summary>Gets the font in force for an entry.</summary>
-    public static C1.Util.Font q(Entry entry)
+    public static C1.Util.Font FontOf(Entry entry)
     {
         return entry.Style.Font ?? TextStyle2.Default.Font;
     }
 
     /// <summary>Gets the default part below the baseline for an entry: its font descent.</summary>
-    public static float s(Entry entry)
+    public static float DescentOf(Entry entry)
     {
         return entry.Style.LineHeight;
     }
@@ -519,7 +519,7 @@ internal abstract class Entry : IDrawable
     /// font, wrapped at width or unlimited when width is negative. Trailing spaces count and a
     /// closing line break does not.
     /// </summary>
-    public SizeF p(TextStyle2 style, object content, float width)
+    public SizeF MeasureObject(TextStyle2 style, object content, float width)
     {
         if (content is Image image)
         {
@@ -544,17 +544,17 @@ internal abstract class Entry : IDrawable
     /// <summary>Measures a text on one line in the given style.</summary>
     public SizeF MeasureText(TextStyle2 style, string text)
     {
-        return p(style, text, -1f);
+        return MeasureObject(style, text, -1f);
     }
 
     /// <summary>Measures a text on one line in the style in force.</summary>
     public SizeF MeasureText(string text)
     {
-        return p(Style, text, -1f);
+        return MeasureObject(Style, text, -1f);
     }
 
     /// <summary>Draws content: an image stretched to r, anything else as text.</summary>
-    public void x(TextStyle2 style, object content, RectangleF r)
+    public void DrawObject(TextStyle2 style, object content, RectangleF r)
     {
         if (content is Image image)
         {

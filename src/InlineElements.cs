@@ -98,7 +98,7 @@ internal class ContentPlaceholder : InlineElement {
     /// </summary>
     internal static float ReadLength(RenderContext context, string name) {
         string value = context.GetAttribute(name);
-        return string.IsNullOrEmpty(value) || value.EndsWith("%") ? -1f : BoxFactory.aj(value);
+        return string.IsNullOrEmpty(value) || value.EndsWith("%") ? -1f : BoxFactory.ParseCssLength(value);
     }
 
     private static readonly string[] attributeNames = new string[] {
@@ -120,7 +120,7 @@ internal class SvgElement : InlineElement {
         ResolveStyle(context);
         float width = ContentPlaceholder.ReadLength(context, "width");
         float height = ContentPlaceholder.ReadLength(context, "height");
-        SizeF size = RootBox.ExpandDimensions(width > 0f ? width : BoxFactory.aj("300"), height > 0f ? height : BoxFactory.aj("150"));
+        SizeF size = RootBox.ExpandDimensions(width > 0f ? width : BoxFactory.ParseCssLength("300"), height > 0f ? height : BoxFactory.ParseCssLength("150"));
         SvgContent item = new SvgContent(RootBox, context.ReadUntilTag(false));
         item.LayoutWidth = size.Width;
         item.LayoutHeight = size.Height;

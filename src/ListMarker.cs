@@ -51,7 +51,7 @@ internal class ListMarker : StyleBox
         }
         if (flag)
         {
-            C1.Util.Font font = Entry.q((Entry)list);
+            C1.Util.Font font = Entry.FontOf((Entry)list);
             this.RootBox = style.CloneFor(list, false);
             this.RootBox.Font = new C1.Util.Font("Wingdings", 2f * font.Size / 3f);
             this.RootBox.VerticalPosition = VerticalAlignment.Bottom;

@@ -45,16 +45,16 @@ internal class RenderContext
                 switch (name)
                 {
                     case "align":
-                        styles[BoxFactory.StyleKey.HorizontalAlign] = BoxFactory.o(value);
+                        styles[BoxFactory.StyleKey.HorizontalAlign] = BoxFactory.ParseAlign(value);
                         break;
                     case "bgcolor":
-                        styles[BoxFactory.StyleKey.BackColor] = (object)BoxFactory.ag(value);
+                        styles[BoxFactory.StyleKey.BackColor] = (object)BoxFactory.ParseColor(value);
                         break;
                     case "border":
-                        styles[BoxFactory.StyleKey.BorderWidth] = (object)new BoxSpacing(BoxFactory.aj(value));
+                        styles[BoxFactory.StyleKey.BorderWidth] = (object)new BoxSpacing(BoxFactory.ParseCssLength(value));
                         break;
                     case "bordercolor":
-                        styles[BoxFactory.StyleKey.BorderColor] = (object)BoxFactory.ag(value);
+                        styles[BoxFactory.StyleKey.BorderColor] = (object)BoxFactory.ParseColor(value);
                         break;
                     case "dir":
                         if (value.ToLower() == "rtl")
@@ -69,10 +69,10 @@ internal class RenderContext
                         }
                         break;
                     case "height":
-                        styles[BoxFactory.StyleKey.Height] = (object)BoxFactory.aj(value);
+                        styles[BoxFactory.StyleKey.Height] = (object)BoxFactory.ParseCssLength(value);
                         break;
                     case "hspace":
-                        hspace = BoxFactory.aj(value);
+                        hspace = BoxFactory.ParseCssLength(value);
                         styles[BoxFactory.StyleKey.Spacing] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
                         break;
                     case "rightmargin":
@@ -82,13 +82,13 @@ internal class RenderContext
                         if (!flag)
                         {
                             BoxSpacing defaultPadding = style != null ? style.Margin : new BoxSpacing(0.0f);
-                            styles[BoxFactory.StyleKey.Margin] = (object)BoxFactory.ab(this.Attributes, defaultPadding);
+                            styles[BoxFactory.StyleKey.Margin] = (object)BoxFactory.ReadMargins(this.Attributes, defaultPadding);
                             flag = true;
                             break;
                         }
                         break;
                     case "vspace":
-                        vspace = BoxFactory.aj(value);
+                        vspace = BoxFactory.ParseCssLength(value);
                         styles[BoxFactory.StyleKey.Spacing] = (object)new BoxSpacing(hspace, vspace, hspace, vspace);
                         break;
                     case "width":
@@ -123,14 +123,14 @@ internal class RenderContext
                                     break;
                                 }
                             }
-                            styles[BoxFactory.StyleKey.Width] = (object)BoxFactory.aj(value);
+                            styles[BoxFactory.StyleKey.Width] = (object)BoxFactory.ParseCssLength(value);
                             break;
                         }
                         break;
                 }
             }
         }
-        return styles.Count != 0 ? BoxFactory.d(style, entry, styles) : style;
+        return styles.Count != 0 ? BoxFactory.ApplyKeys(style, entry, styles) : style;
     }
 
     public TextStyle2 ResolveBox(TextStyle2 style, Entry entry) => this.ResolveBoxWithTag(style, entry, this.TagName);
@@ -152,17 +152,17 @@ internal class RenderContext
             styles = (Dictionary<BoxFactory.StyleKey, object>)null;
             return clone;
         }
-        styles = factory.a(tag);
+        styles = factory.GetRule(tag);
         if (entry != null && entry.Parent != null && entry.Parent.RootBox != null && !string.IsNullOrEmpty(entry.Parent.RootBox.Name))
         {
             string str = entry.Parent.RootBox.Name;
-            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("." + str + " " + tag);
+            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.GetRule("." + str + " " + tag);
             if (dictionary != null && dictionary.Count > 0)
                 styles = RenderContext.MergeStyles(styles, dictionary);
         }
         if (style != null && !string.IsNullOrEmpty(style.Name))
         {
-            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("." + style.Name + " " + tag);
+            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.GetRule("." + style.Name + " " + tag);
             if (dictionary != null && dictionary.Count > 0)
                 styles = RenderContext.MergeStyles(styles, dictionary);
         }
@@ -173,7 +173,7 @@ internal class RenderContext
             {
                 if (!string.IsNullOrEmpty(c1))
                 {
-                    Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("." + c1);
+                    Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.GetRule("." + c1);
                     if (dictionary != null && dictionary.Count > 0)
                         styles = RenderContext.MergeStyles(styles, dictionary);
                 }
@@ -182,24 +182,24 @@ internal class RenderContext
         string s2 = this.GetAttribute("id");
         if (s2 != null && s2.Length > 0)
         {
-            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a("#" + s2);
+            Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.GetRule("#" + s2);
             if (dictionary != null && dictionary.Count > 0)
                 styles = RenderContext.MergeStyles(styles, dictionary);
         }
         string s5 = this.GetAttribute("style");
         if (s5 != null && s5.Length > 0)
         {
-            Dictionary<BoxFactory.StyleKey, object> dictionary = BoxFactory.j(s5, this.AvailableWidth);
+            Dictionary<BoxFactory.StyleKey, object> dictionary = BoxFactory.ParseStyle(s5, this.AvailableWidth);
             if (dictionary != null && dictionary.Count > 0)
                 styles = RenderContext.MergeStyles(styles, dictionary);
         }
         if (styles == null && !string.IsNullOrEmpty(s1))
         {
             foreach (string className in s1.Split(' '))
-                styles = this.factory.b(entry, tag + "." + className);
+                styles = this.factory.GetRuleFor(entry, tag + "." + className);
         }
         if (styles != null && styles.Count > 0)
-            style = BoxFactory.d(style, entry, styles);
+            style = BoxFactory.ApplyKeys(style, entry, styles);
         if (style != null && string.IsNullOrEmpty(style.Name) && !string.IsNullOrEmpty(s1))
             style.Name = s1;
         return style;
@@ -231,22 +231,22 @@ internal class RenderContext
         Dictionary<BoxFactory.StyleKey, object> styles = new Dictionary<BoxFactory.StyleKey, object>();
         if (s1 != null && s1.Length > 0)
         {
-            styles[BoxFactory.StyleKey.FontFamily] = (object)BoxFactory.q(s1);
+            styles[BoxFactory.StyleKey.FontFamily] = (object)BoxFactory.FontFamilyOf(s1);
         }
         if (s2 != null && s2.Length > 0)
         {
-            float num = BoxFactory.s(s2, style, entry);
+            float num = BoxFactory.FontSizeOf(s2, style, entry);
             if ((double)num > 0.0)
                 styles[BoxFactory.StyleKey.FontSize] = (object)num;
         }
         if (s3 != null && s3.Length > 0)
-            styles[BoxFactory.StyleKey.ForeColor] = (object)BoxFactory.ag(s3);
-        return BoxFactory.d(style, entry, styles);
+            styles[BoxFactory.StyleKey.ForeColor] = (object)BoxFactory.ParseColor(s3);
+        return BoxFactory.ApplyKeys(style, entry, styles);
     }
 
     internal object GetStyleValue(string selector, BoxFactory.StyleKey key)
     {
-        Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.a(selector);
+        Dictionary<BoxFactory.StyleKey, object> dictionary = this.factory.GetRule(selector);
         return dictionary == null || !dictionary.ContainsKey(key) ? (object)null : dictionary[key];
     }
 
@@ -269,7 +269,7 @@ internal class RenderContext
         if (this.tokenizer.TagName == "style")
         {
             this.tokenizer.Advance();
-            this.factory.h(this.tokenizer.Text, this.AvailableWidth);
+            this.factory.AddSheet(this.tokenizer.Text, this.AvailableWidth);
             this.tokenizer.ReadUntil("/style>", true);
             this.SkipWhitespace();
             return this.ConsumeHeadElements();
@@ -283,7 +283,7 @@ internal class RenderContext
                 if (s2 == null || s2.ToLower().IndexOf("css") > -1)
                 {
                     string href = this.GetAttribute("href");
-                    this.factory.i(href);
+                    this.factory.LoadSheet(href);
                 }
             }
             return this.ConsumeHeadElements();

@@ -53,7 +53,7 @@ internal class RuleBox : StackPanel
             this.Items[0].LayoutWidth = this.ContentRect.Width * num / 100f;
 
             TextStyle2 style = this.RootBox;
-            this.LayoutHeight = style.FixedHeight < 0.0 ? this.Items[0].LayoutHeight + Entry.q(this).Height / 2f + style.Border.Vertical + style.Margin.Vertical : style.FixedHeight;
+            this.LayoutHeight = style.FixedHeight < 0.0 ? this.Items[0].LayoutHeight + Entry.FontOf(this).Height / 2f + style.Border.Vertical + style.Margin.Vertical : style.FixedHeight;
 
             base.Draw();
         }
@@ -78,14 +78,14 @@ internal class RuleBox : StackPanel
         if (context.Attributes.ContainsKey("noshade"))
         {
             lineStyle.Picture = null;
-            lineStyle.BackColor = BoxFactory.ag("#C2C2C2");
+            lineStyle.BackColor = BoxFactory.ParseColor("#C2C2C2");
         }
         string str1 = context.GetAttribute("color");
         if (str1 != null && str1.Length > 0)
-            lineStyle.BackColor = BoxFactory.ag(str1);
+            lineStyle.BackColor = BoxFactory.ParseColor(str1);
         string str2 = context.GetAttribute("size");
         if (str2 != null && str2.Length > 0)
-            line.LayoutHeight = Math.Max(BoxFactory.aj(str2), 1f);
+            line.LayoutHeight = Math.Max(BoxFactory.ParseCssLength(str2), 1f);
         string str3 = context.GetAttribute("width");
         if (str3 != null && str3.Length > 0 && str3.EndsWith("%"))
         {
@@ -95,7 +95,7 @@ internal class RuleBox : StackPanel
         string str4 = context.GetAttribute("align");
         if (str4 == null || str4.Length <= 0)
             return;
-        object o = BoxFactory.o(str4);
+        object o = BoxFactory.ParseAlign(str4);
         if (o == null)
             return;
         this.RootBox.HorizontalPosition = (C1.Util.HorizontalAlignment)o;
@@ -103,7 +103,7 @@ internal class RuleBox : StackPanel
 
     public override float Ascent
     {
-        get => Entry.s((Entry)this);
+        get => Entry.DescentOf((Entry)this);
     }
 
     public override Entry.LayoutFlags Flags => Entry.LayoutFlags.ForceBreak | Entry.LayoutFlags.LineBreak;

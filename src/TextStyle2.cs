@@ -83,7 +83,7 @@ internal class TextStyle2
         else if (source is FlowContext context)
             this.owner = context;
         else if (source is Entry entry)
-            this.owner = entry.ak;
+            this.owner = entry.Flow;
 
         if (Default == null && Owner != null)
         {
