@@ -4340,11 +4340,11 @@ internal class DocxImporter
 				colorName = reader.Value.Trim();
 			}
 		}
-		int index = C1WordDocument.av(colorName);
+		int index = C1WordDocument.SchemeColorIndex(colorName);
 		reader.MoveToElement();
 		if (reader.IsEmptyElement)
 		{
-			return C1WordDocument.bc[index];
+			return C1WordDocument.DefaultThemeColors[index];
 		}
 		while (reader.Read())
 		{
@@ -4376,12 +4376,12 @@ internal class DocxImporter
 				case XmlNodeType.EndElement:
 					if (reader.Depth <= depth)
 					{
-						Color color = C1WordDocument.bc[index];
+						Color color = C1WordDocument.DefaultThemeColors[index];
 						double tint = luminance / 100000.0;
 						tint += -shade / 100000.0;
 						if (tint != 0.0)
 						{
-							color = C1WordDocument.ax(color, tint);
+							color = C1WordDocument.ApplyLuminance(color, tint);
 						}
 						return color;
 					}

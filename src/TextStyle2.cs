@@ -476,7 +476,7 @@ internal class TextStyle2
 
                 if (value != null)
                 {
-                    var fontSubSet = value.b();
+                    var fontSubSet = value.GetSubSet();
                     if (fontSubSet != null)
                     {
                         var v = (fontSubSet.ExternalLeading + fontSubSet.Height);

@@ -23,7 +23,7 @@ namespace C1.Word.Tests
             Assert.True(bold.GetMetrics('a', false).Width > regular.GetMetrics('i', false).Width);
             // A family that isn't installed falls back to an installed one; the font keeps its name.
             Font font = new Font("Arial", 12, FontStyle.Italic);
-            Assert.NotNull(font.b());
+            Assert.NotNull(font.GetSubSet());
             Assert.Equal("Arial", font.Name);
             Assert.True(font.Height > font.Size);
             FontSubSet mono = FontSubSet.GetFontSubSet(new FontKey("Courier New", false, false));

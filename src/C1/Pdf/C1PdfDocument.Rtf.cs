@@ -89,7 +89,7 @@ namespace C1.Pdf
             List<Color> colors = new List<Color>();
             string s = ReadRtf(text, font, color, fonts, colors);
             List<KeyValuePair<int, int>> lines = SplitRtf(s, fonts, rc.Width, (int)offset, out float[] adv);
-            colors.Distinct().ToList().ForEach(o);
+            colors.Distinct().ToList().ForEach(RegisterColorState);
             Begin(rc.Location);
             float y = rc.Y;
             int n = 0;

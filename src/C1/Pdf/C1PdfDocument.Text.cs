@@ -156,7 +156,7 @@ namespace C1.Pdf
                 y += sf.LineAlignment == VerticalAlignment.Center ? (rc.Height - n * lh) / 2 : sf.LineAlignment == VerticalAlignment.Bottom ? rc.Height - n * lh : 0;
             }
             SetFont(font);
-            o(color);
+            RegisterColorState(color);
             Begin(rc.Location);
             Op(ColorOps(color, false));
             string decorations = "";

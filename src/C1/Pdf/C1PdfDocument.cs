@@ -224,7 +224,7 @@ namespace C1.Pdf
             {
                 return;
             }
-            o(pen.Color);
+            RegisterColorState(pen.Color);
             Begin(origin);
             Op(ColorOps(pen.Color, true) + FmtDouble(pen.Width) + " w\r\n" + path + "S\r\nQ\r\n");
         }
@@ -236,7 +236,7 @@ namespace C1.Pdf
             {
                 return;
             }
-            o(color);
+            RegisterColorState(color);
             Begin(origin);
             Op(ColorOps(color, false) + path + (evenOdd ? "f*" : "f") + "\r\nQ\r\n");
         }

@@ -20,7 +20,7 @@ namespace C1.Pdf
             AppearanceStream entry = xObjects.Find(e => e.font.Name == font.Name && e.font.Bold == font.Bold && e.font.Italic == font.Italic);
             if (entry == null)
             {
-                FontSubSet fss = font.b();
+                FontSubSet fss = font.GetSubSet();
                 entry = new AppearanceStream { font = font, fontSubSet = fss, unitsPerEm = 1000, ascender = fss.Ascent, descender = fss.Height - fss.Ascent };
                 xObjects.Add(entry);
             }

@@ -168,7 +168,7 @@ namespace C1.Pdf
         }
 
         // Registers the graphics state of a translucent colour.
-        internal void o(Color c)
+        internal void RegisterColorState(Color c)
         {
             GraphicsState gs = StateOf(c);
             if (c.A != 0 && c.A != 255 && !gsDict.Contains(gs))
@@ -184,14 +184,14 @@ namespace C1.Pdf
             return FmtColor(c, stroke) + "\r\n" + (index < 0 ? "" : "/GS" + index + " gs\r\n");
         }
 
-        internal void av(Color c, bool stroke)
+        internal void WriteColor(Color c, bool stroke)
         {
             Write(ColorOps(c, stroke));
         }
 
-        internal void aw(Color c, bool stroke, string s)
+        internal void WriteColorFor(Color c, bool stroke, string s)
         {
-            av(c, stroke);
+            WriteColor(c, stroke);
         }
 
         internal void WriteStream(int objId, byte[] data)

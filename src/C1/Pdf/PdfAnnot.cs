@@ -271,8 +271,8 @@ namespace C1.Pdf
         internal override void WriteResources(C1PdfDocumentBase document)
         {
             // Only the border and fill colors are passed; the text color in Color is not.
-            document.o(BorderColorValue);
-            document.o(Fill);
+            document.RegisterColorState(BorderColorValue);
+            document.RegisterColorState(Fill);
         }
 
         internal override void WriteAppearance(C1PdfDocumentBase document, NoteAnnotation note)
@@ -282,8 +282,8 @@ namespace C1.Pdf
             // Inflate takes twice the amount off each size, so a 100-wide box becomes 97.999388
             // wide and its Left moves right by 1.000306.
             bounds.Inflate(-1.000306f, -1.000306f);
-            document.aw(BorderColorValue, true, "0");
-            document.av(Fill, false);
+            document.WriteColorFor(BorderColorValue, true, "0");
+            document.WriteColor(Fill, false);
             if (ThicknessValue > 1)
             {
                 document.Write("{0} w\r\n", ThicknessValue);
@@ -302,7 +302,7 @@ namespace C1.Pdf
             document.Write("n\r\n");
             // Runs after the box is painted and inside the saved state, so whatever aw changes for
             // Color is undone at Q.
-            document.aw(Color, false, "0");
+            document.WriteColorFor(Color, false, "0");
             // Null or empty text skips the BT/ET text block, but the state is still restored.
             if (!string.IsNullOrEmpty(ContentText))
             {
@@ -392,12 +392,12 @@ namespace C1.Pdf
         internal override void WriteResources(C1PdfDocumentBase document)
         {
             // Only the stroke color is passed, because a line has no fill.
-            document.o(Color);
+            document.RegisterColorState(Color);
         }
 
         internal override void WriteAppearance(C1PdfDocumentBase document, NoteAnnotation note)
         {
-            document.av(Color, true);
+            document.WriteColor(Color, true);
             if (ThicknessValue > 1)
             {
                 document.Write("{0} w\r\n", ThicknessValue);
@@ -448,20 +448,20 @@ namespace C1.Pdf
         {
             // Both colors are passed even when the fill is transparent; the circle note inherits
             // this.
-            document.o(Color);
-            document.o(Fill);
+            document.RegisterColorState(Color);
+            document.RegisterColorState(Fill);
         }
 
         internal override void WriteAppearance(C1PdfDocumentBase document, NoteAnnotation note)
         {
             RectangleF bounds = note.Bounds;
             bounds.Inflate(-1.000306f, -1.000306f);
-            document.av(Color, true);
+            document.WriteColor(Color, true);
             // Fill goes to av only when its alpha is nonzero, which matches the B or S choice
             // below.
             if (Fill.A != 0)
             {
-                document.av(Fill, false);
+                document.WriteColor(Fill, false);
             }
             if (ThicknessValue > 1)
             {
@@ -508,10 +508,10 @@ namespace C1.Pdf
         {
             RectangleF bounds = note.Bounds;
             bounds.Inflate(-1.000306f, -1.000306f);
-            document.av(Color, true);
+            document.WriteColor(Color, true);
             if (Fill.A != 0)
             {
-                document.av(Fill, false);
+                document.WriteColor(Fill, false);
             }
             if (ThicknessValue > 1)
             {

@@ -95,12 +95,12 @@ namespace C1.Util
         {
             get
             {
-                FontSubSet fs = b();
+                FontSubSet fs = GetSubSet();
                 return fs == null ? Size * 1.2f : Size * (fs.Height + fs.ExternalLeading) / 1000f;
             }
         }
 
-        internal FontSubSet b()
+        internal FontSubSet GetSubSet()
         {
             return FontSubSet.GetFontSubSet(new FontKey(Name, Bold, Italic));
         }

@@ -193,7 +193,7 @@ namespace C1.Util
         /// <summary>
         /// Marks the font as invalid.
         /// </summary>
-        private void a()
+        private void MarkInvalid()
         {
             IsInvalid = true;
         }
@@ -209,7 +209,7 @@ namespace C1.Util
             Stream stream = GetFontTableStream("cmap");
             if (stream == null)
             {
-                a();
+                MarkInvalid();
                 return false;
             }
             using (stream)
@@ -248,7 +248,7 @@ namespace C1.Util
                 fallbackMap = ToBmpMap(unicodeMap);
             if (fallbackMap == null && symbolMap == null)
             {
-                a();
+                MarkInvalid();
                 return false;
             }
             return true;
@@ -325,12 +325,12 @@ namespace C1.Util
         /// Reads the advance widths from hmtx and, when the font has vertical metrics, the advance
         /// heights from vmtx.
         /// </summary>
-        private bool x()
+        private bool ReadAdvanceMetrics()
         {
             advanceWidths = ReadAdvances("hmtx", hMetricCount);
             if (advanceWidths == null)
             {
-                a();
+                MarkInvalid();
                 return false;
             }
             lastHMetricIndex = advanceWidths.Length - 1;
@@ -364,7 +364,7 @@ namespace C1.Util
         /// Decodes a Macintosh-platform name with the Macintosh code page of its language
         /// (Roman, code page 10000, for language 0 and any language not listed).
         /// </summary>
-        private string cw(int macLanguageId, byte[] data)
+        private string DecodeMacName(int macLanguageId, byte[] data)
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             int codePage;

@@ -7,7 +7,7 @@ namespace C1.Util
   {
     // Reads a coverage table (format 1: a glyph array; format 2: glyph ranges) into its glyphs in
     // coverage-index order.
-    private static CoverageTable h(long offset, BinaryReader reader)
+    private static CoverageTable ReadCoverage(long offset, BinaryReader reader)
     {
       long savedPosition = reader.BaseStream.Position;
       reader.BaseStream.Position = offset;
@@ -32,7 +32,7 @@ namespace C1.Util
     }
 
     // Reads a class definition table of format 1 (start glyph and a class per glyph) or 2 (ranges).
-    private static ClassDefTable i(long offset, BinaryReader reader)
+    private static ClassDefTable ReadClassDef(long offset, BinaryReader reader)
     {
       long savedPosition = reader.BaseStream.Position;
       reader.BaseStream.Position = offset;
@@ -55,7 +55,7 @@ namespace C1.Util
 
     // Reads a value record at the current position: the four values whose bits are set in
     // valueFormat, then skips the device-table offsets (bits 0x10-0x80). Null for format 0.
-    internal static ValueRecord y(BinaryReader reader, int valueFormat)
+    internal static ValueRecord ReadValueRecord(BinaryReader reader, int valueFormat)
     {
       if (valueFormat == 0)
         return null;
@@ -78,27 +78,27 @@ namespace C1.Util
 
     // Reads a GPOS single adjustment subtable: format 1 has one value record, format 2 one per
     // coverage index.
-    private void z(long offset, BinaryReader reader)
+    private void ReadSingleAdjustment(long offset, BinaryReader reader)
     {
       long savedPosition = reader.BaseStream.Position;
       reader.BaseStream.Position = offset;
       int format = reader.ReadUInt16();
-      CoverageTable coverage = h(offset + reader.ReadUInt16(), reader);
+      CoverageTable coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
       int valueFormat = reader.ReadUInt16();
       if (format == 1)
-        k(new SingleSubstitutionSubtable(coverage, y(reader, valueFormat)));
+        AddSubtable(new SingleSubstitutionSubtable(coverage, ReadValueRecord(reader, valueFormat)));
       else if (format == 2)
       {
         ValueRecord[] values = new ValueRecord[reader.ReadUInt16()];
         for (int n = 0; n < values.Length; n++)
-          values[n] = y(reader, valueFormat);
-        k(new MultipleSubstitutionSubtable(coverage, values));
+          values[n] = ReadValueRecord(reader, valueFormat);
+        AddSubtable(new MultipleSubstitutionSubtable(coverage, values));
       }
       reader.BaseStream.Position = savedPosition;
     }
 
     // Adds a subtable to the lookup being read.
-    private void k(LookupSubtable subtable)
+    private void AddSubtable(LookupSubtable subtable)
     {
       lookupEntries[^1].Subtables.Add(subtable);
     }

@@ -15,27 +15,27 @@ namespace C1.Util
       {
         ushort format = reader.ReadUInt16();
         ushort coverageOffset = reader.ReadUInt16();
-        CoverageTable coverage = h(offset + coverageOffset, reader);
+        CoverageTable coverage = ReadCoverage(offset + coverageOffset, reader);
         int valueFormat1 = reader.ReadUInt16();
         int valueFormat2 = reader.ReadUInt16();
         switch (format)
         {
           case 1:
             int pairSetCount = reader.ReadUInt16();
-            if (pairSetCount != coverage.x)
+            if (pairSetCount != coverage.GlyphCount)
               return;
             GlyphValuePair[][] pairSets = new GlyphValuePair[pairSetCount][];
             for (int setIndex = 0; setIndex < pairSetCount; setIndex++)
             {
               pairSets[setIndex] = GlyphValuePairSet.a(offset + reader.ReadUInt16(), reader, valueFormat1, valueFormat2);
             }
-            k(new PairAdjustmentSubtable(coverage, pairSets));
+            AddSubtable(new PairAdjustmentSubtable(coverage, pairSets));
             break;
           case 2:
             int classDef1Offset = reader.ReadUInt16();
             int classDef2Offset = reader.ReadUInt16();
-            ClassDefTable classDef1 = i(offset + classDef1Offset, reader);
-            ClassDefTable classDef2 = i(offset + classDef2Offset, reader);
+            ClassDefTable classDef1 = ReadClassDef(offset + classDef1Offset, reader);
+            ClassDefTable classDef2 = ReadClassDef(offset + classDef2Offset, reader);
             int class1Count = reader.ReadUInt16();
             int class2Count = reader.ReadUInt16();
             ValuePair[][] classRecords = new ValuePair[class1Count][];
@@ -45,12 +45,12 @@ namespace C1.Util
               classRecords[class1] = row;
               for (int class2 = 0; class2 < class2Count; class2++)
               {
-                ValueRecord first = y(reader, valueFormat1);
-                ValueRecord second = y(reader, valueFormat2);
+                ValueRecord first = ReadValueRecord(reader, valueFormat1);
+                ValueRecord second = ReadValueRecord(reader, valueFormat2);
                 row[class2] = new ValuePair(first, second);
               }
             }
-            k(new PairAdjustmentClassSubtable(coverage, classDef1, classDef2, class1Count, class2Count, classRecords));
+            AddSubtable(new PairAdjustmentClassSubtable(coverage, classDef1, classDef2, class1Count, class2Count, classRecords));
             break;
         }
       }
@@ -90,11 +90,11 @@ namespace C1.Util
       {
         ushort format = reader.ReadUInt16();
         ushort coverageOffset = reader.ReadUInt16();
-        CoverageTable coverage = h(offset + coverageOffset, reader);
+        CoverageTable coverage = ReadCoverage(offset + coverageOffset, reader);
         if (format != 1)
           return;
         int recordCount = reader.ReadUInt16();
-        if (recordCount == coverage.x)
+        if (recordCount == coverage.GlyphCount)
         {
           AnchorTable[] entryAnchors = new AnchorTable[recordCount];
           AnchorTable[] exitAnchors = new AnchorTable[recordCount];
@@ -111,7 +111,7 @@ namespace C1.Util
               exitAnchors[index] = ReadAnchor(offset + exitOffset, reader);
             }
           }
-          k(new CursiveAttachmentSubtable(coverage, entryAnchors, exitAnchors));
+          AddSubtable(new CursiveAttachmentSubtable(coverage, entryAnchors, exitAnchors));
         }
       }
       finally
@@ -128,15 +128,15 @@ namespace C1.Util
       {
         if (reader.ReadUInt16() != 1)
           return;
-        CoverageTable markCoverage = h(offset + reader.ReadUInt16(), reader);
-        CoverageTable baseCoverage = h(offset + reader.ReadUInt16(), reader);
+        CoverageTable markCoverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
+        CoverageTable baseCoverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
         int markClassCount = reader.ReadUInt16();
         MarkArray markArray = MarkArray.a(offset + reader.ReadUInt16(), reader);
-        if (markArray.Classes.Length == markCoverage.x)
+        if (markArray.Classes.Length == markCoverage.GlyphCount)
         {
           offset = reader.BaseStream.Position = offset + reader.ReadUInt16();
           int baseCount = reader.ReadUInt16();
-          if (baseCount == baseCoverage.x)
+          if (baseCount == baseCoverage.GlyphCount)
           {
             AnchorTable[][] baseAnchors = new AnchorTable[baseCount][];
             for (int baseIndex = 0; baseIndex < baseCount; baseIndex++)
@@ -149,7 +149,7 @@ namespace C1.Util
                 anchors[classIndex] = anchorOffset == 0 ? null : ReadAnchor(offset + anchorOffset, reader);
               }
             }
-            k(new MarkToBaseSubtable(markCoverage, baseCoverage, markClassCount, markArray, baseAnchors));
+            AddSubtable(new MarkToBaseSubtable(markCoverage, baseCoverage, markClassCount, markArray, baseAnchors));
           }
         }
       }
@@ -167,22 +167,22 @@ namespace C1.Util
       {
         if (reader.ReadUInt16() != 1)
           return;
-        CoverageTable markCoverage = h(offset + reader.ReadUInt16(), reader);
-        CoverageTable ligatureCoverage = h(offset + reader.ReadUInt16(), reader);
+        CoverageTable markCoverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
+        CoverageTable ligatureCoverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
         int markClassCount = reader.ReadUInt16();
         MarkArray markArray = MarkArray.a(offset + reader.ReadUInt16(), reader);
-        if (markArray.Classes.Length == markCoverage.x)
+        if (markArray.Classes.Length == markCoverage.GlyphCount)
         {
           offset = reader.BaseStream.Position = offset + reader.ReadUInt16();
           int ligatureCount = reader.ReadUInt16();
-          if (ligatureCount == ligatureCoverage.x)
+          if (ligatureCount == ligatureCoverage.GlyphCount)
           {
             LigatureAttach[] ligatures = new LigatureAttach[ligatureCount];
             for (int ligatureIndex = 0; ligatureIndex < ligatureCount; ligatureIndex++)
             {
               ligatures[ligatureIndex] = LigatureAttach.Read(offset + reader.ReadUInt16(), reader, markClassCount);
             }
-            k(new MarkToLigatureSubtable(markCoverage, ligatureCoverage, markClassCount, markArray, ligatures));
+            AddSubtable(new MarkToLigatureSubtable(markCoverage, ligatureCoverage, markClassCount, markArray, ligatures));
           }
         }
       }
@@ -200,15 +200,15 @@ namespace C1.Util
       {
         if (reader.ReadUInt16() != 1)
           return;
-        CoverageTable mark1Coverage = h(offset + reader.ReadUInt16(), reader);
-        CoverageTable mark2Coverage = h(offset + reader.ReadUInt16(), reader);
+        CoverageTable mark1Coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
+        CoverageTable mark2Coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
         int markClassCount = reader.ReadUInt16();
         MarkArray markArray = MarkArray.a(offset + reader.ReadUInt16(), reader);
-        if (markArray.Classes.Length == mark1Coverage.x)
+        if (markArray.Classes.Length == mark1Coverage.GlyphCount)
         {
           offset = reader.BaseStream.Position = offset + reader.ReadUInt16();
           int mark2Count = reader.ReadUInt16();
-          if (mark2Count == mark2Coverage.x)
+          if (mark2Count == mark2Coverage.GlyphCount)
           {
             AnchorTable[][] mark2Anchors = new AnchorTable[mark2Count][];
             for (int markIndex = 0; markIndex < mark2Count; markIndex++)
@@ -221,7 +221,7 @@ namespace C1.Util
                 anchors[classIndex] = anchorOffset == 0 ? null : ReadAnchor(offset + anchorOffset, reader);
               }
             }
-            k(new MarkToMarkSubtable(mark1Coverage, mark2Coverage, markClassCount, markArray, mark2Anchors));
+            AddSubtable(new MarkToMarkSubtable(mark1Coverage, mark2Coverage, markClassCount, markArray, mark2Anchors));
           }
         }
       }
@@ -242,9 +242,9 @@ namespace C1.Util
         switch (format)
         {
           case 1:
-            coverage = h(offset + reader.ReadUInt16(), reader);
+            coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
             int ruleSetCount = reader.ReadUInt16();
-            if (ruleSetCount != coverage.x)
+            if (ruleSetCount != coverage.GlyphCount)
               return;
             ContextRule[][] ruleSets = new ContextRule[ruleSetCount][];
             for (int setIndex = 0; setIndex < ruleSetCount; setIndex++)
@@ -257,15 +257,15 @@ namespace C1.Util
               ruleSets[setIndex] = rules;
               for (int ruleIndex = 0; ruleIndex < ruleCount; ruleIndex++)
               {
-                rules[ruleIndex] = ContextRule.a(ruleSetOffset + reader.ReadUInt16(), reader, coverage.u(setIndex));
+                rules[ruleIndex] = ContextRule.a(ruleSetOffset + reader.ReadUInt16(), reader, coverage.GlyphAt(setIndex));
               }
               reader.BaseStream.Position = nextOffsetPosition;
             }
-            k(new ContextFormat1(coverage, ruleSets));
+            AddSubtable(new ContextFormat1(coverage, ruleSets));
             break;
           case 2:
-            coverage = h(offset + reader.ReadUInt16(), reader);
-            ClassDefTable classDef = i(offset + reader.ReadUInt16(), reader);
+            coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
+            ClassDefTable classDef = ReadClassDef(offset + reader.ReadUInt16(), reader);
             int classSetCount = reader.ReadUInt16();
             ClassContextRule[][] classSets = new ClassContextRule[classSetCount][];
             for (int classIndex = 0; classIndex < classSetCount; classIndex++)
@@ -285,7 +285,7 @@ namespace C1.Util
                 reader.BaseStream.Position = nextOffsetPosition;
               }
             }
-            k(new ClassContextSubtable(coverage, classSets, classDef));
+            AddSubtable(new ClassContextSubtable(coverage, classSets, classDef));
             break;
           case 3:
             int glyphCount = reader.ReadUInt16();
@@ -294,13 +294,13 @@ namespace C1.Util
             ContextLookupRecord[] lookupRecords = new ContextLookupRecord[lookupCount];
             for (int glyphIndex = 0; glyphIndex < glyphCount; glyphIndex++)
             {
-              coverages[glyphIndex] = h(offset + reader.ReadUInt16(), reader);
+              coverages[glyphIndex] = ReadCoverage(offset + reader.ReadUInt16(), reader);
             }
             for (int lookupIndex = 0; lookupIndex < lookupCount; lookupIndex++)
             {
               lookupRecords[lookupIndex] = ContextLookupRecord.a(reader);
             }
-            k(new ContextFormat3(coverages, lookupRecords));
+            AddSubtable(new ContextFormat3(coverages, lookupRecords));
             break;
         }
       }
@@ -321,9 +321,9 @@ namespace C1.Util
         switch (format)
         {
           case 1:
-            coverage = h(offset + reader.ReadUInt16(), reader);
+            coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
             int ruleSetCount = reader.ReadUInt16();
-            if (ruleSetCount != coverage.x)
+            if (ruleSetCount != coverage.GlyphCount)
               return;
             ChainContextRule[][] ruleSets = new ChainContextRule[ruleSetCount][];
             for (int setIndex = 0; setIndex < ruleSetCount; setIndex++)
@@ -336,17 +336,17 @@ namespace C1.Util
               ruleSets[setIndex] = rules;
               for (int ruleIndex = 0; ruleIndex < ruleCount; ruleIndex++)
               {
-                rules[ruleIndex] = ChainContextRule.a(ruleSetOffset + reader.ReadUInt16(), reader, coverage.u(setIndex));
+                rules[ruleIndex] = ChainContextRule.a(ruleSetOffset + reader.ReadUInt16(), reader, coverage.GlyphAt(setIndex));
               }
               reader.BaseStream.Position = nextOffsetPosition;
             }
-            k(new ChainContextFormat1(coverage, ruleSets));
+            AddSubtable(new ChainContextFormat1(coverage, ruleSets));
             break;
           case 2:
-            coverage = h(offset + reader.ReadUInt16(), reader);
-            ClassDefTable backtrackClassDef = i(offset + reader.ReadUInt16(), reader);
-            ClassDefTable inputClassDef = i(offset + reader.ReadUInt16(), reader);
-            ClassDefTable lookaheadClassDef = i(offset + reader.ReadUInt16(), reader);
+            coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
+            ClassDefTable backtrackClassDef = ReadClassDef(offset + reader.ReadUInt16(), reader);
+            ClassDefTable inputClassDef = ReadClassDef(offset + reader.ReadUInt16(), reader);
+            ClassDefTable lookaheadClassDef = ReadClassDef(offset + reader.ReadUInt16(), reader);
             int classSetCount = reader.ReadUInt16();
             ChainClassContextRule[][] classSets = new ChainClassContextRule[classSetCount][];
             for (int classIndex = 0; classIndex < classSetCount; classIndex++)
@@ -366,7 +366,7 @@ namespace C1.Util
                 reader.BaseStream.Position = nextOffsetPosition;
               }
             }
-            k(new ChainClassContextSubtable(coverage, classSets, backtrackClassDef, inputClassDef, lookaheadClassDef));
+            AddSubtable(new ChainClassContextSubtable(coverage, classSets, backtrackClassDef, inputClassDef, lookaheadClassDef));
             break;
           case 3:
             int coverageCount = reader.ReadUInt16();
@@ -376,19 +376,19 @@ namespace C1.Util
             ContextLookupRecord[] lookupRecords;
             for (int index = 0; index < coverageCount; index++)
             {
-              backtrackCoverages[index] = h(offset + reader.ReadUInt16(), reader);
+              backtrackCoverages[index] = ReadCoverage(offset + reader.ReadUInt16(), reader);
             }
             coverageCount = reader.ReadUInt16();
             inputCoverages = new CoverageTable[coverageCount];
             for (int index = 0; index < coverageCount; index++)
             {
-              inputCoverages[index] = h(offset + reader.ReadUInt16(), reader);
+              inputCoverages[index] = ReadCoverage(offset + reader.ReadUInt16(), reader);
             }
             coverageCount = reader.ReadUInt16();
             lookaheadCoverages = new CoverageTable[coverageCount];
             for (int index = 0; index < coverageCount; index++)
             {
-              lookaheadCoverages[index] = h(offset + reader.ReadUInt16(), reader);
+              lookaheadCoverages[index] = ReadCoverage(offset + reader.ReadUInt16(), reader);
             }
             lookupCount = reader.ReadUInt16();
             lookupRecords = new ContextLookupRecord[lookupCount];
@@ -396,7 +396,7 @@ namespace C1.Util
             {
               lookupRecords[index] = ContextLookupRecord.a(reader);
             }
-            k(new ChainContextFormat3(backtrackCoverages, inputCoverages, lookaheadCoverages, lookupRecords));
+            AddSubtable(new ChainContextFormat3(backtrackCoverages, inputCoverages, lookaheadCoverages, lookupRecords));
             break;
         }
       }
@@ -430,7 +430,7 @@ namespace C1.Util
       switch (lookupType)
       {
         case LookupType.SingleAdjustment:
-          z(offset, reader);
+          ReadSingleAdjustment(offset, reader);
           break;
         case LookupType.PairAdjustment:
           ReadPairAdjustment(offset, reader);
@@ -475,8 +475,8 @@ namespace C1.Util
           ushort subtableOffset = reader.ReadUInt16();
           ReadLookupSubtable(lookupType, offset + subtableOffset, reader);
         }
-        if (lookup.m)
-          lookup.o = reader.ReadUInt16();
+        if (lookup.UseMarkFilteringSet)
+          lookup.MarkFilteringSet = reader.ReadUInt16();
       }
       finally
       {
@@ -617,7 +617,7 @@ namespace C1.Util
       Stream stream = GetFontTableStream("head");
       if (stream == null)
       {
-        a();
+        MarkInvalid();
         return false;
       }
       using (stream)
@@ -639,7 +639,7 @@ namespace C1.Util
       stream = GetFontTableStream("hhea");
       if (stream == null)
       {
-        a();
+        MarkInvalid();
         return false;
       }
       using (stream)
@@ -753,7 +753,7 @@ namespace C1.Util
       Stream stream = GetFontTableStream("name");
       if (stream == null)
       {
-        a();
+        MarkInvalid();
         return false;
       }
       List<NameRecord> fullNames = new List<NameRecord>();
@@ -786,17 +786,17 @@ namespace C1.Util
             }
             else if (platformId == 1)
             {
-              text = cw(0, data);
+              text = DecodeMacName(0, data);
             }
             else
             {
               try
               {
-                text = cw(languageId, data);
+                text = DecodeMacName(languageId, data);
               }
               catch (Exception)
               {
-                text = cw(0, data);
+                text = DecodeMacName(0, data);
               }
             }
             text = text.Trim(new char[] { ' ', '\0' }).Split(new char[] { '\n', '\r' })[0];
@@ -830,11 +830,11 @@ namespace C1.Util
       }
       if (!fullNameRecord.e)
       {
-        fullName = fullNameRecord.d;
+        fullName = fullNameRecord.Text;
       }
       else
       {
-        a();
+        MarkInvalid();
         return false;
       }
       NameRecord familyNameRecord = familyNames.Find(firstMatch);
@@ -848,11 +848,11 @@ namespace C1.Util
       }
       if (!familyNameRecord.e)
       {
-        familyName = familyNameRecord.d;
+        familyName = familyNameRecord.Text;
       }
       else
       {
-        a();
+        MarkInvalid();
         return false;
       }
       NameRecord postScriptNameRecord = postScriptNames.Find(firstMatch);
@@ -866,7 +866,7 @@ namespace C1.Util
       }
       if (!postScriptNameRecord.e)
       {
-        postScriptName = postScriptNameRecord.d;
+        postScriptName = postScriptNameRecord.Text;
       }
       return true;
     }
@@ -876,7 +876,7 @@ namespace C1.Util
       Stream stream = GetFontTableStream("loca");
       if (stream == null)
       {
-        a();
+        MarkInvalid();
         return false;
       }
       stream.Dispose();
@@ -888,7 +888,7 @@ namespace C1.Util
       Stream stream = GetFontTableStream("glyf");
       if (stream == null)
       {
-        a();
+        MarkInvalid();
         return false;
       }
       stream.Dispose();
@@ -917,7 +917,7 @@ namespace C1.Util
         return;
       if (!ReadCMap())
         return;
-      if (!x())
+      if (!ReadAdvanceMetrics())
         return;
       if (!CheckLocaTable())
         return;

@@ -66,11 +66,10 @@ namespace C1.Util
     {
         public LookupType LookupType = lookupType;
         public readonly List<LookupSubtable> Subtables = new List<LookupSubtable>();
-        /// <summary>The mark filtering set, read when <see cref="m"/> is set.</summary>
-        public ushort o;
+        /// <summary>The mark filtering set, read when <see cref="UseMarkFilteringSet"/> is set.</summary>
+        public ushort MarkFilteringSet;
         public bool RightToLeftFlag => (flag & 0x1) != 0;
-        /// <summary>UseMarkFilteringSet.</summary>
-        public bool m => (flag & 0x10) != 0;
+        public bool UseMarkFilteringSet => (flag & 0x10) != 0;
     }
 
     /// <summary>
@@ -256,10 +255,10 @@ namespace C1.Util
     internal class CoverageTable(ushort[] glyphs)
     {
         /// <summary>The number of covered glyphs.</summary>
-        public int x => glyphs.Length;
+        public int GlyphCount => glyphs.Length;
 
         /// <summary>The glyph at a coverage index.</summary>
-        public ushort u(int coverageIndex) => glyphs[coverageIndex];
+        public ushort GlyphAt(int coverageIndex) => glyphs[coverageIndex];
 
         /// <summary>The coverage index of a glyph, or -1.</summary>
         public int IndexOf(ushort glyph)
@@ -328,7 +327,7 @@ namespace C1.Util
             reader.BaseStream.Position = offset;
             GlyphValuePair[] pairs = new GlyphValuePair[reader.ReadUInt16()];
             for (int n = 0; n < pairs.Length; n++)
-                pairs[n] = new GlyphValuePair(reader.ReadUInt16(), FontSubSet.y(reader, valueFormat1), FontSubSet.y(reader, valueFormat2));
+                pairs[n] = new GlyphValuePair(reader.ReadUInt16(), FontSubSet.ReadValueRecord(reader, valueFormat1), FontSubSet.ReadValueRecord(reader, valueFormat2));
             reader.BaseStream.Position = savedPosition;
             return pairs;
         }
@@ -600,17 +599,17 @@ namespace C1.Util
     {
         public readonly int Platform, LanguageId;
         /// <summary>The text.</summary>
-        public readonly string d;
+        public readonly string Text;
 
         public NameRecord(int platform, int encoding, int language, string text)
         {
             Platform = platform;
             LanguageId = language;
-            d = text;
+            Text = text;
         }
 
         /// <summary>True for the default record (List.Find found nothing).</summary>
-        public bool e => d == null;
+        public bool e => Text == null;
     }
 
     /// <summary>

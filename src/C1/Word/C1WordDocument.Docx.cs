@@ -39,7 +39,7 @@ namespace C1.Word
 		internal float ListLevelIndent { get; set; }
 
 		// The default theme colours: lt1, dk1, lt2, dk2, accent1..6, hlink, folHlink.
-		internal static Color[] bc =
+		internal static Color[] DefaultThemeColors =
 		{
 			Color.FromArgb(0xFF, 0xFF, 0xFF), Color.FromArgb(0, 0, 0), Color.FromArgb(0xEE, 0xEC, 0xE1), Color.FromArgb(0x1F, 0x49, 0x7D),
 			Color.FromArgb(0x4F, 0x81, 0xBD), Color.FromArgb(0xC0, 0x50, 0x4D), Color.FromArgb(0x9B, 0xBB, 0x59), Color.FromArgb(0x80, 0x64, 0xA2),
@@ -52,15 +52,15 @@ namespace C1.Word
 			"lt1", "dk1", "lt2", "dk2"
 		};
 
-		// Scheme colour name -> index into bc (unknown names give dk1).
-		internal static int av(string schemeName)
+		// Scheme colour name -> index into DefaultThemeColors (unknown names give dk1).
+		internal static int SchemeColorIndex(string schemeName)
 		{
 			int i = Array.IndexOf(s_schemeNames, schemeName);
 			return i < 0 ? 1 : i < 12 ? i : i - 12;
 		}
 
 		// Applies lumMod (a positive factor) or shade (a negative one) to a scheme colour.
-		internal static Color ax(Color c, double tint)
+		internal static Color ApplyLuminance(Color c, double tint)
 		{
 			if (tint < 0)
 				return Color.FromArgb(c.A, (int)(c.R * -tint), (int)(c.G * -tint), (int)(c.B * -tint));
@@ -77,7 +77,7 @@ namespace C1.Word
 
 		internal Color[] GetThemeColors(string themeName)
 		{
-			return bc;
+			return DefaultThemeColors;
 		}
 
 		private static readonly string[] s_highlightNames =

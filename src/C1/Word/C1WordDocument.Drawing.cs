@@ -303,7 +303,7 @@ namespace C1.Word
 			List<float> adv = new List<float>(), hgt = new List<float>();
 			for (int r = 0; r < texts.Count; r++)
 			{
-				fonts[r].b().MeasureText(texts[r], false, out int w, out int h, out int[] cw);
+				fonts[r].GetSubSet().MeasureText(texts[r], false, out int w, out int h, out int[] cw);
 				foreach (int c in cw)
 				{
 					adv.Add(c * fonts[r].Size / 1000);

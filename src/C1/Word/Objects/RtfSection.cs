@@ -27,7 +27,7 @@ namespace C1.Word.Objects
         private bool m_AutoNewPage;
         private RtfInnerContent m_InnerContent;
         private RtfColumnCollection _m_Columns;
-        private RtfTocField x;
+        private RtfTocField _tocField;
 
         public RtfSection()
             : this(PaperKind.A4)
@@ -36,16 +36,16 @@ namespace C1.Word.Objects
 
         public RtfSection(PaperKind paperKind)
         {
-            this.a(C1WordDocument.toSize(paperKind), true);
+            this.InitializeSize(C1WordDocument.toSize(paperKind), true);
         }
 
         public RtfSection(RtfObject owner)
             : base(owner)
         {
-            this.a(owner.Document.MainSection.PageSize, true);
+            this.InitializeSize(owner.Document.MainSection.PageSize, true);
         }
 
-        private void a(SizeF size, bool initializeChilds)
+        private void InitializeSize(SizeF size, bool initializeChilds)
         {
             if (initializeChilds)
             {
@@ -206,11 +206,11 @@ namespace C1.Word.Objects
         {
             get
             {
-                return this.x;
+                return this._tocField;
             }
             set
             {
-                this.x = value;
+                this._tocField = value;
             }
         }
 
@@ -637,7 +637,7 @@ namespace C1.Word.Objects
         internal override void Reset()
         {
             base.Reset();
-            this.a(this.m_PageSize, false);
+            this.InitializeSize(this.m_PageSize, false);
         }
 
         internal override void RegisterColors(C1WordDocument doc)
