@@ -211,15 +211,15 @@ internal enum Rank
 
 internal enum Level
 {
-    Level0 = 0,
-    Level1 = 1,
-    Level2 = 2,
-    Level3 = 3,
-    Level4 = 4,
-    Level5 = 5,
-    Level6 = 6,
-    Level7 = 7,
-    Level8 = 8,
+    None = 0,
+    Decimal = 1,
+    LowerAlpha = 2,
+    UpperAlpha = 3,
+    LowerRoman = 4,
+    UpperRoman = 5,
+    Disc = 6,
+    Circle = 7,
+    Square = 8,
     Level9 = 9,
 }
 
@@ -230,14 +230,14 @@ internal interface IEntryOwner : IEntryHost, IDrawable
 
 internal enum Category : byte
 {
-    Category0 = 0,
-    Category1 = 1,
-    Category2 = 2,
-    Category3 = 3,
-    Category4 = 4,
-    Category5 = 5,
-    Category6 = 6,
-    Category7 = 7,
+    None = 0,
+    NewLine = 1,
+    Semicolon = 2,
+    Group = 3,
+    IgnorableGroup = 4,
+    ControlWord = 5,
+    ValuedControlWord = 6,
+    Text = 7,
     Category8 = 8,
 }
 

@@ -18,34 +18,34 @@ internal class ListMarker : StyleBox
         bool flag = false;
         switch (list.ListStyle)
         {
-            case Level.Level0:
+            case Level.None:
                 base.Text = (string)null;
                 break;
-            case Level.Level8:
+            case Level.Square:
                 flag = true;
                 base.Text = "n";
                 break;
-            case Level.Level7:
+            case Level.Circle:
                 flag = true;
                 base.Text = "¡";
                 break;
-            case Level.Level6:
+            case Level.Disc:
                 flag = true;
                 base.Text = "l";
                 break;
-            case Level.Level1:
+            case Level.Decimal:
                 base.Text = string.Format("{0}.", (object)number);
                 break;
-            case Level.Level2:
+            case Level.LowerAlpha:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToAlpha(number, 'a'));
                 break;
-            case Level.Level3:
+            case Level.UpperAlpha:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToAlpha(number, 'A'));
                 break;
-            case Level.Level4:
+            case Level.LowerRoman:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToRoman(number).ToLower());
                 break;
-            case Level.Level5:
+            case Level.UpperRoman:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToRoman(number));
                 break;
         }

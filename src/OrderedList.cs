@@ -6,7 +6,7 @@ using System.Drawing;
 // A Box class that is represent List
 internal class OrderedList : BlockContainer
 {
-     Level listStyle = Level.Level8;
+     Level listStyle = Level.Square;
      int startNumber = 1;
     private const int MarkerGap = 6;
     private const int MinRomanIndent = 45;
@@ -36,7 +36,7 @@ internal class OrderedList : BlockContainer
     public override void Draw()
     {
         int count = this.EnsureMarkers();
-        if (this.RootBox != null && (double)this.RootBox.Border.Left < 45.0 && count >= 18 && (this.listStyle == Level.Level5 || this.listStyle == Level.Level4))
+        if (this.RootBox != null && (double)this.RootBox.Border.Left < 45.0 && count >= 18 && (this.listStyle == Level.UpperRoman || this.listStyle == Level.LowerRoman))
         {
             BoxSpacing border = this.RootBox.Border;
             border.Left = 45f;
@@ -94,28 +94,28 @@ internal class OrderedList : BlockContainer
         base.ApplyAttributes(context);
         if (this.RootBox != null && this.RootBox.Vertical)
             this.RightToLeft = this.RootBox.RightToLeft;
-        this.listStyle = context.TagName == "ol" ? Level.Level1 : Level.Level6;
+        this.listStyle = context.TagName == "ol" ? Level.Decimal : Level.Disc;
         object typeValue;
         if (context.Attributes.TryGetValue("type", out typeValue))
         {
             string type = typeValue.ToString();
             string lower = type.ToLower();
             if (lower == "circle")
-                this.listStyle = Level.Level7;
+                this.listStyle = Level.Circle;
             else if (lower == "square")
-                this.listStyle = Level.Level8;
+                this.listStyle = Level.Square;
             else if (lower == "disc")
-                this.listStyle = Level.Level6;
+                this.listStyle = Level.Disc;
             else if (type == "1")
-                this.listStyle = Level.Level1;
+                this.listStyle = Level.Decimal;
             else if (type == "A")
-                this.listStyle = Level.Level3;
+                this.listStyle = Level.UpperAlpha;
             else if (type == "a")
-                this.listStyle = Level.Level2;
+                this.listStyle = Level.LowerAlpha;
             else if (type == "I")
-                this.listStyle = Level.Level5;
+                this.listStyle = Level.UpperRoman;
             else if (type == "i")
-                this.listStyle = Level.Level4;
+                this.listStyle = Level.LowerRoman;
         }
         object startValue;
         if (!context.Attributes.TryGetValue("start", out startValue))

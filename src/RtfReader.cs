@@ -38,13 +38,13 @@ internal class RtfReader : RtfConverterBase
 			Category specialValue = CurrentElementType;
 			switch (specialValue)
 			{
-				case Category.Category7:
+				case Category.Text:
 					if (this.CurrentText != "")
 					{
 						return true;
 					}
 					break;
-				case Category.Category5:
+				case Category.ControlWord:
 					switch (this.CurrentControlWord)
 					{
 						case "strike":
@@ -63,7 +63,7 @@ internal class RtfReader : RtfConverterBase
 							return true;
 					}
 					break;
-				case Category.Category6:
+				case Category.ValuedControlWord:
 					switch (this.CurrentControlWord)
 					{
 						case "strike":
@@ -91,12 +91,12 @@ internal class RtfReader : RtfConverterBase
 	{
 		get
 		{
-			if (CurrentElementType == Category.Category7 && this.CurrentText == "")
+			if (CurrentElementType == Category.Text && this.CurrentText == "")
 			{
 				return true;
 			}
 
-			if (CurrentElementType == Category.Category1)
+			if (CurrentElementType == Category.NewLine)
 			{
 				return true;
 			}
@@ -109,7 +109,7 @@ internal class RtfReader : RtfConverterBase
 	{
 		get
 		{
-			if (CurrentElementType == Category.Category3 || CurrentElementType == Category.Category4)
+			if (CurrentElementType == Category.Group || CurrentElementType == Category.IgnorableGroup)
 			{
 				return true;
 			}
@@ -122,7 +122,7 @@ internal class RtfReader : RtfConverterBase
 	{
 		get
 		{
-			if (CurrentElementType == Category.Category3 || CurrentElementType == Category.Category4)
+			if (CurrentElementType == Category.Group || CurrentElementType == Category.IgnorableGroup)
 			{
 				if (((GroupToken)CurrentElement).Closed) return true;
 			}
@@ -266,7 +266,7 @@ internal class RtfReader : RtfConverterBase
 			element = ReadKeyword(emptyApply, trimStartBreaks);
 			if (element == null) return false;
 		}
-		while (element.Kind == Category.Category1);
+		while (element.Kind == Category.NewLine);
 
 		return true;
 	}
@@ -505,7 +505,7 @@ internal class RtfReader : RtfConverterBase
 		StringBuilder valueKeyword = new StringBuilder();
 		StringBuilder valueValue = new StringBuilder();
 		bool valueKeywordTrim = false;
-		Category specialValue = Category.Category0;
+		Category specialValue = Category.None;
 
 		_forceUnicode = false;
 		while (_reader.BaseStream.Position < _reader.BaseStream.Length)
@@ -517,11 +517,11 @@ internal class RtfReader : RtfConverterBase
 			if (keyChar == '\n' || keyChar == '\r')
 			{
 				valueKeywordTrim = false;
-				if (specialValue == Category.Category7)
+				if (specialValue == Category.Text)
 					continue;
-				if (specialValue != Category.Category0)
+				if (specialValue != Category.None)
 					break;
-				specialValue = Category.Category1;
+				specialValue = Category.NewLine;
 				if ((_reader.BaseStream.Position < _reader.BaseStream.Length) &&
 					(ReadChar() == '\n')) ++nextKeyPosition;
 				++nextKeyPosition;
@@ -532,16 +532,16 @@ internal class RtfReader : RtfConverterBase
 			if (keyChar == '\\')
 			{
 				long position = _reader.BaseStream.Position;
-				if (specialValue == Category.Category0 && ReadNextChar() == 'u' && ReadBackslash(valueText))
+				if (specialValue == Category.None && ReadNextChar() == 'u' && ReadBackslash(valueText))
 				{ // '\uN' and its fallback begin a text
-					specialValue = Category.Category7;
+					specialValue = Category.Text;
 					continue;
 				}
 				_reader.BaseStream.Position = position;
-				if (specialValue != Category.Category7 || !ReadBackslash(valueText))
+				if (specialValue != Category.Text || !ReadBackslash(valueText))
 				{
 					valueKeywordTrim = false;
-					if (specialValue != Category.Category0 || keyBackslash)
+					if (specialValue != Category.None || keyBackslash)
 						break;
 					keyBackslash = true;
 				}
@@ -551,20 +551,20 @@ internal class RtfReader : RtfConverterBase
 				if (keyChar == '{')
 				{ // '{'
 					valueKeywordTrim = false;
-					if (specialValue != Category.Category0)
+					if (specialValue != Category.None)
 						break;
 					while (Depth >= fontStack.Count)
 					{
 						colorStack.Push(CurrentColor);
 						fontStack.Push(CurrentFont);
 					}
-					specialValue = Category.Category3;
+					specialValue = Category.Group;
 					char optionalChar = ReadChar();
 					if (optionalChar == '\\')
 					{
 						if (ReadChar() == '*')
 						{
-							specialValue = Category.Category4;
+							specialValue = Category.IgnorableGroup;
 							nextKeyPosition += 2;
 						}
 					}
@@ -575,7 +575,7 @@ internal class RtfReader : RtfConverterBase
 				if (keyChar == '}')
 				{ // '}'
 					valueKeywordTrim = false;
-					if (specialValue != Category.Category0)
+					if (specialValue != Category.None)
 						break;
 					while (fontStack.Count > 0 &&
 						Depth <= fontStack.Count)
@@ -617,56 +617,56 @@ internal class RtfReader : RtfConverterBase
 					{
 						valueKeywordTrim = false;
 					}
-					else if (specialValue == Category.Category7)
+					else if (specialValue == Category.Text)
 					{
 						valueText.Append(keyChar);
 					}
 					else
 					{
-						if (specialValue != Category.Category0)
+						if (specialValue != Category.None)
 						{ // a control word's delimiter space is its own
 							++nextKeyPosition;
 							break;
 						}
-						specialValue = Category.Category7;
+						specialValue = Category.Text;
 						if (trimStartBreaks)
 							valueText.Append(keyChar);
 					}
 				}
 				else if (keyChar == ';' && valueText.Length == 0)
 				{
-					if (specialValue != Category.Category0)
+					if (specialValue != Category.None)
 						break;
-					specialValue = Category.Category2;
+					specialValue = Category.Semicolon;
 					++nextKeyPosition;
 					break;
 				}
 				else if (keyChar == '~' & keyBackslash && keyLastChar == '\\')
 				{ // '~'
-					specialValue = Category.Category7;
+					specialValue = Category.Text;
 					valueText.Append('\u00A0');
 				}
 				else if (keyChar == '\'' & keyBackslash && keyLastChar == '\\')
 				{ // '\'' (hex)
-					specialValue = Category.Category7;
+					specialValue = Category.Text;
 					_reader.BaseStream.Position -= 2;
 				}
 				else if (char.IsDigit(keyChar) && valueKeyword.Length > 0 &&
-					specialValue != Category.Category7)
+					specialValue != Category.Text)
 				{
 					if (specialValue == Category.Category8)
 					{
 						if (keyChar == '2') // '\uc2' have two chars '\u'
 						{
-							specialValue = Category.Category7;
+							specialValue = Category.Text;
 							_forceUnicode = true;
 							continue;
 						}
-						specialValue = Category.Category6;
+						specialValue = Category.ValuedControlWord;
 					}
-					else if (specialValue == Category.Category5)
+					else if (specialValue == Category.ControlWord)
 					{
-						specialValue = Category.Category6;
+						specialValue = Category.ValuedControlWord;
 					}
 					if (valueKeyword[valueKeyword.Length - 1] == '-')
 					{
@@ -682,19 +682,19 @@ internal class RtfReader : RtfConverterBase
 						break;
 					}
 
-					if (specialValue == Category.Category0)
+					if (specialValue == Category.None)
 					{
 						if (keyBackslash)
 						{
-							specialValue = Category.Category5;
+							specialValue = Category.ControlWord;
 						}
 						else
 						{
-							specialValue = Category.Category7;
+							specialValue = Category.Text;
 						}
 					}
 
-					if (specialValue == Category.Category5)
+					if (specialValue == Category.ControlWord)
 					{
 						valueKeyword.Append(keyChar);
 						if (Char.IsLetter(ReadNextChar()) == false)
@@ -731,7 +731,7 @@ internal class RtfReader : RtfConverterBase
 							}
 							if (valueText.Length > 0)
 							{
-								specialValue = Category.Category7;
+								specialValue = Category.Text;
 								valueKeywordTrim = true;
 							}
 						}
@@ -761,28 +761,28 @@ internal class RtfReader : RtfConverterBase
 
 		switch (specialValue)
 		{
-			case Category.Category1:
+			case Category.NewLine:
 				elementPrevious = new NewLineToken();
 				break;
-			case Category.Category2:
+			case Category.Semicolon:
 				elementPrevious = new SemicolonToken();
 				break;
-			case Category.Category3:
+			case Category.Group:
 				elementPrevious = new GroupToken(nextKeyPosition);
 				break;
-			case Category.Category4:
+			case Category.IgnorableGroup:
 				elementPrevious = new IgnorableGroupToken(nextKeyPosition);
 				break;
-			case Category.Category5:
+			case Category.ControlWord:
 				elementPrevious = new ControlWordToken(valueKeyword.ToString());
 				break;
-			case Category.Category6:
+			case Category.ValuedControlWord:
 				elementPrevious = new ValuedControlWordToken(valueKeyword.ToString(), System.Convert.ToInt32(valueValue.ToString(), 10));
 				break;
-			case Category.Category7:
+			case Category.Text:
 				elementPrevious = new TextToken(valueText.ToString());
 				break;
-			case Category.Category0:
+			case Category.None:
 			default:
 				return null;
 		}

@@ -25,7 +25,7 @@ internal class NewLineToken : RtfToken
 	{ }
 	public override Category Kind
 	{
-		get { return Category.Category1; }
+		get { return Category.NewLine; }
 	}
 
 	public override string ToString()
@@ -41,7 +41,7 @@ internal class SemicolonToken : RtfToken
 	{ }
 	public override Category Kind
 	{
-		get { return Category.Category2; }
+		get { return Category.Semicolon; }
 	}
 
 	public override string ToString()
@@ -74,7 +74,7 @@ internal class GroupToken : RtfToken
 
 	public override Category Kind
 	{
-		get { return Category.Category3; }
+		get { return Category.Group; }
 	}
 
 	public override string ToString()
@@ -95,7 +95,7 @@ internal class IgnorableGroupToken : GroupToken
 
 	public override Category Kind
 	{
-		get { return Category.Category4; }
+		get { return Category.IgnorableGroup; }
 	}
 
 	public override string ToString()
@@ -153,7 +153,7 @@ internal class TextToken : ValueToken
 
 	public override Category Kind
 	{
-		get { return Category.Category7; }
+		get { return Category.Text; }
 	}
 
 	public override string ToString()
@@ -178,7 +178,7 @@ internal class ControlWordToken : ValueToken
 
 	public override Category Kind
 	{
-		get { return Category.Category5; }
+		get { return Category.ControlWord; }
 	}
 
 	public override string ToString()
@@ -204,7 +204,7 @@ internal class ValuedControlWordToken : ControlWordToken
 
 	public override Category Kind
 	{
-		get { return Category.Category6; }
+		get { return Category.ValuedControlWord; }
 	}
 
 	public override string ToString()

@@ -65,7 +65,7 @@ internal abstract class RtfConverterBase : IDisposable
 	{
 		get
 		{
-			return CurrentElement != null ? CurrentElement.Kind : Category.Category0;
+			return CurrentElement != null ? CurrentElement.Kind : Category.None;
 		}
 	}
 
@@ -349,33 +349,33 @@ internal class RtfWriter : RtfConverterBase
 		Category specialValue = element.Kind;
 		switch (specialValue)
 		{
-			case Category.Category1:
+			case Category.NewLine:
 				sb.Append(Environment.NewLine);
 				break;
-			case Category.Category2:
+			case Category.Semicolon:
 				sb.Append(';');
 				break;
-			case Category.Category3:
+			case Category.Group:
 				sb.Append('{');
 				break;
-			case Category.Category4:
+			case Category.IgnorableGroup:
 				sb.Append("{\\*");
 				break;
-			case Category.Category5:
+			case Category.ControlWord:
 				sb.Append('\\').Append(((ControlWordToken)element).Value);
 				break;
-			case Category.Category6:
+			case Category.ValuedControlWord:
 				sb.Append('\\').Append(((ControlWordToken)element).Value);
 				sb.Append(((ValuedControlWordToken)element).Value.ToString());
 				break;
-			case Category.Category7:
+			case Category.Text:
 				if (!(previousElement is GroupToken || previousElement is TextToken))
 				{
 					_writer.Write((byte)' ');
 				}
 				_WriteText(((TextToken)element).Value, convertUnicode, trimEmpty);
 				return;
-			case Category.Category0:
+			case Category.None:
 			default:
 				throw new System.ArgumentException("Unknown RTF element.");
 		}

@@ -89,26 +89,26 @@ namespace C1.Word.Objects
 			{
 				switch (r.CurrentElementType)
 				{
-					case Category.Category7: /* text or escape char */
+					case Category.Text: /* text or escape char */
 						if (r.CurrentText != "")
 						{
 							_name = r.CurrentText;
 						}
 						break;
-					case Category.Category5: /* text keyword */
+					case Category.ControlWord: /* text keyword */
 						RtfDocumentSection.SkipUnknown(r);
 						break;
-					case Category.Category6: /* value keyword */
+					case Category.ValuedControlWord: /* value keyword */
 						RtfDocumentSection.SkipUnknown(r);
 						break;
-					case Category.Category3: /* start {} group char */
-					case Category.Category4: /* start {}* group char */
+					case Category.Group: /* start {} group char */
+					case Category.IgnorableGroup: /* start {}* group char */
 						GroupToken groupBeginGroup = (GroupToken)r.CurrentElement;
 						if (currentDepth > r.Depth && groupBeginGroup.Closed)
 							return;
 						break;
-					case Category.Category1:
-					case Category.Category2:
+					case Category.NewLine:
+					case Category.Semicolon:
 						break;
 					default:
 						RtfDocumentSection.SkipUnknown(r);

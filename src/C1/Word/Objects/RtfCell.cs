@@ -339,14 +339,14 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.Category7:
+                    case Category.Text:
                         if (reader.CurrentText != "")
                         {
                             reader.RepeatNextElement();
                             isNeedAddObject = true;
                         }
                         break;
-                    case Category.Category5:
+                    case Category.ControlWord:
                     {
                         switch (reader.CurrentControlWord)
                         {
@@ -393,17 +393,17 @@ namespace C1.Word.Objects
                         }
                         break;
                     }
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         reader.RepeatNextElement();
                         isNeedAddObject = true;
                         break;
-                    case Category.Category3:
-                    case Category.Category4:
+                    case Category.Group:
+                    case Category.IgnorableGroup:
                         if (level >= reader.Depth)
                             continue;
                         else
                             return;
-                    case Category.Category1:
+                    case Category.NewLine:
                         continue;
                     default:
                         RtfDocumentSection.SkipUnknown(reader);
@@ -605,7 +605,7 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
                         switch (reader.CurrentControlWord)
                         {
                             case "brdrnone":
@@ -633,7 +633,7 @@ namespace C1.Word.Objects
                             RtfDocumentSection.SkipUnknown(reader);
 
                         continue;
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         switch (reader.CurrentControlWord)
                         {
                             default:
@@ -648,10 +648,10 @@ namespace C1.Word.Objects
                                 }
                         }
                         break;
-                    case Category.Category1:
-                    case Category.Category3:
-                    case Category.Category4:
-                    case Category.Category7:
+                    case Category.NewLine:
+                    case Category.Group:
+                    case Category.IgnorableGroup:
+                    case Category.Text:
                         break;
                     default:
                         RtfDocumentSection.SkipUnknown(reader);

@@ -33,8 +33,8 @@ namespace C1.Word.Objects
             {
                 switch(parser.CurrentElementType)
                 {
-                    case Category.Category5:
-                    case Category.Category6:
+                    case Category.ControlWord:
+                    case Category.ValuedControlWord:
                         {
 							parser.RepeatNextElement();
 							RtfColor style = new RtfColor();
@@ -44,17 +44,17 @@ namespace C1.Word.Objects
 							first = false;
                             break;
                         }
-                    case Category.Category3:
+                    case Category.Group:
                         if (((GroupToken)parser.CurrentElement).Closed)
                             return;
                         C1WordDocument.Assert(false);
                         break;
-                    case Category.Category2:
+                    case Category.Semicolon:
 						first = false;
 						continue;
-                    case Category.Category1:
+                    case Category.NewLine:
                         continue;
-                    case Category.Category7:
+                    case Category.Text:
                         continue;
                     default:
                         C1WordDocument.Assert(false);
@@ -172,7 +172,7 @@ namespace C1.Word.Objects
             {
                 switch(parser.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
                         switch(parser.CurrentControlWord)
                         {
                             case "ctextone" : 
@@ -190,7 +190,7 @@ namespace C1.Word.Objects
                                 break;
                         }
                         break;
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         ValuedControlWordToken carg = (ValuedControlWordToken)parser.CurrentElement;
                         switch(parser.CurrentControlWord)
                         {
@@ -212,14 +212,14 @@ namespace C1.Word.Objects
 
                         }
                         break;
-                    case Category.Category2:
+                    case Category.Semicolon:
                         _clr = Color.FromArgb(alpha, red, green, blue);
 						if(ctint != 0)
 						{
 							_clr = ApplyTint(_clr, ctint/255d);
 						}
 						return;
-                    case Category.Category3:
+                    case Category.Group:
                         GroupToken sarg = (GroupToken)parser.CurrentElement;
                         if (lineNo == parser.Depth && sarg.Closed)
                         {
@@ -227,9 +227,9 @@ namespace C1.Word.Objects
                             return;
                         }
                         break;
-                    case Category.Category1:
+                    case Category.NewLine:
                         break;
-                    case Category.Category7:
+                    case Category.Text:
                         break;
                 }
             }

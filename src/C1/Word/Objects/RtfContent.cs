@@ -121,8 +121,8 @@ namespace C1.Word.Objects
                 }
                 switch (parser.CurrentElementType)
                 {
-                    case Category.Category5:
-                    case Category.Category6:
+                    case Category.ControlWord:
+                    case Category.ValuedControlWord:
                         if (list != null && !list.TryAdd(parser))
 						{
 							RtfDocumentSection.SkipUnknown(parser);
@@ -131,17 +131,17 @@ namespace C1.Word.Objects
                         if (parser.CurrentControlWord == "sectd") // ignore section descriptor..
                             break;
                         break;
-                    case Category.Category3:
-                    case Category.Category4:
+                    case Category.Group:
+                    case Category.IgnorableGroup:
                         GroupToken carg = (GroupToken)parser.CurrentElement;
                         if (count > parser.Depth && carg.Closed)
                             return content.Count > cc;
                         C1WordDocument.Assert(count <= parser.Depth);
-                        if (content is RtfDocumentSection && parser.CurrentElementType == Category.Category3)
+                        if (content is RtfDocumentSection && parser.CurrentElementType == Category.Group)
                             ((RtfDocumentSection)content).ReadAnonymousGroup(parser);
                         break;
-                    case Category.Category1:
-                    case Category.Category7:
+                    case Category.NewLine:
+                    case Category.Text:
                         break;
                     default:
 						RtfDocumentSection.SkipUnknown(parser);
@@ -227,7 +227,7 @@ namespace C1.Word.Objects
                 parser.RepeatNextElement();
             }
             
-            if (parser.CurrentElementType == Category.Category5)
+            if (parser.CurrentElementType == Category.ControlWord)
             {
                 switch(parser.CurrentControlWord)
                 {
@@ -363,7 +363,7 @@ namespace C1.Word.Objects
 			int count = parser.Depth;
 			while (parser.ReadNextElement(false, false))
 			{
-				if (parser.CurrentElementType == Category.Category3 || parser.CurrentElementType == Category.Category4)
+				if (parser.CurrentElementType == Category.Group || parser.CurrentElementType == Category.IgnorableGroup)
 				{
 					if (count > parser.Depth && ((GroupToken)parser.CurrentElement).Closed)
 						break;

@@ -1202,9 +1202,9 @@ namespace C1.Word.Objects
       {
         switch (reader.CurrentElementType)
         {
-          case Category.Category7:
+          case Category.Text:
             continue;
-          case Category.Category5:
+          case Category.ControlWord:
             switch (reader.CurrentControlWord)
             {
               case "shpinst":
@@ -1249,7 +1249,7 @@ namespace C1.Word.Objects
                 }
                 continue;
             }
-          case Category.Category6:
+          case Category.ValuedControlWord:
             //
             {
               ValuedControlWordToken txt = (ValuedControlWordToken)reader.CurrentElement;
@@ -1297,7 +1297,7 @@ namespace C1.Word.Objects
               }
             }
 
-          case Category.Category3:
+          case Category.Group:
             {
               // we are interested only in our level
               GroupToken rge = (GroupToken)reader.CurrentElement;
@@ -1309,8 +1309,8 @@ namespace C1.Word.Objects
             }
             continue;
 
-          case Category.Category1:
-          case Category.Category4:
+          case Category.NewLine:
+          case Category.IgnorableGroup:
             continue;
 
         }

@@ -73,7 +73,7 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
                         string ss = parser.CurrentControlWord;
                         switch (ss)
                         {
@@ -100,7 +100,7 @@ namespace C1.Word.Objects
                                 RtfDocumentSection.SkipUnknown(parser);
                                 continue;
                         }
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         ValuedControlWordToken carg = (ValuedControlWordToken)parser.CurrentElement;
                         switch (parser.CurrentControlWord)
                         {
@@ -118,14 +118,14 @@ namespace C1.Word.Objects
                                 break;
                         }
                         break;
-                    case Category.Category3:
-                    case Category.Category4:
+                    case Category.Group:
+                    case Category.IgnorableGroup:
                         {
                             GroupToken arg = (GroupToken)parser.CurrentElement;
                             if (bb > parser.Depth && arg.Closed)
                                 return r;
                             // The result's name word may be blank: a plain group after the instruction is the result.
-                            if (r != null && !arg.Closed && parser.CurrentElementType == Category.Category3 && parser.Depth == bb &&
+                            if (r != null && !arg.Closed && parser.CurrentElementType == Category.Group && parser.Depth == bb &&
                                 parser.ReadNextElement(false, false))
                             {
                                 parser.RepeatNextElement();
@@ -134,7 +134,7 @@ namespace C1.Word.Objects
                             }
                         }
                         break;
-                    case Category.Category7:
+                    case Category.Text:
                         {
                             string txt = parser.CurrentText.Trim();
                             if (txt.Length <= 0)
@@ -230,7 +230,7 @@ namespace C1.Word.Objects
                             r._id = insrsid;
                         }
                         break;
-                    case Category.Category1:
+                    case Category.NewLine:
                         break;
                     default:
                         RtfDocumentSection.SkipUnknown(parser);
@@ -332,11 +332,11 @@ namespace C1.Word.Objects
             {
 				switch (parser.CurrentElementType)
 				{
-					case Category.Category7:
+					case Category.Text:
 						if (parser.CurrentText != "")
 							this.ValueText = parser.CurrentText.Trim();
 						continue;
-					case Category.Category5:
+					case Category.ControlWord:
                         if(parser.CurrentControlWord == "noproof")
                         {
                             _proof = false;
@@ -346,7 +346,7 @@ namespace C1.Word.Objects
 						RtfDocumentSection.SkipUnknown(parser);
 						continue;
 
-					case Category.Category6:
+					case Category.ValuedControlWord:
 						ValuedControlWordToken rca = (ValuedControlWordToken)parser.CurrentElement;
 						switch (parser.CurrentControlWord)
 						{
@@ -366,14 +366,14 @@ namespace C1.Word.Objects
 								break;
 						}
 						continue;
-					case Category.Category3:
+					case Category.Group:
 						GroupToken carg = (GroupToken)parser.CurrentElement;
 						if (bb <= parser.Depth || !carg.Closed)
 							continue;
 						return;
-					case Category.Category1:
+					case Category.NewLine:
 						continue;
-					case Category.Category4:
+					case Category.IgnorableGroup:
 						continue;
 					default:
 						RtfDocumentSection.SkipUnknown(parser);

@@ -170,7 +170,7 @@ namespace C1.Word.Objects
 			{
 				switch (reader.CurrentElementType)
 				{
-					case Category.Category7:
+					case Category.Text:
 						if (reader.CurrentText != string.Empty)
 						{
 							if (name)
@@ -194,7 +194,7 @@ namespace C1.Word.Objects
 						name = false;
 						break;
 
-					case Category.Category5:
+					case Category.ControlWord:
 						string key = reader.CurrentControlWord;
 						switch (key)
 						{
@@ -222,11 +222,11 @@ namespace C1.Word.Objects
 						}
 						break;
 
-					case Category.Category6:
+					case Category.ValuedControlWord:
 						RtfDocumentSection.SkipUnknown(reader);
 						break;
 
-					case Category.Category3:
+					case Category.Group:
 						GroupToken group = (GroupToken)reader.CurrentElement;
 						if (depth > reader.Depth &&
 							group.Closed)
@@ -236,7 +236,7 @@ namespace C1.Word.Objects
 						}
 						break;
 
-					case Category.Category1:
+					case Category.NewLine:
 						break;
 
 					default:
@@ -538,7 +538,7 @@ namespace C1.Word.Objects
                 Category dest = reader.CurrentElementType;
                 switch (dest)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
                         // tags, shape properties
                         switch (reader.CurrentControlWord)
                         {
@@ -576,7 +576,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         // shape number
                         ValuedControlWordToken token = (ValuedControlWordToken)reader.CurrentElement;
                         switch (reader.CurrentControlWord)
@@ -590,7 +590,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category3:
+                    case Category.Group:
                         GroupToken group = (GroupToken)reader.CurrentElement;
                         if (depth > reader.Depth &&
                             group.Closed)
@@ -600,13 +600,13 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category1:
+                    case Category.NewLine:
                         break;
 
-                    case Category.Category4:
+                    case Category.IgnorableGroup:
                         break;
 
-                    case Category.Category7:
+                    case Category.Text:
                         break;
 
                     default:
@@ -945,7 +945,7 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.Category7:
+                    case Category.Text:
                         // text string
                         // The blip word may be blank: the data is kept and its format found from its bytes.
                         if (!name && reader.CurrentText != "")
@@ -955,7 +955,7 @@ namespace C1.Word.Objects
                         name = false;
                         break;
 
-                    case Category.Category5:
+                    case Category.ControlWord:
                         // tags
                         switch (reader.CurrentControlWord)
                         {
@@ -987,7 +987,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         // plane properties
                         ValuedControlWordToken token = (ValuedControlWordToken)reader.CurrentElement;
                         switch (reader.CurrentControlWord)
@@ -1043,7 +1043,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category3:
+                    case Category.Group:
                         GroupToken group = (GroupToken)reader.CurrentElement;
                         if (depth > reader.Depth &&
                             group.Closed)
@@ -1066,10 +1066,10 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category1:
+                    case Category.NewLine:
                         break;
 
-                    case Category.Category4:
+                    case Category.IgnorableGroup:
                         break;
 
                     default:

@@ -180,11 +180,11 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
                         RtfDocumentSection.SkipUnknown(parser);
                         break;
 
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
 
                         ValuedControlWordToken numberToken = (ValuedControlWordToken)parser.CurrentElement;
                         string numberTokenName = parser.CurrentControlWord;
@@ -222,7 +222,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category3:
+                    case Category.Group:
 
                         GroupToken newGroupStart = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupStart.Closed)
@@ -233,7 +233,7 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.Category7:
+                    case Category.Text:
 
                         if (!bIsUnicode || parser.CurrentText != "?")
                         {
@@ -242,7 +242,7 @@ namespace C1.Word.Objects
                         bIsUnicode = false;
                         break;
 
-                    case Category.Category4:
+                    case Category.IgnorableGroup:
 
                         GroupToken newGroupEnd = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupEnd.Closed)
@@ -252,10 +252,10 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.Category1:
+                    case Category.NewLine:
                         break;
 
-                    case Category.Category2:
+                    case Category.Semicolon:
                         break;
 
                     default:
@@ -274,7 +274,7 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
 
                         string objTokenName = parser.CurrentControlWord;
 
@@ -315,7 +315,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
 
                         ValuedControlWordToken cw = (ValuedControlWordToken) parser.CurrentElement;
                         string cwName = parser.CurrentControlWord;
@@ -406,7 +406,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category3:
+                    case Category.Group:
 
                         GroupToken newGroupStart = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupStart.Closed)
@@ -417,7 +417,7 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.Category4:
+                    case Category.IgnorableGroup:
 
                         GroupToken newGroupEnd = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupEnd.Closed)
@@ -427,10 +427,10 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.Category1:
+                    case Category.NewLine:
                         break;
 
-                    case Category.Category7:
+                    case Category.Text:
                         break;
 
                     default:

@@ -90,7 +90,7 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
 
                         if (parser.CurrentControlWord == "listoverridestartat")
                         {
@@ -102,7 +102,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
 
                         ValuedControlWordToken cw = (ValuedControlWordToken) parser.CurrentElement;
                         switch (parser.CurrentControlWord)
@@ -130,7 +130,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Category3:
+                    case Category.Group:
 
                         GroupToken newGroupStart = (GroupToken) parser.CurrentElement;
                         if (level > parser.Depth && newGroupStart.Closed)
@@ -140,7 +140,7 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.Category4:
+                    case Category.IgnorableGroup:
 
                         GroupToken newGroupEnd = (GroupToken) parser.CurrentElement;
                         if (level > parser.Depth && newGroupEnd.Closed)
@@ -150,10 +150,10 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.Category1:
+                    case Category.NewLine:
                         break;
 
-                    case Category.Category7:
+                    case Category.Text:
                         break;
 
                     default:

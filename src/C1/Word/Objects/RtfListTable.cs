@@ -35,7 +35,7 @@ namespace C1.Word.Objects
             {
                 switch (rtf.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
                         string name = rtf.CurrentControlWord;
                         if (name == "list")
                         {
@@ -67,18 +67,18 @@ namespace C1.Word.Objects
                         else
                             RtfDocumentSection.SkipUnknown(rtf);
                         break;
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         RtfDocumentSection.SkipUnknown(rtf);
                         break;
-                    case Category.Category3:
-                    case Category.Category4:
+                    case Category.Group:
+                    case Category.IgnorableGroup:
                         GroupToken groupToken = (GroupToken)rtf.CurrentElement;
                         if (depth > rtf.Depth && groupToken.Closed)
                             return;
                         C1WordDocument.Assert(depth <= rtf.Depth);
                         break;
-                    case Category.Category1:
-                    case Category.Category7:
+                    case Category.NewLine:
+                    case Category.Text:
                         break;
                     default:
                         RtfDocumentSection.SkipUnknown(rtf);

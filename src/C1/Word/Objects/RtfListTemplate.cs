@@ -84,7 +84,7 @@ namespace C1.Word.Objects
             {
                 switch (rtf.CurrentElementType)
                 {
-                    case Category.Category5:
+                    case Category.ControlWord:
                         string name = rtf.CurrentControlWord;
                         if (name == "listlevel")
                         {
@@ -104,7 +104,7 @@ namespace C1.Word.Objects
                         else
                             RtfDocumentSection.SkipUnknown(rtf);
                         break;
-                    case Category.Category6:
+                    case Category.ValuedControlWord:
                         int number = ((ValuedControlWordToken)rtf.CurrentElement).Value;
                         switch (rtf.CurrentControlWord)
                         {
@@ -122,15 +122,15 @@ namespace C1.Word.Objects
                                 break;
                         }
                         break;
-                    case Category.Category3:
-                    case Category.Category4:
+                    case Category.Group:
+                    case Category.IgnorableGroup:
                         GroupToken groupToken = (GroupToken)rtf.CurrentElement;
                         if (depth > rtf.Depth && groupToken.Closed)
                             return;
                         C1WordDocument.Assert(depth <= rtf.Depth);
                         break;
-                    case Category.Category1:
-                    case Category.Category7:
+                    case Category.NewLine:
+                    case Category.Text:
                         break;
                     default:
                         RtfDocumentSection.SkipUnknown(rtf);

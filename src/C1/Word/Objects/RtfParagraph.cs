@@ -639,11 +639,11 @@ namespace C1.Word.Objects
 
           switch (reader.CurrentElementType)
           {
-            case Category.Category1:
+            case Category.NewLine:
               continue;
-            case Category.Category7:
+            case Category.Text:
               continue;
-            case Category.Category5:
+            case Category.ControlWord:
               switch (reader.CurrentControlWord)
               {
                 case "intbl":
@@ -688,15 +688,15 @@ namespace C1.Word.Objects
                   break;
               }
               break;
-            case Category.Category6:
+            case Category.ValuedControlWord:
               if (ReadControlWord(reader))
               {
                 continue;
               }
               RtfDocumentSection.SkipUnknown(reader);
               break;
-            case Category.Category3:
-            case Category.Category4:
+            case Category.Group:
+            case Category.IgnorableGroup:
               GroupToken group = reader.CurrentElement as GroupToken;
               if (pos > reader.Depth && group.Closed)
               {

@@ -374,7 +374,7 @@ namespace C1.Word.Objects
         {
             switch (a.CurrentElementType)
             {
-                case Category.Category5:
+                case Category.ControlWord:
                     switch (a.CurrentControlWord)
                     {
                         case "pgbrdrt":
@@ -423,7 +423,7 @@ namespace C1.Word.Objects
                             return false;
                     }
                     break;
-                case Category.Category6:
+                case Category.ValuedControlWord:
                     {
                         ValuedControlWordToken s = (ValuedControlWordToken)a.CurrentElement;
                         switch (a.CurrentControlWord)

@@ -781,9 +781,9 @@ namespace C1.Word.Objects
       {
         switch (reader.CurrentElementType)
         {
-          case Category.Category7:
+          case Category.Text:
             break;
-          case Category.Category5:
+          case Category.ControlWord:
             string keyword = reader.CurrentControlWord;
             switch (keyword)
             {
@@ -815,7 +815,7 @@ namespace C1.Word.Objects
                 break;
             }
             break;
-          case Category.Category6:
+          case Category.ValuedControlWord:
             ValuedControlWordToken token = (ValuedControlWordToken) reader.CurrentElement;
             if (reader.CurrentControlWord == "shplid")
             {
@@ -826,7 +826,7 @@ namespace C1.Word.Objects
               RtfDocumentSection.SkipUnknown(reader);
             }
             break;
-          case Category.Category3:
+          case Category.Group:
             GroupToken group = (GroupToken) reader.CurrentElement;
             if (depth > reader.Depth && group.Closed)
             {
@@ -834,8 +834,8 @@ namespace C1.Word.Objects
               return;
             }
             break;
-          case Category.Category1:
-          case Category.Category4:
+          case Category.NewLine:
+          case Category.IgnorableGroup:
             break;
           default:
             RtfDocumentSection.SkipUnknown(reader);
@@ -1193,10 +1193,10 @@ namespace C1.Word.Objects
               {
                 switch (reader.CurrentElementType)
                 {
-                  case Category.Category7:
+                  case Category.Text:
                     HyperlinkTarget = reader.CurrentText;
                     break;
-                  case Category.Category5:
+                  case Category.ControlWord:
                     string keyword = reader.CurrentControlWord;
                     switch (keyword)
                     {
@@ -1210,12 +1210,12 @@ namespace C1.Word.Objects
                         break;
                     }
                     break;
-                  case Category.Category6:
+                  case Category.ValuedControlWord:
                     RtfDocumentSection.SkipUnknown(reader);
                     break;
-                  case Category.Category1:
-                  case Category.Category3:
-                  case Category.Category4:
+                  case Category.NewLine:
+                  case Category.Group:
+                  case Category.IgnorableGroup:
                     break;
                   default:
                     RtfDocumentSection.SkipUnknown(reader);

@@ -607,7 +607,7 @@ namespace C1.Word.Objects
 			{
 				switch (reader.CurrentElementType)
 				{
-					case Category.Category7:
+					case Category.Text:
 						string txt = reader.CurrentText;
 						if (txt.Length > 0)
 						{
@@ -617,9 +617,9 @@ namespace C1.Word.Objects
 							}
 							if (reader.ReadNextElement(false, false))
 							{
-								if (reader.CurrentElementType == Category.Category7)
+								if (reader.CurrentElementType == Category.Text)
 									continue;
-								else if (reader.CurrentElementType == Category.Category2)
+								else if (reader.CurrentElementType == Category.Semicolon)
 									_text += ";";
 								else
 									reader.RepeatNextElement();
@@ -628,7 +628,7 @@ namespace C1.Word.Objects
 							return;
 						}
 						break;
-					case Category.Category5:
+					case Category.ControlWord:
 						switch (reader.CurrentControlWord)
 						{
 							case "chbrdr":
@@ -678,7 +678,7 @@ namespace C1.Word.Objects
 								}
 						}
 						break;
-					case Category.Category6:
+					case Category.ValuedControlWord:
 						ValuedControlWordToken rdfProp = (ValuedControlWordToken)reader.CurrentElement;
 						switch (reader.CurrentControlWord)
 						{
@@ -695,12 +695,12 @@ namespace C1.Word.Objects
 								break;
 						}
 						break;
-					case Category.Category1:
-					case Category.Category2:
+					case Category.NewLine:
+					case Category.Semicolon:
 						RtfDocumentSection.SkipUnknown(reader);
 						break;
-					case Category.Category3:
-					case Category.Category4:
+					case Category.Group:
+					case Category.IgnorableGroup:
 						GroupToken info = (GroupToken)reader.CurrentElement;
 						if (level > reader.Depth && info.Closed)
 						{

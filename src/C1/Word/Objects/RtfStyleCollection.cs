@@ -91,8 +91,8 @@ namespace C1.Word.Objects
 			{
 				switch (reader.CurrentElementType)
 				{
-					case Category.Category3:
-					case Category.Category4:
+					case Category.Group:
+					case Category.IgnorableGroup:
 						GroupToken l = (GroupToken)reader.CurrentElement;
 						if (rowDepth > reader.Depth && l.Closed)
 							return;
@@ -133,8 +133,8 @@ namespace C1.Word.Objects
 								break;
 						}
 						break;
-					case Category.Category1:
-					case Category.Category7:
+					case Category.NewLine:
+					case Category.Text:
 						break;
 					default:
 						RtfDocumentSection.SkipUnknown(reader);

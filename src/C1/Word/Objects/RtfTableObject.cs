@@ -473,7 +473,7 @@ namespace C1.Word.Objects
 
 					switch (reader.CurrentElementType)
 					{
-						case Category.Category5:
+						case Category.ControlWord:
 							switch (reader.CurrentControlWord)
 							{
 								case "row":
