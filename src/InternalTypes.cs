@@ -209,7 +209,7 @@ internal enum Rank
     Rank7 = 7,
 }
 
-internal enum Level
+internal enum ListMarkerStyle
 {
     None = 0,
     Decimal = 1,
@@ -228,7 +228,7 @@ internal interface IEntryOwner : IEntryHost, IDrawable
     IEntryStore Store { get; }
 }
 
-internal enum Category : byte
+internal enum RtfTokenKind : byte
 {
     None = 0,
     NewLine = 1,

@@ -18,34 +18,34 @@ internal class ListMarker : StyleBox
         bool flag = false;
         switch (list.ListStyle)
         {
-            case Level.None:
+            case ListMarkerStyle.None:
                 base.Text = (string)null;
                 break;
-            case Level.Square:
+            case ListMarkerStyle.Square:
                 flag = true;
                 base.Text = "n";
                 break;
-            case Level.Circle:
+            case ListMarkerStyle.Circle:
                 flag = true;
                 base.Text = "¡";
                 break;
-            case Level.Disc:
+            case ListMarkerStyle.Disc:
                 flag = true;
                 base.Text = "l";
                 break;
-            case Level.Decimal:
+            case ListMarkerStyle.Decimal:
                 base.Text = string.Format("{0}.", (object)number);
                 break;
-            case Level.LowerAlpha:
+            case ListMarkerStyle.LowerAlpha:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToAlpha(number, 'a'));
                 break;
-            case Level.UpperAlpha:
+            case ListMarkerStyle.UpperAlpha:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToAlpha(number, 'A'));
                 break;
-            case Level.LowerRoman:
+            case ListMarkerStyle.LowerRoman:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToRoman(number).ToLower());
                 break;
-            case Level.UpperRoman:
+            case ListMarkerStyle.UpperRoman:
                 base.Text = string.Format("{0}.", (object)ListMarker.ToRoman(number));
                 break;
         }

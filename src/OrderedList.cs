@@ -6,7 +6,7 @@ using System.Drawing;
 // A Box class that is represent List
 internal class OrderedList : BlockContainer
 {
-     Level listStyle = Level.Square;
+     ListMarkerStyle listStyle = ListMarkerStyle.Square;
      int startNumber = 1;
     private const int MarkerGap = 6;
     private const int MinRomanIndent = 45;
@@ -17,7 +17,7 @@ internal class OrderedList : BlockContainer
         this.TagName = "ul";
     }
 
-    public Level ListStyle
+    public ListMarkerStyle ListStyle
     {
         get
         {
@@ -36,7 +36,7 @@ internal class OrderedList : BlockContainer
     public override void Draw()
     {
         int count = this.EnsureMarkers();
-        if (this.RootBox != null && (double)this.RootBox.Border.Left < 45.0 && count >= 18 && (this.listStyle == Level.UpperRoman || this.listStyle == Level.LowerRoman))
+        if (this.RootBox != null && (double)this.RootBox.Border.Left < 45.0 && count >= 18 && (this.listStyle == ListMarkerStyle.UpperRoman || this.listStyle == ListMarkerStyle.LowerRoman))
         {
             BoxSpacing border = this.RootBox.Border;
             border.Left = 45f;
@@ -94,28 +94,28 @@ internal class OrderedList : BlockContainer
         base.ApplyAttributes(context);
         if (this.RootBox != null && this.RootBox.Vertical)
             this.RightToLeft = this.RootBox.RightToLeft;
-        this.listStyle = context.TagName == "ol" ? Level.Decimal : Level.Disc;
+        this.listStyle = context.TagName == "ol" ? ListMarkerStyle.Decimal : ListMarkerStyle.Disc;
         object typeValue;
         if (context.Attributes.TryGetValue("type", out typeValue))
         {
             string type = typeValue.ToString();
             string lower = type.ToLower();
             if (lower == "circle")
-                this.listStyle = Level.Circle;
+                this.listStyle = ListMarkerStyle.Circle;
             else if (lower == "square")
-                this.listStyle = Level.Square;
+                this.listStyle = ListMarkerStyle.Square;
             else if (lower == "disc")
-                this.listStyle = Level.Disc;
+                this.listStyle = ListMarkerStyle.Disc;
             else if (type == "1")
-                this.listStyle = Level.Decimal;
+                this.listStyle = ListMarkerStyle.Decimal;
             else if (type == "A")
-                this.listStyle = Level.UpperAlpha;
+                this.listStyle = ListMarkerStyle.UpperAlpha;
             else if (type == "a")
-                this.listStyle = Level.LowerAlpha;
+                this.listStyle = ListMarkerStyle.LowerAlpha;
             else if (type == "I")
-                this.listStyle = Level.UpperRoman;
+                this.listStyle = ListMarkerStyle.UpperRoman;
             else if (type == "i")
-                this.listStyle = Level.LowerRoman;
+                this.listStyle = ListMarkerStyle.LowerRoman;
         }
         object startValue;
         if (!context.Attributes.TryGetValue("start", out startValue))

@@ -39,7 +39,7 @@ internal class RtfDateTime : RtfObject
 		{
 			switch (parser.CurrentElementType)
 			{
-				case Category.ValuedControlWord:
+				case RtfTokenKind.ValuedControlWord:
 				{
 					ValuedControlWordToken carg = (ValuedControlWordToken)parser.CurrentElement;
 					switch(parser.CurrentControlWord)
@@ -65,7 +65,7 @@ internal class RtfDateTime : RtfObject
 					}
 				}
 					break;
-				case Category.Group:
+				case RtfTokenKind.Group:
 					C1WordDocument.Assert(((GroupToken)parser.CurrentElement).Closed && year > 0 && month > 0 && day > 0);
 					_dt = new DateTime(year, month, day, hour, minute, second);
 					return;

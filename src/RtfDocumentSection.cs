@@ -161,7 +161,7 @@ internal class RtfDocumentSection : RtfSection
 
         switch (rtf.CurrentElementType)
         {
-            case Category.ControlWord:
+            case RtfTokenKind.ControlWord:
                 #region rtf control keyword
 
                 string name = rtf.CurrentControlWord;
@@ -241,7 +241,7 @@ internal class RtfDocumentSection : RtfSection
                     C1WordDocument.Assert(rtf.ReadNextElement(false, false));
                     _generatorProvider = rtf.CurrentText.Trim(' ', ';');      // Erase adding space and ;(sig;).
                     C1WordDocument.Assert(rtf.ReadNextElement(false, false));   // Read more token
-                    if (rtf.CurrentElementType != Category.Semicolon)
+                    if (rtf.CurrentElementType != RtfTokenKind.Semicolon)
                         rtf.RepeatNextElement();
                 }
 
@@ -259,7 +259,7 @@ internal class RtfDocumentSection : RtfSection
                 #endregion
 
                 break;
-            case Category.ValuedControlWord:
+            case RtfTokenKind.ValuedControlWord:
                 ValuedControlWordToken token = (ValuedControlWordToken)rtf.CurrentElement;
                 string word = rtf.CurrentControlWord;
 
@@ -310,7 +310,7 @@ internal class RtfDocumentSection : RtfSection
         if (Count > 0 || _rtfFontCollection.Count > 0 || !rtf.ReadNextElement(false, false))
             return;
         rtf.RepeatNextElement();
-        if (rtf.CurrentElementType == Category.Group && !((GroupToken)rtf.CurrentElement).Closed)
+        if (rtf.CurrentElementType == RtfTokenKind.Group && !((GroupToken)rtf.CurrentElement).Closed)
             ReadFontTable(rtf);
     }
 

@@ -35,16 +35,16 @@ internal class RtfReader : RtfConverterBase
 	{
 		get
 		{
-			Category specialValue = CurrentElementType;
+			RtfTokenKind specialValue = CurrentElementType;
 			switch (specialValue)
 			{
-				case Category.Text:
+				case RtfTokenKind.Text:
 					if (this.CurrentText != "")
 					{
 						return true;
 					}
 					break;
-				case Category.ControlWord:
+				case RtfTokenKind.ControlWord:
 					switch (this.CurrentControlWord)
 					{
 						case "strike":
@@ -63,7 +63,7 @@ internal class RtfReader : RtfConverterBase
 							return true;
 					}
 					break;
-				case Category.ValuedControlWord:
+				case RtfTokenKind.ValuedControlWord:
 					switch (this.CurrentControlWord)
 					{
 						case "strike":
@@ -91,12 +91,12 @@ internal class RtfReader : RtfConverterBase
 	{
 		get
 		{
-			if (CurrentElementType == Category.Text && this.CurrentText == "")
+			if (CurrentElementType == RtfTokenKind.Text && this.CurrentText == "")
 			{
 				return true;
 			}
 
-			if (CurrentElementType == Category.NewLine)
+			if (CurrentElementType == RtfTokenKind.NewLine)
 			{
 				return true;
 			}
@@ -109,7 +109,7 @@ internal class RtfReader : RtfConverterBase
 	{
 		get
 		{
-			if (CurrentElementType == Category.Group || CurrentElementType == Category.IgnorableGroup)
+			if (CurrentElementType == RtfTokenKind.Group || CurrentElementType == RtfTokenKind.IgnorableGroup)
 			{
 				return true;
 			}
@@ -122,7 +122,7 @@ internal class RtfReader : RtfConverterBase
 	{
 		get
 		{
-			if (CurrentElementType == Category.Group || CurrentElementType == Category.IgnorableGroup)
+			if (CurrentElementType == RtfTokenKind.Group || CurrentElementType == RtfTokenKind.IgnorableGroup)
 			{
 				if (((GroupToken)CurrentElement).Closed) return true;
 			}
@@ -266,7 +266,7 @@ internal class RtfReader : RtfConverterBase
 			element = ReadKeyword(emptyApply, trimStartBreaks);
 			if (element == null) return false;
 		}
-		while (element.Kind == Category.NewLine);
+		while (element.Kind == RtfTokenKind.NewLine);
 
 		return true;
 	}
@@ -505,7 +505,7 @@ internal class RtfReader : RtfConverterBase
 		StringBuilder valueKeyword = new StringBuilder();
 		StringBuilder valueValue = new StringBuilder();
 		bool valueKeywordTrim = false;
-		Category specialValue = Category.None;
+		RtfTokenKind specialValue = RtfTokenKind.None;
 
 		_forceUnicode = false;
 		while (_reader.BaseStream.Position < _reader.BaseStream.Length)
@@ -517,11 +517,11 @@ internal class RtfReader : RtfConverterBase
 			if (keyChar == '\n' || keyChar == '\r')
 			{
 				valueKeywordTrim = false;
-				if (specialValue == Category.Text)
+				if (specialValue == RtfTokenKind.Text)
 					continue;
-				if (specialValue != Category.None)
+				if (specialValue != RtfTokenKind.None)
 					break;
-				specialValue = Category.NewLine;
+				specialValue = RtfTokenKind.NewLine;
 				if ((_reader.BaseStream.Position < _reader.BaseStream.Length) &&
 					(ReadChar() == '\n')) ++nextKeyPosition;
 				++nextKeyPosition;
@@ -532,16 +532,16 @@ internal class RtfReader : RtfConverterBase
 			if (keyChar == '\\')
 			{
 				long position = _reader.BaseStream.Position;
-				if (specialValue == Category.None && ReadNextChar() == 'u' && ReadBackslash(valueText))
+				if (specialValue == RtfTokenKind.None && ReadNextChar() == 'u' && ReadBackslash(valueText))
 				{ // '\uN' and its fallback begin a text
-					specialValue = Category.Text;
+					specialValue = RtfTokenKind.Text;
 					continue;
 				}
 				_reader.BaseStream.Position = position;
-				if (specialValue != Category.Text || !ReadBackslash(valueText))
+				if (specialValue != RtfTokenKind.Text || !ReadBackslash(valueText))
 				{
 					valueKeywordTrim = false;
-					if (specialValue != Category.None || keyBackslash)
+					if (specialValue != RtfTokenKind.None || keyBackslash)
 						break;
 					keyBackslash = true;
 				}
@@ -551,20 +551,20 @@ internal class RtfReader : RtfConverterBase
 				if (keyChar == '{')
 				{ // '{'
 					valueKeywordTrim = false;
-					if (specialValue != Category.None)
+					if (specialValue != RtfTokenKind.None)
 						break;
 					while (Depth >= fontStack.Count)
 					{
 						colorStack.Push(CurrentColor);
 						fontStack.Push(CurrentFont);
 					}
-					specialValue = Category.Group;
+					specialValue = RtfTokenKind.Group;
 					char optionalChar = ReadChar();
 					if (optionalChar == '\\')
 					{
 						if (ReadChar() == '*')
 						{
-							specialValue = Category.IgnorableGroup;
+							specialValue = RtfTokenKind.IgnorableGroup;
 							nextKeyPosition += 2;
 						}
 					}
@@ -575,7 +575,7 @@ internal class RtfReader : RtfConverterBase
 				if (keyChar == '}')
 				{ // '}'
 					valueKeywordTrim = false;
-					if (specialValue != Category.None)
+					if (specialValue != RtfTokenKind.None)
 						break;
 					while (fontStack.Count > 0 &&
 						Depth <= fontStack.Count)
@@ -617,56 +617,56 @@ internal class RtfReader : RtfConverterBase
 					{
 						valueKeywordTrim = false;
 					}
-					else if (specialValue == Category.Text)
+					else if (specialValue == RtfTokenKind.Text)
 					{
 						valueText.Append(keyChar);
 					}
 					else
 					{
-						if (specialValue != Category.None)
+						if (specialValue != RtfTokenKind.None)
 						{ // a control word's delimiter space is its own
 							++nextKeyPosition;
 							break;
 						}
-						specialValue = Category.Text;
+						specialValue = RtfTokenKind.Text;
 						if (trimStartBreaks)
 							valueText.Append(keyChar);
 					}
 				}
 				else if (keyChar == ';' && valueText.Length == 0)
 				{
-					if (specialValue != Category.None)
+					if (specialValue != RtfTokenKind.None)
 						break;
-					specialValue = Category.Semicolon;
+					specialValue = RtfTokenKind.Semicolon;
 					++nextKeyPosition;
 					break;
 				}
 				else if (keyChar == '~' & keyBackslash && keyLastChar == '\\')
 				{ // '~'
-					specialValue = Category.Text;
+					specialValue = RtfTokenKind.Text;
 					valueText.Append('\u00A0');
 				}
 				else if (keyChar == '\'' & keyBackslash && keyLastChar == '\\')
 				{ // '\'' (hex)
-					specialValue = Category.Text;
+					specialValue = RtfTokenKind.Text;
 					_reader.BaseStream.Position -= 2;
 				}
 				else if (char.IsDigit(keyChar) && valueKeyword.Length > 0 &&
-					specialValue != Category.Text)
+					specialValue != RtfTokenKind.Text)
 				{
-					if (specialValue == Category.Category8)
+					if (specialValue == RtfTokenKind.Category8)
 					{
 						if (keyChar == '2') // '\uc2' have two chars '\u'
 						{
-							specialValue = Category.Text;
+							specialValue = RtfTokenKind.Text;
 							_forceUnicode = true;
 							continue;
 						}
-						specialValue = Category.ValuedControlWord;
+						specialValue = RtfTokenKind.ValuedControlWord;
 					}
-					else if (specialValue == Category.ControlWord)
+					else if (specialValue == RtfTokenKind.ControlWord)
 					{
-						specialValue = Category.ValuedControlWord;
+						specialValue = RtfTokenKind.ValuedControlWord;
 					}
 					if (valueKeyword[valueKeyword.Length - 1] == '-')
 					{
@@ -682,19 +682,19 @@ internal class RtfReader : RtfConverterBase
 						break;
 					}
 
-					if (specialValue == Category.None)
+					if (specialValue == RtfTokenKind.None)
 					{
 						if (keyBackslash)
 						{
-							specialValue = Category.ControlWord;
+							specialValue = RtfTokenKind.ControlWord;
 						}
 						else
 						{
-							specialValue = Category.Text;
+							specialValue = RtfTokenKind.Text;
 						}
 					}
 
-					if (specialValue == Category.ControlWord)
+					if (specialValue == RtfTokenKind.ControlWord)
 					{
 						valueKeyword.Append(keyChar);
 						if (Char.IsLetter(ReadNextChar()) == false)
@@ -702,7 +702,7 @@ internal class RtfReader : RtfConverterBase
 							switch (valueKeyword.ToString())
 							{
 								case "uc":
-									specialValue = Category.Category8;
+									specialValue = RtfTokenKind.Category8;
 									break;
 								case "tab":
 									valueText.Append('\t');
@@ -731,7 +731,7 @@ internal class RtfReader : RtfConverterBase
 							}
 							if (valueText.Length > 0)
 							{
-								specialValue = Category.Text;
+								specialValue = RtfTokenKind.Text;
 								valueKeywordTrim = true;
 							}
 						}
@@ -761,28 +761,28 @@ internal class RtfReader : RtfConverterBase
 
 		switch (specialValue)
 		{
-			case Category.NewLine:
+			case RtfTokenKind.NewLine:
 				elementPrevious = new NewLineToken();
 				break;
-			case Category.Semicolon:
+			case RtfTokenKind.Semicolon:
 				elementPrevious = new SemicolonToken();
 				break;
-			case Category.Group:
+			case RtfTokenKind.Group:
 				elementPrevious = new GroupToken(nextKeyPosition);
 				break;
-			case Category.IgnorableGroup:
+			case RtfTokenKind.IgnorableGroup:
 				elementPrevious = new IgnorableGroupToken(nextKeyPosition);
 				break;
-			case Category.ControlWord:
+			case RtfTokenKind.ControlWord:
 				elementPrevious = new ControlWordToken(valueKeyword.ToString());
 				break;
-			case Category.ValuedControlWord:
+			case RtfTokenKind.ValuedControlWord:
 				elementPrevious = new ValuedControlWordToken(valueKeyword.ToString(), System.Convert.ToInt32(valueValue.ToString(), 10));
 				break;
-			case Category.Text:
+			case RtfTokenKind.Text:
 				elementPrevious = new TextToken(valueText.ToString());
 				break;
-			case Category.None:
+			case RtfTokenKind.None:
 			default:
 				return null;
 		}

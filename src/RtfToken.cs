@@ -4,7 +4,7 @@ internal abstract class RtfToken
 {
 	private int _position;
 
-	public abstract Category Kind { get; }
+	public abstract RtfTokenKind Kind { get; }
 
 	public RtfToken()
 	{
@@ -23,9 +23,9 @@ internal class NewLineToken : RtfToken
 	public NewLineToken()
 		: base()
 	{ }
-	public override Category Kind
+	public override RtfTokenKind Kind
 	{
-		get { return Category.NewLine; }
+		get { return RtfTokenKind.NewLine; }
 	}
 
 	public override string ToString()
@@ -39,9 +39,9 @@ internal class SemicolonToken : RtfToken
 	public SemicolonToken()
 		: base()
 	{ }
-	public override Category Kind
+	public override RtfTokenKind Kind
 	{
-		get { return Category.Semicolon; }
+		get { return RtfTokenKind.Semicolon; }
 	}
 
 	public override string ToString()
@@ -72,9 +72,9 @@ internal class GroupToken : RtfToken
 		set { _closed = value; }
 	}
 
-	public override Category Kind
+	public override RtfTokenKind Kind
 	{
-		get { return Category.Group; }
+		get { return RtfTokenKind.Group; }
 	}
 
 	public override string ToString()
@@ -93,9 +93,9 @@ internal class IgnorableGroupToken : GroupToken
 		: base(group)
 	{ }
 
-	public override Category Kind
+	public override RtfTokenKind Kind
 	{
-		get { return Category.IgnorableGroup; }
+		get { return RtfTokenKind.IgnorableGroup; }
 	}
 
 	public override string ToString()
@@ -151,9 +151,9 @@ internal class TextToken : ValueToken
 		get { return _text; }
 	}
 
-	public override Category Kind
+	public override RtfTokenKind Kind
 	{
-		get { return Category.Text; }
+		get { return RtfTokenKind.Text; }
 	}
 
 	public override string ToString()
@@ -176,9 +176,9 @@ internal class ControlWordToken : ValueToken
 		get { return _val; }
 	}
 
-	public override Category Kind
+	public override RtfTokenKind Kind
 	{
-		get { return Category.ControlWord; }
+		get { return RtfTokenKind.ControlWord; }
 	}
 
 	public override string ToString()
@@ -202,9 +202,9 @@ internal class ValuedControlWordToken : ControlWordToken
 		get { return _parameter; }
 	}
 
-	public override Category Kind
+	public override RtfTokenKind Kind
 	{
-		get { return Category.ValuedControlWord; }
+		get { return RtfTokenKind.ValuedControlWord; }
 	}
 
 	public override string ToString()

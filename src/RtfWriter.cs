@@ -61,11 +61,11 @@ internal abstract class RtfConverterBase : IDisposable
 		}
 	}
 
-	public Category CurrentElementType
+	public RtfTokenKind CurrentElementType
 	{
 		get
 		{
-			return CurrentElement != null ? CurrentElement.Kind : Category.None;
+			return CurrentElement != null ? CurrentElement.Kind : RtfTokenKind.None;
 		}
 	}
 
@@ -346,36 +346,36 @@ internal class RtfWriter : RtfConverterBase
 		elementStack.Push(element);
 
 		StringBuilder sb = new StringBuilder();
-		Category specialValue = element.Kind;
+		RtfTokenKind specialValue = element.Kind;
 		switch (specialValue)
 		{
-			case Category.NewLine:
+			case RtfTokenKind.NewLine:
 				sb.Append(Environment.NewLine);
 				break;
-			case Category.Semicolon:
+			case RtfTokenKind.Semicolon:
 				sb.Append(';');
 				break;
-			case Category.Group:
+			case RtfTokenKind.Group:
 				sb.Append('{');
 				break;
-			case Category.IgnorableGroup:
+			case RtfTokenKind.IgnorableGroup:
 				sb.Append("{\\*");
 				break;
-			case Category.ControlWord:
+			case RtfTokenKind.ControlWord:
 				sb.Append('\\').Append(((ControlWordToken)element).Value);
 				break;
-			case Category.ValuedControlWord:
+			case RtfTokenKind.ValuedControlWord:
 				sb.Append('\\').Append(((ControlWordToken)element).Value);
 				sb.Append(((ValuedControlWordToken)element).Value.ToString());
 				break;
-			case Category.Text:
+			case RtfTokenKind.Text:
 				if (!(previousElement is GroupToken || previousElement is TextToken))
 				{
 					_writer.Write((byte)' ');
 				}
 				_WriteText(((TextToken)element).Value, convertUnicode, trimEmpty);
 				return;
-			case Category.None:
+			case RtfTokenKind.None:
 			default:
 				throw new System.ArgumentException("Unknown RTF element.");
 		}

@@ -89,26 +89,26 @@ namespace C1.Word.Objects
 			{
 				switch (r.CurrentElementType)
 				{
-					case Category.Text: /* text or escape char */
+					case RtfTokenKind.Text: /* text or escape char */
 						if (r.CurrentText != "")
 						{
 							_name = r.CurrentText;
 						}
 						break;
-					case Category.ControlWord: /* text keyword */
+					case RtfTokenKind.ControlWord: /* text keyword */
 						RtfDocumentSection.SkipUnknown(r);
 						break;
-					case Category.ValuedControlWord: /* value keyword */
+					case RtfTokenKind.ValuedControlWord: /* value keyword */
 						RtfDocumentSection.SkipUnknown(r);
 						break;
-					case Category.Group: /* start {} group char */
-					case Category.IgnorableGroup: /* start {}* group char */
+					case RtfTokenKind.Group: /* start {} group char */
+					case RtfTokenKind.IgnorableGroup: /* start {}* group char */
 						GroupToken groupBeginGroup = (GroupToken)r.CurrentElement;
 						if (currentDepth > r.Depth && groupBeginGroup.Closed)
 							return;
 						break;
-					case Category.NewLine:
-					case Category.Semicolon:
+					case RtfTokenKind.NewLine:
+					case RtfTokenKind.Semicolon:
 						break;
 					default:
 						RtfDocumentSection.SkipUnknown(r);

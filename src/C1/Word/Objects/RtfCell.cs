@@ -339,14 +339,14 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         if (reader.CurrentText != "")
                         {
                             reader.RepeatNextElement();
                             isNeedAddObject = true;
                         }
                         break;
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                     {
                         switch (reader.CurrentControlWord)
                         {
@@ -393,17 +393,17 @@ namespace C1.Word.Objects
                         }
                         break;
                     }
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         reader.RepeatNextElement();
                         isNeedAddObject = true;
                         break;
-                    case Category.Group:
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
                         if (level >= reader.Depth)
                             continue;
                         else
                             return;
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         continue;
                     default:
                         RtfDocumentSection.SkipUnknown(reader);
@@ -605,7 +605,7 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         switch (reader.CurrentControlWord)
                         {
                             case "brdrnone":
@@ -633,7 +633,7 @@ namespace C1.Word.Objects
                             RtfDocumentSection.SkipUnknown(reader);
 
                         continue;
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         switch (reader.CurrentControlWord)
                         {
                             default:
@@ -648,10 +648,10 @@ namespace C1.Word.Objects
                                 }
                         }
                         break;
-                    case Category.NewLine:
-                    case Category.Group:
-                    case Category.IgnorableGroup:
-                    case Category.Text:
+                    case RtfTokenKind.NewLine:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
+                    case RtfTokenKind.Text:
                         break;
                     default:
                         RtfDocumentSection.SkipUnknown(reader);

@@ -33,8 +33,8 @@ namespace C1.Word.Objects
             {
                 switch(parser.CurrentElementType)
                 {
-                    case Category.ControlWord:
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         {
 							parser.RepeatNextElement();
 							RtfColor style = new RtfColor();
@@ -44,17 +44,17 @@ namespace C1.Word.Objects
 							first = false;
                             break;
                         }
-                    case Category.Group:
+                    case RtfTokenKind.Group:
                         if (((GroupToken)parser.CurrentElement).Closed)
                             return;
                         C1WordDocument.Assert(false);
                         break;
-                    case Category.Semicolon:
+                    case RtfTokenKind.Semicolon:
 						first = false;
 						continue;
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         continue;
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         continue;
                     default:
                         C1WordDocument.Assert(false);
@@ -172,7 +172,7 @@ namespace C1.Word.Objects
             {
                 switch(parser.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         switch(parser.CurrentControlWord)
                         {
                             case "ctextone" : 
@@ -190,7 +190,7 @@ namespace C1.Word.Objects
                                 break;
                         }
                         break;
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         ValuedControlWordToken carg = (ValuedControlWordToken)parser.CurrentElement;
                         switch(parser.CurrentControlWord)
                         {
@@ -212,14 +212,14 @@ namespace C1.Word.Objects
 
                         }
                         break;
-                    case Category.Semicolon:
+                    case RtfTokenKind.Semicolon:
                         _clr = Color.FromArgb(alpha, red, green, blue);
 						if(ctint != 0)
 						{
 							_clr = ApplyTint(_clr, ctint/255d);
 						}
 						return;
-                    case Category.Group:
+                    case RtfTokenKind.Group:
                         GroupToken sarg = (GroupToken)parser.CurrentElement;
                         if (lineNo == parser.Depth && sarg.Closed)
                         {
@@ -227,9 +227,9 @@ namespace C1.Word.Objects
                             return;
                         }
                         break;
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         break;
                 }
             }

@@ -121,8 +121,8 @@ namespace C1.Word.Objects
                 }
                 switch (parser.CurrentElementType)
                 {
-                    case Category.ControlWord:
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         if (list != null && !list.TryAdd(parser))
 						{
 							RtfDocumentSection.SkipUnknown(parser);
@@ -131,17 +131,17 @@ namespace C1.Word.Objects
                         if (parser.CurrentControlWord == "sectd") // ignore section descriptor..
                             break;
                         break;
-                    case Category.Group:
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
                         GroupToken carg = (GroupToken)parser.CurrentElement;
                         if (count > parser.Depth && carg.Closed)
                             return content.Count > cc;
                         C1WordDocument.Assert(count <= parser.Depth);
-                        if (content is RtfDocumentSection && parser.CurrentElementType == Category.Group)
+                        if (content is RtfDocumentSection && parser.CurrentElementType == RtfTokenKind.Group)
                             ((RtfDocumentSection)content).ReadAnonymousGroup(parser);
                         break;
-                    case Category.NewLine:
-                    case Category.Text:
+                    case RtfTokenKind.NewLine:
+                    case RtfTokenKind.Text:
                         break;
                     default:
 						RtfDocumentSection.SkipUnknown(parser);
@@ -227,7 +227,7 @@ namespace C1.Word.Objects
                 parser.RepeatNextElement();
             }
             
-            if (parser.CurrentElementType == Category.ControlWord)
+            if (parser.CurrentElementType == RtfTokenKind.ControlWord)
             {
                 switch(parser.CurrentControlWord)
                 {
@@ -363,7 +363,7 @@ namespace C1.Word.Objects
 			int count = parser.Depth;
 			while (parser.ReadNextElement(false, false))
 			{
-				if (parser.CurrentElementType == Category.Group || parser.CurrentElementType == Category.IgnorableGroup)
+				if (parser.CurrentElementType == RtfTokenKind.Group || parser.CurrentElementType == RtfTokenKind.IgnorableGroup)
 				{
 					if (count > parser.Depth && ((GroupToken)parser.CurrentElement).Closed)
 						break;

@@ -1202,9 +1202,9 @@ namespace C1.Word.Objects
       {
         switch (reader.CurrentElementType)
         {
-          case Category.Text:
+          case RtfTokenKind.Text:
             continue;
-          case Category.ControlWord:
+          case RtfTokenKind.ControlWord:
             switch (reader.CurrentControlWord)
             {
               case "shpinst":
@@ -1249,7 +1249,7 @@ namespace C1.Word.Objects
                 }
                 continue;
             }
-          case Category.ValuedControlWord:
+          case RtfTokenKind.ValuedControlWord:
             //
             {
               ValuedControlWordToken txt = (ValuedControlWordToken)reader.CurrentElement;
@@ -1297,7 +1297,7 @@ namespace C1.Word.Objects
               }
             }
 
-          case Category.Group:
+          case RtfTokenKind.Group:
             {
               // we are interested only in our level
               GroupToken rge = (GroupToken)reader.CurrentElement;
@@ -1309,8 +1309,8 @@ namespace C1.Word.Objects
             }
             continue;
 
-          case Category.NewLine:
-          case Category.IgnorableGroup:
+          case RtfTokenKind.NewLine:
+          case RtfTokenKind.IgnorableGroup:
             continue;
 
         }

@@ -73,7 +73,7 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         string ss = parser.CurrentControlWord;
                         switch (ss)
                         {
@@ -100,7 +100,7 @@ namespace C1.Word.Objects
                                 RtfDocumentSection.SkipUnknown(parser);
                                 continue;
                         }
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         ValuedControlWordToken carg = (ValuedControlWordToken)parser.CurrentElement;
                         switch (parser.CurrentControlWord)
                         {
@@ -118,14 +118,14 @@ namespace C1.Word.Objects
                                 break;
                         }
                         break;
-                    case Category.Group:
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
                         {
                             GroupToken arg = (GroupToken)parser.CurrentElement;
                             if (bb > parser.Depth && arg.Closed)
                                 return r;
                             // The result's name word may be blank: a plain group after the instruction is the result.
-                            if (r != null && !arg.Closed && parser.CurrentElementType == Category.Group && parser.Depth == bb &&
+                            if (r != null && !arg.Closed && parser.CurrentElementType == RtfTokenKind.Group && parser.Depth == bb &&
                                 parser.ReadNextElement(false, false))
                             {
                                 parser.RepeatNextElement();
@@ -134,7 +134,7 @@ namespace C1.Word.Objects
                             }
                         }
                         break;
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         {
                             string txt = parser.CurrentText.Trim();
                             if (txt.Length <= 0)
@@ -230,7 +230,7 @@ namespace C1.Word.Objects
                             r._id = insrsid;
                         }
                         break;
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
                     default:
                         RtfDocumentSection.SkipUnknown(parser);
@@ -332,11 +332,11 @@ namespace C1.Word.Objects
             {
 				switch (parser.CurrentElementType)
 				{
-					case Category.Text:
+					case RtfTokenKind.Text:
 						if (parser.CurrentText != "")
 							this.ValueText = parser.CurrentText.Trim();
 						continue;
-					case Category.ControlWord:
+					case RtfTokenKind.ControlWord:
                         if(parser.CurrentControlWord == "noproof")
                         {
                             _proof = false;
@@ -346,7 +346,7 @@ namespace C1.Word.Objects
 						RtfDocumentSection.SkipUnknown(parser);
 						continue;
 
-					case Category.ValuedControlWord:
+					case RtfTokenKind.ValuedControlWord:
 						ValuedControlWordToken rca = (ValuedControlWordToken)parser.CurrentElement;
 						switch (parser.CurrentControlWord)
 						{
@@ -366,14 +366,14 @@ namespace C1.Word.Objects
 								break;
 						}
 						continue;
-					case Category.Group:
+					case RtfTokenKind.Group:
 						GroupToken carg = (GroupToken)parser.CurrentElement;
 						if (bb <= parser.Depth || !carg.Closed)
 							continue;
 						return;
-					case Category.NewLine:
+					case RtfTokenKind.NewLine:
 						continue;
-					case Category.IgnorableGroup:
+					case RtfTokenKind.IgnorableGroup:
 						continue;
 					default:
 						RtfDocumentSection.SkipUnknown(parser);

@@ -170,7 +170,7 @@ namespace C1.Word.Objects
 			{
 				switch (reader.CurrentElementType)
 				{
-					case Category.Text:
+					case RtfTokenKind.Text:
 						if (reader.CurrentText != string.Empty)
 						{
 							if (name)
@@ -194,7 +194,7 @@ namespace C1.Word.Objects
 						name = false;
 						break;
 
-					case Category.ControlWord:
+					case RtfTokenKind.ControlWord:
 						string key = reader.CurrentControlWord;
 						switch (key)
 						{
@@ -222,11 +222,11 @@ namespace C1.Word.Objects
 						}
 						break;
 
-					case Category.ValuedControlWord:
+					case RtfTokenKind.ValuedControlWord:
 						RtfDocumentSection.SkipUnknown(reader);
 						break;
 
-					case Category.Group:
+					case RtfTokenKind.Group:
 						GroupToken group = (GroupToken)reader.CurrentElement;
 						if (depth > reader.Depth &&
 							group.Closed)
@@ -236,7 +236,7 @@ namespace C1.Word.Objects
 						}
 						break;
 
-					case Category.NewLine:
+					case RtfTokenKind.NewLine:
 						break;
 
 					default:
@@ -535,10 +535,10 @@ namespace C1.Word.Objects
 			int depth = reader.Depth;
             while (reader.ReadNextElement(false, false))
             {
-                Category dest = reader.CurrentElementType;
+                RtfTokenKind dest = reader.CurrentElementType;
                 switch (dest)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         // tags, shape properties
                         switch (reader.CurrentControlWord)
                         {
@@ -576,7 +576,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         // shape number
                         ValuedControlWordToken token = (ValuedControlWordToken)reader.CurrentElement;
                         switch (reader.CurrentControlWord)
@@ -590,7 +590,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
+                    case RtfTokenKind.Group:
                         GroupToken group = (GroupToken)reader.CurrentElement;
                         if (depth > reader.Depth &&
                             group.Closed)
@@ -600,13 +600,13 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.IgnorableGroup:
                         break;
 
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         break;
 
                     default:
@@ -945,7 +945,7 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         // text string
                         // The blip word may be blank: the data is kept and its format found from its bytes.
                         if (!name && reader.CurrentText != "")
@@ -955,7 +955,7 @@ namespace C1.Word.Objects
                         name = false;
                         break;
 
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         // tags
                         switch (reader.CurrentControlWord)
                         {
@@ -987,7 +987,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         // plane properties
                         ValuedControlWordToken token = (ValuedControlWordToken)reader.CurrentElement;
                         switch (reader.CurrentControlWord)
@@ -1043,7 +1043,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
+                    case RtfTokenKind.Group:
                         GroupToken group = (GroupToken)reader.CurrentElement;
                         if (depth > reader.Depth &&
                             group.Closed)
@@ -1066,10 +1066,10 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.IgnorableGroup:
                         break;
 
                     default:

@@ -25,15 +25,15 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.Group: {
+                    case RtfTokenKind.Group: {
                         if (((GroupToken)parser.CurrentElement).Closed) { return; }
                         RtfFont font = new RtfFont();
                         font.ReadRtf(parser);
                         Add(font);
                         break;
                     }
-                    case Category.NewLine: break;
-                    case Category.Text: break;
+                    case RtfTokenKind.NewLine: break;
+                    case RtfTokenKind.Text: break;
                 }
             }
         }
@@ -362,7 +362,7 @@ namespace C1.Word.Objects
             {
                 switch (r.CurrentElementType)
                 {
-                    case Category.ControlWord: {
+                    case RtfTokenKind.ControlWord: {
                         ControlWordToken name = (ControlWordToken)r.CurrentElement;
                         if (groupLevel == r.Depth) {
                             switch (name.Value) {
@@ -390,14 +390,14 @@ namespace C1.Word.Objects
                             default: continue;
                         }
                     }
-                    case Category.Text: {
+                    case RtfTokenKind.Text: {
                         TextToken keyword = (TextToken)r.CurrentElement;
                         if (groupLevel == r.Depth && _fontName == "") {
                             _fontName = keyword.Value.Trim(' ', ';');
                         }
                         continue;
                     }
-                    case Category.ValuedControlWord: {
+                    case RtfTokenKind.ValuedControlWord: {
                         ValuedControlWordToken arg = (ValuedControlWordToken)r.CurrentElement;
                         switch (r.CurrentControlWord) {
                             case "fprq": continue;
@@ -411,7 +411,7 @@ namespace C1.Word.Objects
                             default: continue;
                         }
                     }
-                    case Category.Group: {
+                    case RtfTokenKind.Group: {
                         GroupToken group = (GroupToken)r.CurrentElement;
                         if (groupLevel - 1 >= r.Depth && group.Closed) {
                             string s = string.IsNullOrEmpty(_fontName) ? _fontType : _fontName;
@@ -424,9 +424,9 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(groupLevel == 1 || !(groupLevel < r.Depth));
                         continue;
                     }
-                    case Category.IgnorableGroup: continue;
-                    case Category.NewLine: continue;
-                    case Category.Semicolon: continue;
+                    case RtfTokenKind.IgnorableGroup: continue;
+                    case RtfTokenKind.NewLine: continue;
+                    case RtfTokenKind.Semicolon: continue;
                 }
                 RtfDocumentSection.SkipUnknown(r);
             }
@@ -873,7 +873,7 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
         {
             switch (r.CurrentElementType)
             {
-                case Category.ControlWord: {
+                case RtfTokenKind.ControlWord: {
                     ControlWordToken name = (ControlWordToken)r.CurrentElement;
                     switch (name.Value) {
                         case "creatim":
@@ -890,7 +890,7 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
                     }
                     break;
                 }
-                case Category.Text: {
+                case RtfTokenKind.Text: {
                     TextToken text = (TextToken)r.CurrentElement;
                     switch (keyword) {
                         case "title": _title = text.Value; break;
@@ -904,22 +904,22 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
                     }
                     break;
                 }
-                case Category.ValuedControlWord:
+                case RtfTokenKind.ValuedControlWord:
                     ValuedControlWordToken arg = (ValuedControlWordToken)r.CurrentElement;
                     if (r.CurrentControlWord == "version") {
                         _version = arg.Value;
                     }
                     break;
-                case Category.Group:
+                case RtfTokenKind.Group:
                     if (groupLevel > r.Depth
                         && ((GroupToken)r.CurrentElement).Closed) {
                         return;
                     }
                     C1WordDocument.Assert(groupLevel <= r.Depth);
                     break;
-                case Category.IgnorableGroup: break;
-                case Category.NewLine: break;
-                case Category.Semicolon: break;
+                case RtfTokenKind.IgnorableGroup: break;
+                case RtfTokenKind.NewLine: break;
+                case RtfTokenKind.Semicolon: break;
             }
         }
     }

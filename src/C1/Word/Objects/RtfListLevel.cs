@@ -180,11 +180,11 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         RtfDocumentSection.SkipUnknown(parser);
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
 
                         ValuedControlWordToken numberToken = (ValuedControlWordToken)parser.CurrentElement;
                         string numberTokenName = parser.CurrentControlWord;
@@ -222,7 +222,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
+                    case RtfTokenKind.Group:
 
                         GroupToken newGroupStart = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupStart.Closed)
@@ -233,7 +233,7 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.Text:
+                    case RtfTokenKind.Text:
 
                         if (!bIsUnicode || parser.CurrentText != "?")
                         {
@@ -242,7 +242,7 @@ namespace C1.Word.Objects
                         bIsUnicode = false;
                         break;
 
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.IgnorableGroup:
 
                         GroupToken newGroupEnd = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupEnd.Closed)
@@ -252,10 +252,10 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
-                    case Category.Semicolon:
+                    case RtfTokenKind.Semicolon:
                         break;
 
                     default:
@@ -274,7 +274,7 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
 
                         string objTokenName = parser.CurrentControlWord;
 
@@ -315,7 +315,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
 
                         ValuedControlWordToken cw = (ValuedControlWordToken) parser.CurrentElement;
                         string cwName = parser.CurrentControlWord;
@@ -406,7 +406,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
+                    case RtfTokenKind.Group:
 
                         GroupToken newGroupStart = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupStart.Closed)
@@ -417,7 +417,7 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.IgnorableGroup:
 
                         GroupToken newGroupEnd = (GroupToken)parser.CurrentElement;
                         if (level > parser.Depth && newGroupEnd.Closed)
@@ -427,10 +427,10 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         break;
 
                     default:

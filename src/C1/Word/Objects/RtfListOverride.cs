@@ -90,7 +90,7 @@ namespace C1.Word.Objects
             {
                 switch (parser.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
 
                         if (parser.CurrentControlWord == "listoverridestartat")
                         {
@@ -102,7 +102,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
 
                         ValuedControlWordToken cw = (ValuedControlWordToken) parser.CurrentElement;
                         switch (parser.CurrentControlWord)
@@ -130,7 +130,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
+                    case RtfTokenKind.Group:
 
                         GroupToken newGroupStart = (GroupToken) parser.CurrentElement;
                         if (level > parser.Depth && newGroupStart.Closed)
@@ -140,7 +140,7 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.IgnorableGroup:
 
                         GroupToken newGroupEnd = (GroupToken) parser.CurrentElement;
                         if (level > parser.Depth && newGroupEnd.Closed)
@@ -150,10 +150,10 @@ namespace C1.Word.Objects
                         C1WordDocument.Assert(level <= parser.Depth);
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         break;
 
                     default:

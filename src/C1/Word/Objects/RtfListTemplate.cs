@@ -84,7 +84,7 @@ namespace C1.Word.Objects
             {
                 switch (rtf.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         string name = rtf.CurrentControlWord;
                         if (name == "listlevel")
                         {
@@ -104,7 +104,7 @@ namespace C1.Word.Objects
                         else
                             RtfDocumentSection.SkipUnknown(rtf);
                         break;
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         int number = ((ValuedControlWordToken)rtf.CurrentElement).Value;
                         switch (rtf.CurrentControlWord)
                         {
@@ -122,15 +122,15 @@ namespace C1.Word.Objects
                                 break;
                         }
                         break;
-                    case Category.Group:
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
                         GroupToken groupToken = (GroupToken)rtf.CurrentElement;
                         if (depth > rtf.Depth && groupToken.Closed)
                             return;
                         C1WordDocument.Assert(depth <= rtf.Depth);
                         break;
-                    case Category.NewLine:
-                    case Category.Text:
+                    case RtfTokenKind.NewLine:
+                    case RtfTokenKind.Text:
                         break;
                     default:
                         RtfDocumentSection.SkipUnknown(rtf);

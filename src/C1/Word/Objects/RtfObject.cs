@@ -806,19 +806,19 @@ namespace C1.Word.Objects
 				}
 				else if (reader.CurrentControlWord == "brdrw")
 				{
-					C1WordDocument.Assert(reader.CurrentElementType == Category.ValuedControlWord);
+					C1WordDocument.Assert(reader.CurrentElementType == RtfTokenKind.ValuedControlWord);
 					width = ((ValuedControlWordToken)reader.CurrentElement).Value / 20f;
 				}
 				else if (reader.CurrentControlWord == "brdrcf")
 				{
-					C1WordDocument.Assert(reader.CurrentElementType == Category.ValuedControlWord);
+					C1WordDocument.Assert(reader.CurrentElementType == RtfTokenKind.ValuedControlWord);
 					clr = Document.GetColor(((ValuedControlWordToken)reader.CurrentElement).Value - 1);
 				}
 				else
 				{
-					if (reader.CurrentElementType == Category.ControlWord)
+					if (reader.CurrentElementType == RtfTokenKind.ControlWord)
 					{
-						C1WordDocument.Assert(reader.CurrentElementType == Category.ControlWord);
+						C1WordDocument.Assert(reader.CurrentElementType == RtfTokenKind.ControlWord);
 						RtfBorderStyle borderStyle = C1WordDocument.DecodeBorderStyle(reader.CurrentControlWord);
 						if (borderStyle != RtfBorderStyle.Undefined)
 						{

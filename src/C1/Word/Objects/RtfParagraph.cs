@@ -639,11 +639,11 @@ namespace C1.Word.Objects
 
           switch (reader.CurrentElementType)
           {
-            case Category.NewLine:
+            case RtfTokenKind.NewLine:
               continue;
-            case Category.Text:
+            case RtfTokenKind.Text:
               continue;
-            case Category.ControlWord:
+            case RtfTokenKind.ControlWord:
               switch (reader.CurrentControlWord)
               {
                 case "intbl":
@@ -688,15 +688,15 @@ namespace C1.Word.Objects
                   break;
               }
               break;
-            case Category.ValuedControlWord:
+            case RtfTokenKind.ValuedControlWord:
               if (ReadControlWord(reader))
               {
                 continue;
               }
               RtfDocumentSection.SkipUnknown(reader);
               break;
-            case Category.Group:
-            case Category.IgnorableGroup:
+            case RtfTokenKind.Group:
+            case RtfTokenKind.IgnorableGroup:
               GroupToken group = reader.CurrentElement as GroupToken;
               if (pos > reader.Depth && group.Closed)
               {

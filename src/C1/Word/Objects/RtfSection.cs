@@ -374,7 +374,7 @@ namespace C1.Word.Objects
         {
             switch (a.CurrentElementType)
             {
-                case Category.ControlWord:
+                case RtfTokenKind.ControlWord:
                     switch (a.CurrentControlWord)
                     {
                         case "pgbrdrt":
@@ -423,7 +423,7 @@ namespace C1.Word.Objects
                             return false;
                     }
                     break;
-                case Category.ValuedControlWord:
+                case RtfTokenKind.ValuedControlWord:
                     {
                         ValuedControlWordToken s = (ValuedControlWordToken)a.CurrentElement;
                         switch (a.CurrentControlWord)

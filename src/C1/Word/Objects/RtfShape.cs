@@ -781,9 +781,9 @@ namespace C1.Word.Objects
       {
         switch (reader.CurrentElementType)
         {
-          case Category.Text:
+          case RtfTokenKind.Text:
             break;
-          case Category.ControlWord:
+          case RtfTokenKind.ControlWord:
             string keyword = reader.CurrentControlWord;
             switch (keyword)
             {
@@ -815,7 +815,7 @@ namespace C1.Word.Objects
                 break;
             }
             break;
-          case Category.ValuedControlWord:
+          case RtfTokenKind.ValuedControlWord:
             ValuedControlWordToken token = (ValuedControlWordToken) reader.CurrentElement;
             if (reader.CurrentControlWord == "shplid")
             {
@@ -826,7 +826,7 @@ namespace C1.Word.Objects
               RtfDocumentSection.SkipUnknown(reader);
             }
             break;
-          case Category.Group:
+          case RtfTokenKind.Group:
             GroupToken group = (GroupToken) reader.CurrentElement;
             if (depth > reader.Depth && group.Closed)
             {
@@ -834,8 +834,8 @@ namespace C1.Word.Objects
               return;
             }
             break;
-          case Category.NewLine:
-          case Category.IgnorableGroup:
+          case RtfTokenKind.NewLine:
+          case RtfTokenKind.IgnorableGroup:
             break;
           default:
             RtfDocumentSection.SkipUnknown(reader);
@@ -1193,10 +1193,10 @@ namespace C1.Word.Objects
               {
                 switch (reader.CurrentElementType)
                 {
-                  case Category.Text:
+                  case RtfTokenKind.Text:
                     HyperlinkTarget = reader.CurrentText;
                     break;
-                  case Category.ControlWord:
+                  case RtfTokenKind.ControlWord:
                     string keyword = reader.CurrentControlWord;
                     switch (keyword)
                     {
@@ -1210,12 +1210,12 @@ namespace C1.Word.Objects
                         break;
                     }
                     break;
-                  case Category.ValuedControlWord:
+                  case RtfTokenKind.ValuedControlWord:
                     RtfDocumentSection.SkipUnknown(reader);
                     break;
-                  case Category.NewLine:
-                  case Category.Group:
-                  case Category.IgnorableGroup:
+                  case RtfTokenKind.NewLine:
+                  case RtfTokenKind.Group:
+                  case RtfTokenKind.IgnorableGroup:
                     break;
                   default:
                     RtfDocumentSection.SkipUnknown(reader);

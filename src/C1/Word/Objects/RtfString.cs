@@ -607,7 +607,7 @@ namespace C1.Word.Objects
 			{
 				switch (reader.CurrentElementType)
 				{
-					case Category.Text:
+					case RtfTokenKind.Text:
 						string txt = reader.CurrentText;
 						if (txt.Length > 0)
 						{
@@ -617,9 +617,9 @@ namespace C1.Word.Objects
 							}
 							if (reader.ReadNextElement(false, false))
 							{
-								if (reader.CurrentElementType == Category.Text)
+								if (reader.CurrentElementType == RtfTokenKind.Text)
 									continue;
-								else if (reader.CurrentElementType == Category.Semicolon)
+								else if (reader.CurrentElementType == RtfTokenKind.Semicolon)
 									_text += ";";
 								else
 									reader.RepeatNextElement();
@@ -628,7 +628,7 @@ namespace C1.Word.Objects
 							return;
 						}
 						break;
-					case Category.ControlWord:
+					case RtfTokenKind.ControlWord:
 						switch (reader.CurrentControlWord)
 						{
 							case "chbrdr":
@@ -678,7 +678,7 @@ namespace C1.Word.Objects
 								}
 						}
 						break;
-					case Category.ValuedControlWord:
+					case RtfTokenKind.ValuedControlWord:
 						ValuedControlWordToken rdfProp = (ValuedControlWordToken)reader.CurrentElement;
 						switch (reader.CurrentControlWord)
 						{
@@ -695,12 +695,12 @@ namespace C1.Word.Objects
 								break;
 						}
 						break;
-					case Category.NewLine:
-					case Category.Semicolon:
+					case RtfTokenKind.NewLine:
+					case RtfTokenKind.Semicolon:
 						RtfDocumentSection.SkipUnknown(reader);
 						break;
-					case Category.Group:
-					case Category.IgnorableGroup:
+					case RtfTokenKind.Group:
+					case RtfTokenKind.IgnorableGroup:
 						GroupToken info = (GroupToken)reader.CurrentElement;
 						if (level > reader.Depth && info.Closed)
 						{

@@ -218,13 +218,13 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         if (Paragraph.ReadControlWord(reader) || String.TryApplyControlWord(reader))
                             continue;
                         RtfDocumentSection.SkipUnknown(reader);
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         ValuedControlWordToken l = (ValuedControlWordToken)reader.CurrentElement;
                         switch (reader.CurrentControlWord)
                         {
@@ -252,23 +252,23 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
                         if (((GroupToken)reader.CurrentElement).Closed)
                             return;
                         C1WordDocument.Debug(ruleStartIndex >= reader.Depth);
                         break;
 
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         styleName = reader.CurrentText;
                         break;
 
-                    case Category.Semicolon:
+                    case RtfTokenKind.Semicolon:
                         if (styleName.Length > 0)
                             Name = styleName;
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
                     default:
@@ -385,7 +385,7 @@ namespace C1.Word.Objects
 			{
 				switch (reader.CurrentElementType)
 				{
-					case Category.ControlWord:
+					case RtfTokenKind.ControlWord:
 						switch (reader.CurrentControlWord)
 						{
 							case "additive":
@@ -393,27 +393,27 @@ namespace C1.Word.Objects
 								break;
 						}
 						break;
-					case Category.ValuedControlWord:
+					case RtfTokenKind.ValuedControlWord:
 						ValuedControlWordToken l = (ValuedControlWordToken)reader.CurrentElement;
 						if (this.StyleId == -1 && ((ControlWordToken)l).Value == this.StyleTag)
 						{
 							this.StyleId = l.Value;
 						}
 						break;
-					case Category.Group:
-					case Category.IgnorableGroup:
+					case RtfTokenKind.Group:
+					case RtfTokenKind.IgnorableGroup:
 						if (((GroupToken)reader.CurrentElement).Closed)
 							return;
 						C1WordDocument.Debug(false);
 						break;
-					case Category.Text:
+					case RtfTokenKind.Text:
 						styleName = reader.CurrentText;
 						break;
-					case Category.Semicolon:
+					case RtfTokenKind.Semicolon:
 						if (styleName.Length > 0)
 							this.Name = styleName;
 						break;
-					case Category.NewLine:
+					case RtfTokenKind.NewLine:
 						break;
 					default:
 						RtfDocumentSection.SkipUnknown(reader);
@@ -565,7 +565,7 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         switch (reader.CurrentControlWord)
                         {
                             case "tsvertalt":
@@ -596,7 +596,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         ValuedControlWordToken l = (ValuedControlWordToken)reader.CurrentElement;
                         switch (reader.CurrentControlWord)
                         {
@@ -626,24 +626,24 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
                         if (((GroupToken)reader.CurrentElement).Closed)
                             return;
                         RtfDocumentSection.SkipUnknown(reader);
                         break;
 
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         tableName = reader.CurrentText;
                         isNextRow = false;
                         break;
 
-                    case Category.Semicolon:
+                    case RtfTokenKind.Semicolon:
                         if (tableName.Length > 0)
                             Name = tableName;
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
                     default:
@@ -738,7 +738,7 @@ namespace C1.Word.Objects
             {
                 switch (reader.CurrentElementType)
                 {
-                    case Category.ControlWord:
+                    case RtfTokenKind.ControlWord:
                         switch (reader.CurrentControlWord)
                         {
                             case "ssemihidden":
@@ -751,7 +751,7 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.ValuedControlWord:
+                    case RtfTokenKind.ValuedControlWord:
                         ValuedControlWordToken l = (ValuedControlWordToken)reader.CurrentElement;
                         switch (reader.CurrentControlWord)
                         {
@@ -778,26 +778,26 @@ namespace C1.Word.Objects
                         }
                         break;
 
-                    case Category.Group:
-                    case Category.IgnorableGroup:
+                    case RtfTokenKind.Group:
+                    case RtfTokenKind.IgnorableGroup:
                         if (((GroupToken)reader.CurrentElement).Closed)
                             return;
                         RtfDocumentSection.SkipUnknown(reader);
                         break;
 
-                    case Category.Text:
+                    case RtfTokenKind.Text:
                         tableName = reader.CurrentText;
                         if (!tableName.EndsWith(";"))
                             break;
                         Name = (tableName.Trim(new char[] { ' ', ';' }));
                         break;
 
-                    case Category.Semicolon:
+                    case RtfTokenKind.Semicolon:
                         if (tableName.Length > 0)
                             Name = tableName;
                         break;
 
-                    case Category.NewLine:
+                    case RtfTokenKind.NewLine:
                         break;
 
                     default:

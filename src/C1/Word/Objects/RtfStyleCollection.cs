@@ -91,8 +91,8 @@ namespace C1.Word.Objects
 			{
 				switch (reader.CurrentElementType)
 				{
-					case Category.Group:
-					case Category.IgnorableGroup:
+					case RtfTokenKind.Group:
+					case RtfTokenKind.IgnorableGroup:
 						GroupToken l = (GroupToken)reader.CurrentElement;
 						if (rowDepth > reader.Depth && l.Closed)
 							return;
@@ -133,8 +133,8 @@ namespace C1.Word.Objects
 								break;
 						}
 						break;
-					case Category.NewLine:
-					case Category.Text:
+					case RtfTokenKind.NewLine:
+					case RtfTokenKind.Text:
 						break;
 					default:
 						RtfDocumentSection.SkipUnknown(reader);

@@ -473,7 +473,7 @@ namespace C1.Word.Objects
 
 					switch (reader.CurrentElementType)
 					{
-						case Category.ControlWord:
+						case RtfTokenKind.ControlWord:
 							switch (reader.CurrentControlWord)
 							{
 								case "row":
