@@ -853,7 +853,7 @@ internal static class UnicodeTables
     int fromCharacter = UnicodeTables.s_eastAsianWidthProp.FindIndex(character);
     if (fromCharacter >= 0)
       return (Priority) UnicodeTables.s_eastAsianWidthProp.ResolveByte(fromCharacter, character);
-    return character >= 13312 && character <= 19903 || character >= 19968 && character <= 40959 || character >= 63744 && character <= 64255 || character >= 131072 && character <= 196605 || character >= 196608 && character <= 262141 ? Priority.Highest : Priority.High;
+    return character >= 13312 && character <= 19903 || character >= 19968 && character <= 40959 || character >= 63744 && character <= 64255 || character >= 131072 && character <= 196605 || character >= 196608 && character <= 262141 ? Priority.Wide : Priority.Neutral;
   }
 
   internal static GeneralCategory GetGeneralCategory(int character)
@@ -869,7 +869,7 @@ internal static class UnicodeTables
     int fromCharacter = UnicodeTables.s_graphemeBreakProp.FindIndex(character);
     if (fromCharacter >= 0)
       return (Stage) UnicodeTables.s_graphemeBreakProp.Entries[fromCharacter].Primary;
-    return Stage.Stage16;
+    return Stage.Other;
   }
 
   internal static Phase GetWordBreak(int character)
@@ -877,7 +877,7 @@ internal static class UnicodeTables
     int fromCharacter = UnicodeTables.s_wordBreakProp.FindIndex(character);
     if (fromCharacter >= 0)
       return (Phase) UnicodeTables.s_wordBreakProp.Entries[fromCharacter].Primary;
-    return Phase.Phase20;
+    return Phase.Other;
   }
 
   internal static LineBreakingClass GetLineBreakingClass(int character)

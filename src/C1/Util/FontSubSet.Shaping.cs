@@ -467,7 +467,7 @@ namespace C1.Util
             int consecutiveRIs = 0;
             Stage grapheme = UnicodeTables.GetGraphemeBreak(codePoint);
             Phase word = UnicodeTables.GetWordBreak(codePoint);
-            Phase previousWord = Phase.Phase20;
+            Phase previousWord = Phase.Other;
             bool isVertical = this.isVertical;
             bool pictographicSeen = false;
             CodePointFlags cpFlag = GetCpFlag(codePoint);
@@ -492,7 +492,7 @@ namespace C1.Util
                 Phase beforePreviousWord = previousWord;
                 previousWord = word;
                 word = UnicodeTables.GetWordBreak(codePoint);
-                Phase nextWord = Phase.Phase20;
+                Phase nextWord = Phase.Other;
                 for (int j = i + 1; j < cpCount; ++j)
                 {
                     nextWord = UnicodeTables.GetWordBreak(codePoints[j]);
@@ -503,7 +503,7 @@ namespace C1.Util
                 }
 
                 cpFlag = GetCpFlag(codePoint);
-                if (previousGrapheme == Stage.Stage12)
+                if (previousGrapheme == Stage.RegionalIndicator)
                 {
                     ++consecutiveRIs;
                 }
@@ -512,13 +512,13 @@ namespace C1.Util
                     consecutiveRIs = 0;
                 }
 
-                if (previousWord == Phase.Phase0 && word == Phase.Phase12)
+                if (previousWord == Phase.CR && word == Phase.LF)
                 {
                     cpFlag &= ~CodePointFlags.WordStart;
                 }
                 else if (!IsLineBreakWord(previousWord) && !IsLineBreakWord(word))
                 {
-                    if (previousWord == Phase.Phase21 && (word == Phase.Phase8 || word == Phase.Phase3))
+                    if (previousWord == Phase.Zwj && (word == Phase.GlueAfterZwj || word == Phase.EBaseGaz))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
@@ -529,104 +529,104 @@ namespace C1.Util
                         previousWord = beforePreviousWord;
                     }
                     else if (IsLetterWord(previousWord) &&
-                        (IsLetterWord(word) || word == Phase.Phase17 ||
-                        ((word == Phase.Phase14 || IsMidLetterWord(word)) && IsLetterWord(nextWord))))
+                        (IsLetterWord(word) || word == Phase.Numeric ||
+                        ((word == Phase.MidLetter || IsMidLetterWord(word)) && IsLetterWord(nextWord))))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
                     else if (IsLetterWord(beforePreviousWord) &&
-                        (previousWord == Phase.Phase14 || IsMidLetterWord(previousWord)) && IsLetterWord(word))
+                        (previousWord == Phase.MidLetter || IsMidLetterWord(previousWord)) && IsLetterWord(word))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.Phase9 &&
-                        (word == Phase.Phase19 || (word == Phase.Phase1 && nextWord == Phase.Phase9)))
+                    else if (previousWord == Phase.HebrewLetter &&
+                        (word == Phase.SingleQuote || (word == Phase.DoubleQuote && nextWord == Phase.HebrewLetter)))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (beforePreviousWord == Phase.Phase9 && previousWord == Phase.Phase1 && word == Phase.Phase9)
+                    else if (beforePreviousWord == Phase.HebrewLetter && previousWord == Phase.DoubleQuote && word == Phase.HebrewLetter)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.Phase17 &&
-                        (word == Phase.Phase17 || IsLetterWord(word) ||
-                        ((word == Phase.Phase15 || IsMidLetterWord(word)) && nextWord == Phase.Phase17)))
+                    else if (previousWord == Phase.Numeric &&
+                        (word == Phase.Numeric || IsLetterWord(word) ||
+                        ((word == Phase.MidNum || IsMidLetterWord(word)) && nextWord == Phase.Numeric)))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (beforePreviousWord == Phase.Phase17 &&
-                        (previousWord == Phase.Phase15 || IsMidLetterWord(previousWord)) && word == Phase.Phase17)
+                    else if (beforePreviousWord == Phase.Numeric &&
+                        (previousWord == Phase.MidNum || IsMidLetterWord(previousWord)) && word == Phase.Numeric)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.Phase10 && word == Phase.Phase10)
+                    else if (previousWord == Phase.Katakana && word == Phase.Katakana)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (word == Phase.Phase5 &&
-                        (IsLetterWord(previousWord) || previousWord == Phase.Phase17 ||
-                        previousWord == Phase.Phase10 || previousWord == Phase.Phase5))
+                    else if (word == Phase.ExtendNumLet &&
+                        (IsLetterWord(previousWord) || previousWord == Phase.Numeric ||
+                        previousWord == Phase.Katakana || previousWord == Phase.ExtendNumLet))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.Phase5 &&
-                        (IsLetterWord(word) || word == Phase.Phase17 || word == Phase.Phase10))
+                    else if (previousWord == Phase.ExtendNumLet &&
+                        (IsLetterWord(word) || word == Phase.Numeric || word == Phase.Katakana))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (word == Phase.Phase4 && (previousWord == Phase.Phase2 || previousWord == Phase.Phase3))
+                    else if (word == Phase.EModifier && (previousWord == Phase.EBase || previousWord == Phase.EBaseGaz))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if ((consecutiveRIs & 1) != 0 && word == Phase.Phase18)
+                    else if ((consecutiveRIs & 1) != 0 && word == Phase.RegionalIndicator)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
                 }
 
-                if (previousGrapheme == Stage.Stage2 || previousGrapheme == Stage.Stage3)
+                if (previousGrapheme == Stage.EBase || previousGrapheme == Stage.EBaseGaz)
                 {
                     pictographicSeen = true;
                 }
-                else if (previousGrapheme != Stage.Stage5)
+                else if (previousGrapheme != Stage.Extend)
                 {
                     pictographicSeen = false;
                 }
 
                 bool joinsPrevious;
-                if (previousGrapheme == Stage.Stage1 && grapheme == Stage.Stage8)
+                if (previousGrapheme == Stage.CR && grapheme == Stage.LF)
                 {
                     joinsPrevious = true;
                 }
-                else if (previousGrapheme == Stage.Stage1 || previousGrapheme == Stage.Stage8 ||
-                    previousGrapheme == Stage.Stage0 || grapheme == Stage.Stage1 ||
-                    grapheme == Stage.Stage8 || grapheme == Stage.Stage0)
+                else if (previousGrapheme == Stage.CR || previousGrapheme == Stage.LF ||
+                    previousGrapheme == Stage.Control || grapheme == Stage.CR ||
+                    grapheme == Stage.LF || grapheme == Stage.Control)
                 {
                     joinsPrevious = false;
                 }
-                else if (previousGrapheme == Stage.Stage7 &&
-                    (grapheme == Stage.Stage7 || grapheme == Stage.Stage15 ||
-                    grapheme == Stage.Stage9 || grapheme == Stage.Stage10))
+                else if (previousGrapheme == Stage.L &&
+                    (grapheme == Stage.L || grapheme == Stage.V ||
+                    grapheme == Stage.LV || grapheme == Stage.LVT))
                 {
                     joinsPrevious = true;
                 }
-                else if ((previousGrapheme == Stage.Stage9 || previousGrapheme == Stage.Stage15) &&
-                    (grapheme == Stage.Stage15 || grapheme == Stage.Stage14))
+                else if ((previousGrapheme == Stage.LV || previousGrapheme == Stage.V) &&
+                    (grapheme == Stage.V || grapheme == Stage.T))
                 {
                     joinsPrevious = true;
                 }
-                else if ((previousGrapheme == Stage.Stage10 || previousGrapheme == Stage.Stage14) &&
-                    grapheme == Stage.Stage14)
+                else if ((previousGrapheme == Stage.LVT || previousGrapheme == Stage.T) &&
+                    grapheme == Stage.T)
                 {
                     joinsPrevious = true;
                 }
                 else
                 {
-                    joinsPrevious = grapheme == Stage.Stage5 || grapheme == Stage.Stage17 ||
-                        grapheme == Stage.Stage13 || previousGrapheme == Stage.Stage11 ||
-                        (pictographicSeen && grapheme == Stage.Stage4) ||
-                        (previousGrapheme == Stage.Stage17 && (grapheme == Stage.Stage6 || grapheme == Stage.Stage3)) ||
-                        ((consecutiveRIs & 1) != 0 && grapheme == Stage.Stage12);
+                    joinsPrevious = grapheme == Stage.Extend || grapheme == Stage.Zwj ||
+                        grapheme == Stage.SpacingMark || previousGrapheme == Stage.Prepend ||
+                        (pictographicSeen && grapheme == Stage.EModifier) ||
+                        (previousGrapheme == Stage.Zwj && (grapheme == Stage.GlueAfterZwj || grapheme == Stage.EBaseGaz)) ||
+                        ((consecutiveRIs & 1) != 0 && grapheme == Stage.RegionalIndicator);
                 }
 
                 if (joinsPrevious)
@@ -655,22 +655,22 @@ namespace C1.Util
 
         private static bool IsLineBreakWord(Phase a)
         {
-            return a == Phase.Phase16 || a == Phase.Phase0 || a == Phase.Phase12;
+            return a == Phase.Newline || a == Phase.CR || a == Phase.LF;
         }
 
         private static bool IsIgnorableWord(Phase a)
         {
-            return a == Phase.Phase6 || a == Phase.Phase7 || a == Phase.Phase21;
+            return a == Phase.Extend || a == Phase.Format || a == Phase.Zwj;
         }
 
         private static bool IsLetterWord(Phase a)
         {
-            return a == Phase.Phase11 || a == Phase.Phase9;
+            return a == Phase.ALetter || a == Phase.HebrewLetter;
         }
 
         private static bool IsMidLetterWord(Phase a)
         {
-            return a == Phase.Phase13 || a == Phase.Phase19;
+            return a == Phase.MidNumLet || a == Phase.SingleQuote;
         }
 
         private static CodePointFlags GetCpFlag(int a)
@@ -678,15 +678,15 @@ namespace C1.Util
             CodePointFlags b = CodePointFlags.GraphemeStart | CodePointFlags.WordStart;
             switch (UnicodeTables.GetEastAsianWidth(a))
             {
-                case Priority.High:
+                case Priority.Neutral:
                     b |= CodePointFlags.NeutralWidth;
                     break;
-                case Priority.Low:
-                case Priority.Highest:
+                case Priority.Fullwidth:
+                case Priority.Wide:
                     b |= CodePointFlags.Wide;
                     break;
-                case Priority.Normal:
-                case Priority.Higher:
+                case Priority.Halfwidth:
+                case Priority.Narrow:
                     b |= CodePointFlags.Narrow;
                     break;
             }
