@@ -101,7 +101,7 @@ internal enum Quality
     Medium = 2,
 }
 
-internal enum Priority : byte
+internal enum EastAsianWidth : byte
 {
     Ambiguous = 0,
     Fullwidth = 1,
@@ -111,7 +111,7 @@ internal enum Priority : byte
     Wide = 5,
 }
 
-internal enum Stage : byte
+internal enum GraphemeBreak : byte
 {
     Control = 0,
     CR = 1,
@@ -133,7 +133,7 @@ internal enum Stage : byte
     Zwj = 17,
 }
 
-internal enum Phase : byte
+internal enum WordBreak : byte
 {
     CR = 0,
     DoubleQuote = 1,

@@ -848,12 +848,12 @@ internal static class UnicodeTables
     return JoiningType.U;
   }
 
-  internal static Priority GetEastAsianWidth(int character)
+  internal static EastAsianWidth GetEastAsianWidth(int character)
   {
     int fromCharacter = UnicodeTables.s_eastAsianWidthProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (Priority) UnicodeTables.s_eastAsianWidthProp.ResolveByte(fromCharacter, character);
-    return character >= 13312 && character <= 19903 || character >= 19968 && character <= 40959 || character >= 63744 && character <= 64255 || character >= 131072 && character <= 196605 || character >= 196608 && character <= 262141 ? Priority.Wide : Priority.Neutral;
+      return (EastAsianWidth) UnicodeTables.s_eastAsianWidthProp.ResolveByte(fromCharacter, character);
+    return character >= 13312 && character <= 19903 || character >= 19968 && character <= 40959 || character >= 63744 && character <= 64255 || character >= 131072 && character <= 196605 || character >= 196608 && character <= 262141 ? EastAsianWidth.Wide : EastAsianWidth.Neutral;
   }
 
   internal static GeneralCategory GetGeneralCategory(int character)
@@ -864,20 +864,20 @@ internal static class UnicodeTables
     return GeneralCategory.Cn;
   }
 
-  internal static Stage GetGraphemeBreak(int character)
+  internal static GraphemeBreak GetGraphemeBreak(int character)
   {
     int fromCharacter = UnicodeTables.s_graphemeBreakProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (Stage) UnicodeTables.s_graphemeBreakProp.Entries[fromCharacter].Primary;
-    return Stage.Other;
+      return (GraphemeBreak) UnicodeTables.s_graphemeBreakProp.Entries[fromCharacter].Primary;
+    return GraphemeBreak.Other;
   }
 
-  internal static Phase GetWordBreak(int character)
+  internal static WordBreak GetWordBreak(int character)
   {
     int fromCharacter = UnicodeTables.s_wordBreakProp.FindIndex(character);
     if (fromCharacter >= 0)
-      return (Phase) UnicodeTables.s_wordBreakProp.Entries[fromCharacter].Primary;
-    return Phase.Other;
+      return (WordBreak) UnicodeTables.s_wordBreakProp.Entries[fromCharacter].Primary;
+    return WordBreak.Other;
   }
 
   internal static LineBreakingClass GetLineBreakingClass(int character)

@@ -4,8 +4,8 @@
 # Run from anywhere:  apt-get install unicode-data && python3 make_tables.py [UCD folder]
 # Format (src/EntryTable.cs, src/TableEntry.cs): u16 big-endian count, then count entries of 6 bytes, sorted and
 # not overlapping: 3-byte first code (bit 23 clear), u16 offset (range = [code, code+offset]), 1 value byte.
-# Values are the C# enum values, read from the enum declarations in ../C1/Util/UnicodeEnums.cs; Priority
-# (East Asian width), Stage (grapheme break) and Phase (word break) are numbered in the ordinal order of the short
+# Values are the C# enum values, read from the enum declarations in ../C1/Util/UnicodeEnums.cs; EastAsianWidth,
+# GraphemeBreak and WordBreak (in src/InternalTypes.cs) are numbered in the ordinal order of the short
 # UCD value aliases. Values the lookup returns by itself when a code is absent are left out where it is a constant.
 # Unicode 15 to the Unicode 10 era enums: scripts and joining groups the enums lack are left out (the lookup then
 # gives Unknown / No_Joining_Group), WSegSpace becomes XX, Extended_Pictographic becomes EBG (grapheme and word).

@@ -21,9 +21,9 @@ namespace C1.Word.Tests
             Assert.Equal(LineBreakingClass.ID, UnicodeTables.GetLineBreakingClass(0x4E00));
             Assert.Equal(ScriptCode.Arab, UnicodeTables.GetScriptCode(0x0627));
             Assert.Equal(JoiningType.D, UnicodeTables.GetJoiningType(0x0628));
-            Assert.Equal(Priority.Wide, UnicodeTables.GetEastAsianWidth(0x4E00));
-            Assert.Equal(Priority.Narrow, UnicodeTables.GetEastAsianWidth('A'));
-            Assert.Equal(Stage.Extend, UnicodeTables.GetGraphemeBreak(0x0301));
+            Assert.Equal(EastAsianWidth.Wide, UnicodeTables.GetEastAsianWidth(0x4E00));
+            Assert.Equal(EastAsianWidth.Narrow, UnicodeTables.GetEastAsianWidth('A'));
+            Assert.Equal(GraphemeBreak.Extend, UnicodeTables.GetGraphemeBreak(0x0301));
         }
 
         [Fact]

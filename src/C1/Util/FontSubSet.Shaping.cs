@@ -465,9 +465,9 @@ namespace C1.Util
             int codePoint = codePoints[0];
 
             int consecutiveRIs = 0;
-            Stage grapheme = UnicodeTables.GetGraphemeBreak(codePoint);
-            Phase word = UnicodeTables.GetWordBreak(codePoint);
-            Phase previousWord = Phase.Other;
+            GraphemeBreak grapheme = UnicodeTables.GetGraphemeBreak(codePoint);
+            WordBreak word = UnicodeTables.GetWordBreak(codePoint);
+            WordBreak previousWord = WordBreak.Other;
             bool isVertical = this.isVertical;
             bool pictographicSeen = false;
             CodePointFlags cpFlag = GetCpFlag(codePoint);
@@ -487,12 +487,12 @@ namespace C1.Util
             for (int i = 1; i < cpCount; ++i)
             {
                 codePoint = codePoints[i];
-                Stage previousGrapheme = grapheme;
+                GraphemeBreak previousGrapheme = grapheme;
                 grapheme = UnicodeTables.GetGraphemeBreak(codePoint);
-                Phase beforePreviousWord = previousWord;
+                WordBreak beforePreviousWord = previousWord;
                 previousWord = word;
                 word = UnicodeTables.GetWordBreak(codePoint);
-                Phase nextWord = Phase.Other;
+                WordBreak nextWord = WordBreak.Other;
                 for (int j = i + 1; j < cpCount; ++j)
                 {
                     nextWord = UnicodeTables.GetWordBreak(codePoints[j]);
@@ -503,7 +503,7 @@ namespace C1.Util
                 }
 
                 cpFlag = GetCpFlag(codePoint);
-                if (previousGrapheme == Stage.RegionalIndicator)
+                if (previousGrapheme == GraphemeBreak.RegionalIndicator)
                 {
                     ++consecutiveRIs;
                 }
@@ -512,13 +512,13 @@ namespace C1.Util
                     consecutiveRIs = 0;
                 }
 
-                if (previousWord == Phase.CR && word == Phase.LF)
+                if (previousWord == WordBreak.CR && word == WordBreak.LF)
                 {
                     cpFlag &= ~CodePointFlags.WordStart;
                 }
                 else if (!IsLineBreakWord(previousWord) && !IsLineBreakWord(word))
                 {
-                    if (previousWord == Phase.Zwj && (word == Phase.GlueAfterZwj || word == Phase.EBaseGaz))
+                    if (previousWord == WordBreak.Zwj && (word == WordBreak.GlueAfterZwj || word == WordBreak.EBaseGaz))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
@@ -529,104 +529,104 @@ namespace C1.Util
                         previousWord = beforePreviousWord;
                     }
                     else if (IsLetterWord(previousWord) &&
-                        (IsLetterWord(word) || word == Phase.Numeric ||
-                        ((word == Phase.MidLetter || IsMidLetterWord(word)) && IsLetterWord(nextWord))))
+                        (IsLetterWord(word) || word == WordBreak.Numeric ||
+                        ((word == WordBreak.MidLetter || IsMidLetterWord(word)) && IsLetterWord(nextWord))))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
                     else if (IsLetterWord(beforePreviousWord) &&
-                        (previousWord == Phase.MidLetter || IsMidLetterWord(previousWord)) && IsLetterWord(word))
+                        (previousWord == WordBreak.MidLetter || IsMidLetterWord(previousWord)) && IsLetterWord(word))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.HebrewLetter &&
-                        (word == Phase.SingleQuote || (word == Phase.DoubleQuote && nextWord == Phase.HebrewLetter)))
+                    else if (previousWord == WordBreak.HebrewLetter &&
+                        (word == WordBreak.SingleQuote || (word == WordBreak.DoubleQuote && nextWord == WordBreak.HebrewLetter)))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (beforePreviousWord == Phase.HebrewLetter && previousWord == Phase.DoubleQuote && word == Phase.HebrewLetter)
+                    else if (beforePreviousWord == WordBreak.HebrewLetter && previousWord == WordBreak.DoubleQuote && word == WordBreak.HebrewLetter)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.Numeric &&
-                        (word == Phase.Numeric || IsLetterWord(word) ||
-                        ((word == Phase.MidNum || IsMidLetterWord(word)) && nextWord == Phase.Numeric)))
+                    else if (previousWord == WordBreak.Numeric &&
+                        (word == WordBreak.Numeric || IsLetterWord(word) ||
+                        ((word == WordBreak.MidNum || IsMidLetterWord(word)) && nextWord == WordBreak.Numeric)))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (beforePreviousWord == Phase.Numeric &&
-                        (previousWord == Phase.MidNum || IsMidLetterWord(previousWord)) && word == Phase.Numeric)
+                    else if (beforePreviousWord == WordBreak.Numeric &&
+                        (previousWord == WordBreak.MidNum || IsMidLetterWord(previousWord)) && word == WordBreak.Numeric)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.Katakana && word == Phase.Katakana)
+                    else if (previousWord == WordBreak.Katakana && word == WordBreak.Katakana)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (word == Phase.ExtendNumLet &&
-                        (IsLetterWord(previousWord) || previousWord == Phase.Numeric ||
-                        previousWord == Phase.Katakana || previousWord == Phase.ExtendNumLet))
+                    else if (word == WordBreak.ExtendNumLet &&
+                        (IsLetterWord(previousWord) || previousWord == WordBreak.Numeric ||
+                        previousWord == WordBreak.Katakana || previousWord == WordBreak.ExtendNumLet))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (previousWord == Phase.ExtendNumLet &&
-                        (IsLetterWord(word) || word == Phase.Numeric || word == Phase.Katakana))
+                    else if (previousWord == WordBreak.ExtendNumLet &&
+                        (IsLetterWord(word) || word == WordBreak.Numeric || word == WordBreak.Katakana))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if (word == Phase.EModifier && (previousWord == Phase.EBase || previousWord == Phase.EBaseGaz))
+                    else if (word == WordBreak.EModifier && (previousWord == WordBreak.EBase || previousWord == WordBreak.EBaseGaz))
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
-                    else if ((consecutiveRIs & 1) != 0 && word == Phase.RegionalIndicator)
+                    else if ((consecutiveRIs & 1) != 0 && word == WordBreak.RegionalIndicator)
                     {
                         cpFlag &= ~CodePointFlags.WordStart;
                     }
                 }
 
-                if (previousGrapheme == Stage.EBase || previousGrapheme == Stage.EBaseGaz)
+                if (previousGrapheme == GraphemeBreak.EBase || previousGrapheme == GraphemeBreak.EBaseGaz)
                 {
                     pictographicSeen = true;
                 }
-                else if (previousGrapheme != Stage.Extend)
+                else if (previousGrapheme != GraphemeBreak.Extend)
                 {
                     pictographicSeen = false;
                 }
 
                 bool joinsPrevious;
-                if (previousGrapheme == Stage.CR && grapheme == Stage.LF)
+                if (previousGrapheme == GraphemeBreak.CR && grapheme == GraphemeBreak.LF)
                 {
                     joinsPrevious = true;
                 }
-                else if (previousGrapheme == Stage.CR || previousGrapheme == Stage.LF ||
-                    previousGrapheme == Stage.Control || grapheme == Stage.CR ||
-                    grapheme == Stage.LF || grapheme == Stage.Control)
+                else if (previousGrapheme == GraphemeBreak.CR || previousGrapheme == GraphemeBreak.LF ||
+                    previousGrapheme == GraphemeBreak.Control || grapheme == GraphemeBreak.CR ||
+                    grapheme == GraphemeBreak.LF || grapheme == GraphemeBreak.Control)
                 {
                     joinsPrevious = false;
                 }
-                else if (previousGrapheme == Stage.L &&
-                    (grapheme == Stage.L || grapheme == Stage.V ||
-                    grapheme == Stage.LV || grapheme == Stage.LVT))
+                else if (previousGrapheme == GraphemeBreak.L &&
+                    (grapheme == GraphemeBreak.L || grapheme == GraphemeBreak.V ||
+                    grapheme == GraphemeBreak.LV || grapheme == GraphemeBreak.LVT))
                 {
                     joinsPrevious = true;
                 }
-                else if ((previousGrapheme == Stage.LV || previousGrapheme == Stage.V) &&
-                    (grapheme == Stage.V || grapheme == Stage.T))
+                else if ((previousGrapheme == GraphemeBreak.LV || previousGrapheme == GraphemeBreak.V) &&
+                    (grapheme == GraphemeBreak.V || grapheme == GraphemeBreak.T))
                 {
                     joinsPrevious = true;
                 }
-                else if ((previousGrapheme == Stage.LVT || previousGrapheme == Stage.T) &&
-                    grapheme == Stage.T)
+                else if ((previousGrapheme == GraphemeBreak.LVT || previousGrapheme == GraphemeBreak.T) &&
+                    grapheme == GraphemeBreak.T)
                 {
                     joinsPrevious = true;
                 }
                 else
                 {
-                    joinsPrevious = grapheme == Stage.Extend || grapheme == Stage.Zwj ||
-                        grapheme == Stage.SpacingMark || previousGrapheme == Stage.Prepend ||
-                        (pictographicSeen && grapheme == Stage.EModifier) ||
-                        (previousGrapheme == Stage.Zwj && (grapheme == Stage.GlueAfterZwj || grapheme == Stage.EBaseGaz)) ||
-                        ((consecutiveRIs & 1) != 0 && grapheme == Stage.RegionalIndicator);
+                    joinsPrevious = grapheme == GraphemeBreak.Extend || grapheme == GraphemeBreak.Zwj ||
+                        grapheme == GraphemeBreak.SpacingMark || previousGrapheme == GraphemeBreak.Prepend ||
+                        (pictographicSeen && grapheme == GraphemeBreak.EModifier) ||
+                        (previousGrapheme == GraphemeBreak.Zwj && (grapheme == GraphemeBreak.GlueAfterZwj || grapheme == GraphemeBreak.EBaseGaz)) ||
+                        ((consecutiveRIs & 1) != 0 && grapheme == GraphemeBreak.RegionalIndicator);
                 }
 
                 if (joinsPrevious)
@@ -653,24 +653,24 @@ namespace C1.Util
             }
         }
 
-        private static bool IsLineBreakWord(Phase a)
+        private static bool IsLineBreakWord(WordBreak a)
         {
-            return a == Phase.Newline || a == Phase.CR || a == Phase.LF;
+            return a == WordBreak.Newline || a == WordBreak.CR || a == WordBreak.LF;
         }
 
-        private static bool IsIgnorableWord(Phase a)
+        private static bool IsIgnorableWord(WordBreak a)
         {
-            return a == Phase.Extend || a == Phase.Format || a == Phase.Zwj;
+            return a == WordBreak.Extend || a == WordBreak.Format || a == WordBreak.Zwj;
         }
 
-        private static bool IsLetterWord(Phase a)
+        private static bool IsLetterWord(WordBreak a)
         {
-            return a == Phase.ALetter || a == Phase.HebrewLetter;
+            return a == WordBreak.ALetter || a == WordBreak.HebrewLetter;
         }
 
-        private static bool IsMidLetterWord(Phase a)
+        private static bool IsMidLetterWord(WordBreak a)
         {
-            return a == Phase.MidNumLet || a == Phase.SingleQuote;
+            return a == WordBreak.MidNumLet || a == WordBreak.SingleQuote;
         }
 
         private static CodePointFlags GetCpFlag(int a)
@@ -678,15 +678,15 @@ namespace C1.Util
             CodePointFlags b = CodePointFlags.GraphemeStart | CodePointFlags.WordStart;
             switch (UnicodeTables.GetEastAsianWidth(a))
             {
-                case Priority.Neutral:
+                case EastAsianWidth.Neutral:
                     b |= CodePointFlags.NeutralWidth;
                     break;
-                case Priority.Fullwidth:
-                case Priority.Wide:
+                case EastAsianWidth.Fullwidth:
+                case EastAsianWidth.Wide:
                     b |= CodePointFlags.Wide;
                     break;
-                case Priority.Halfwidth:
-                case Priority.Narrow:
+                case EastAsianWidth.Halfwidth:
+                case EastAsianWidth.Narrow:
                     b |= CodePointFlags.Narrow;
                     break;
             }
