@@ -27,7 +27,7 @@ internal struct CssLength
         if (value < MinRawValue || value > MaxRawValue)
             throw new ArgumentOutOfRangeException("value");
         this.value = value;
-        unit = Quality.Low;
+        unit = Quality.Pixel;
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ internal struct CssLength
         if (value < MinRawValue || value > MaxRawValue)
             throw new ArgumentOutOfRangeException("value");
         this.value = (int)value;
-        unit = Quality.Low;
+        unit = Quality.Pixel;
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ internal struct CssLength
     {
         if (value < MinRawValue || value > MaxRawValue)
             throw new ArgumentOutOfRangeException("value");
-        if (type == Quality.Low)
+        if (type == Quality.Pixel)
             this.value = (int)value;
         else
             this.value = value;
@@ -66,7 +66,7 @@ internal struct CssLength
     /// Можно указать только число: <example>50</example>.
     /// </summary>
     /// <param name="s">Значение представленное в строковом виде.</param>
-    public CssLength(string s) : this(s, CultureInfo.CurrentCulture, Quality.Low)
+    public CssLength(string s) : this(s, CultureInfo.CurrentCulture, Quality.Pixel)
     {
     }
 
@@ -75,7 +75,7 @@ internal struct CssLength
     /// </summary>
     /// <param name="s">Значение представленное в строковом виде.</param>
     /// <param name="cultureInfo">Культура идентифицирующая строку.</param>
-    public CssLength(string s, CultureInfo cultureInfo) : this(s, cultureInfo, Quality.Low)
+    public CssLength(string s, CultureInfo cultureInfo) : this(s, cultureInfo, Quality.Pixel)
     {
     }
 
@@ -115,7 +115,7 @@ internal struct CssLength
 
 
         value = num2;
-        if (unit == Quality.Low)
+        if (unit == Quality.Pixel)
             value = (int)value;
 
         if (value < -99999.9 || value > 99999.9)
@@ -154,7 +154,7 @@ internal struct CssLength
     {
         get
         {
-            if (unit == Quality.Low)
+            if (unit == Quality.Pixel)
                 return value <= 0;
             else
                 return unit == default(Quality);
@@ -169,7 +169,7 @@ internal struct CssLength
         get
         {
             if (IsPixel)
-                return Quality.Low;
+                return Quality.Pixel;
             else
                 return unit;
         }
@@ -234,23 +234,23 @@ internal struct CssLength
     {
         switch (unit)
         {
-            case Quality.Low:
+            case Quality.Pixel:
                 return "px";
-            case Quality.Medium:
+            case Quality.Point:
                 return "pt";
-            case Quality.Minimal:
+            case Quality.Pica:
                 return "pc";
-            case Quality.Fast:
+            case Quality.Inch:
                 return "in";
-            case Quality.Slow:
+            case Quality.Millimeter:
                 return "mm";
-            case Quality.Draft:
+            case Quality.Centimeter:
                 return "cm";
-            case Quality.Balanced:
+            case Quality.Percentage:
                 return "%";
-            case Quality.Good:
+            case Quality.Em:
                 return "em";
-            case Quality.Best:
+            case Quality.Ex:
                 return "ex";
             default:
                 return string.Empty;
@@ -262,35 +262,35 @@ internal struct CssLength
     {
         text = text.Split(new char[] { ' ', '!' })[0];
         if (string.IsNullOrEmpty(text))
-            return Quality.Low;
+            return Quality.Pixel;
         if (text.Equals("px"))
-            return Quality.Low;
+            return Quality.Pixel;
         if (text.Equals("pt"))
-            return Quality.Medium;
+            return Quality.Point;
         if (text.Equals("%"))
-            return Quality.Balanced;
+            return Quality.Percentage;
         if (text.Equals("pc"))
-            return Quality.Minimal;
+            return Quality.Pica;
         if (text.Equals("in"))
-            return Quality.Fast;
+            return Quality.Inch;
         if (text.Equals("mm"))
-            return Quality.Slow;
+            return Quality.Millimeter;
         if (text.Equals("cm"))
-            return Quality.Draft;
+            return Quality.Centimeter;
         if (text.Equals("em"))
-            return Quality.Good;
+            return Quality.Em;
         if (text.Equals("vh"))
-            return Quality.Good;
+            return Quality.Em;
         if (text.Equals("vw"))
-            return Quality.Good;
+            return Quality.Em;
         if (text.Equals("vmax"))
-            return Quality.Good;
+            return Quality.Em;
         if (text.Equals("vmin"))
-            return Quality.Good;
+            return Quality.Em;
         if (text.Equals("rem"))
-            return Quality.Good;
+            return Quality.Em;
         if (text.Equals("ex"))
-            return Quality.Best;
+            return Quality.Ex;
         throw new ArgumentOutOfRangeException("value");
     }
 
@@ -325,7 +325,7 @@ internal struct CssLength
     /// <returns>Значение размера.</returns>
     public static CssLength FromPercent(double value)
     {
-        return new CssLength(value, Quality.Balanced);
+        return new CssLength(value, Quality.Percentage);
     }
 
     /// <summary>
@@ -346,7 +346,7 @@ internal struct CssLength
     /// <returns>Размер в пунктах.</returns>
     public static CssLength FromPoints(int value)
     {
-        return new CssLength(value, Quality.Medium);
+        return new CssLength(value, Quality.Point);
     }
 
     /// <summary>
@@ -378,7 +378,7 @@ internal struct CssLength
         if (IsPixel)
             return string.Empty;
         string text;
-        if (unit == Quality.Low)
+        if (unit == Quality.Pixel)
             text = ((int)value).ToString(formatProvider);
         else
             text = ((float)value).ToString(formatProvider);

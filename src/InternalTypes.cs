@@ -90,15 +90,15 @@ internal enum TextSize : byte
 
 internal enum Quality
 {
-    Draft = 6,
-    Good = 8,
-    Best = 9,
-    Fast = 4,
-    Slow = 5,
-    Balanced = 7,
-    Minimal = 3,
-    Low = 1,
-    Medium = 2,
+    Centimeter = 6,
+    Em = 8,
+    Ex = 9,
+    Inch = 4,
+    Millimeter = 5,
+    Percentage = 7,
+    Pica = 3,
+    Pixel = 1,
+    Point = 2,
 }
 
 internal enum EastAsianWidth : byte
