@@ -340,14 +340,14 @@ internal class BoxFactory {
         }
         float value = (float)length.Value;
         switch (length.Unit) {
-            case Quality.Point: result = value; break;
-            case Quality.Pica: result = value * 12f; break;
-            case Quality.Inch: result = value * 72f; break;
-            case Quality.Millimeter: result = value * 72f / 25.4f; break;
-            case Quality.Centimeter: result = value * 72f / 2.54f; break;
-            case Quality.Percentage: result = value * percentOf / 100f; break;
-            case Quality.Em: result = value * em; break;
-            case Quality.Ex: result = value * em / 2f; break;
+            case CssUnit.Point: result = value; break;
+            case CssUnit.Pica: result = value * 12f; break;
+            case CssUnit.Inch: result = value * 72f; break;
+            case CssUnit.Millimeter: result = value * 72f / 25.4f; break;
+            case CssUnit.Centimeter: result = value * 72f / 2.54f; break;
+            case CssUnit.Percentage: result = value * percentOf / 100f; break;
+            case CssUnit.Em: result = value * em; break;
+            case CssUnit.Ex: result = value * em / 2f; break;
             default: result = value * 0.75f; break;
         }
         return true;

@@ -4,7 +4,7 @@ using System.Globalization;
 
 internal struct CssLength
 {
-    private readonly Quality unit;
+    private readonly CssUnit unit;
     private readonly double value;
 
     public static readonly CssLength Empty;
@@ -27,7 +27,7 @@ internal struct CssLength
         if (value < MinRawValue || value > MaxRawValue)
             throw new ArgumentOutOfRangeException("value");
         this.value = value;
-        unit = Quality.Pixel;
+        unit = CssUnit.Pixel;
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ internal struct CssLength
         if (value < MinRawValue || value > MaxRawValue)
             throw new ArgumentOutOfRangeException("value");
         this.value = (int)value;
-        unit = Quality.Pixel;
+        unit = CssUnit.Pixel;
     }
 
     /// <summary>
@@ -48,11 +48,11 @@ internal struct CssLength
     /// </summary>
     /// <param name="value">Размер.</param>
     /// <param name="type">Единицы измерения.</param>
-    public CssLength(double value, Quality type)
+    public CssLength(double value, CssUnit type)
     {
         if (value < MinRawValue || value > MaxRawValue)
             throw new ArgumentOutOfRangeException("value");
-        if (type == Quality.Pixel)
+        if (type == CssUnit.Pixel)
             this.value = (int)value;
         else
             this.value = value;
@@ -66,7 +66,7 @@ internal struct CssLength
     /// Можно указать только число: <example>50</example>.
     /// </summary>
     /// <param name="s">Значение представленное в строковом виде.</param>
-    public CssLength(string s) : this(s, CultureInfo.CurrentCulture, Quality.Pixel)
+    public CssLength(string s) : this(s, CultureInfo.CurrentCulture, CssUnit.Pixel)
     {
     }
 
@@ -75,16 +75,16 @@ internal struct CssLength
     /// </summary>
     /// <param name="s">Значение представленное в строковом виде.</param>
     /// <param name="cultureInfo">Культура идентифицирующая строку.</param>
-    public CssLength(string s, CultureInfo cultureInfo) : this(s, cultureInfo, Quality.Pixel)
+    public CssLength(string s, CultureInfo cultureInfo) : this(s, cultureInfo, CssUnit.Pixel)
     {
     }
 
-    internal CssLength(string s, CultureInfo cultureInfo, Quality defaultUnit)
+    internal CssLength(string s, CultureInfo cultureInfo, CssUnit defaultUnit)
     {
         if (string.IsNullOrEmpty(s))
         {
             value = 0;
-            unit = default(Quality);
+            unit = default(CssUnit);
             return;
         }
 
@@ -115,7 +115,7 @@ internal struct CssLength
 
 
         value = num2;
-        if (unit == Quality.Pixel)
+        if (unit == CssUnit.Pixel)
             value = (int)value;
 
         if (value < -99999.9 || value > 99999.9)
@@ -154,22 +154,22 @@ internal struct CssLength
     {
         get
         {
-            if (unit == Quality.Pixel)
+            if (unit == CssUnit.Pixel)
                 return value <= 0;
             else
-                return unit == default(Quality);
+                return unit == default(CssUnit);
         }
     }
 
     /// <summary>
     /// Единицы измерения размера.
     /// </summary>
-    public Quality Unit
+    public CssUnit Unit
     {
         get
         {
             if (IsPixel)
-                return Quality.Pixel;
+                return CssUnit.Pixel;
             else
                 return unit;
         }
@@ -230,27 +230,27 @@ internal struct CssLength
         return left.unit != right.unit || left.value != right.value;
     }
 
-    private static string GetUnitSuffix(Quality unit)
+    private static string GetUnitSuffix(CssUnit unit)
     {
         switch (unit)
         {
-            case Quality.Pixel:
+            case CssUnit.Pixel:
                 return "px";
-            case Quality.Point:
+            case CssUnit.Point:
                 return "pt";
-            case Quality.Pica:
+            case CssUnit.Pica:
                 return "pc";
-            case Quality.Inch:
+            case CssUnit.Inch:
                 return "in";
-            case Quality.Millimeter:
+            case CssUnit.Millimeter:
                 return "mm";
-            case Quality.Centimeter:
+            case CssUnit.Centimeter:
                 return "cm";
-            case Quality.Percentage:
+            case CssUnit.Percentage:
                 return "%";
-            case Quality.Em:
+            case CssUnit.Em:
                 return "em";
-            case Quality.Ex:
+            case CssUnit.Ex:
                 return "ex";
             default:
                 return string.Empty;
@@ -258,39 +258,39 @@ internal struct CssLength
     }
 
 
-    private static Quality ParseUnit(string text)
+    private static CssUnit ParseUnit(string text)
     {
         text = text.Split(new char[] { ' ', '!' })[0];
         if (string.IsNullOrEmpty(text))
-            return Quality.Pixel;
+            return CssUnit.Pixel;
         if (text.Equals("px"))
-            return Quality.Pixel;
+            return CssUnit.Pixel;
         if (text.Equals("pt"))
-            return Quality.Point;
+            return CssUnit.Point;
         if (text.Equals("%"))
-            return Quality.Percentage;
+            return CssUnit.Percentage;
         if (text.Equals("pc"))
-            return Quality.Pica;
+            return CssUnit.Pica;
         if (text.Equals("in"))
-            return Quality.Inch;
+            return CssUnit.Inch;
         if (text.Equals("mm"))
-            return Quality.Millimeter;
+            return CssUnit.Millimeter;
         if (text.Equals("cm"))
-            return Quality.Centimeter;
+            return CssUnit.Centimeter;
         if (text.Equals("em"))
-            return Quality.Em;
+            return CssUnit.Em;
         if (text.Equals("vh"))
-            return Quality.Em;
+            return CssUnit.Em;
         if (text.Equals("vw"))
-            return Quality.Em;
+            return CssUnit.Em;
         if (text.Equals("vmax"))
-            return Quality.Em;
+            return CssUnit.Em;
         if (text.Equals("vmin"))
-            return Quality.Em;
+            return CssUnit.Em;
         if (text.Equals("rem"))
-            return Quality.Em;
+            return CssUnit.Em;
         if (text.Equals("ex"))
-            return Quality.Ex;
+            return CssUnit.Ex;
         throw new ArgumentOutOfRangeException("value");
     }
 
@@ -325,7 +325,7 @@ internal struct CssLength
     /// <returns>Значение размера.</returns>
     public static CssLength FromPercent(double value)
     {
-        return new CssLength(value, Quality.Percentage);
+        return new CssLength(value, CssUnit.Percentage);
     }
 
     /// <summary>
@@ -346,7 +346,7 @@ internal struct CssLength
     /// <returns>Размер в пунктах.</returns>
     public static CssLength FromPoints(int value)
     {
-        return new CssLength(value, Quality.Point);
+        return new CssLength(value, CssUnit.Point);
     }
 
     /// <summary>
@@ -378,7 +378,7 @@ internal struct CssLength
         if (IsPixel)
             return string.Empty;
         string text;
-        if (unit == Quality.Pixel)
+        if (unit == CssUnit.Pixel)
             text = ((int)value).ToString(formatProvider);
         else
             text = ((float)value).ToString(formatProvider);

@@ -88,7 +88,7 @@ internal enum TextSize : byte
     Large = 2,
 }
 
-internal enum Quality
+internal enum CssUnit
 {
     Centimeter = 6,
     Em = 8,
