@@ -784,20 +784,20 @@ internal enum Group
     Group5 = 5,
 }
 
-internal enum Slot
+internal enum BlendMode
 {
-    Slot0 = 0,
-    Slot1 = 1,
-    Slot2 = 2,
-    Slot3 = 3,
-    Slot4 = 4,
-    Slot5 = 5,
-    Slot6 = 6,
-    Slot7 = 7,
-    Slot8 = 8,
-    Slot9 = 9,
-    Slot10 = 10,
-    Slot11 = 11,
+    Normal = 0,
+    Multiply = 1,
+    Screen = 2,
+    Overlay = 3,
+    Darken = 4,
+    Lighten = 5,
+    ColorDodge = 6,
+    ColorBurn = 7,
+    HardLight = 8,
+    SoftLight = 9,
+    Difference = 10,
+    Exclusion = 11,
 }
 
 internal interface IEntryHost

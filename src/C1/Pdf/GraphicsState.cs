@@ -6,19 +6,19 @@ namespace C1.Pdf
     {
         internal int ObjectNumber;
         internal bool Enabled;
-        private Slot blend;
+        private BlendMode blend;
         private float strokeOpacity;
         private float fillOpacity;
 
         internal GraphicsState()
         {
-            this.blend = Slot.Slot0;
+            this.blend = BlendMode.Normal;
             this.strokeOpacity = 0f;
             this.fillOpacity = 0f;
             this.Enabled = true;
         }
 
-        internal Slot Blend
+        internal BlendMode Blend
         {
             set
             {
@@ -58,7 +58,7 @@ namespace C1.Pdf
         {
             get
             {
-                if (this.blend != Slot.Slot0)
+                if (this.blend != BlendMode.Normal)
                 {
                     return false;
                 }
@@ -92,33 +92,33 @@ namespace C1.Pdf
             return false;
         }
 
-        internal string GetBlendModeName(Slot blendMode)
+        internal string GetBlendModeName(BlendMode blendMode)
         {
             switch (blendMode)
             {
-                case Slot.Slot7:
+                case BlendMode.ColorBurn:
                     return "ColorBurn";
-                case Slot.Slot6:
+                case BlendMode.ColorDodge:
                     return "ColorDodge";
-                case Slot.Slot4:
+                case BlendMode.Darken:
                     return "Darken";
-                case Slot.Slot10:
+                case BlendMode.Difference:
                     return "Difference";
-                case Slot.Slot11:
+                case BlendMode.Exclusion:
                     return "Exclusion";
-                case Slot.Slot8:
+                case BlendMode.HardLight:
                     return "HardLight";
-                case Slot.Slot5:
+                case BlendMode.Lighten:
                     return "Lighten";
-                case Slot.Slot1:
+                case BlendMode.Multiply:
                     return "Multiply";
-                case Slot.Slot3:
+                case BlendMode.Overlay:
                     return "Overlay";
-                case Slot.Slot2:
+                case BlendMode.Screen:
                     return "Screen";
-                case Slot.Slot9:
+                case BlendMode.SoftLight:
                     return "SoftLight";
-                case Slot.Slot0:
+                case BlendMode.Normal:
                 default:
                     return "Normal";
             }
