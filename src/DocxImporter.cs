@@ -1607,14 +1607,14 @@ internal class DocxImporter
 									case "separate":
 										if (field != null)
 										{
-											field.FieldData = Kind.Kind2;
+											field.FieldData = FieldPart.Separate;
 										}
 										fieldStarted = false;
 										break;
 									case "end":
 										if (field != null)
 										{
-											field.FieldData = Kind.Kind3;
+											field.FieldData = FieldPart.End;
 										}
 										inInstruction = false;
 										break;
@@ -1710,7 +1710,7 @@ internal class DocxImporter
 							{
 								sink.Submit(words);
 							}
-							field.FieldData = Kind.Kind1;
+							field.FieldData = FieldPart.Begin;
 							fieldContent = new RtfParagraphContent(owner);
 							if (text.Length > 0)
 							{
@@ -2632,7 +2632,7 @@ internal class DocxImporter
 				default:
 				{
 					RtfObject item = ReadElement(reader, sdt);
-					if (!(item != null & inContent) || (sdt.TocField != null && sdt.TocField.FieldData == Kind.Kind3))
+					if (!(item != null & inContent) || (sdt.TocField != null && sdt.TocField.FieldData == FieldPart.End))
 					{
 						break;
 					}

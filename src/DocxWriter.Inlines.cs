@@ -222,7 +222,7 @@ internal partial class DocxWriter
         if (toc != null)
         {
             w.WriteStartElement("p", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-            WriteFieldRun(w, toc, Kind.Kind3);
+            WriteFieldRun(w, toc, FieldPart.End);
             w.WriteEndElement();
         }
         w.WriteEndElement();
@@ -230,7 +230,7 @@ internal partial class DocxWriter
         w.WriteEndElement();
     }
 
-    private void WriteFieldRun(XmlWriter w, RtfSimpleField field, Kind location)
+    private void WriteFieldRun(XmlWriter w, RtfSimpleField field, FieldPart location)
     {
         w.WriteStartElement("r", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
         w.WriteStartElement("rPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
@@ -252,28 +252,28 @@ internal partial class DocxWriter
 
         switch (location)
         {
-            case Kind.Kind1:
+            case FieldPart.Begin:
                 w.WriteStartElement("fldChar", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                 w.WriteAttributeString("w", "fldCharType", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "begin");
                 w.WriteEndElement();
                 break;
-            case Kind.Kind2:
+            case FieldPart.Separate:
                 w.WriteStartElement("fldChar", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                 w.WriteAttributeString("w", "fldCharType", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "separate");
                 w.WriteEndElement();
                 break;
-            case Kind.Kind3:
+            case FieldPart.End:
                 w.WriteStartElement("fldChar", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                 w.WriteAttributeString("w", "fldCharType", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "end");
                 w.WriteEndElement();
                 break;
-            case Kind.Kind4:
+            case FieldPart.Instruction:
                 w.WriteStartElement("instrText", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                 w.WriteAttributeString("xml", "space", null, "preserve");
                 w.WriteValue(field.UniqueName);
                 w.WriteEndElement();
                 break;
-            case Kind.Kind5:
+            case FieldPart.Result:
                 w.WriteStartElement("t", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                 w.WriteValue(field.Value.ToString());
                 w.WriteEndElement();
@@ -291,20 +291,20 @@ internal partial class DocxWriter
         }
 
         bool isComplexField = field is RtfComplexField;
-        WriteFieldRun(w, field, Kind.Kind1);
-        WriteFieldRun(w, field, Kind.Kind4);
+        WriteFieldRun(w, field, FieldPart.Begin);
+        WriteFieldRun(w, field, FieldPart.Instruction);
         if(isComplexField)
         {
-            WriteFieldRun(w, field, Kind.Kind2);
+            WriteFieldRun(w, field, FieldPart.Separate);
         }
         else if(field.Value != null)
         {                
-            WriteFieldRun(w, field, Kind.Kind2);
-            WriteFieldRun(w, field, Kind.Kind5);
+            WriteFieldRun(w, field, FieldPart.Separate);
+            WriteFieldRun(w, field, FieldPart.Result);
         }            
         if (!isComplexField)
         {
-            WriteFieldRun(w, field, Kind.Kind3);
+            WriteFieldRun(w, field, FieldPart.End);
         }
 
         if (para == null)

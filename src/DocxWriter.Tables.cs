@@ -616,7 +616,7 @@ internal partial class DocxWriter
     if (toc != null)
     {
       xw.WriteStartElement("p", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-      WriteFieldRun(xw, toc, Kind.Kind3);
+      WriteFieldRun(xw, toc, FieldPart.End);
       xw.WriteEndElement(); // p
     }
 

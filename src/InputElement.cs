@@ -12,7 +12,7 @@ using System.Drawing;
 
 internal class InputElement : BlockContainer {
     private string inputValue;
-    private Rank kind;
+    private InputType kind;
     private int size;
     private int maxLength;
     private bool isChecked;
@@ -26,26 +26,26 @@ internal class InputElement : BlockContainer {
     }
 
     /// <summary>
-    /// Rank2 and Rank3 (radio, check box) draw their glyph at the top left and then their children.
-    /// Rank7 and Rank5/Rank6 draw only their image, since button text is already inside the image
-    /// built in Draw. Rank0 and Rank1 draw as an ordinary container, and Rank4 draws nothing.
+    /// Radio and Checkbox draw their glyph at the top left and then their children.
+    /// Image and Submit/Reset draw only their image, since button text is already inside the image
+    /// built in Draw. Text and Password draw as an ordinary container, and Hidden draws nothing.
     /// </summary>
     public override void DrawIn(RectangleF bounds) {
         switch (this.Kind) {
-            case Rank.Rank2:
-            case Rank.Rank3:
+            case InputType.Radio:
+            case InputType.Checkbox:
             this.DrawImage(this.Image, bounds, C1.Util.ImageScaling.Clip, C1.Util.ContentAlignment.TopLeft, false, false, false);
             base.DrawIn(bounds);
             break;
-            case Rank.Rank7:
+            case InputType.Image:
             this.DrawImage(this.Image, bounds, C1.Util.ImageScaling.Clip, C1.Util.ContentAlignment.TopLeft, false, false, false);
             break;
-            case Rank.Rank5:
-            case Rank.Rank6:
+            case InputType.Submit:
+            case InputType.Reset:
             this.DrawImage(this.Image, bounds, C1.Util.ImageScaling.Clip, C1.Util.ContentAlignment.TopLeft, false, false, false);
             break;
-            case Rank.Rank0:
-            case Rank.Rank1:
+            case InputType.Text:
+            case InputType.Password:
             base.DrawIn(bounds);
             break;
         }
@@ -69,7 +69,7 @@ internal class InputElement : BlockContainer {
             Entry child = ((BoxContainer)this).Items[index];
             if (child.IsVisible) {
                 RectangleF childBounds = child.LayoutRect;
-                if (child is TextLayoutBase.WidgetBox && (this.Kind == Rank.Rank3 || this.Kind == Rank.Rank2))
+                if (child is TextLayoutBase.WidgetBox && (this.Kind == InputType.Checkbox || this.Kind == InputType.Radio))
                     childBounds.X += (float)this.Image.Width + 2f;
                 childBounds.Offset(bounds.Location);
                 if (this.Renderer.ClipRect.IntersectsWith(childBounds))
@@ -90,32 +90,32 @@ internal class InputElement : BlockContainer {
     public override void Draw() {
         base.Draw();
         switch (this.Kind) {
-            case Rank.Rank3:
+            case InputType.Checkbox:
             this.Image = FormGlyphs.CheckBox(this.IsChecked);
             this.SetSize(this.LayoutWidth + (float)this.Image.Width + 2f, Math.Max((float)this.Image.Height, this.LayoutHeight));
             break;
-            case Rank.Rank2:
+            case InputType.Radio:
             this.Image = RadioGlyphs.RadioButton(this.IsChecked);
             this.SetSize(this.LayoutWidth + (float)this.Image.Width + 2f, Math.Max((float)this.Image.Height, this.LayoutHeight));
             break;
-            case Rank.Rank4:
+            case InputType.Hidden:
             this.SetSize(0.0f, 0.0f);
             break;
-            case Rank.Rank7:
+            case InputType.Image:
             if (this.Image != (GrapeCity.Documents.Drawing.Image)null) {
                 this.SetSize(this.Image.Width, this.Image.Height);
                 break;
             }
             break;
-            case Rank.Rank5:
-            case Rank.Rank6:
+            case InputType.Submit:
+            case InputType.Reset:
             this.Image = this.Image != (GrapeCity.Documents.Drawing.Image)null ? ButtonImages.FromImage(this.Image, false, AlignKind.Left) : ButtonImages.Create(this.MeasureText(this.RootBox, this.Value), this.Value, this.RootBox.Font, false, AlignKind.Left);
             this.SetSize(this.Image.Width, this.Image.Height);
             break;
-            case Rank.Rank0:
+            case InputType.Text:
             // Text and password boxes with Size 20, or none, get the width of twenty 'X' characters. Height
             // is the line height rounded to whole units.
-            case Rank.Rank1:
+            case InputType.Password:
             this.SetWidth(this.MeasureText(this.RootBox, new string('X', this.Size > 0 ? this.Size : 20)).Width);
             if (this.RootBox != null && this.RootBox.Font != null)
                 this.SetHeight((int)Math.Round((double)this.RootBox.MeasureHeight()));
@@ -128,8 +128,8 @@ internal class InputElement : BlockContainer {
     /// Text boxes show their value, password boxes a '*' for each character of it.
     /// </summary>
     public override void DrawContent(RectangleF bounds) {
-        if (this.Kind == Rank.Rank0 || this.Kind == Rank.Rank1)
-            this.DrawText(this.Style, this.Kind == Rank.Rank0 ? this.Value : new string('*', this.Value.Length), bounds);
+        if (this.Kind == InputType.Text || this.Kind == InputType.Password)
+            this.DrawText(this.Style, this.Kind == InputType.Text ? this.Value : new string('*', this.Value.Length), bounds);
     }
 
     /// <summary>
@@ -152,37 +152,37 @@ internal class InputElement : BlockContainer {
     }
 
     /// <summary>
-    /// A missing type, or one not listed, gives Rank0; the comparison is done in lower case. A size
+    /// A missing type, or one not listed, gives Text; the comparison is done in lower case. A size
     /// or maxlength that does not parse leaves the previous value.
     /// </summary>
     protected override void ApplyAttributes(RenderContext context) {
-        Rank kind = Rank.Rank0;
+        InputType kind = InputType.Text;
         string type = context.GetAttribute("type");
         if (!string.IsNullOrEmpty(type)) {
             switch (type.ToLower()) {
                 case "checkbox":
-                kind = Rank.Rank3;
+                kind = InputType.Checkbox;
                 break;
                 case "hidden":
-                kind = Rank.Rank4;
+                kind = InputType.Hidden;
                 break;
                 case "image":
-                kind = Rank.Rank7;
+                kind = InputType.Image;
                 break;
                 case "password":
-                kind = Rank.Rank1;
+                kind = InputType.Password;
                 break;
                 case "radio":
-                kind = Rank.Rank2;
+                kind = InputType.Radio;
                 break;
                 case "reset":
-                kind = Rank.Rank6;
+                kind = InputType.Reset;
                 break;
                 case "submit":
-                kind = Rank.Rank5;
+                kind = InputType.Submit;
                 break;
                 default:
-                kind = Rank.Rank0;
+                kind = InputType.Text;
                 break;
             }
         }
@@ -213,25 +213,25 @@ internal class InputElement : BlockContainer {
             Font = FormElement.FitToParent()
         };
 
-        if (this.Kind == Rank.Rank1 || this.Kind == Rank.Rank0)
+        if (this.Kind == InputType.Password || this.Kind == InputType.Text)
             this.RootBox.Padding = new BoxSpacing(0.5f);
         base.ApplyAttributes(context);
         // An image input without a loaded image gets a placeholder glyph instead.
-        if (kind != Rank.Rank7 || this.Image != (GrapeCity.Documents.Drawing.Image)null)
+        if (kind != InputType.Image || this.Image != (GrapeCity.Documents.Drawing.Image)null)
             return;
         this.Image = FormGlyphs.ImagePlaceholder(this.IsChecked, AlignKind.Left);
     }
 
     /// <summary>
-    /// This string property holds the value text. An empty value reads as "Submit Query" for Rank5,
-    /// "Reset" for Rank6, and empty for every other kind.
+    /// This string property holds the value text. An empty value reads as "Submit Query" for Submit,
+    /// "Reset" for Reset, and empty for every other kind.
     /// </summary>
     public string Value {
         get {
             if (string.IsNullOrEmpty(this.inputValue)) {
-                Rank current = this.Kind;
-                if (current != Rank.Rank5) {
-                    if (current == Rank.Rank6)
+                InputType current = this.Kind;
+                if (current != InputType.Submit) {
+                    if (current == InputType.Reset)
                         return "Reset";
                 }
                 else
@@ -246,7 +246,7 @@ internal class InputElement : BlockContainer {
         }
     }
 
-    public Rank Kind {
+    public InputType Kind {
         get {
             return this.kind;
         }

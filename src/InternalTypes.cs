@@ -197,16 +197,16 @@ internal interface IEntryStore : IEntryHost, IDrawable
     void Set(string name, TextStyle2 style);
 }
 
-internal enum Rank
+internal enum InputType
 {
-    Rank0 = 0,
-    Rank1 = 1,
-    Rank2 = 2,
-    Rank3 = 3,
-    Rank4 = 4,
-    Rank5 = 5,
-    Rank6 = 6,
-    Rank7 = 7,
+    Text = 0,
+    Password = 1,
+    Radio = 2,
+    Checkbox = 3,
+    Hidden = 4,
+    Submit = 5,
+    Reset = 6,
+    Image = 7,
 }
 
 internal enum ListMarkerStyle
@@ -300,14 +300,14 @@ internal enum Locale
     Locale1056 = 1056,
 }
 
-internal enum Kind
+internal enum FieldPart
 {
-    Kind0 = 0,
-    Kind1 = 1,
-    Kind2 = 2,
-    Kind3 = 3,
-    Kind4 = 4,
-    Kind5 = 5,
+    None = 0,
+    Begin = 1,
+    Separate = 2,
+    End = 3,
+    Instruction = 4,
+    Result = 5,
 }
 
 internal interface IDataSink

@@ -16,7 +16,7 @@ namespace C1.Word.Objects
         bool _noEdit;
         bool _noLock;
         int _id;
-        Kind _instance;
+        FieldPart _instance;
 
         internal RtfField()
         {
@@ -55,7 +55,7 @@ namespace C1.Word.Objects
             get { return _noLock; }
         }
 
-        internal Kind FieldData
+        internal FieldPart FieldData
         {
             get { return _instance; }
             set { _instance = value; }
