@@ -56,7 +56,7 @@ internal class BoxFactory {
         Height,
         /// <summary>Right to left (bool); also marks the direction as given.</summary>
         RightToLeft,
-        /// <summary>Border collapse (Tier: 0 separate, 1 collapse, 2 inherit).</summary>
+        /// <summary>Border collapse (BorderCollapseMode).</summary>
         BorderCollapse,
         /// <summary>Wrapping of lines (bool).</summary>
         Wrap,
@@ -589,7 +589,7 @@ internal class BoxFactory {
                     keys[StyleKey.BorderWidth] = new BoxSpacing(0f);
                 break;
             case "border-collapse":
-                keys[StyleKey.BorderCollapse] = lower == "collapse" ? Tier.Tier1 : lower == "inherit" ? Tier.Tier2 : Tier.Tier0;
+                keys[StyleKey.BorderCollapse] = lower == "collapse" ? BorderCollapseMode.Collapse : lower == "inherit" ? BorderCollapseMode.Inherit : BorderCollapseMode.Separate;
                 break;
             case "direction":
                 keys[StyleKey.RightToLeft] = lower == "rtl";

@@ -202,7 +202,7 @@ internal class InlineElement : ContentLayoutItem, IBlockContent, ILayoutNode, ID
 internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawable, IEntryStore, IEntryHost {
     private float cellPadding;
 
-    private Tier layout;
+    private BorderCollapseMode layout;
 
     private TextStyle2 defaultStyle;
 
@@ -242,15 +242,15 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
         get { return ((BoxContainer)this).Items[0] as RowList; }
     }
 
-    public Tier Alignment {
+    public BorderCollapseMode Alignment {
         get {
-            if (layout == Tier.Tier2) {
+            if (layout == BorderCollapseMode.Inherit) {
                 var parent = FindAncestor(typeof(TableElement));
                 if (parent != null) {
                     return (parent as TableElement).Alignment;
                 }
 
-                return Tier.Tier0;
+                return BorderCollapseMode.Separate;
             }
 
             return layout;
@@ -329,10 +329,10 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
 
                 BlockContainer cell;
                 if (_info.TagName == "td") {
-                    var style = Alignment == Tier.Tier1 ? rowCellStyle.CloneFor(this, false) : rowCellStyle;
+                    var style = Alignment == BorderCollapseMode.Collapse ? rowCellStyle.CloneFor(this, false) : rowCellStyle;
                     cell = new TableCell(false, currentRow, style);
                 } else {
-                    var style = Alignment == Tier.Tier1 ? rowHeaderStyle.CloneFor(this, false) : rowHeaderStyle;
+                    var style = Alignment == BorderCollapseMode.Collapse ? rowHeaderStyle.CloneFor(this, false) : rowHeaderStyle;
                     cell = new TableCell(true, currentRow, style);
                 }
 
@@ -386,7 +386,7 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
             }
         }
 
-        if (Alignment == Tier.Tier1) {
+        if (Alignment == BorderCollapseMode.Collapse) {
             Rows.Spacing = 0f;
             int lastRow = Rows.Items.Count - 1;
             int lastColumn = Rows.Columns.Count - 1;
@@ -524,7 +524,7 @@ internal class TableElement : BlockContainer, ITableBlock, ILayoutNode, IDrawabl
 
         var tier = los.GetStyleValue(los.TagName, BoxFactory.StyleKey.BorderCollapse);
         if (tier != null) {
-            Alignment = (Tier)tier;
+            Alignment = (BorderCollapseMode)tier;
         }
     }
 

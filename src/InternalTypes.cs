@@ -174,18 +174,18 @@ internal enum Step
     Step10 = 10,
 }
 
-internal enum Tier
+internal enum BorderCollapseMode
 {
-    Tier0 = 0,
-    Tier1 = 1,
-    Tier2 = 2,
+    Separate = 0,
+    Collapse = 1,
+    Inherit = 2,
 }
 
-internal enum Grade
+internal enum LineBreakMode
 {
-    Grade0 = 0,
-    Grade1 = 1,
-    Grade2 = 2,
+    Normal = 0,
+    BreakAll = 1,
+    KeepAll = 2,
 }
 
 internal interface IEntryStore : IEntryHost, IDrawable

@@ -28,10 +28,10 @@ internal abstract class TextLayoutBase : BoxContainer
   /// </summary>
   private bool isDirty;
   /// <summary>
-  /// Passed to FindBreak. Grade1 makes every non-Arabic, non-CJK character a break point, and
-  /// Grade2 suppresses breaks around CJK characters.
+  /// Passed to FindBreak. BreakAll makes every non-Arabic, non-CJK character a break point, and
+  /// KeepAll suppresses breaks around CJK characters.
   /// </summary>
-  private Grade breakMode;
+  private LineBreakMode breakMode;
   /// <summary>
   /// Holds -1 until the left-to-right pass of Draw measures a run, then the widest run width seen;
   /// Draw only ever raises it.
@@ -57,7 +57,7 @@ internal abstract class TextLayoutBase : BoxContainer
   {
   }
 
-  internal Grade BreakMode
+  internal LineBreakMode BreakMode
   {
     get
     { return breakMode; }
@@ -154,7 +154,7 @@ internal abstract class TextLayoutBase : BoxContainer
   /// Index of the last character of the line, or -1 if there is no
   /// break position after start.
   /// </returns>
-  private static int FindBreak(string text, int start, bool wrap, Grade mode)
+  private static int FindBreak(string text, int start, bool wrap, LineBreakMode mode)
   {
     // Scans from start and returns the first index after which a break is allowed; a break always
     // falls after a character, never before one.
@@ -178,10 +178,10 @@ internal abstract class TextLayoutBase : BoxContainer
       // after CJK they may be a breakpoint
       if (IsCjk(current) || IsCjk(next))
       {
-        // Around CJK text, a break after current is refused in Grade2 or when current may not end
+        // Around CJK text, a break after current is refused in KeepAll or when current may not end
         // a line, and it is allowed only when next may start one. Example: if next is listed in
         // noLineStartChars, no break is made, so next stays on current's line.
-        if (mode == Grade.Grade2 || noLineEndChars.IndexOf(current) > -1)
+        if (mode == LineBreakMode.KeepAll || noLineEndChars.IndexOf(current) > -1)
         {
           continue;
         }
@@ -190,7 +190,7 @@ internal abstract class TextLayoutBase : BoxContainer
           return i;
         }
       }
-      else if (mode == Grade.Grade1 && (!IsArabic(current)))
+      else if (mode == LineBreakMode.BreakAll && (!IsArabic(current)))
       {
         return i;
       }
