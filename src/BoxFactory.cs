@@ -60,9 +60,9 @@ internal class BoxFactory {
         BorderCollapse,
         /// <summary>Wrapping of lines (bool).</summary>
         Wrap,
-        /// <summary>Page break before (bool), kept as Italic in TextStyle2.Highlight.</summary>
+        /// <summary>Page break before (bool), kept as Before in TextStyle2.PageBreaks.</summary>
         PageBreakBefore,
-        /// <summary>Page break after (bool), kept as Bold in TextStyle2.Highlight.</summary>
+        /// <summary>Page break after (bool), kept as After in TextStyle2.PageBreaks.</summary>
         PageBreakAfter,
         /// <summary>Line height in points (float), kept in TextStyle2.Size.Height.</summary>
         LineHeight,
@@ -194,8 +194,8 @@ internal class BoxFactory {
                 case StyleKey.Width: style.FixedWidth = (float)value; break;
                 case StyleKey.Height: style.FixedHeight = (float)value; break;
                 case StyleKey.Wrap: style.Wrap = (bool)value; break;
-                case StyleKey.PageBreakBefore: style.Highlight = (bool)value ? style.Highlight | TextStyle.Italic : style.Highlight & ~TextStyle.Italic; break;
-                case StyleKey.PageBreakAfter: style.Highlight = (bool)value ? style.Highlight | TextStyle.Bold : style.Highlight & ~TextStyle.Bold; break;
+                case StyleKey.PageBreakBefore: style.PageBreaks = (bool)value ? style.PageBreaks | PageBreakFlags.Before : style.PageBreaks & ~PageBreakFlags.Before; break;
+                case StyleKey.PageBreakAfter: style.PageBreaks = (bool)value ? style.PageBreaks | PageBreakFlags.After : style.PageBreaks & ~PageBreakFlags.After; break;
                 case StyleKey.LineHeight: style.Size = new SizeF(style.Size.Width, (float)value); break;
                 case StyleKey.TextIndent: style.LineSpacing = (float)value; break;
                 case StyleKey.Hidden: style.Hidden = (bool)value; break;

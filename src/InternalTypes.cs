@@ -74,11 +74,11 @@ internal interface IHasShading : IDrawable
 }
 
 [Flags]
-internal enum TextStyle
+internal enum PageBreakFlags
 {
     None = 0,
-    Bold = 1,
-    Italic = 2,
+    After = 1,
+    Before = 2,
 }
 
 internal enum TextSize : byte
@@ -238,7 +238,7 @@ internal enum RtfTokenKind : byte
     ControlWord = 5,
     ValuedControlWord = 6,
     Text = 7,
-    Category8 = 8,
+    UnicodeSkipCount = 8,
 }
 
 internal enum Mode

@@ -133,18 +133,18 @@ internal class ParentContext : FlowContext, IEntryHost, IDrawable {
     }
 
     /// <summary>
-    /// Returns the lowest break at or above bottom. An entry whose Highlight has the Italic flag
-    /// forces a break at its top, and the Bold flag forces one at its bottom, when that edge lies
+    /// Returns the lowest break at or above bottom. An entry whose PageBreaks has the Before flag
+    /// forces a break at its top, and the After flag forces one at its bottom, when that edge lies
     /// below top. A leaf that straddles bottom moves the break to its own top. Containers recurse,
     /// and each child sees the bottom already narrowed by earlier children.
     /// </summary>
     private float FindPageBreak(Entry entry, float top, float bottom) {
         if (entry != null) {
-            if (entry.RootBox != null && entry.RootBox.Highlight > TextStyle.None) {
+            if (entry.RootBox != null && entry.RootBox.PageBreaks > PageBreakFlags.None) {
                 RectangleF bounds = entry.GetBounds((C1.Util.IDocumentRenderer)null);
-                if ((entry.RootBox.Highlight & TextStyle.Italic) != TextStyle.None && (double)bounds.Top > (double)top)
+                if ((entry.RootBox.PageBreaks & PageBreakFlags.Before) != PageBreakFlags.None && (double)bounds.Top > (double)top)
                     bottom = Math.Min(bottom, bounds.Top);
-                if ((entry.RootBox.Highlight & TextStyle.Bold) != TextStyle.None && (double)bounds.Bottom > (double)top)
+                if ((entry.RootBox.PageBreaks & PageBreakFlags.After) != PageBreakFlags.None && (double)bounds.Bottom > (double)top)
                     bottom = Math.Min(bottom, bounds.Bottom);
             }
             if (entry.HasChildren) {

@@ -654,7 +654,7 @@ internal class RtfReader : RtfConverterBase
 				else if (char.IsDigit(keyChar) && valueKeyword.Length > 0 &&
 					specialValue != RtfTokenKind.Text)
 				{
-					if (specialValue == RtfTokenKind.Category8)
+					if (specialValue == RtfTokenKind.UnicodeSkipCount)
 					{
 						if (keyChar == '2') // '\uc2' have two chars '\u'
 						{
@@ -702,7 +702,7 @@ internal class RtfReader : RtfConverterBase
 							switch (valueKeyword.ToString())
 							{
 								case "uc":
-									specialValue = RtfTokenKind.Category8;
+									specialValue = RtfTokenKind.UnicodeSkipCount;
 									break;
 								case "tab":
 									valueText.Append('\t');

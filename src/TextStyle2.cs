@@ -42,7 +42,7 @@ internal class TextStyle2
     private TextSize direction;
     private StringFormat format;
     private TextDecorations decorations;
-    private TextStyle highlight;
+    private PageBreakFlags highlight;
 
     private bool rightToLeft;
 
@@ -502,7 +502,7 @@ internal class TextStyle2
         }
     }
 
-    public TextStyle Highlight
+    public PageBreakFlags PageBreaks
     {
         get
         {

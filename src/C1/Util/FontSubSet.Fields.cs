@@ -46,8 +46,8 @@ namespace C1.Util
 
         // GDEF, GPOS and GSUB (GSUB is not read, so gsubScripts stays null).
         private GlyphClass[] glyphClasses;
-        private GposLookup[] gposLookups;
-        private GposLookup[] gsubScripts;
+        private ScriptTable[] gposLookups;
+        private ScriptTable[] gsubScripts;
         private bool useDefaultScript;
 
         // hmtx and vmtx.
@@ -63,21 +63,21 @@ namespace C1.Util
         // Shaping: per-code-point arrays indexed up to codePointTotal.
         private int[] codePointBuffer;
         private int codePointTotal;
-        private TextFormat afq;
+        private TextFormat currentFormat;
         private BidiClass[] bidiClasses;
         private byte[] embeddingLevels;
         private uint[] lineBreakBits, reserveBits;
-        private GeneralCategory[] afw;
+        private GeneralCategory[] generalCategories;
         private CodePointFlags[] codePointFlags;
         // Line-breaking classes.
-        private byte[] afy;
+        private byte[] lineBreakClasses;
         private ScriptCode[] scriptCodes;
         private ScriptExtension[] scriptExtensions;
         private ScriptTag[] scriptTags;
         private int glyphCount;
         private bool isRightToLeft;
         // The explicit-level stack (UBA X1-X8), the bracket stack and the bracket pairs (N0).
-        private short[] agp;
+        private short[] embeddingStack;
         private ShapingRecord[] shapingRecords;
         private List<ShapingLigature> pendingLigatures;
 
@@ -392,12 +392,12 @@ namespace C1.Util
         {
             int count = this.codePointTotal;
             for (int i = 0; i < count; i++)
-                this.afy[i] = (byte)UnicodeTables.GetLineBreakingClass(this.codePointBuffer[i]);
+                this.lineBreakClasses[i] = (byte)UnicodeTables.GetLineBreakingClass(this.codePointBuffer[i]);
             for (int i = 0; i < count; i++)
             {
                 CodePointFlags flags = this.codePointFlags[i] & ~CodePointFlags.BreakAfterMask;
-                LineBreakingClass next = i + 1 < count ? (LineBreakingClass)this.afy[i + 1] : LineBreakingClass.XX;
-                switch ((LineBreakingClass)this.afy[i])
+                LineBreakingClass next = i + 1 < count ? (LineBreakingClass)this.lineBreakClasses[i + 1] : LineBreakingClass.XX;
+                switch ((LineBreakingClass)this.lineBreakClasses[i])
                 {
                     case LineBreakingClass.CR:
                         if (next != LineBreakingClass.LF)

@@ -402,7 +402,7 @@ namespace C1.Util
 				LookupSubtable subtable = lookup.Subtables[i];
 				if (subtable.Format == 1)
 				{
-					SingleSubstitutionSubtable s1 = (SingleSubstitutionSubtable)subtable;
+					SingleAdjustmentSubtable s1 = (SingleAdjustmentSubtable)subtable;
 					if (!s1.Coverage.Contains(glyphIndex))
 					{
 						continue;
@@ -414,7 +414,7 @@ namespace C1.Util
 
 				if (subtable.Format == 2)
 				{
-					MultipleSubstitutionSubtable s2 = (MultipleSubstitutionSubtable)subtable;
+					SingleAdjustmentListSubtable s2 = (SingleAdjustmentListSubtable)subtable;
 					int index = s2.Coverage.IndexOf(glyphIndex);
 					if (index >= 0)
 					{

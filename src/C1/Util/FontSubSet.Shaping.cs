@@ -404,9 +404,9 @@ namespace C1.Util
                 int num2 = BitWordCount(num);
                 this.lineBreakBits = new uint[num2];
                 this.reserveBits = new uint[num2];
-                this.afw = new GeneralCategory[num];
+                this.generalCategories = new GeneralCategory[num];
                 this.codePointFlags = new CodePointFlags[num];
-                this.afy = new byte[num];
+                this.lineBreakClasses = new byte[num];
                 this.scriptCodes = new ScriptCode[num];
                 this.scriptExtensions = new ScriptExtension[num];
                 this.scriptTags = new ScriptTag[num];
@@ -447,7 +447,7 @@ namespace C1.Util
         {
             int cpCount = this.codePointTotal;
             int[] codePoints = this.codePointBuffer;
-            GeneralCategory[] chMajorCategories = this.afw;
+            GeneralCategory[] chMajorCategories = this.generalCategories;
 
             for (int i = 0; i < cpCount; ++i)
             {
@@ -783,7 +783,7 @@ namespace C1.Util
         public void Shaping(string text, bool vertical, bool rightToLeft, TextFormat format)
         {
             this.isVertical = vertical;
-            this.afq = format;
+            this.currentFormat = format;
             this.isRightToLeft = rightToLeft;
             this.RecalculateGlyphs(text);
         }
@@ -795,7 +795,7 @@ namespace C1.Util
         public void RecalculateGlyphs(string text)
         {
             this.glyphCount = 0;
-            this.agp = new short[127];
+            this.embeddingStack = new short[127];
             this.shapingRecords = new ShapingRecord[63];
             this.pendingLigatures = new List<ShapingLigature>();
 
@@ -817,7 +817,7 @@ namespace C1.Util
             FillCodePoints(text, this.codePointBuffer, 0);
             for (int i = 0; i < this.codePointTotal; ++i)
             {
-                this.textFormats[i] = this.afq;
+                this.textFormats[i] = this.currentFormat;
             }
 
             this.OnGetBidiClasses();
@@ -996,7 +996,7 @@ namespace C1.Util
         {
             BidiClass[] chBidiClasses = this.bidiClasses;
             byte[] chEmbeddingLevels = this.embeddingLevels;
-            short[] levels = this.agp;
+            short[] levels = this.embeddingStack;
 
             int overflowIsolateCount = 0;
             int overflowEmbeddingCount = 0;

@@ -86,13 +86,13 @@ namespace C1.Util
       CoverageTable coverage = ReadCoverage(offset + reader.ReadUInt16(), reader);
       int valueFormat = reader.ReadUInt16();
       if (format == 1)
-        AddSubtable(new SingleSubstitutionSubtable(coverage, ReadValueRecord(reader, valueFormat)));
+        AddSubtable(new SingleAdjustmentSubtable(coverage, ReadValueRecord(reader, valueFormat)));
       else if (format == 2)
       {
         ValueRecord[] values = new ValueRecord[reader.ReadUInt16()];
         for (int n = 0; n < values.Length; n++)
           values[n] = ReadValueRecord(reader, valueFormat);
-        AddSubtable(new MultipleSubstitutionSubtable(coverage, values));
+        AddSubtable(new SingleAdjustmentListSubtable(coverage, values));
       }
       reader.BaseStream.Position = savedPosition;
     }

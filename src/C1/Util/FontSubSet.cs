@@ -497,7 +497,7 @@ namespace C1.Util
           ushort scriptListOffset = reader.ReadUInt16();
           ushort featureListOffset = reader.ReadUInt16();
           ushort lookupListOffset = reader.ReadUInt16();
-          gposLookups = GposLookup.b(scriptListOffset, reader);
+          gposLookups = ScriptTable.b(scriptListOffset, reader);
           featureTables = FeatureTable.b(featureListOffset, reader);
           reader.BaseStream.Position = lookupListOffset;
           ushort lookupCount = reader.ReadUInt16();

@@ -993,9 +993,9 @@ namespace C1.Util
 		/// </summary>
 		private GlyphFeatureSet FindLangSys(TextFormat fmt, ScriptTag script)
 		{
-			GposLookup langGroup = null;
-			GposLookup dfltGroup = null;
-			GposLookup[] scriptGroups = this.gsubScripts;
+			ScriptTable langGroup = null;
+			ScriptTable dfltGroup = null;
+			ScriptTable[] scriptGroups = this.gsubScripts;
 			if (scriptGroups != null && scriptGroups.Length > 0)
 			{
 				int i = 0;
@@ -1006,7 +1006,7 @@ namespace C1.Util
 				}
 				for (; i < scriptGroups.Length; i++)
 				{
-					GposLookup group = scriptGroups[i];
+					ScriptTable group = scriptGroups[i];
 					if (group.Script == script)
 					{
 						langGroup = group;
@@ -1174,9 +1174,9 @@ namespace C1.Util
 		{
 			if (this.gposLookups == null)
 				return null;
-			GposLookup langGroup = null;
-			GposLookup dfltGroup = null;
-			GposLookup[] scriptGroups = this.gposLookups;
+			ScriptTable langGroup = null;
+			ScriptTable dfltGroup = null;
+			ScriptTable[] scriptGroups = this.gposLookups;
 			if (scriptGroups.Length > 0)
 			{
 				int i = 0;
@@ -1187,7 +1187,7 @@ namespace C1.Util
 				}
 				for (; i < scriptGroups.Length; i++)
 				{
-					GposLookup group = scriptGroups[i];
+					ScriptTable group = scriptGroups[i];
 					if (group.Script == script)
 					{
 						langGroup = group;

@@ -83,7 +83,7 @@ namespace C1.Util
     /// <summary>
     /// GPOS single adjustment, format 1: one value for every covered glyph.
     /// </summary>
-    internal class SingleSubstitutionSubtable(CoverageTable coverage, ValueRecord value) : LookupSubtable(1)
+    internal class SingleAdjustmentSubtable(CoverageTable coverage, ValueRecord value) : LookupSubtable(1)
     {
         public readonly CoverageTable Coverage = coverage;
         public readonly ValueRecord Value = value;
@@ -92,7 +92,7 @@ namespace C1.Util
     /// <summary>
     /// GPOS single adjustment, format 2: one value per coverage index.
     /// </summary>
-    internal class MultipleSubstitutionSubtable(CoverageTable coverage, ValueRecord[] values) : LookupSubtable(2)
+    internal class SingleAdjustmentListSubtable(CoverageTable coverage, ValueRecord[] values) : LookupSubtable(2)
     {
         public readonly CoverageTable Coverage = coverage;
         public readonly ValueRecord[] Values = values;
@@ -505,20 +505,20 @@ namespace C1.Util
     /// <summary>
     /// A script of the ScriptList (GPOS or GSUB): its tag and language systems.
     /// </summary>
-    internal class GposLookup
+    internal class ScriptTable
     {
         public ScriptTag Script;
         public GlyphFeatureSet[] LangSysList;
         public GlyphFeatureSet DefaultLangSys;
 
-        public static GposLookup[] b(long offset, BinaryReader reader)
+        public static ScriptTable[] b(long offset, BinaryReader reader)
         {
             long savedPosition = reader.BaseStream.Position;
             reader.BaseStream.Position = offset;
-            GposLookup[] scripts = new GposLookup[reader.ReadUInt16()];
+            ScriptTable[] scripts = new ScriptTable[reader.ReadUInt16()];
             for (int n = 0; n < scripts.Length; n++)
             {
-                GposLookup script = scripts[n] = new GposLookup { Script = (ScriptTag)reader.ReadUInt32() };
+                ScriptTable script = scripts[n] = new ScriptTable { Script = (ScriptTag)reader.ReadUInt32() };
                 long scriptOffset = offset + reader.ReadUInt16();
                 long nextRecord = reader.BaseStream.Position;
                 reader.BaseStream.Position = scriptOffset;
