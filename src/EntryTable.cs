@@ -10,13 +10,7 @@ internal class EntryTable
     num = num << 8 | s.ReadByte();
     int num2 = num * 6;
     byte[] array = new byte[num2];
-    int total = 0;
-    int n;
-    while (total < num2 && (n = s.Read(array, total, num2 - total)) > 0)
-    {
-      total += n;
-    }
-    if (total == num2)
+    if (s.ReadAtLeast(array, num2, false) == num2)
     {
       TableEntry[] entries = new TableEntry[num];
       this.Entries = entries;
