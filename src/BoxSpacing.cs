@@ -173,16 +173,16 @@ internal struct BoxSpacing
   /// <returns>The inflated RectangleF.</returns>
   public RectangleF Inflate(RectangleF rect, bool mirror = false)
   {
-    // Width and height grow by both sides. X moves left by right, or by left when mirrored, and Y
-    // moves up by top. Example: rect (10,10,100,50) with sides (2,3,5,4) gives (5,7,107,57), or
-    // (8,7,107,57) mirrored.
+    // Width and height grow by both sides. X moves left by left, or by right when mirrored, and Y
+    // moves up by top, undoing Deflate. Example: rect (10,10,100,50) with sides (2,3,5,4) gives
+    // (8,7,107,57), or (5,7,107,57) mirrored.
     if (mirror)
     {
-      rect.X -= left;
+      rect.X -= right;
     }
     else
     {
-      rect.X -= right;
+      rect.X -= left;
     }
     rect.Y -= top;
     rect.Width += (left + right);

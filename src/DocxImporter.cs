@@ -1189,6 +1189,7 @@ internal class DocxImporter
 		RtfHorizontalAlignment alignment = RtfHorizontalAlignment.Undefined;
 		new RtfString(paragraph);
 		RtfListText listText = null;
+		RtfSection nextSection = null;
 		while (reader.Read())
 		{
 			if (GetLocalName(reader) == "numPr")
@@ -1214,11 +1215,8 @@ internal class DocxImporter
 							break;
 						case "pPr":
 						{
-							RtfSection section = ReadParagraphProperties(reader, paragraph, rebuildList, out alignment);
-							if (section != null)
-							{
-								return section;
-							}
+							// Section properties end the paragraph's section; its runs are still read.
+							nextSection = ReadParagraphProperties(reader, paragraph, rebuildList, out alignment);
 							break;
 						}
 						case "rPr":
@@ -1332,6 +1330,15 @@ internal class DocxImporter
 									((RtfString)item).Culture = paragraphCulture;
 								}
 							}
+						}
+						if (nextSection != null)
+						{
+							// A paragraph with no runs only carries the section break, as this library writes it.
+							if (paragraph.Content.Count > 0)
+							{
+								((RtfSection)paragraph.Owner).Content.Add(paragraph);
+							}
+							return nextSection;
 						}
 						return paragraph;
 					}

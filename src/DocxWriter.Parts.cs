@@ -523,7 +523,7 @@ internal partial class DocxWriter
 
 			w.WriteStartElement("multiLevelType", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 			if (t.LevelCount > 0 && t.LevelCount < MaxNestingLevel)
-				w.WriteAttributeString("w", "levelCount", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", t.LevelCount.ToString());
+				w.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "singleLevel");
 			else
 				w.WriteAttributeString("w", "val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", lt.IsHybrid ? "hybridMultilevel" : "multilevel");
 			w.WriteEndElement();

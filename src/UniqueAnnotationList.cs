@@ -471,10 +471,10 @@ internal class NoteAnnotation : FormFieldBase
                 using (C1ZStreamWriter zstream = new C1ZStreamWriter(ms1)) {
                     zstream.Write(content, 0, content.Length);
                     zstream.Flush();
-                    // The array is taken after Flush so that the buffered compressed data is
-                    // included.
-                    return ms1.ToArray();
                 }
+                // The array is taken after the writer is closed, so that the final block and
+                // checksum are included.
+                return ms1.ToArray();
             }
         }
         return content;

@@ -140,8 +140,8 @@ namespace C1.Zip
         /// <summary>Compresses bytes into the base stream.</summary>
         public override void Write(byte[] buffer, int offset, int count) => _zlib.Write(buffer, offset, count);
 
-        /// <summary>Writes the final block and checksum, leaving a complete zlib stream in the base stream.</summary>
-        public override void Flush() => _zlib.Dispose();
+        /// <summary>Writes the data compressed so far into the base stream; closing the writer finishes the stream.</summary>
+        public override void Flush() => _zlib.Flush();
 
         /// <summary>Finishes the compressed stream.</summary>
         protected override void Dispose(bool disposing)

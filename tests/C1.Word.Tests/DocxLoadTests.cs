@@ -22,8 +22,8 @@ namespace C1.Word.Tests
         private static string Para(string content, string props = "") => $"<w:p><w:pPr>{props}</w:pPr>{content}</w:p>";
 
         // A .docx written by hand: runs in two fonts and colours, a numbered list, a 2x2 table, a PNG picture,
-        // a hyperlink, a header and the core properties.
-        internal static byte[] HandMadeDocx(bool withDocument = true)
+        // a hyperlink, a header and the core properties. A body given in its place comes with no numbering part.
+        internal static byte[] HandMadeDocx(bool withDocument = true, string body = null)
         {
             string item = "<w:numPr><w:ilvl w:val=\"0\"/><w:numId w:val=\"1\"/></w:numPr>";
             string cells(string a, string b) => $"<w:tr><w:tc>{Para(Run(a))}</w:tc><w:tc>{Para(Run(b))}</w:tc></w:tr>";
@@ -66,6 +66,9 @@ namespace C1.Word.Tests
                     Para(picture) + Para($"<w:hyperlink r:id=\"rId6\">{Run("a link")}</w:hyperlink>") +
                     "<w:sectPr><w:headerReference w:type=\"default\" r:id=\"rId4\"/><w:pgSz w:w=\"11906\" w:h=\"16838\"/></w:sectPr></w:body></w:document>"),
             };
+            if (body != null)
+                parts = parts.Where(p => p.Item1 != "word/numbering.xml")
+                    .Select(p => p.Item1 == "word/document.xml" ? (p.Item1, $"<w:document {W}><w:body>{body}</w:body></w:document>") : p).ToArray();
             var ms = new MemoryStream();
             using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
             {
@@ -115,6 +118,22 @@ namespace C1.Word.Tests
             Assert.Equal("https://example.org/", header.Content.OfType<RtfHyperlink>().Single().Target);
             Assert.Equal(("Hand made", "A writer", "load"), (doc.Info.Title, doc.Info.Author, doc.Info.Keywords[1]));
             Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 0), doc.Info.CreationTime);
+        }
+
+        [Fact]
+        public void SectionEndingParagraphKeepsItsTextAndListItemWithoutNumberingSaves()
+        {
+            // Word ends a section in the properties of its last paragraph, whose runs stay in that section.
+            var doc = new C1WordDocument();
+            doc.Load(new MemoryStream(HandMadeDocx(body: Para(Run("One"), "<w:sectPr/>") + Para(Run("Two")) + "<w:sectPr/>")), FileFormat.OpenXml);
+            var first = (RtfParagraph)doc.MainSection.Content[0];
+            var second = (RtfSection)doc.MainSection.Content[1];
+            Assert.Equal("One", first.Content.OfType<RtfString>().Last().Text);
+            Assert.Equal("Two", ((RtfParagraph)second.Content[0]).Content.OfType<RtfString>().Last().Text);
+
+            // A list item whose numbering part is missing is saved without a number.
+            doc.Load(new MemoryStream(HandMadeDocx(body: Para(Run("Item"), "<w:numPr><w:ilvl w:val=\"0\"/><w:numId w:val=\"1\"/></w:numPr>"))), FileFormat.OpenXml);
+            Assert.Contains("Item", WordTests.SaveAs(doc, ".rtf"));
         }
 
         // What a round trip must keep, read from a saved package: the alignment and the runs (text, font, size, colour)

@@ -100,6 +100,12 @@ namespace C1.Word.Tests
             Assert.Equal("Head", parts["word/" + Target(parts, (string)sect.Element(W + "headerReference").Attribute(R + "id"))].Root.Value);
             Assert.Equal("Foot", parts["word/" + Target(parts, (string)sect.Element(W + "footerReference").Attribute(R + "id"))].Root.Value);
             Assert.Equal(2, body.Descendants(W + "sectPr").Count());
+
+            // A simple RTF list (one level) is a single-level list in the numbering part.
+            parts = ReadPackage(RtfLoadTests.Load(@"{\rtf1{\*\listtable{\list\listtemplateid1\listsimple1{\listlevel{\leveltext\'01\u8226 ?;}}\listid5}}" +
+                @"{\*\listoverridetable{\listoverride\listid5\listoverridecount0\ls1}}\pard\ls1 item\par}"), out _);
+            XAttribute type = parts["word/numbering.xml"].Root.Descendants(W + "multiLevelType").Single().Attributes().Single();
+            Assert.Equal((W + "val", "singleLevel"), (type.Name, type.Value));
         }
 
         [Fact]

@@ -22,11 +22,15 @@ namespace C1.Word.Tests
             byte[] data = ms.ToArray();
             string file = Path.GetTempFileName();
             File.WriteAllBytes(file, data);
-            var p = Process.Start(new ProcessStartInfo("qpdf", "--check " + file) { RedirectStandardOutput = true });
-            string output = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
+            // The file's structure, then every stream decoded to its end.
+            foreach (string check in new[] { "--check ", "--json --json-stream-data=inline " })
+            {
+                var p = Process.Start(new ProcessStartInfo("qpdf", check + file) { RedirectStandardOutput = true, RedirectStandardError = true });
+                string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                Assert.True(p.ExitCode == 0, output.Substring(Math.Max(0, output.Length - 2000)));
+            }
             File.Delete(file);
-            Assert.True(p.ExitCode == 0, output);
             return data;
         }
 

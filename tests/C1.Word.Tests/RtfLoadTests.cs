@@ -55,7 +55,7 @@ namespace C1.Word.Tests
 		public void LoadsHandWrittenRtf()
 		{
 			C1WordDocument doc = Load(@"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl{\f0\froman Times New Roman;}{\f1\fswiss Arial;}}
-{\colortbl;\red255\green0\blue0;\red0\green0\blue255;}
+{\colortbl;\ctint255\red255\green0\blue0;\red0\green0\blue255;}
 \pard\plain\f0\fs24 Plain \b bold\b0  and \i italic\i0  text.\par
 \pard\plain\f1\fs20\cf1 Arial caf\'e9 \u8364? red.\par
 \pard\plain{\*\bkmkstart intro}Marked{\*\bkmkend intro}\par
@@ -86,6 +86,14 @@ namespace C1.Word.Tests
 			Assert.Contains("listtable", WordTests.SaveAs(doc, ".rtf"));
 			doc.Load(new MemoryStream(Encoding.ASCII.GetBytes(@"{\rtf1\pard plain\par}")), FileFormat.Rtf);
 			Assert.DoesNotContain("listtable", WordTests.SaveAs(doc, ".rtf"));
+			// A list text with no list table is written as it was read.
+			doc = Load(@"{\rtf1\pard{\listtext 1.\tab}\ls1\ilvl0 Item\par}");
+			Assert.Contains("Item", WordTests.SaveAs(doc, ".rtf"));
+			Assert.Contains("Item", WordTests.SaveAs(doc, ".txt"));
+			// A later row's cell edge between earlier ones makes a column in order: A1 and B2 span two, A2 one.
+			RtfTable table = Load(@"{\rtf1\trowd\cellx2000\cellx4000\pard\intbl A1\cell B1\cell\row
+\trowd\cellx1000\cellx4000\pard\intbl A2\cell B2\cell\row}").MainSection.Content.OfType<RtfTable>().Single();
+			Assert.Equal(new[] { 2, 1, 2 }, new[] { table[0, 0].MergedColumns, table[1, 0].MergedColumns, table[1, 1].MergedColumns });
 		}
 
 		[Fact]

@@ -138,6 +138,12 @@ namespace C1.Word.Tests
             Assert.Equal((Rgb(Color.Green), "0"), (shapes[6]["fillColor"], shapes[6]["fLine"]));
             Assert.Equal(new[] { 2000, 7000, 3600, 9000 }, Box(shapes[8]));
             Assert.All(shapes.Skip(5), s => Assert.True(s.ContainsKey("pVerticies") && s.ContainsKey("pSegmentInfo")));
+
+            // Loaded back, each free-form shape hands its vertices and segments on to its drawing shape.
+            NoneShape[] loaded = RtfLoadTests.Load(WordTests.SaveAs(doc, ".rtf")).MainSection.Content.OfType<RtfDrawingCanvas>()
+                .SelectMany(c => c.Shapes.Cast<RtfShape>()).Select(s => s.DrawingShape).OfType<NoneShape>().ToArray();
+            Assert.Equal(4, loaded.Length);
+            Assert.All(loaded, s => Assert.True(s.Verticies != null && s.SegmentInfo != null));
         }
 
         [Fact]

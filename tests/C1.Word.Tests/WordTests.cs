@@ -147,6 +147,12 @@ namespace C1.Word.Tests
             Assert.Contains(@"{\subject A subject}", info.Value);
             Assert.Contains(@"{\keywords one,two}", info.Value);
             Assert.Contains(@"{\creatim\yr2024\mo5\dy6\hr7\min8}", info.Value);
+
+            // A bookmark put in place of another by index takes the old name with it.
+            RtfBookmarkCollection marks = new C1WordDocument().Bookmarks;
+            marks.Add(new RtfBookmarkStart("old"));
+            marks[0] = new RtfBookmarkStart("new");
+            Assert.Equal((false, "new"), (marks.Contains("old"), marks["new"].Name));
         }
 
         [Fact]

@@ -58,6 +58,7 @@ namespace C1.Word.Objects
 			{
 				if (_list[index] != value && _TryAdd(value))
 				{ // Mark for new.
+					_names.Remove(_list[index].Name);
 					_names[value.Name] = index;
 					_list[index] = value;
 				}

@@ -331,9 +331,9 @@ namespace C1.Word.Objects
 			byte g = source.G;
 			byte b = source.B;
 
-			if (val > 0) // Tint - Darkness
+			if (val > 0) // Tint - keeps val of the colour, the rest is white
 			{
-				double val2 = Math.Round((1 - val), 2);
+				double val2 = Math.Round(val, 2);
 				r = (byte)Math.Round((r * val2) + ((byte.MaxValue) * (1 - val2)));
 				g = (byte)Math.Round((g * val2) + ((byte.MaxValue) * (1 - val2)));
 				b = (byte)Math.Round((b * val2) + ((byte.MaxValue) * (1 - val2)));

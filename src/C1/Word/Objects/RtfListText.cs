@@ -578,7 +578,7 @@ namespace C1.Word.Objects
         public RtfString GetPrefix()
         {
             RtfListTable list = Document.DocumentSection.ListTable;
-            RtfListTemplate template = list.FindTemplateById(ListId);
+            RtfListTemplate template = list?.FindTemplateById(ListId);
             if (template != null && (ListLevel >= 0 && ListLevel < template.Count))
             {
                 Font documentFont = Document.DefaultFont;

@@ -741,7 +741,7 @@ namespace C1.Word.Objects
           //listtext must be only one for paragraph, filter is not required here
           RtfListTable lst = Document.DocumentSection.ListTable;
           RtfListTemplate lt = lst != null && lst.Count > 0 ? lst[0] as RtfListTemplate : null;
-          if (lvl >= 0 && lvl < lt.Count)
+          if (lt != null && lvl >= 0 && lvl < lt.Count)
           {
             lt[lvl].LevelParagraph.WriteParagraphFormat(writer);
           }

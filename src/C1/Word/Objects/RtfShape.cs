@@ -698,7 +698,7 @@ namespace C1.Word.Objects
       }
       set 
       { 
-        if (_shape is NoneShape && ((NoneShape)_shape).SegmentInfo !=null)
+        if (_shape is NoneShape)
           ((NoneShape)_shape).SegmentInfo = value;
         _rtfSegments = value; 
       }

@@ -63,13 +63,13 @@ namespace C1.Word.Objects
 		{
 			get
 			{
-				if (_name == null)
+				if (_isDefault == null)
 					return "";
-				return _name;
+				return _isDefault;
 			}
 			set
 			{
-				_name = value;
+				_isDefault = value;
 			}
 		}
 		/// <summary>Gets or sets the culture info.</summary>
@@ -149,6 +149,7 @@ namespace C1.Word.Objects
         private RtfStyle _parentStyle;
 		private string _title;
 		private string _name;
+		private string _isDefault;
 		private int _basedOn;
 		private int _nextStyle;
 		private int _index;

@@ -332,6 +332,7 @@ namespace C1.Word.Objects
 				}
 			}
 
+			tempSpCollection.Sort();
 			_colCount = maxCellsCount = Math.Max(maxCellsCount, tempSpCollection.Count);
 			while (tempSpCollection.Count < maxCellsCount)
 				tempSpCollection.Add(tempSpCollection[tempSpCollection.Count - 1]);
