@@ -16,7 +16,6 @@ using System.Drawing;
 #region Working file ## 01
 using C1.Pdf;
 using C1.Util;
-using C1.Zip;
 #endregion
 
 /// <summary>
@@ -462,20 +461,12 @@ internal class NoteAnnotation : FormFieldBase
 
     private byte[] GetContentStream(C1PdfDocument doc, bool pagePresence) {
 
-        // Renders the appearance to text, converts it to bytes, and deflates it with
-        // C1ZStreamWriter when the document is compressed.
+        // Renders the appearance to text, converts it to bytes, and deflates it as every other
+        // stream of the document when the document is compressed.
         byte[] content = C1.Util.FontSubSet.GetDefaultBytes(GetContentStreamString(doc));
 
         if (doc.IsCompressed) {
-            using (MemoryStream ms1 = new MemoryStream()) {
-                using (C1ZStreamWriter zstream = new C1ZStreamWriter(ms1)) {
-                    zstream.Write(content, 0, content.Length);
-                    zstream.Flush();
-                }
-                // The array is taken after the writer is closed, so that the final block and
-                // checksum are included.
-                return ms1.ToArray();
-            }
+            return C1PdfDocumentBase.Deflate(content);
         }
         return content;
     }
