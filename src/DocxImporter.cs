@@ -2104,6 +2104,17 @@ internal class DocxImporter
 		return null;
 	}
 
+	// The grid column where the cell at this place in the row begins: the columns that the cells before it span.
+	private int GridColumn(RtfRow row, int index)
+	{
+		int column = 0;
+		for (int i = 0; i < index; i++)
+		{
+			column += cellSpans.TryGetValue(row.Cells[i], out long span) ? (int)(span & 0xFFFFF) : 1;
+		}
+		return column;
+	}
+
 	private RtfCell ReadCell(XmlReader reader, RtfRow row)
 	{
 		string elementName = GetLocalName(reader);
@@ -2202,10 +2213,11 @@ internal class DocxImporter
 						}
 						break;
 					}
+					int column = GridColumn(row, row.Cells.Count);
 					foreach (KeyValuePair<RtfCell, long> item in cellSpans)
 					{
 						int rows = (int)(item.Value >> 32);
-						if (item.Key.Row.Index + rows != cell.Table.Rows.Count)
+						if (item.Key.Row.Index + rows != cell.Table.Rows.Count || GridColumn(item.Key.Row, item.Key.Index) != column)
 						{
 							continue;
 						}
@@ -2505,14 +2517,27 @@ internal class DocxImporter
 						}
 						case "headerReference":
 						case "footerReference":
+						{
+							// A section holds one header and one footer, the default ones; a first-page or even-page one is not read.
+							string referenceId = null;
+							string referenceType = "default";
 							while (reader.MoveToNextAttribute())
 							{
 								if (GetLocalNameStripping(reader, "r") == "id")
 								{
-									LoadHeaderFooter(section, reader.Value, (name == "headerReference") ? "hdr" : "ftr");
+									referenceId = reader.Value;
+								}
+								else if (GetLocalName(reader) == "type")
+								{
+									referenceType = reader.Value;
 								}
 							}
+							if (referenceId != null && referenceType == "default")
+							{
+								LoadHeaderFooter(section, referenceId, (name == "headerReference") ? "hdr" : "ftr");
+							}
 							break;
+						}
 					}
 					break;
 				case XmlNodeType.EndElement:

@@ -111,7 +111,7 @@ internal class RenderContext
                                         }
                                         if (parent.Parent.RootBox != null)
                                         {
-                                            insets += parent.Parent.RootBox.Border.Left + parent.Parent.RootBox.Border.Right + 2f * parent.Parent.RootBox.Padding.Horizontal;
+                                            insets += parent.Parent.RootBox.Border.Left + parent.Parent.RootBox.Border.Right + parent.Parent.RootBox.Padding.Horizontal;
                                         }
                                     }
                                     float available = containerWidth - insets;

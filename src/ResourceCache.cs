@@ -154,8 +154,8 @@ internal class ResourceCache
                 return path;
             if (basePath.StartsWith("http://") || basePath.StartsWith("https://"))
             {
-                int num = basePath.IndexOf('/', 8);
-                if (num > -1)
+                int num = path.StartsWith("/") ? basePath.IndexOf('/', 8) : basePath.LastIndexOf('/');
+                if (num >= 8)
                     basePath = basePath.Substring(0, num);
                 if (!path.StartsWith("/"))
                     path = "/" + path;

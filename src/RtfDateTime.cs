@@ -95,7 +95,8 @@ internal class RtfDateTime : RtfObject
 		if (!xr.Read())
 			return;
 
-		C1WordDocument.AssertXml(xr.NodeType == XmlNodeType.Attribute);
+		C1WordDocument.AssertXml(xr.NodeType == XmlNodeType.Text);
+		_dt = DateTime.Parse(xr.Value, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	internal override void WriteXml(XmlWriter xw)

@@ -180,6 +180,9 @@ internal class TextStyle2
             if (rightToLeft != value)
             {
                 rightToLeft = value;
+                resolvedMargin = value ? margin.Mirror() : margin;
+                resolvedPadding = value ? padding.Mirror() : padding;
+                resolvedBorder = value ? border.Mirror() : border;
                 ThrowIfLocked();
             }
         }

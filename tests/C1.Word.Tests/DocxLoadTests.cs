@@ -22,8 +22,8 @@ namespace C1.Word.Tests
         private static string Para(string content, string props = "") => $"<w:p><w:pPr>{props}</w:pPr>{content}</w:p>";
 
         // A .docx written by hand: runs in two fonts and colours, a numbered list, a 2x2 table, a PNG picture,
-        // a hyperlink, a header and the core properties. A body given in its place comes with no numbering part.
-        internal static byte[] HandMadeDocx(bool withDocument = true, string body = null)
+        // a hyperlink, a header and the core properties. A body given in its place comes with no numbering part unless asked.
+        internal static byte[] HandMadeDocx(bool withDocument = true, string body = null, bool numbering = false)
         {
             string item = "<w:numPr><w:ilvl w:val=\"0\"/><w:numId w:val=\"1\"/></w:numPr>";
             string cells(string a, string b) => $"<w:tr><w:tc>{Para(Run(a))}</w:tc><w:tc>{Para(Run(b))}</w:tc></w:tr>";
@@ -67,7 +67,7 @@ namespace C1.Word.Tests
                     "<w:sectPr><w:headerReference w:type=\"default\" r:id=\"rId4\"/><w:pgSz w:w=\"11906\" w:h=\"16838\"/></w:sectPr></w:body></w:document>"),
             };
             if (body != null)
-                parts = parts.Where(p => p.Item1 != "word/numbering.xml")
+                parts = parts.Where(p => numbering || p.Item1 != "word/numbering.xml")
                     .Select(p => p.Item1 == "word/document.xml" ? (p.Item1, $"<w:document {W}><w:body>{body}</w:body></w:document>") : p).ToArray();
             var ms = new MemoryStream();
             using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
@@ -131,9 +131,29 @@ namespace C1.Word.Tests
             Assert.Equal("One", first.Content.OfType<RtfString>().Last().Text);
             Assert.Equal("Two", ((RtfParagraph)second.Content[0]).Content.OfType<RtfString>().Last().Text);
 
-            // A list item whose numbering part is missing is saved without a number.
-            doc.Load(new MemoryStream(HandMadeDocx(body: Para(Run("Item"), "<w:numPr><w:ilvl w:val=\"0\"/><w:numId w:val=\"1\"/></w:numPr>"))), FileFormat.OpenXml);
-            Assert.Contains("Item", WordTests.SaveAs(doc, ".rtf"));
+            // List items whose numbering part is missing are saved without a number.
+            string item = "<w:numPr><w:ilvl w:val=\"0\"/><w:numId w:val=\"1\"/></w:numPr>";
+            doc.Load(new MemoryStream(HandMadeDocx(body: Para(Run("Item"), item) + Para(Run("Next"), item))), FileFormat.OpenXml);
+            Assert.Contains("Next", WordTests.SaveAs(doc, ".rtf"));
+            // An item is numbered after one with no level, counted at the first level, and one past its list's levels.
+            doc.Load(new MemoryStream(HandMadeDocx(body: Para(Run("A"), "<w:numPr><w:numId w:val=\"1\"/></w:numPr>") +
+                Para(Run("B"), item.Replace("\"0\"", "\"3\"")) + Para(Run("C"), item), numbering: true)), FileFormat.OpenXml);
+            Assert.Equal("2.", ((RtfParagraph)doc.MainSection.Content[2]).Content.OfType<RtfListText>().Single().ListText);
+        }
+
+        [Fact]
+        public void VerticalMergeContinuesItsColumnAndOnlyTheDefaultHeaderIsRead()
+        {
+            string cell(string props, string text) => $"<w:tc><w:tcPr>{props}</w:tcPr>{Para(Run(text))}</w:tc>";
+            string body = "<w:tbl><w:tblPr/><w:tblGrid><w:gridCol w:w=\"2000\"/><w:gridCol w:w=\"2000\"/><w:gridCol w:w=\"2000\"/></w:tblGrid>" +
+                $"<w:tr>{cell("<w:gridSpan w:val=\"2\"/>", "a")}{cell("<w:vMerge w:val=\"restart\"/>", "b")}</w:tr>" +
+                $"<w:tr>{cell("", "c")}{cell("", "d")}{cell("<w:vMerge/>", "")}</w:tr></w:tbl>" + Para(Run("end")) +
+                "<w:sectPr><w:headerReference w:type=\"first\" r:id=\"rId4\"/><w:headerReference w:type=\"default\" r:id=\"rId4\"/></w:sectPr>";
+            var doc = new C1WordDocument();
+            doc.Load(new MemoryStream(HandMadeDocx(body: body)), FileFormat.OpenXml);
+            var cells = ((RtfTable)doc.MainSection.Content[0]).Rows[0].Cells.Cast<RtfCell>().Where(c => c.IsVisible);
+            Assert.Equal(new[] { (1, 2), (2, 1) }, cells.Select(c => (c.MergedRows, c.MergedColumns)));
+            Assert.Single(doc.MainSection.Header.Content);
         }
 
         // What a round trip must keep, read from a saved package: the alignment and the runs (text, font, size, colour)

@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml.Linq;
+using C1.Word.Objects;
 using Xunit;
 
 namespace C1.Word.Tests
@@ -106,6 +107,17 @@ namespace C1.Word.Tests
                 @"{\*\listoverridetable{\listoverride\listid5\listoverridecount0\ls1}}\pard\ls1 item\par}"), out _);
             XAttribute type = parts["word/numbering.xml"].Root.Descendants(W + "multiLevelType").Single().Attributes().Single();
             Assert.Equal((W + "val", "singleLevel"), (type.Name, type.Value));
+
+            // Tab stops set again replace the old ones, a copy keeps its own, and a paragraph made alone has the default line spacing.
+            var doc = new C1WordDocument();
+            var tabbed = new RtfParagraph { TabIndents = new[] { 72f, 144f, 216f } };
+            var copy = (RtfParagraph)tabbed.Clone();
+            copy.TabIndents = new[] { 36f };
+            doc.MainSection.Add(tabbed);
+            doc.MainSection.Add(copy);
+            body = ReadPackage(doc, out _)["word/document.xml"].Root.Element(W + "body");
+            Assert.Equal(new[] { "1440 2880 4320", "720" }, body.Elements(W + "p").Select(p => string.Join(" ", p.Descendants(W + "tab").Select(t => (string)t.Attribute(W + "pos")))));
+            Assert.Empty(body.Descendants(W + "spacing"));
         }
 
         [Fact]

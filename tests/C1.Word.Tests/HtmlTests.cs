@@ -54,6 +54,17 @@ namespace C1.Word.Tests
             pdf = new C1PdfDocument();
             pdf.DrawStringHtml("<ol type=a start=26><li>zed</li><li>next</li></ol><pre>a\tb &amp;lt;c&amp;gt;</pre>", Sans, Color.Black, new RectangleF(72, 72, 400, 650), 0);
             Assert.Equal("z. zed aa. next a b &lt;c&gt;", PdfTests.PageTexts(PdfTests.Save(pdf))[0]);
+
+            // A table of full width fills the box it is in: the box's padding and border are taken once from each side.
+            double End(string markup)
+            {
+                var one = new C1PdfDocument();
+                one.DrawStringHtml(markup, Sans, Color.Black, new RectangleF(72, 72, 400, 650), 0);
+                using (var read = PdfDocument.Open(PdfTests.Save(one)))
+                    return read.GetPage(1).GetWords().Single().BoundingBox.Right;
+            }
+            string full = "<table width=\"100%\" border=1><tr><td align=right>end</td></tr></table>";
+            Assert.Equal(End(full) - 22, End("<div style=\"padding:20pt;border:2pt solid black\">" + full + "</div>"), 1);
         }
 
         [Fact]

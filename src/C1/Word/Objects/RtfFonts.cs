@@ -1032,10 +1032,10 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
             switch (r.NodeType)
             {
                 case XmlNodeType.Element:
-                    switch (r.Name)
+                    switch (r.LocalName)
                     {
-                        case "Title": _title = r.ReadContentAsString(); break;
-                        case "Author": _author = r.ReadContentAsString(); break;
+                        case "Title": _title = r.ReadString(); break;
+                        case "Author": _author = r.ReadString(); break;
                         case "Created":
                             RtfDateTime tc = new RtfDateTime();
                             tc.ReadXml(r);
@@ -1046,7 +1046,7 @@ internal class DocumentInfo : C1.Word.Objects.RtfObject, C1.Word.IC1WordInfo
                             tr.ReadXml(r);
                             _revisionTime = tr.Timestamp;
                             break;
-                        case "Company": _company = r.ReadContentAsString(); break;
+                        case "Company": _company = r.ReadString(); break;
                     }
                     break;
             }

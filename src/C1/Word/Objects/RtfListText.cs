@@ -159,13 +159,13 @@ namespace C1.Word.Objects
                                             break;
                                         }
 
-                                        RtfListTemplate list3 = table.FindTemplateById(list2.ListId);
-                                        if (list3 != null)
+                                        RtfListTemplate list3 = table?.FindTemplateById(list2.ListId);
+                                        if (list3 != null && list2.ListLevel < list3.Count)
                                         {
                                             RtfListLevel level2 = list3[Math.Max(0, list2.ListLevel)];
                                             if (list2.ListLevel <= ilvl || level2.ListType == listType)
                                             {
-                                                int levelNum = list2.ListLevel;
+                                                int levelNum = Math.Max(0, list2.ListLevel);
                                                 if (list2.ListId == ListId && level2.ListType == listType && levelNum < numbers.Count)
                                                 {
                                                     numbers[levelNum]++;

@@ -53,6 +53,7 @@ namespace C1.Word.Objects
     {
       _objs = new RtfParagraphContent(this);
       _txIndents = new List<float>();
+      Init();
     }
     /// <summary>
     /// Initializes a new instance of the RtfParagraph class.
@@ -184,6 +185,7 @@ namespace C1.Word.Objects
             _txIndents.Add(value[i]);
           }
         }
+        _txIndents.RemoveRange(value.Length, _txIndents.Count - value.Length);
         _txIndents.Sort();
       }
     }
@@ -931,6 +933,7 @@ namespace C1.Word.Objects
     {
       RtfObject obj = base.Clone();
       ((RtfParagraph)obj)._objs = new RtfParagraphContent(obj);
+      ((RtfParagraph)obj)._txIndents = _txIndents == null ? null : new List<float>(_txIndents);
       return obj;
     }
 
