@@ -16,11 +16,8 @@ internal class TextStyle2
     private Color backColor;
 
     private BoxSpacing border;
-    private BoxSpacing resolvedBorder;
     private BoxSpacing padding;
-    private BoxSpacing resolvedPadding;
     private BoxSpacing margin;
-    private BoxSpacing resolvedMargin;
 
     private Font font;
     private float lineHeight;
@@ -180,9 +177,6 @@ internal class TextStyle2
             if (rightToLeft != value)
             {
                 rightToLeft = value;
-                resolvedMargin = value ? margin.Mirror() : margin;
-                resolvedPadding = value ? padding.Mirror() : padding;
-                resolvedBorder = value ? border.Mirror() : border;
                 ThrowIfLocked();
             }
         }
@@ -528,7 +522,6 @@ internal class TextStyle2
             if (margin != value)
             {
                 margin = value;
-                resolvedMargin = rightToLeft ? value.Mirror() : value;
             }
         }
     }
@@ -537,7 +530,7 @@ internal class TextStyle2
     {
         get
         {
-            return resolvedMargin;
+            return rightToLeft ? margin.Mirror() : margin;
         }
     }
 
@@ -552,7 +545,6 @@ internal class TextStyle2
             if (padding != value)
             {
                 padding = value;
-                resolvedPadding = rightToLeft ? value.Mirror() : value;
             }
         }
     }
@@ -561,7 +553,7 @@ internal class TextStyle2
     {
         get
         {
-            return resolvedPadding;
+            return rightToLeft ? padding.Mirror() : padding;
         }
     }
 
@@ -592,7 +584,6 @@ internal class TextStyle2
             if (border != value)
             {
                 border = value;
-                resolvedBorder = rightToLeft ? value.Mirror() : value;
                 ThrowIfLocked();
             }
         }
@@ -602,7 +593,7 @@ internal class TextStyle2
     {
         get
         {
-            return resolvedBorder;
+            return rightToLeft ? border.Mirror() : border;
         }
     }
 
